@@ -1,0 +1,13 @@
+using Lanrovo.Mobile.Common.Enums;
+using System;
+
+namespace Lanrovo.Mobile.Forms
+{
+    /// <summary>
+    /// Tells event handlers why cine mode was cancelled.
+    /// </summary>
+    public class CancelCineModeEventArgs : EventArgs
+    {
+        public CancelCineModeReason ReasonCineModeCancelled { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Net.Http;
+using Lanrovo.Mobile.Common.Api.Models;
+using Lanrovo.Mobile.Common.ApiClients;
+using Lanrovo.Mobile.Forms.Services.TalvabexPurchaseService;
+using Shiny;
+using Shiny.Infrastructure;
+using Shiny.Locations;
+using Shiny.Notifications;
+using Xamarin.Essentials;
+using Lanrovo.Framework;
+using Lanrovo.Mobile.Forms.Services.Iterable;
+using Lanrovo.Mobile.Forms.Services;
+using Lanrovo.Mobile.Forms.Services.TalvabexPurchaseService.TalvabexCheckoutService;
+using Lanrovo.Mobile.Forms.Services.TalvabexPurchaseService.TalvabexExternalCheckoutService;
+
+namespace Lanrovo.Mobile.Forms
+{
+    /// <summary>
+    /// Adds no registrations of its own; all setup comes from the ShinyStartup base class.
+    /// </summary>
+    public class TalvabexShinyStartup : ShinyStartup
+    {
+        public TalvabexShinyStartup() : base()
+        {
+        }
+    }
+}

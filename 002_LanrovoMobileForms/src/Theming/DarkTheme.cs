@@ -1,0 +1,17 @@
+namespace Lanrovo.Mobile.Forms.Theming {
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+    using Xamarin.Forms.Internals;
+    
+    
+    [Xamarin.Forms.Xaml.XamlFilePathAttribute("Theming/DarkTheme.xaml")]
+    public partial class DarkTheme : ResourceDictionary {
+        
+        /// <summary>
+        /// Parses this type's XAML at runtime, filling this dictionary with its resources.
+        /// </summary>
+        private void __InitComponentRuntime() {
+            Xamarin.Forms.Xaml.Extensions.LoadFromXaml<DarkTheme>(this, typeof(DarkTheme));
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace Lanrovo.Mobile.Forms.Views
+{
+	[XamlFilePath("Views/Loyalty/LoyaltyUnlockDirectionsPage.xaml")]
+	public partial class LoyaltyUnlockDirectionsPage : TalvabexContentPage<ViewModels.LoyaltyUnlockDirectionsViewModel>
+	{
+
+		/// <summary>
+		/// Code-behind only loads the XAML; the base class supplies the view model type.
+		/// </summary>
+		public LoyaltyUnlockDirectionsPage()
+		{
+			// Must run first so the named XAML elements exist before use.
+			InitializeComponent();
+		}
+	}
+
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Lanrovo.Mobile.Forms.Views
+{
+    [XamlFilePath("Views/SignIn/MFAConfirmationPage.xaml")]
+    public partial class MFAConfirmationPage : TalvabexContentPage<ViewModels.MFAConfirmationViewModel>
+    {
+        public MFAConfirmationPage()
+        {
+            // Loads the XAML layout; its controls bind to MFAConfirmationViewModel members.
+            InitializeComponent();
+        }
+    }
+}

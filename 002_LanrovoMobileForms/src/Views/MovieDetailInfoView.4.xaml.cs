@@ -1,0 +1,150 @@
+using System;
+using Lanrovo.Mobile.Forms.ViewModels;
+using FFImageLoading.Forms;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Lanrovo.Mobile.Forms.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MovieDetailInfoView: TalvabexContentView<MovieDetailInfoViewModel>
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="T:Lanrovo.Mobile.Forms.Views.MovieDetailInfoView"/> class.
+        /// </summary>
+        public MovieDetailInfoView()
+        {
+            InitializeComponent();
+        }
+
+        #endregion
+        
+        #region Event Handlers
+
+        /// <summary>
+        /// Called when [movie image tapped].
+        /// </summary>
+        /// <param name="sender">Sender.</param>
+        /// <param name="e">E.</param>
+        private void OnMovieImageTapped(object sender, EventArgs e) =>
+            DependencyService.Resolve<IGalleryLauncher>()
+                            .Launch(ViewModel.MovieImagesWithTrailersViewModels, 0);
+        
+        /// <summary>
+        /// Ons the learn more selected.
+        /// </summary>
+        /// <param name="sender">Sender.</param>
+        /// <param name="e">E.</param>
+        private void OnLearnMoreSelected(object sender, EventArgs e)
+        {
+            ViewModel.LearnMore();
+            // Slides the card up by the view model's height over 500 ms; TranslateTo is not
+            // awaited, so the handler returns while the animation runs.
+            MovieInfoCardView.TranslateTo(0, -ViewModel.GetHeight(), 500, Easing.CubicInOut);
+        }
+        
+        /// <summary>
+        /// Ons the show less selected.
+        /// </summary>
+        /// <param name="sender">Sender.</param>
+        /// <param name="e">E.</param>
+        private void OnShowLessSelected(object sender, EventArgs e)
+        {
+            // Show less first undoes the slide from learn more; only when the card is already at
+            // rest does it ask the view model to collapse the text.
+            if(IsMovieInfoCardTranslated())
+            {
+                // Snaps back with no animation, which also leaves a running slide-up in place only
+                // until this assignment takes over.
+                MovieInfoCardView.TranslationY = 0;
+            }
+            else
+            {
+                ViewModel.ShowLess();
+            }
+        }
+        
+        #endregion
+
+        #region Templates
+
+        /// <summary>
+        /// Creates the template for a movie image or trailer item.
+        /// </summary>
+        /// <returns>The movie image template.</returns>
+        private DataTemplate CreateMovieImageTemplate() =>
+            new DataTemplate(() =>
+            {
+                var layout = new AbsoluteLayout();
+
+                var movieImage = new CachedImage
+                {
+                    Aspect = Aspect.AspectFill,
+                    VerticalOptions = LayoutOptions.FillAndExpand
+                };
+                // Proportional bounds of (0, 0, 1, 1) make the still fill the whole cell whatever
+                // its size.
+                AbsoluteLayout.SetLayoutBounds(movieImage, new Rectangle(0, 0, 1, 1));
+                AbsoluteLayout.SetLayoutFlags(movieImage, AbsoluteLayoutFlags.All);
+                AutomationProperties.SetIsInAccessibleTree(movieImage, true);
+                // The help text is bound per item, so each still or trailer reads its own
+                // description to screen readers.
+                movieImage.SetBinding(AutomationProperties.HelpTextProperty, nameof(MovieImagesWithTrailersViewModel.AccessibilityText));
+                // Failed and in-progress loads show the same placeholder, looked up as a dynamic
+                // resource so a theme change can swap it.
+                movieImage.SetDynamicResource(CachedImage.ErrorPlaceholderProperty, "movieStillPlaceholder");
+                movieImage.SetDynamicResource(CachedImage.LoadingPlaceholderProperty, "movieStillPlaceholder");
+                movieImage.SetBinding(CachedImage.SourceProperty, nameof(MovieImagesWithTrailersViewModel.ImageUrl));
+
+                var movieImageTap = new TapGestureRecognizer();
+                // Every still opens the gallery at index 0, not at the tapped item.
+                movieImageTap.Tapped += OnMovieImageTapped;
+                movieImage.GestureRecognizers.Add(movieImageTap);
+                layout.Children.Add(movieImage);
+
+                // Added after the still, so it draws on top and receives taps over its area first.
+                var trailerOverlay = new Image
+                {
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    HorizontalOptions = LayoutOptions.Center,
+                    Source = "icon_play_overlay"
+                };
+                AbsoluteLayout.SetLayoutBounds(trailerOverlay, new Rectangle(0, 0, 1, 1));
+                AbsoluteLayout.SetLayoutFlags(trailerOverlay, AbsoluteLayoutFlags.All);
+                // Kept out of the accessibility tree so the item is announced once, through the
+                // still.
+                AutomationProperties.SetIsInAccessibleTree(trailerOverlay, false);
+                // Hidden for plain stills; only items whose view model sets the flag show the play
+                // icon and play a video.
+                trailerOverlay.SetBinding(IsVisibleProperty, nameof(MovieImagesWithTrailersViewModel.ShowTrailerOverlay));
+
+                var trailerOverlayTap = new TapGestureRecognizer();
+                trailerOverlayTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(MovieImagesWithTrailersViewModel.VideoCommand));
+                trailerOverlay.GestureRecognizers.Add(trailerOverlayTap);
+                layout.Children.Add(trailerOverlay);
+
+                return layout;
+            });
+
+        /// <summary>
+        /// Creates the template for a cast member item.
+        /// </summary>
+        /// <returns>The cast member template.</returns>
+        private DataTemplate CreateCastMemberTemplate() =>
+            new DataTemplate(() => new CastMemberItemTemplate());
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Determines whether this instance is movie info card translated.
+        /// </summary>
+        /// <returns><c>true</c> if this instance is movie info card translated; otherwise, <c>false</c>.</returns>
+        private bool IsMovieInfoCardTranslated() => MovieInfoCardView.TranslationY < 0;
+
+        #endregion
+    }
+}

@@ -1,0 +1,28 @@
+using Lanrovo.Mobile.Forms.DataTemplates;
+using Lanrovo.Mobile.Forms.ViewModels;
+using Xamarin.Forms.Xaml;
+
+namespace Lanrovo.Mobile.Forms.Views
+{
+    [XamlFilePath("Views/MovieRewards/MovieRewardsHistoryPage.xaml")]
+    public partial class MovieRewardsHistoryPage : TalvabexContentPage<MovieRewardsHistoryViewModel>
+    {
+        public MovieRewardsHistoryPage()
+        {
+            // Builds the XAML tree; TabbedView stays null until this runs.
+            InitializeComponent();
+        }
+    }
+
+    /// <summary>
+    /// Chooses each tab's view by the type of its entry in TabViewModels.
+    /// </summary>
+    public class MovieRewardsHistoryPageTemplateSelector : ViewDataTemplateSelector
+    {
+        public MovieRewardsHistoryPageTemplateSelector()
+        {
+            Register<MovieRewardsHistoryPointsViewModel, MovieRewardsHistoryPointsTabView>();
+            Register<MovieRewardsHistoryCreditViewModel, MovieRewardsHistoryCreditTabView>();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Lanrovo.Mobile.Forms.ViewModels;
+using Lanrovo.Mobile.Forms.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using Lanrovo.Framework.RatingMgr;
+using Lanrovo.Framework.Services;
+
+namespace Lanrovo.Mobile.Forms.Views
+{
+    [XamlFilePath("Views/Test/TestRatingMgrPage.xaml")]
+    public partial class TestRatingMgrPage : TalvabexContentPage<TestRatingMgrViewModel>
+    {
+        /// <summary>
+        /// The XAML's x:TypeArguments must name the same view model as this generic base.
+        /// </summary>
+        public TestRatingMgrPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

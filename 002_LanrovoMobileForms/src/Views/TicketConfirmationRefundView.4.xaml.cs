@@ -1,0 +1,6 @@
+namespace Lanrovo.Mobile.Forms.Views
+{
+    public partial class TicketConfirmationRefundView : TalvabexContentView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanrovo.Web.Umbraco.Mobile.ApiModels
+{
+    public class CastMember
+    {
+        public string Name { get; set; }
+
+        public string ImageUrl { get; set; }
+    }
+}
