@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Lanrovo.Framework.Enums;
-using Lanrovo.Framework.Extensions;
-using Lanrovo.Framework.Enums.Affinity;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Framework.Enums.Mobile;
 using System.Threading;
@@ -380,6 +378,11 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
         {
             return InvokeMethodAsync<StoreCreditSummary>(ServiceMethod.GET,
                                                 $"GetCustomerStoreCredit/{customerId}");
+        }
+
+        public Task<BaseResponse<RefundStoreCreditPostConfirmation>> RefundStoreCreditToOriginalPayment(RefundStoreCreditRequest request)
+        {
+            return InvokeMethodAsync<RefundStoreCreditPostConfirmation>(ServiceMethod.POST, "RefundStoreCreditToOriginalPayment/", request);
         }
         #endregion
 

@@ -7,9 +7,7 @@ using System.Threading.Tasks;
 using Lanrovo.Framework.Enums;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
-using Shared.Common.Entities.Exceptions;
 using Newtonsoft.Json.Converters;
-using Lanrovo.Mobile.Common.Models;
 
 namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
 {

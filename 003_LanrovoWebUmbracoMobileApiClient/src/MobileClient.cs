@@ -1,4 +1,3 @@
-using Lanrovo.Mobile.Common.Utilities;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using System;
@@ -44,7 +43,7 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
         /*---------------------------*/
         public Task<BaseResponse<MobileRegistration>> RegisterMobileDeviceAsync(MobileRegistration mobileRegistration)
         {
-            return InvokeMethodAsync(ServiceMethod.POST, $"RegisterMobileDevice/", mobileRegistration);
+            return InvokeMethodAsync<MobileRegistration>(ServiceMethod.POST, $"RegisterMobileDevice/", mobileRegistration);
         }
 
         public Task<BaseResponse<MobileRegistration>> UpdateMobileRegistrationUserAsync(string deviceId, int? customerId)

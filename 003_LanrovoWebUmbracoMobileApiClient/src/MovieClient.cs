@@ -1,4 +1,3 @@
-using Lanrovo.Mobile.Common.Utilities;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using System.Collections.Generic;
@@ -46,6 +45,11 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
         public Task<BaseResponse<List<MovieShowTimes>>> NearByTheatersMovieShowtimes(int movieId, System.DateTime showDate, int theaterId)
         {
             return InvokeMethodAsync<List<MovieShowTimes>>(ServiceMethod.GET, $"NearByShowTimesByTheater/{movieId}/{showDate.ToUrlString()}/{theaterId}");
+        }
+
+        public Task<BaseResponse<int>> GetNearestTheaterIdByGeoCoordinates(float lat, float lon)
+        {
+            return InvokeMethodAsync<int>(ServiceMethod.GET, $"GetNearestTheaterIdByGeoCoordinates/{lat}/{lon}/");
         }
 
         public Task<BaseResponse<List<MovieShowTimes>>> NearByShowTimesByZip(int movieId, System.DateTime showDate, string zipCode)

@@ -69,7 +69,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 					OriginalTransactionConfirmationNumber = _storeCredit.OriginalTransactionConfirmationNumber
 				};
 
-				BaseResponse<RefundStoreCreditPostResult> response = await client.RefundStoreCreditToOriginalPayment(request);
+				BaseResponse<RefundStoreCreditPostConfirmation> response = await client.RefundStoreCreditToOriginalPayment(request);
 
 				// A declined refund returns normally with DidRefundFail set. Only thrown
 				// exceptions propagate.

@@ -1,0 +1,8 @@
+namespace Lanrovo.Framework.Enums.Coupon
+{
+    public enum CampaignType
+    {
+        UrlLink,
+        UrlAll
+    }
+}

@@ -1,0 +1,10 @@
+namespace Lanrovo.Framework.Enums.Showtime
+{
+    public enum StatusType
+    {
+        Onsale,
+        Presale,
+        SoldOut,
+        Sold = SoldOut
+    }
+}
