@@ -8,28 +8,8 @@ namespace Lanrovo.Mobile.Forms {
     using System.Xml.Serialization;
     using Autofac;
     using Lanrovo.Framework;
-    using Lanrovo.Mobile.Common.Abstract;
-    using Lanrovo.Mobile.Forms.Common;
-    using Lanrovo.Mobile.Forms.Common.Effects;
-    using Lanrovo.Mobile.Forms.Common.ExtendedContentView;
-    using Lanrovo.Mobile.Forms.Common.ExtendedFlyoutView;
-    using Lanrovo.Mobile.Forms.Common.ExtendedFrame;
-    using Lanrovo.Mobile.Forms.Common.ExtendedOTPCell;
-    using Lanrovo.Mobile.Forms.Common.ExtendedProgressBar;
-    using Lanrovo.Mobile.Forms.Common.ExtendedTabbedPage;
-    using Lanrovo.Mobile.Forms.Common.ExtendedWebView;
-    using Lanrovo.Mobile.Forms.Common.Marker;
-    using Lanrovo.Mobile.Forms.Common.SuggestionLocation;
-    using Lanrovo.Mobile.Forms.Common.TravelToCinema;
-    using Lanrovo.Mobile.Forms.Controls;
     using Lanrovo.Mobile.Forms.Converters;
     using Lanrovo.Mobile.Forms.Services;
-    using Lanrovo.Mobile.Forms.Services.Abstract;
-    using Lanrovo.Mobile.Forms.Services.CachedImage;
-    using Lanrovo.Mobile.Forms.Services.PopupDisplay;
-    using Lanrovo.Mobile.Forms.Services.PopupDisplay.Base;
-    using Lanrovo.Mobile.Forms.Styles;
-    using Lanrovo.Mobile.Forms.Styles.UiModels;
     using Lanrovo.Mobile.Forms.Views;
     using FFImageLoading;
     using Microsoft.Extensions.DependencyInjection;
@@ -191,9 +171,9 @@ namespace Lanrovo.Mobile.Forms {
             vrButtonStyle.Setters.Add(new Setter { Property = Button.FontSizeProperty, Value = 18d });
             resources.Add("vrButtonStyle", vrButtonStyle);
 
-            resources.Add("ErrorLoadingPageContentViewKey", new ControlTemplate(LoadErrorLoadingPageContentViewTemplate));
-            resources.Add("ErrorLoadingViewKey", new ControlTemplate(LoadErrorLoadingViewTemplate));
-            resources.Add("ErrorLoadingInteriorKey", new ControlTemplate(LoadErrorLoadingInteriorTemplate));
+            resources.Add("ErrorLoadingPageContentViewKey", new ControlTemplate(CreateErrorPageContent));
+            resources.Add("ErrorLoadingViewKey", new ControlTemplate(CreateInlineErrorContent));
+            resources.Add("ErrorLoadingInteriorKey", new ControlTemplate(CreateInteriorErrorContent));
 
             resources.Add("RadioButtonConverter", new BoolToRadioButtonImageConverter());
             resources.Add("creditCardToImageConverter", new CreditCardToImageConverter());
@@ -210,7 +190,7 @@ namespace Lanrovo.Mobile.Forms {
             resources.Add("timeLowerFormat", new TimeFormatConverter());
             resources.Add("webEventArgsToUrlStringConverter", new WebEventArgsToUrlStringConverter());
 
-            resources.Add("PlatinumGradientControlTemplate", new ControlTemplate(LoadPlatinumGradientTemplate));
+            resources.Add("PlatinumGradientControlTemplate", new ControlTemplate(CreateGradientBackground));
 
             Resources = resources;
         }

@@ -1,4 +1,3 @@
-using Lanrovo.Mobile.Common.Enums;
 using System;
 
 namespace Lanrovo.Mobile.Forms

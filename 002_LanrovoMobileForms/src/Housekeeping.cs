@@ -8,8 +8,6 @@ using Lanrovo.Mobile.Forms.Services;
 using Shiny;
 using Shiny.Locations;
 using Lanrovo.Mobile.Forms.Extensions;
-using Lanrovo.Mobile.Forms.Models.Account;
-using Lanrovo.Mobile.Forms.Services.Api.Account;
 
 namespace Lanrovo.Mobile.Forms
 {

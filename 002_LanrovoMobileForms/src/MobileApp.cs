@@ -137,7 +137,7 @@ namespace Lanrovo.Mobile.Forms {
         }
 
         public MobileSettings Settings { get; }
-        public Dictionary<MobileGenericMessageKey, Message>? GenericMessages { get; protected set; }
+        public Dictionary<MobileGenericMessageKey, Lanrovo.Web.Umbraco.Mobile.ApiModels.Message>? GenericMessages { get; protected set; }
 
         public event SelectedTheaterChangedHandler? SelectedTheaterChanged;
         public event SelectedDateChangedHandler? SelectedDateChanged;

@@ -1,7 +1,4 @@
 using System.Net.Http;
-using Lanrovo.Mobile.Common.Api.Models;
-using Lanrovo.Mobile.Common.ApiClients;
-using Lanrovo.Mobile.Forms.Services.TalvabexPurchaseService;
 using Shiny;
 using Shiny.Infrastructure;
 using Shiny.Locations;
@@ -10,8 +7,6 @@ using Xamarin.Essentials;
 using Lanrovo.Framework;
 using Lanrovo.Mobile.Forms.Services.Iterable;
 using Lanrovo.Mobile.Forms.Services;
-using Lanrovo.Mobile.Forms.Services.TalvabexPurchaseService.TalvabexCheckoutService;
-using Lanrovo.Mobile.Forms.Services.TalvabexPurchaseService.TalvabexExternalCheckoutService;
 
 namespace Lanrovo.Mobile.Forms
 {

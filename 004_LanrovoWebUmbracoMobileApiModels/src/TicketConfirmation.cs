@@ -1,9 +1,100 @@
 using Lanrovo.Framework.Enums.Showtime;
+using Lanrovo.Web.Umbraco.Mobile.ApiModels.Interfaces;
 using System;
 using System.Collections.Generic;
 
 namespace Lanrovo.Web.Umbraco.Mobile.ApiModels
 {
+    /// <summary>
+    /// Full ticket order confirmation; all lists start empty.
+    /// </summary>
+    public class TicketConfirmation : PurchaseConfirmation, IConfirmationMini
+    {
+        #region Constructors
+
+        public TicketConfirmation()
+        {
+            Showtimes = new List<ConfirmationShowtime>();
+            Coupons = new List<Coupon>();
+            Refunds = new List<RefundConfirmation>();
+            SubscriptionsSavings = new List<SubscriptionsSaving>();
+        }
+
+        #endregion
+
+        #region Properties
+
+        public string OrderNumber { get; set; }
+
+        public BasicTheater Theater { get; set; }
+
+        public List<ConfirmationShowtime> Showtimes { get; set; }
+
+        public List<Coupon> Coupons { get; set; }
+
+        /// <summary>
+        /// Partial refunds applied to this order.
+        /// </summary>
+        public List<RefundConfirmation> Refunds { get; set; }
+
+        public int PennyTransactionId { get; set; }
+
+        /// <summary>
+        /// DateTime.MinValue when the order has no food pickup.
+        /// </summary>
+        public DateTime PickupTime { get; set; }
+
+        public int FulFillmentTypeId { get; set; }
+
+        public decimal OnlineFeeSubTotal { get; set; }
+
+        /// <summary>
+        /// Online fee per ticket.
+        /// </summary>
+        public decimal OnlineFeeListPrice { get; set; }
+
+        public decimal ConcessionsDeliveryFee { get; set; }
+
+        public decimal PremiumUpcharge { get; set; }
+
+        public decimal DiscountDaySavingsAmount { get; set; }
+
+        public string DiscountDaySavingsTitle { get; set; }
+
+        /// <summary>
+        /// Total saved through a membership.
+        /// </summary>
+        public decimal SubscriptionSavings { get; set; }
+
+        public List<SubscriptionsSaving> SubscriptionsSavings { get; set; }
+
+        public string SubscriptionsSavingsHeaderText { get; set; }
+
+        public Message SubscriptionsTierProgressMessage { get; set; }
+
+        public string ConcessionInstructionHeader { get; set; }
+
+        public string ConcessionInstruction { get; set; }
+
+        /// <summary>
+        /// Text at the top of the confirmation; the app fills in a default when it is blank.
+        /// </summary>
+        public string ConfirmationDescription { get; set; }
+
+        public string PaymentDescription { get; set; }
+
+        public Message TheaterSpecificInstructions { get; set; }
+
+        /// <summary>
+        /// True when the order is for a special event; SpecialEvent then holds its texts.
+        /// </summary>
+        public bool IsSpecialEvent { get; set; }
+
+        public SpecialEvent SpecialEvent { get; set; }
+
+        #endregion
+    }
+
     /// <summary>
     /// One showtime on a confirmation with its tickets and concessions; all lists start empty.
     /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Lanrovo.Framework.Enums.MapRenderer;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;

@@ -14,7 +14,7 @@ namespace Lanrovo.Mobile.Forms.CustomElements
         /// <summary>
         /// Gets current caller machine theme
         /// </summary>
-        public Xamarin.Forms.AppTheme CurrentTheme { get; protected set; }
+        public AppTheme CurrentTheme { get; protected set; }
         /// <summary>
         /// Gets a EventHandler to change the cancel button text
         /// </summary>
@@ -26,7 +26,7 @@ namespace Lanrovo.Mobile.Forms.CustomElements
         /// <param name="canGoBack">Current navigator state to go back</param>
         /// <param name="currentTheme">Current theme</param>
         /// <param name="onCanGoBack">EventHandler to change the cancel button text</param>
-        public TalvabexWebNavigatedEventArgs(bool canGoBack, Xamarin.Forms.AppTheme currentTheme, EventHandler onCanGoBack)
+        public TalvabexWebNavigatedEventArgs(bool canGoBack, AppTheme currentTheme, EventHandler onCanGoBack)
         {
             // Values are stored as given; the setters are protected, so only this class or a
             // subclass can change them after construction. The handler may be null, so check it

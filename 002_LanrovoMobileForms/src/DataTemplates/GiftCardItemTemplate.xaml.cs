@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.DataTemplates
 {
-    [XamlFilePath("Views/DataTemplates/GiftCardItemTemplate.xaml")]
     public partial class GiftCardItemTemplate : TalvabexContentView<GiftCardDetailViewModel>
     {
         /// <summary>

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.DataTemplates
 {
-    [XamlFilePath("Views/DataTemplates/LocateSearchTheatersTemplate.xaml")]
     public partial class LocateSearchTheatersTemplate : ViewCell
     {
         public LocateSearchTheatersTemplate()

@@ -3,7 +3,6 @@ namespace Lanrovo.Mobile.Forms.DataTemplates;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-[XamlFilePath("Views/DataTemplates/PrintTypeItemImageTemplate.xaml")]
 public partial class PrintTypeItemImageTemplate : Grid
 {
     public PrintTypeItemImageTemplate()

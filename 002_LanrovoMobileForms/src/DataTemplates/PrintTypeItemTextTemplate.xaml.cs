@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.DataTemplates
 {
-    [XamlFilePath("Views/DataTemplates/PrintTypeItemTextTemplate.xaml")]
     public partial class PrintTypeItemTextTemplate : Grid
     {
         /// <summary>

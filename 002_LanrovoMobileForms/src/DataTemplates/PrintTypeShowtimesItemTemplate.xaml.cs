@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace Lanrovo.Mobile.Forms.DataTemplates
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/DataTemplates/PrintTypeShowtimesItemTemplate.xaml")]
     public partial class PrintTypeShowtimesItemTemplate : ViewCell
     {
         /// <summary>

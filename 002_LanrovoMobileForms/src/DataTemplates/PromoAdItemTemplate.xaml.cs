@@ -1,7 +1,6 @@
 using System;
 
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Mobile.Forms.Helpers;
 
 using Xamarin.Forms;
 using Xamarin.Essentials;

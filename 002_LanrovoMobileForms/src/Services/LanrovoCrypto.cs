@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using Lanrovo.Mobile.Forms.Helpers;
 
 namespace Lanrovo.Mobile.Forms.Services
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Lanrovo.Mobile.Common.Extensions;
 using Lanrovo.Mobile.Common.Interfaces;
 using Newtonsoft.Json;
 

@@ -4,7 +4,6 @@ namespace Lanrovo.Mobile.Forms.Theming {
     using Xamarin.Forms.Internals;
     
     
-    [Xamarin.Forms.Xaml.XamlFilePathAttribute("Theming/DarkTheme.xaml")]
     public partial class DarkTheme : ResourceDictionary {
         
         /// <summary>

@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Theming
 {
-    [XamlFilePath("Theming/LightTheme.xaml")]
     public partial class LightTheme : Xamarin.Forms.ResourceDictionary
     {
         public LightTheme()

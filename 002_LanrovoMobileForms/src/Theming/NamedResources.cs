@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 
-using Lanrovo.Mobile.Forms.Helpers;
 
 namespace Lanrovo.Mobile.Forms.Theming
 {

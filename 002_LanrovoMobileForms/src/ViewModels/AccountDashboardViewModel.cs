@@ -13,7 +13,6 @@ using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Utilities;
-using Lanrovo.Mobile.Forms.ResourcesApp;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Essentials = Xamarin.Essentials;

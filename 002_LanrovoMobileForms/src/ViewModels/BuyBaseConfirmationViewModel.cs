@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Autofac;
 using Lanrovo.Framework.Enums;
-using Lanrovo.Framework.Extensions;
 using Lanrovo.Mobile.Common.Interfaces;
 using Lanrovo.Mobile.Forms.Resources.Strings;
 using Lanrovo.Mobile.Forms.Services;

@@ -6,7 +6,6 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Autofac;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Members;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

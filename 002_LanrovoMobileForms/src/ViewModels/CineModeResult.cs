@@ -1,6 +1,5 @@
 using Autofac;
 using Lanrovo.Mobile.Forms.Services;
-using Lanrovo.Mobile.Forms.Services.Theaters;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 

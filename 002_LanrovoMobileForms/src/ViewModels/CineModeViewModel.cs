@@ -1,4 +1,3 @@
-using Lanrovo.Framework.Enums.Pushwoosh;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

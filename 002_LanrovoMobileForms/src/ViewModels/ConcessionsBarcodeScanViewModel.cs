@@ -7,7 +7,6 @@ using System.Windows.Input;
 using static Lanrovo.Mobile.Forms.ViewModels.TicketConfirmationViewModel;
 using Autofac;
 using Lanrovo.Mobile.Forms.Services;
-using Lanrovo.Mobile.Forms.Idioms;
 using Lanrovo.Mobile.Forms.Extensions;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Input;
 using Autofac;
-using Lanrovo.Domain.Contracts.Services.Customer;
-using Lanrovo.Domain.Models.Customer;
-using Lanrovo.Mobile.Forms.Interfaces;
 using Lanrovo.Mobile.Forms.Views;
-using Lanrovo.Framework.Model;
 using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
 

@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Autofac;
-using Lanrovo.Framework.Exceptions;
-using Lanrovo.Mobile.Forms.Interfaces;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Xamarin.Forms;
 

@@ -1,13 +1,8 @@
 using Autofac;
-using Lanrovo.Domain.Contracts.Services.Customer;
-using Lanrovo.Domain.Models.Customer;
-using Lanrovo.Mobile.Forms.Interfaces;
 using Lanrovo.Mobile.Forms.Views;
-using Lanrovo.Framework.Model;
 using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
-using Lanrovo.Framework.Exceptions;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

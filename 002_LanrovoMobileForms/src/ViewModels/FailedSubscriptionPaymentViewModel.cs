@@ -1,5 +1,4 @@
 using Autofac;
-using Lanrovo.Framework.Configuration;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {

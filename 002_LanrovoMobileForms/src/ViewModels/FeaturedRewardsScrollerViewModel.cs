@@ -1,10 +1,8 @@
 using Autofac;
 using Lanrovo.Framework.Enums.Loyalty;
-using Lanrovo.Framework.Utilities;
 using Lanrovo.Mobile.Common;
 using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Mobile.Forms.Utilities;
-using Lanrovo.Web.Umbraco.Helpers;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using CommunityToolkit.Mvvm.Input;
 using System;

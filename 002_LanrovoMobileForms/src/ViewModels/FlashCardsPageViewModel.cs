@@ -7,7 +7,6 @@ using Xamarin.Forms.Internals;
 using Autofac;
 using Lanrovo.Mobile.Forms.Services;
 using CommunityToolkit.Mvvm.Messaging;
-using Lanrovo.Mobile.Forms.MessageTypes;
 using Lanrovo.Mobile.Forms.Services.Teal;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

@@ -12,7 +12,6 @@ using Autofac;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
 
-using Lanrovo.Mobile.Common.Models;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Mobile.Forms.Messages;
@@ -35,7 +34,7 @@ using Xamarin.Forms;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {
-    public class HomeViewModel : TalvabexViewModel, ITalvabexTabViewModel
+    public partial class HomeViewModel : TalvabexViewModel, ITalvabexTabViewModel
     {
         /// <summary>
         /// This flag is set by every RefreshMessage and cleared only after Refresh has completed a

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Specialized;
 using Autofac;
-using Lanrovo.Mobile.Forms.Analytics;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Utilities;

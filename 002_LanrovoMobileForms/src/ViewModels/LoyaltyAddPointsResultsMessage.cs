@@ -2,7 +2,6 @@ using Autofac;
 using Xamarin.Forms;
 using Lanrovo.Framework.Enums.Loyalty;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
-using Lanrovo.Mobile.Forms.Analytics;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Utilities;
 using Rg.Plugins.Popup.Extensions;

@@ -3,7 +3,6 @@ using Autofac;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Lanrovo.Framework.Enums.Loyalty;
-using Lanrovo.Mobile.Forms.Analytics;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {

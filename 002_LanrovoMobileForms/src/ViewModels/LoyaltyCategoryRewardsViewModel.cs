@@ -3,7 +3,6 @@ using System.Windows.Input;
 using Autofac;
 using Xamarin.Forms;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
-using Lanrovo.Mobile.Forms.Analytics;
 using Lanrovo.Framework.Enums.Loyalty;
 using System.Collections.ObjectModel;
 

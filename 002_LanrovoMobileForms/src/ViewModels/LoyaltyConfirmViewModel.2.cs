@@ -1,6 +1,5 @@
 using Autofac;
 using Lanrovo.Mobile.Common;
-using Lanrovo.Web.Umbraco.Mobile.ApiClients.Loyalty;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using System.Runtime.CompilerServices;
 

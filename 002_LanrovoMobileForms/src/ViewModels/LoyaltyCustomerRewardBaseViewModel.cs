@@ -1,6 +1,5 @@
 using Autofac;
 using Lanrovo.Framework.Enums.Loyalty;
-using Lanrovo.Mobile.Forms.Pages;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Rg.Plugins.Popup.Extensions;

@@ -15,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
-using Lanrovo.Mobile.Forms.Services.Translate;
 using Lanrovo.Mobile.Forms.Services.Teal;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

@@ -40,10 +40,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         #endregion
 
         #region Properties
-        public string SVGEmailImageSource => App.Current.SelectedTheme == Framework.XPO.GlobalSetup.Theme.Light ? 
+        public string SVGEmailImageSource => App.Current.SelectedTheme == AppTheme.Light ? 
             "resource://Lanrovo.Mobile.Forms.Images.email-1.svg?assembly=Lanrovo.Mobile.Forms" : 
             "resource://Lanrovo.Mobile.Forms.Images.email-2.svg?assembly=Lanrovo.Mobile.Forms";
-        public string SVGSMSImageSource => App.Current.SelectedTheme == Framework.XPO.GlobalSetup.Theme.Light ? 
+        public string SVGSMSImageSource => App.Current.SelectedTheme == AppTheme.Light ? 
             "resource://Lanrovo.Mobile.Forms.Images.phone-1.svg?assembly=Lanrovo.Mobile.Forms" :
             "resource://Lanrovo.Mobile.Forms.Images.phone-2.svg?assembly=Lanrovo.Mobile.Forms";
 

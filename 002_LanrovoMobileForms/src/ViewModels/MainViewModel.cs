@@ -34,7 +34,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             await base.Initialize();
 
             // Launch-time side effects run only in Deploy mode.
-            if (MobileApp.Instance.Mode == ExecutionMode.Deploy)
+            if (MobileApp.Instance.Mode == MobileAppMode.Online)
             {
                 Settings.FirstLaunch = false;
 

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Linq;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Utilities;
-using AppCenterConstants = Lanrovo.Mobile.Forms.Services.AppCenterConstants;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {

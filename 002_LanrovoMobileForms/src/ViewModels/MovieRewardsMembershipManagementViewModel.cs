@@ -4,7 +4,6 @@ using Lanrovo.Framework.Enums.Subscriptions;
 using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Http.Exceptions;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

@@ -1,8 +1,4 @@
 using Autofac;
-using Lanrovo.Mobile.Forms.Common.Settings;
-using Lanrovo.Mobile.Forms.Common.Services;
-using Lanrovo.Mobile.Forms.Compatibility.Services;
-using Lanrovo.Mobile.Forms.Controls;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;

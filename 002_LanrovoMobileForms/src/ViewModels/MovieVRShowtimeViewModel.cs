@@ -6,15 +6,8 @@ using Newtonsoft.Json;
 
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Mobile.Forms.Services;
-using Lanrovo.Mobile.Forms.Assets.Localization;
 using Attribute = Lanrovo.Web.Umbraco.Mobile.ApiModels.Attribute;
-using static Lanrovo.Mobile.Forms.ResponseMessages;
-using Lanrovo.Mobile.Forms.Pages;
-using Lanrovo.Mobile.Forms.Colors;
 using System.Threading.Tasks;
-using Lanrovo.Mobile.Forms.Theme;
-using Lanrovo.Mobile.Forms.HelperClasses;
-using Lanrovo.Mobile.Forms.Controls;
 using Autofac;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

@@ -8,7 +8,6 @@ using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Extensions;
-using Lanrovo.Mobile.Forms.Validators;
 using Lanrovo.Mobile.Forms.Views;
 using System.Windows;
 using Autofac;

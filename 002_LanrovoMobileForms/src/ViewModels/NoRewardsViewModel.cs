@@ -1,5 +1,4 @@
 using Autofac;
-using Lanrovo.Framework.Interfaces;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {

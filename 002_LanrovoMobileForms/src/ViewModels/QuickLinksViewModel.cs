@@ -1,9 +1,7 @@
 using Autofac;
 using CommunityToolkit.Mvvm.Input;
 using Lanrovo.Framework;
-using Lanrovo.Mobile.Common.Services;
 using Lanrovo.Framework.Enums.Loyalty;
-using Lanrovo.Framework.Interfaces;
 using System;
 using System.Threading.Tasks;
 

@@ -1,6 +1,5 @@
 using Autofac;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
-using Lanrovo.Framework.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

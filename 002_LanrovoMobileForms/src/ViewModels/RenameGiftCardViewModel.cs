@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Validation;
-using Lanrovo.Mobile.Forms.ViewModels.Base;
 using Lanrovo.Mobile.Forms.Views;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;

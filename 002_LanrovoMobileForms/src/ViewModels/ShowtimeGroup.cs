@@ -1,4 +1,3 @@
-using Lanrovo.Framework.Extensions;
 using System.Collections.Generic;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

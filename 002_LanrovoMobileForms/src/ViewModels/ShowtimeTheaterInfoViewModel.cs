@@ -2,7 +2,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Lanrovo.Mobile.Forms.Extensions;
-using Lanrovo.Mobile.Forms.Pages.Movie;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;

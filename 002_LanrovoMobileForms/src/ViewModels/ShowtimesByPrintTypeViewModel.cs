@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Autofac;
 using Lanrovo.Mobile.Forms;
-using Lanrovo.Mobile.Forms.Pages.Movie;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,8 +1,6 @@
 using Autofac;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Messages;
-using Lanrovo.Mobile.Forms.Pages;
-using Lanrovo.Mobile.Forms.Resources;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Validation;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;

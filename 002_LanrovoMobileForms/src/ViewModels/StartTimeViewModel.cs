@@ -7,7 +7,6 @@ using System.Windows.Input;
 using Autofac;
 using Lanrovo.Framework.Enums;
 using Lanrovo.Mobile.Forms.Extensions;
-using Lanrovo.Mobile.Forms.Pages.Movie;
 using Lanrovo.Mobile.Forms.Services.Teal;
 using Xamarin.Forms;
 

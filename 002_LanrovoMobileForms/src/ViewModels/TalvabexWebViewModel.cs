@@ -1,6 +1,5 @@
 using Autofac;
 using Lanrovo.Mobile.Forms.CustomElements;
-using Lanrovo.Mobile.Forms.Interfaces;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using System;
 using System.Collections.Generic;

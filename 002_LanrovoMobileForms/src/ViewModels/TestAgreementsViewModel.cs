@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Lanrovo.Mobile.Forms.OrderProcessConcession.TenderPayment.Validation;
 using Lanrovo.Mobile.Forms.Validation;
 using Xamarin.Forms;
 

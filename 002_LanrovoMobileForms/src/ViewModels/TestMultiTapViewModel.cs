@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using System.Windows.Input;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
-using Lanrovo.Web.Umbraco.Mobile.ApiClients.ApiModels.ResponseModels;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 
 namespace Lanrovo.Mobile.Forms.ViewModels

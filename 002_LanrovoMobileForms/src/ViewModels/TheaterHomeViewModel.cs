@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Lanrovo.Mobile.Commands;
-using Lanrovo.Mobile.Enums;
 using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;

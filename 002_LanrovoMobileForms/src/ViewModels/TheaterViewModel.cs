@@ -8,7 +8,6 @@ using Autofac;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Mobile.Forms.Services;
 using FFImageLoading;
-using Lanrovo.Mobile.Forms.Resources;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {

@@ -8,15 +8,12 @@ using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Utilities;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Requests;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Responses;
 using Plugin.Calendars.Abstractions;
 using Rg.Plugins.Popup.Pages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Lanrovo.Mobile.Common.Dependencies;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Services.Teal;
 using Lanrovo.Mobile.Forms.Utilities;
-using Lanrovo.Mobile.Forms.ViewModels.Helper;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using CommunityToolkit.Mvvm.ComponentModel;

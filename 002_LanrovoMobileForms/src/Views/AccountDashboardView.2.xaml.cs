@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Lanrovo.Framework;
 using Lanrovo.Mobile.Forms.CustomElements;
-using MobileApp.Common.Services.SessionManagement.Events;
 using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;

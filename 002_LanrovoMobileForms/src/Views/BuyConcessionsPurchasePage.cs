@@ -2,8 +2,6 @@ using System;
 using Xamarin.Forms;
 
 using Lanrovo.Mobile.Forms.CustomElements;
-using Lanrovo.Mobile.Forms.Navigation;
-using Lanrovo.Mobile.Forms.Resources.Styles;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.ViewModels;
 

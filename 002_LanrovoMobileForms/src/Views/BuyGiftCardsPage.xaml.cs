@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Movies;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

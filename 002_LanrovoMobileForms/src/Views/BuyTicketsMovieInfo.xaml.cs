@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.CustomElements;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Models;
 using Xamarin.Forms;
 
 namespace Lanrovo.Mobile.Forms.Views

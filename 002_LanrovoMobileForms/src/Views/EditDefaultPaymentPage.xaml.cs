@@ -1,7 +1,6 @@
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Mobile.Forms.ViewModels.Common;
 using Xamarin.Forms;
-using Lanrovo.Mobile.Forms.Cache;
 using Lanrovo.Mobile.Forms.Extensions;
 using System;
 using Xamarin.Forms.PancakeView;

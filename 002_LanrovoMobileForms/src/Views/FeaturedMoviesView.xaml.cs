@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Mobile.Forms.TransitionModels;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Mobile.Forms.DataTemplates;
 using System;

@@ -81,7 +81,7 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             ScrollView.ScrollToAsync(0, 0, true);
         }
-        private void Instance_NotificationCountsChanged(object sender, Web.Umbraco.Mobile.ApiModels.NotificationCounts e)
+        private void Instance_NotificationCountsChanged(object sender, NotificationCounts e)
         {
             // The event may fire off the UI thread, so the toolbar image is set on the main
             // thread. Null counts pass false, the same as zero unviewed.

@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.DataTemplates;
-using Lanrovo.Mobile.Forms.DataTemplates.Containers;
 using Lanrovo.Mobile.Forms.Views;
 using Lanrovo.Mobile.Forms.Views.Common;
 

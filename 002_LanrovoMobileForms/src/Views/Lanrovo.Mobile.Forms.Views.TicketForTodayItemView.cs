@@ -9,7 +9,6 @@ using CommunityToolkit.Mvvm.Input;
 using Lanrovo.Mobile.Common;
 using Lanrovo.Mobile.Forms.CustomElements;
 using Lanrovo.Mobile.Forms.Extensions;
-using Lanrovo.Mobile.Forms.Renderers;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 
@@ -36,7 +35,7 @@ namespace Lanrovo.Mobile.Forms.Views
 
             // The border is applied only under the light theme, and again on every binding context
             // change.
-            if (App.Current.SelectedTheme == TALVABEXTheme.Light)
+            if (App.Current.SelectedTheme == AppTheme.Light)
             {
                 ApplyBorderToCircleImage();
             }

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/Loyalty/LoyaltyCategoryRewardsView.xaml")]
     public partial class LoyaltyCategoryRewardsView : TalvabexContentView<LoyaltyCategoryRewardsViewModel>
     {
         private LoyaltyCategoryRewardsViewModel _saveViewModel;

@@ -7,7 +7,6 @@ using Lanrovo.Mobile.Forms.CustomElements;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-  [XamlFilePath("Views/Loyalty/LoyaltyRewardsPage.xaml")]
   public partial class LoyaltyRewardsPage : TalvabexContentPage<LoyaltyRewardsViewModel>
   {
     public LoyaltyRewardsPage()
@@ -48,7 +47,7 @@ namespace Lanrovo.Mobile.Forms.Views
     }
   }
   
-  public class LoyaltyRewardsTemplateSelector : DataTemplates.ViewDataTemplateSelector
+  public class LoyaltyRewardsTemplateSelector : Forms.DataTemplates.ViewDataTemplateSelector
   {
     public LoyaltyRewardsTemplateSelector()
     {

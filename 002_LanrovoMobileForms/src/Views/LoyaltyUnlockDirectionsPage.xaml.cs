@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace Lanrovo.Mobile.Forms.Views
 {
-	[XamlFilePath("Views/Loyalty/LoyaltyUnlockDirectionsPage.xaml")]
 	public partial class LoyaltyUnlockDirectionsPage : TalvabexContentPage<ViewModels.LoyaltyUnlockDirectionsViewModel>
 	{
 

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/SignIn/MFAConfirmationPage.xaml")]
     public partial class MFAConfirmationPage : TalvabexContentPage<ViewModels.MFAConfirmationViewModel>
     {
         public MFAConfirmationPage()

@@ -395,7 +395,7 @@ namespace Lanrovo.Mobile.Forms.Views
             }
 
             // In normal mode, the signed-out rewards page is rebuilt rather than only restyled.
-            if (MobileApp.Instance.Mode == MobileAppMode.Normal && !Account.Instance.IsLoggedIn)
+            if (MobileApp.Instance.Mode == MobileAppMode.Online && !Account.Instance.IsLoggedIn)
             {
                 SetTabPage(MainPageTab.Rewards, CreateRewardsRoot());
             }

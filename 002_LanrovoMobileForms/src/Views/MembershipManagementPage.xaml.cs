@@ -1,6 +1,5 @@
 using Lanrovo.Framework;
 using Lanrovo.Mobile.Forms.CustomElements;
-using Lanrovo.Mobile.Forms.Helpers;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;

@@ -5,6 +5,14 @@ namespace Lanrovo.Mobile.Forms.Views
 {
     public partial class MorePage : TalvabexContentPage<MoreViewModel>, ITalvabexScrollableView
     {
+        StackLayout SignInLayout, RegisterLayout, SignOutLayout, GuestServicesLayout;
+        Label GuestServicesLabel;
+        Image GuestServicesExpandIcon;
+        ScrollView ScrollView;
+
+        // The page has no XAML: its layout is built in code.
+        void InitializeComponent() => InitializeRuntimeComponent();
+
         /// <summary>
         /// Builds the menu top to bottom. The order children are added is the order rows appear,
         /// because the outer StackLayout stacks vertically by default.
@@ -95,6 +103,9 @@ namespace Lanrovo.Mobile.Forms.Views
             {
                 row.SetBinding(IsVisibleProperty, visiblePath);
             }
+
+            // The caption comes from the command's name: ShowYourRewardsCommand reads "Your Rewards".
+            row.Children.Add(new Label { Text = System.Text.RegularExpressions.Regex.Replace(commandPath.Replace("Command", "").Replace("Show", ""), "\\B([A-Z])", " $1") });
 
             var tap = new TapGestureRecognizer();
             tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath);

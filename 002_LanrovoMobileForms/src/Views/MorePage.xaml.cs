@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Common;
-using Lanrovo.Mobile.Common.APIs;
 using Lanrovo.Mobile.Forms.ViewModels;
 using System;
 using System.Net.Http;

@@ -7,7 +7,6 @@ using FFImageLoading.Transformations;
 using Lanrovo.Mobile.Forms.CustomElements;
 using Lanrovo.Mobile.Forms.Effects;
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Mobile.Common.Helpers;
 
 namespace Lanrovo.Mobile.Forms.Views
 {

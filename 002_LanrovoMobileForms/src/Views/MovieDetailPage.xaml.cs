@@ -2,11 +2,11 @@ using System;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Mobile.Forms.CustomElements;
 using Lanrovo.Mobile.Forms.Utilities;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.Models;
 
 namespace Lanrovo.Mobile.Forms.Views
 {

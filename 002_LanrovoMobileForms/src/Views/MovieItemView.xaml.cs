@@ -1,4 +1,3 @@
-using Lanrovo.Mobile.Models;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/MovieRewards/MovieRewardsHistoryPage.xaml")]
     public partial class MovieRewardsHistoryPage : TalvabexContentPage<MovieRewardsHistoryViewModel>
     {
         public MovieRewardsHistoryPage()

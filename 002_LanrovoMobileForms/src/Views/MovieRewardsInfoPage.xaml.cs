@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Lanrovo.Mobile.Forms.Views;
-using Lanrovo.Mobile.Forms.ControlsUtilities;
 using Lanrovo.Mobile.Forms.ViewModels;
 
 

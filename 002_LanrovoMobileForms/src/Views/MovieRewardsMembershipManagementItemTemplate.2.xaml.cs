@@ -1,6 +1,3 @@
-using Lanrovo.Mobile.ApiModels.MovieRewards.UserMovieRewardsMembership;
-using Lanrovo.Mobile.Forms.Helpers;
-using Lanrovo.Mobile.Forms.ViewModels.MovieRewards;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 
-using Lanrovo.Framework.DependencyInjection;
 
-using Lanrovo.Mobile.Forms.Helpers;
 using Lanrovo.Mobile.Forms.ViewModels;
 
 namespace Lanrovo.Mobile.Forms.Views

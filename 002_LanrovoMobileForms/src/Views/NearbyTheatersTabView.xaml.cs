@@ -5,7 +5,6 @@ namespace Lanrovo.Mobile.Forms.Views
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("Views/Theater/NearbyTheatersTabView.xaml")]
     public partial class NearbyTheatersTabView : TalvabexContentView<NearbyTheatersViewModel>, ITalvabexScrollableView
     {
         public NearbyTheatersTabView()

@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.Extensions;
-using Lanrovo.Mobile.Forms.UI;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

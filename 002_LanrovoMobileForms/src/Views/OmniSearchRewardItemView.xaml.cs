@@ -5,7 +5,6 @@ using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Mobile.Forms.Helpers;
 using Lanrovo.Mobile.Forms.CustomElements;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 

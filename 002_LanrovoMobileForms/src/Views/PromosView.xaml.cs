@@ -9,7 +9,6 @@ namespace Lanrovo.Mobile.Forms.Views
 	/// <summary>
 	/// Promotions list view
 	/// </summary>
-	[XamlFilePath("Views/PromosView.xaml")]
 	public partial class PromosView : TalvabexContentView<PromosViewModel>
 	{
 		/// <summary>

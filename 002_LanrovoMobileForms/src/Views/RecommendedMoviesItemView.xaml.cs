@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Mobile.Forms.Views.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.Models;
-using Lanrovo.Mobile.Forms.Resources;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xamarin.Forms;
 

@@ -1,8 +1,6 @@
 namespace Lanrovo.Mobile.Forms.Views
 {
-    using Lanrovo.Mobile.Common.Util.Extensions;
     using Lanrovo.Mobile.Forms.Effects;
-    using Lanrovo.Mobile.Forms.Util;
     using Lanrovo.Mobile.Forms.ViewModels;
     using Lanrovo.Web.Umbraco.Mobile.ApiModels;
     using Rg.Plugins.Popup.Services;

@@ -1,5 +1,4 @@
 using Lanrovo.Mobile.Forms.Converters;
-using Lanrovo.Mobile.Forms.Controls;
 using Lanrovo.Mobile.Forms.Effects;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;

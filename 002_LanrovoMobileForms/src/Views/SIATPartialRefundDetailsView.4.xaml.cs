@@ -1,5 +1,3 @@
-using Lanrovo.Mobile.Forms.Contracts;
-using Lanrovo.Mobile.Forms.StatefulViews;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xamarin.Forms;
 

@@ -1,7 +1,4 @@
 using Lanrovo.Framework;
-using Lanrovo.Mobile.Common.MessageBus.Messages.Base;
-using Lanrovo.Mobile.Forms.ViewModels.Concessions;
-using Lanrovo.Mobile.Forms.Views.Base;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;

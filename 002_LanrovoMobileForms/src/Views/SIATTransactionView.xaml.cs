@@ -6,7 +6,6 @@ using Lanrovo.Mobile.Forms.Extensions;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/Concessions/SIATTransactionView.xaml")]
     public partial class SIATTransactionView : TalvabexContentView<SIATTransactionViewModel>
     {
         public SIATTransactionView()

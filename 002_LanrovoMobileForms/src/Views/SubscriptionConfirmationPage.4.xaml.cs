@@ -1,5 +1,4 @@
 using System;
-using Lanrovo.Mobile.Forms.Services.UI;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Tealium.Common.Models;
 using Xamarin.Forms;

@@ -3,12 +3,9 @@ using Lanrovo.Mobile.Forms.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Lanrovo.Framework.RatingMgr;
-using Lanrovo.Framework.Services;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/Test/TestRatingMgrPage.xaml")]
     public partial class TestRatingMgrPage : TalvabexContentPage<TestRatingMgrViewModel>
     {
         /// <summary>

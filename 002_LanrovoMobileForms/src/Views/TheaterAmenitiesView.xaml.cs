@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-	[XamlFilePath ("Views/Theater/TheaterAmenitiesView.xaml")]
 	public partial class TheaterAmenitiesView : TalvabexContentView<TheaterAmenitiesViewModel>
 	{
 		/// <summary>

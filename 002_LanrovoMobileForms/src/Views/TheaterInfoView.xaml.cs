@@ -11,7 +11,7 @@ using Lanrovo.Mobile.Forms.ViewModels;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile, DesignTimeVisible = false)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TheaterInfoView : TalvabexContentView<TheaterInfoViewModel>
     {
         Map _theatersMap;

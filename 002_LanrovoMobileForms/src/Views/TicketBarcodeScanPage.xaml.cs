@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/Common/TicketBarcodeScanPage.xaml")]
     public partial class TicketBarcodeScanPage : TalvabexContentPage<TicketBarcodeScanViewModel>
     {
         public TicketBarcodeScanPage(IDeviceBrightnessService deviceBrightnessService) : base(deviceBrightnessService)

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Mobile.Forms.ViewModels;
 using CommunityToolkit.Mvvm.Input;
-using Lanrovo.Mobile.Common.Helpers;
 
 namespace Lanrovo.Mobile.Forms.Views
 {

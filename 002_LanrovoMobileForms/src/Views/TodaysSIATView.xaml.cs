@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/Concessions/TodaysSIATView.xaml")]
     public partial class TodaysSIATView : ContentView
     {
         ConcessionConfirmationMiniViewModel ViewModel;

@@ -4,9 +4,7 @@ using MagicGradients;
 using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Mobile.Forms.CustomElements;
 using Lanrovo.Mobile.Forms.ViewModels;
-using Lanrovo.Mobile.Forms.Helpers;
 using Autofac;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels.LoyaltyCustomer.Response;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

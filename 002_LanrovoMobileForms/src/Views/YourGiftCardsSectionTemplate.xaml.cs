@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 
-using Lanrovo.Mobile.Forms.Globalization;
 using Lanrovo.Mobile.Forms.ViewModels;
 
 namespace Lanrovo.Mobile.Forms.Views

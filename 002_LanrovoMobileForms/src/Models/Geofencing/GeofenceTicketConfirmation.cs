@@ -1,5 +1,4 @@
 using System;
-using Lanrovo.Framework.Utilities;
 using Lanrovo.Mobile.Forms.Utilities;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 

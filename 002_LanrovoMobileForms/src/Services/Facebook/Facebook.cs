@@ -1,4 +1,3 @@
-using Lanrovo.Framework.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

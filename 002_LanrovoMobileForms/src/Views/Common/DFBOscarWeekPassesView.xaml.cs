@@ -19,7 +19,7 @@ namespace Lanrovo.Mobile.Forms.Views.Common
 
             // Only the standard theme borders the poster. Other themes leave the transformation as
             // declared.
-            if (App.Current.SelectedTheme == Enums.ThemeVariant.Standard)
+            if (App.Current.SelectedTheme == AppTheme.Light)
             {
                 ApplyBorderToCircleImage();
             }

@@ -1,0 +1,318 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Autofac;
+using CommunityToolkit.Mvvm.ComponentModel;
+using Lanrovo.Mobile.Common;
+using Lanrovo.Mobile.Forms.Services;
+using Lanrovo.Mobile.Forms.Services.Teal;
+using Lanrovo.Mobile.Forms.Views;
+using Lanrovo.Web.Umbraco.Mobile.ApiClients;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace Lanrovo.Mobile.Forms.ViewModels
+{
+    /// <summary>
+    /// Base of every view model: state the pages bind to (busy, title, the try-again panel), the
+    /// command helpers, alerts and progress, error handling, and navigation over
+    /// ITalvabexNavigationService.
+    /// </summary>
+    public abstract class TalvabexViewModel : ObservableObject, ITalvabexViewModel
+    {
+        private static readonly HashSet<object> RunningCommandScopes = new HashSet<object>();
+        private static readonly object GlobalCommandScope = new object();
+
+        private string _title;
+        private bool _isBusy;
+        private bool _isInitialized;
+        private bool _isPullRefreshing;
+        private bool _isVisible = true;
+        private bool _showTryAgain;
+        private ICommand _tryAgainCommand;
+        private string _tryAgainHeaderText = "Unable to Connect";
+        private string _tryAgainHelpText = "Make sure you have a valid connection and tap Try Again.";
+
+        protected TalvabexViewModel(ILifetimeScope scope)
+        {
+            Scope = scope;
+            Tracer = scope.Resolve<ITalvabexTracer>();
+            NavigationService = scope.Resolve<ITalvabexNavigationService>();
+        }
+
+        public ILifetimeScope Scope { get; }
+        public ITalvabexTracer Tracer { get; }
+        public ITalvabexNavigationService NavigationService { get; }
+        public IMobileAnalytics Analytics => MobileApp.Instance.MobileAnalytics;
+        public IFirebasePerformance Performance => MobileApp.Instance.FirebasePerformance;
+
+        #region State
+        public string Title { get => _title; set => SetProperty(ref _title, value); }
+        public bool IsBusy { get => _isBusy; set => SetProperty(ref _isBusy, value); }
+        public bool IsInitialized { get => _isInitialized; set => SetProperty(ref _isInitialized, value); }
+        public bool IsPullRefreshing { get => _isPullRefreshing; set => SetProperty(ref _isPullRefreshing, value); }
+        public bool IsVisible { get => _isVisible; set => SetProperty(ref _isVisible, value); }
+        public bool ShowTryAgain { get => _showTryAgain; set => SetProperty(ref _showTryAgain, value); }
+        public ICommand TryAgainCommand { get => _tryAgainCommand; set => SetProperty(ref _tryAgainCommand, value); }
+        public string TryAgainHeaderText { get => _tryAgainHeaderText; set => SetProperty(ref _tryAgainHeaderText, value); }
+        public string TryAgainHelpText { get => _tryAgainHelpText; set => SetProperty(ref _tryAgainHelpText, value); }
+
+        public bool InModalNavigation { get; set; }
+        public bool ModalNavigationExists => NavigationService.ModalNavigationExists;
+
+        /// <summary>
+        /// The page that sent the customer to sign in, and what it needs to open again.
+        /// </summary>
+        public MustBeLoggedInPages RequestedBy { get; set; }
+        public Dictionary<string, string> RequestedByParameters { get; set; }
+
+        /// <summary>
+        /// When set, Initialize tracks the page view.
+        /// </summary>
+        public bool AutoTrackTealiumPageView { get; set; }
+        public string InAppMessagePageName { get; set; }
+        #endregion
+
+        #region Life cycle
+        public virtual Task Initialize()
+        {
+            IsInitialized = true;
+            if (AutoTrackTealiumPageView)
+            {
+                TrackTealiumPageEvents();
+            }
+            return Task.CompletedTask;
+        }
+
+        public virtual void Stop()
+        {
+        }
+
+        public virtual void OnAppearing()
+        {
+        }
+
+        public void RaisePropertyChanged(string propertyName) => OnPropertyChanged(propertyName);
+
+        public void RaiseAllPropertiesChanged() => OnPropertyChanged(string.Empty);
+        #endregion
+
+        #region Tracking
+        public virtual void TrackTealiumPageEvents(Dictionary<string, object> extraData = null)
+        {
+            TealiumService.TrackViewEventByType(GetType(), extraData);
+        }
+
+        public void TrackNavigationClick(string screen, string subScreen = null, string detail = null)
+        {
+            var path = string.Join(" > ", new[] { screen, subScreen, detail }.Where(p => !string.IsNullOrEmpty(p)));
+            Analytics?.MeasureEvent(AnalyticsEventIds.NavigationClick, new Dictionary<string, string> { { "path", path } });
+        }
+        #endregion
+
+        #region Errors
+        /// <summary>
+        /// A request that could not reach the service goes to HandleNoConnectivity, any other
+        /// error to HandleGenericError. Inline errors show the try-again panel; the others an
+        /// alert with the texts the handlers set, closing the page when asked.
+        /// </summary>
+        public virtual void HandleException(Exception exception, string alertTitle = null, bool shouldClose = false, HandleExceptionType handleExceptionType = HandleExceptionType.ShowAlert)
+        {
+            IsBusy = false;
+            IsPullRefreshing = false;
+            DismissProgress();
+
+            if (exception is RestServiceInvocationException)
+            {
+                HandleNoConnectivity(alertTitle);
+            }
+            else
+            {
+                HandleGenericError(exception, alertTitle, shouldClose, handleExceptionType);
+            }
+
+            if (handleExceptionType == HandleExceptionType.InLineError)
+            {
+                ShowTryAgain = true;
+                return;
+            }
+
+            ShowAlert(alertTitle ?? TryAgainHeaderText, TryAgainHelpText, "OK", shouldClose ? () => Close() : (Action)null);
+        }
+
+        protected virtual void HandleNoConnectivity(string alertTitle)
+        {
+            TryAgainHeaderText = "No Internet Connection";
+            TryAgainHelpText = "You appear to be offline. Please check your network connection and try again.";
+        }
+
+        protected virtual void HandleGenericError(Exception exception, string alertTitle, bool shouldClose, HandleExceptionType handleExceptionType = HandleExceptionType.ShowAlert)
+        {
+            MobileApp.Instance.LogException(exception);
+            TryAgainHeaderText = "Unable to Connect";
+            TryAgainHelpText = exception is RestResourceConflict conflict
+                ? conflict.FriendlyMessage.Trim()
+                : "Something went wrong. Please try again later.";
+        }
+
+        private (Exception Exception, string Title, string Message) _viewModelException;
+
+        /// <summary>
+        /// Keeps the last error of the form and logs it; a null exception clears it.
+        /// </summary>
+        public void SetViewModelException(Exception exception, string title, string message)
+        {
+            _viewModelException = (exception, title, message);
+            if (exception != null)
+            {
+                MobileApp.Instance.LogException(exception);
+            }
+        }
+        #endregion
+
+        #region Alerts and progress
+        private static Page AlertPage => App.Current.MainPage == null ? null : App.Current.NavigationService.ActivePage ?? App.Current.MainPage;
+
+        public void ShowAlert(string title, string message, string buttonConfirmText = "OK", Action action = null)
+        {
+            MainThread.BeginInvokeOnMainThread(async () =>
+            {
+                await AlertPage.DisplayAlert(title, message, buttonConfirmText);
+                action?.Invoke();
+            });
+        }
+
+        public void ShowConfirmationAlert(string title, string message, string okText, string cancelText, Action okAction)
+        {
+            MainThread.BeginInvokeOnMainThread(async () =>
+            {
+                if (await AlertPage.DisplayAlert(title, message, okText, cancelText))
+                {
+                    okAction?.Invoke();
+                }
+            });
+        }
+
+        public void ShowProgress() => Scope.ResolveOptional<IProgressIndicator>()?.Show();
+
+        public void ShowProgress(string message) => Scope.ResolveOptional<IProgressIndicator>()?.Show(message);
+
+        public void DismissProgress() => Scope.ResolveOptional<IProgressIndicator>()?.Dismiss();
+
+        public void ShowToast(string message) => Scope.ResolveOptional<IProgressIndicator>()?.ShowToast(message);
+
+        public void ShowPopToast(string message, int timeout)
+        {
+            MainThread.BeginInvokeOnMainThread(async () => await PopupNavigation.Instance.PushAsync(new TopToastPopupPage(message, timeout)));
+        }
+        #endregion
+
+        #region Commands
+        /// <summary>
+        /// A command started by the customer is ignored while another one of its scope runs, so a
+        /// double tap does not run it twice. With waitProgress the progress indicator shows while
+        /// it runs. Errors go to HandleException.
+        /// </summary>
+        protected Command SetupAsyncCommand(Func<Task> execute, bool waitProgress = false, bool isUserInitiated = true, CommandCoordinatorScope commandCoordinatorScope = CommandCoordinatorScope.Global)
+        {
+            return new Command(async () => await RunCommand(execute, waitProgress, isUserInitiated, commandCoordinatorScope));
+        }
+
+        protected Command<T> SetupAsyncCommand<T>(Func<T, Task> execute, bool waitProgress = false, bool isUserInitiated = true, CommandCoordinatorScope commandCoordinatorScope = CommandCoordinatorScope.Global)
+        {
+            return new Command<T>(async parameter => await RunCommand(() => execute(parameter), waitProgress, isUserInitiated, commandCoordinatorScope));
+        }
+
+        protected Command SetupCommand(Action execute, bool isUserInitiated = true, CommandCoordinatorScope commandCoordinatorScope = CommandCoordinatorScope.Global)
+        {
+            return new Command(async () => await RunCommand(() => { execute(); return Task.CompletedTask; }, false, isUserInitiated, commandCoordinatorScope));
+        }
+
+        protected Command<T> SetupCommand<T>(Action<T> execute, bool isUserInitiated = true, CommandCoordinatorScope commandCoordinatorScope = CommandCoordinatorScope.Global)
+        {
+            return new Command<T>(async parameter => await RunCommand(() => { execute(parameter); return Task.CompletedTask; }, false, isUserInitiated, commandCoordinatorScope));
+        }
+
+        private async Task RunCommand(Func<Task> execute, bool waitProgress, bool isUserInitiated, CommandCoordinatorScope commandCoordinatorScope)
+        {
+            var scope = commandCoordinatorScope == CommandCoordinatorScope.Global ? GlobalCommandScope : this;
+            if (isUserInitiated)
+            {
+                lock (RunningCommandScopes)
+                {
+                    if (!RunningCommandScopes.Add(scope))
+                        return;
+                }
+            }
+
+            try
+            {
+                if (waitProgress)
+                    ShowProgress();
+                await execute();
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex);
+            }
+            finally
+            {
+                if (waitProgress)
+                    DismissProgress();
+                if (isUserInitiated)
+                {
+                    lock (RunningCommandScopes)
+                        RunningCommandScopes.Remove(scope);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Lets the collection be changed off the main thread while a list shows it.
+        /// </summary>
+        protected void MakeThreadSafe(IEnumerable collection)
+        {
+            BindingBase.EnableCollectionSynchronization(collection, new object(), (items, context, access, writeAccess) =>
+            {
+                lock (context)
+                    access();
+            });
+        }
+        #endregion
+
+        #region Navigation
+        public Task Navigate<TViewModel>(bool animated = true) where TViewModel : class, ITalvabexViewModel
+            => NavigationService.Navigate<TViewModel>(animated);
+
+        public Task Navigate<TViewModel, TParameter>(TParameter parameter, bool animated = true) where TViewModel : class, ITalvabexViewModel<TParameter>
+            => NavigationService.Navigate<TViewModel, TParameter>(parameter, animated);
+
+        public Task Navigate(string unifiedUrl) => NavigationService.Navigate(unifiedUrl);
+
+        public Task NavigateModal<TViewModel>(bool allowClose = true) where TViewModel : class, ITalvabexViewModel
+            => NavigationService.NavigateModal<TViewModel>(allowClose);
+
+        public Task NavigateModal<TViewModel, TParameter>(TParameter parameter, bool allowClose = true) where TViewModel : class, ITalvabexViewModel<TParameter>
+            => NavigationService.NavigateModal<TViewModel, TParameter>(parameter, allowClose);
+
+        /// <summary>
+        /// openMenu wraps the page in a navigation page, as the main page needs.
+        /// </summary>
+        public Task SetMainPage<TViewModel>(bool openMenu = true) where TViewModel : class, ITalvabexViewModel
+            => NavigationService.SetMainPage<TViewModel>(openMenu);
+
+        public Task SetMainPage<TViewModel, TParameter>(TParameter parameter, bool openMenu = true) where TViewModel : class, ITalvabexViewModel<TParameter>
+            => NavigationService.SetMainPage<TViewModel, TParameter>(parameter, openMenu);
+
+        public Task<bool> Close() => NavigationService.Close(this);
+
+        public Task<bool> CloseForcefully() => NavigationService.CloseForcefully(this);
+
+        public Task DismissModal() => NavigationService.DismissModal();
+        #endregion
+    }
+}

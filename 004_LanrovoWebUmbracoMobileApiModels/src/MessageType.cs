@@ -1,0 +1,10 @@
+namespace Lanrovo.Web.Umbraco.Mobile.ApiModels
+{
+    // Numbering assumed; the client and the backend stand-in share it.
+    public enum MessageType
+    {
+        Error,
+        Warning,
+        Information
+    }
+}
