@@ -5,6 +5,8 @@ namespace Lanrovo.Framework.Enums.Showtime
         Onsale,
         Presale,
         SoldOut,
-        Sold = SoldOut
+        Sold = SoldOut,
+        Active = Onsale,
+        ON_SALE = Onsale
     }
 }

@@ -15,6 +15,11 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiModels
 
         public Program Program { get; set; }
 
+        /// <summary>
+        /// Heading shown above the benefit lines, such as the program's name.
+        /// </summary>
+        public string Title { get; set; }
+
         public List<string> CurrentSubscriptionBenefits { get; set; }
     }
 }

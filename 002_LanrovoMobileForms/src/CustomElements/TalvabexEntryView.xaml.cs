@@ -376,8 +376,8 @@ namespace Lanrovo.Mobile.Forms.CustomElements
         {
             // These paths resolve against the BindingContext, so the field's IsValid and
             // ErrorMessage drive the styling and the message label.
-            SetBinding(IsValidProperty, "IsValid");
-            SetBinding(ErrorMessageTextProperty, "ErrorMessage");
+            this.SetBinding(IsValidProperty, "IsValid");
+            this.SetBinding(ErrorMessageTextProperty, "ErrorMessage");
         }
     }
 }

@@ -220,6 +220,27 @@ namespace Lanrovo.Mobile.Forms.CustomElements
                 case ThemeLabelStyle.BodyTextBoldPlatinum:
                     SetDynamicResource(StyleProperty, "tl_BodyTextBoldPlatinumStyle");
                     break;
+                case ThemeLabelStyle.ConfirmationLabel:
+                    SetDynamicResource(StyleProperty, "tl_ConfirmationLabelStyle");
+                    break;
+                case ThemeLabelStyle.FormStaticLabelContent:
+                    SetDynamicResource(StyleProperty, "tl_FormStaticLabelContentStyle");
+                    break;
+                case ThemeLabelStyle.LargeButtonLabel:
+                    SetDynamicResource(StyleProperty, "tl_LargeButtonLabelStyle");
+                    break;
+                case ThemeLabelStyle.MediumTitle:
+                    SetDynamicResource(StyleProperty, "tl_MediumTitleStyle");
+                    break;
+                case ThemeLabelStyle.ProfileHighlightFeature:
+                    SetDynamicResource(StyleProperty, "tl_ProfileHighlightFeatureStyle");
+                    break;
+                case ThemeLabelStyle.RewardTitleText:
+                    SetDynamicResource(StyleProperty, "tl_RewardTitleTextStyle");
+                    break;
+                case ThemeLabelStyle.SmallTitleText:
+                    SetDynamicResource(StyleProperty, "tl_SmallTitleTextStyle");
+                    break;
                 // Default and any member not listed leave the current Style as it is rather than
                 // clearing it.
                 default:

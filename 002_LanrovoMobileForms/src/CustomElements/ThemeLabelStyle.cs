@@ -64,6 +64,16 @@ namespace Lanrovo.Mobile.Forms.CustomElements {
         RewardTitlePrimaryPlatinum,
         ExtraLargeLabelStylePlatinum,
         BodyTextStylePlatinum,
-        BodyTextBoldPlatinum
+        BodyTextBoldPlatinum,
+        /// <summary>
+        /// Reward card styles set from code (LoyaltyRewardItemTemplate, LoyaltyMiniRewardItemTemplate).
+        /// </summary>
+        ConfirmationLabel,
+        FormStaticLabelContent,
+        LargeButtonLabel,
+        MediumTitle,
+        ProfileHighlightFeature,
+        RewardTitleText,
+        SmallTitleText
     }
 }

@@ -981,7 +981,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                 };
 
-                if (_navService.ModalNavigationExists)
+                if (NavigationService.ModalNavigationExists)
                 {
                     await Navigate<TicketBarcodeScanViewModel, TicketBarcodeScanViewModel.Parameter>(barcodeParams, true);
                 }

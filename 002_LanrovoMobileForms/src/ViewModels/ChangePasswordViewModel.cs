@@ -153,7 +153,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
             // The validator also runs on an empty new password, with null passed as an empty
             // string. An empty value can therefore carry both errors.
-            ValidationResponse validationResponse = Validation.Validate(new ValidationRequest
+            ValidationResponse validationResponse = Lanrovo.Web.Umbraco.Mobile.ApiModels.Validators.Validation.Validate(new ValidationRequest
             {
                 Type = ValidationType.Password,
                 Object = NewPassword?.Value ?? string.Empty

@@ -272,7 +272,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
             // Inside an existing modal stack the scan page is pushed onto it. Otherwise it opens
             // as a new modal.
-            if (_navService.ModalNavigationExists)
+            if (NavigationService.ModalNavigationExists)
             {
                 await Navigate<TicketBarcodeScanViewModel, TicketBarcodeScanViewModel.Parameter>(showBarCodeParamters, true);
             }

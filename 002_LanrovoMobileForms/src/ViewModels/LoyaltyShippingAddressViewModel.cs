@@ -263,7 +263,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 Object = Name.Value
             };
 
-            var firstNameResponse = Validation.Validate(nameValidation);
+            var firstNameResponse = Lanrovo.Web.Umbraco.Mobile.ApiModels.Validators.Validation.Validate(nameValidation);
             // Only the first message of each failing validator is shown.
             if (!firstNameResponse.IsValid)
             {
@@ -278,7 +278,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 Object = AddressLine1.Value
             };
 
-            var addressLine1Response = Validation.Validate(addressLine1Validation);
+            var addressLine1Response = Lanrovo.Web.Umbraco.Mobile.ApiModels.Validators.Validation.Validate(addressLine1Validation);
             if (!addressLine1Response.IsValid)
             {
                 AddressLine1.AddError(addressLine1Response.Messages[0]);
@@ -292,7 +292,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 Object = City.Value
             };
 
-            var cityResponse = Validation.Validate(cityValidation);
+            var cityResponse = Lanrovo.Web.Umbraco.Mobile.ApiModels.Validators.Validation.Validate(cityValidation);
             if (!cityResponse.IsValid)
             {
                 City.AddError(cityResponse.Messages[0]);
@@ -305,7 +305,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 Object = PostalCode.Value
             };
 
-            var postalResponse = Validation.Validate(zipValidation);
+            var postalResponse = Lanrovo.Web.Umbraco.Mobile.ApiModels.Validators.Validation.Validate(zipValidation);
             if (!postalResponse.IsValid)
             {
                 // For the zip, the validator's own message is replaced with this fixed text.

@@ -347,16 +347,16 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                                 }
                                 break;
                             case MFACodeVerificationReponse.InvalidCode:
-                                ShowAlert("", $"The authentication code entered is invalid. Please try again. You have {verifyResponse.Data.InvalideCodeAttemptsLeft} more attempt(s) before your account gets locked out.", false, "Okay");
+                                ShowAlert("", $"The authentication code entered is invalid. Please try again. You have {verifyResponse.Data.InvalideCodeAttemptsLeft} more attempt(s) before your account gets locked out.", "Okay");
                                 break;
                             case MFACodeVerificationReponse.ChallengeExpired:
-                                ShowAlert("", "The authentication code has expired. Resend the verification email to receive a new code.", false, "Resend the Verification Email");
+                                ShowAlert("", "The authentication code has expired. Resend the verification email to receive a new code.", "Resend the Verification Email");
                                 // Passing false requests a new email code without the sent toast;
                                 // a failure still shows the error alert.
                                 await MFASendEmailHandler(false);
                                 break;
                             case MFACodeVerificationReponse.ExceededMaxRetries:
-                                ShowAlert("", $"Your account has been locked out for {verifyResponse.Data.AccountLockoutDuration} minutes due to multiple failed login attempts.", false, "Okay");
+                                ShowAlert("", $"Your account has been locked out for {verifyResponse.Data.AccountLockoutDuration} minutes due to multiple failed login attempts.", "Okay");
                                 break;
                             default:
                                 // Only logged; the member sees no message for an unrecognised
@@ -383,7 +383,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 // A null response, null Data or false are all treated as a failed send.
                 if (verificationResponse?.Data == null || verificationResponse.Data == false)
                 {
-                    ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", false, "OK");
+                    ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", "OK");
                 }
                 else
                 {
@@ -396,7 +396,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             catch (Exception ex)
             {
                 MobileApp.Instance.LogException(ex);
-                ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", false, "OK");
+                ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", "OK");
             }
         }
 
@@ -437,7 +437,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 var verificationResponse = await new CustomerClient().SendCodeV2(Account.Instance.Customer.Id, MfaCodeProvider.Sms);
                 if (verificationResponse?.Data == null || verificationResponse.Data == false)
                 {
-                    ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", false, "OK");
+                    ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", "OK");
                 }
                 else
                 {
@@ -448,7 +448,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             catch (Exception ex)
             {
                 MobileApp.Instance.LogException(ex);
-                ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", false, "OK");
+                ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", "OK");
             }
         }
 

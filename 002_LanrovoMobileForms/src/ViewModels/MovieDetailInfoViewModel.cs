@@ -219,7 +219,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     // carousel from being empty.
                     if (MovieImagesWithTrailersList.Count == 0)
                     {
-                        MovieImagesWithTrailersList.Add(new MovieImagesWithTrailersViewModel(_scope, App.Current.NamedResources.movieStillPlaceholder, new Trailer()));
+                        MovieImagesWithTrailersList.Add(new MovieImagesWithTrailersViewModel(Scope, App.Current.NamedResources.movieStillPlaceholder, new Trailer()));
                     }
                     IsInitialized = true;
                 }

@@ -88,7 +88,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// </summary>
         protected async Task ShowMovieClubSignupHandler()
         {
-            if(MobileApp.Instance.Mode == MobileMode.Online) {
+            if(MobileApp.Instance.Mode == MobileAppMode.Online) {
                 await Close();
                 await Navigate<SubscriptionsSignupViewModel>(true);
             } else {
@@ -104,7 +104,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// </summary>
         protected async Task ShowRegisterCommandHandler()
         {
-            if(MobileApp.Instance.Mode == MobileMode.Online) {
+            if(MobileApp.Instance.Mode == MobileAppMode.Online) {
                 await Close();
                 await Navigate<RegisterViewModel, RegisterViewModel.Parameters>(
                     new RegisterViewModel.Parameters() { RequestedBy = MustBeLoggedInPages.MovieRewards }, true);

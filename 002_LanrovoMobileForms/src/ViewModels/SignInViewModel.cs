@@ -228,7 +228,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 // A failure here, including one from the immediate scan, only hides the biometric
                 // option. The password form stays usable.
-                this.Analytics.ReportException(e);
+                Analytics.ReportException(e);
                 this.ShouldShowFingerPrintCheckBox = false;
             }
         }

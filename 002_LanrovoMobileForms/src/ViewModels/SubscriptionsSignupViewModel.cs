@@ -27,7 +27,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         [RelayCommand]
         protected async Task ShowLogin()
         {
-            if (MobileApp.Instance.Mode == OfflineManager.NetworkMode.Offline)
+            if (MobileApp.Instance.Mode == MobileAppMode.Offline)
             {
                 ShowAlert("Offline", "You must be online to sign in.", "OK");
             }

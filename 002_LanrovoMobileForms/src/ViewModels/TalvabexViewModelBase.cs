@@ -11,6 +11,8 @@ using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.Services.Teal;
 using Lanrovo.Mobile.Forms.Views;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
+using Lanrovo.Web.Umbraco.Mobile.ApiModels;
+using Plugin.Fingerprint.Abstractions;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -34,8 +36,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private bool _isVisible = true;
         private bool _showTryAgain;
         private ICommand _tryAgainCommand;
-        private string _tryAgainHeaderText = "Unable to Connect";
-        private string _tryAgainHelpText = "Make sure you have a valid connection and tap Try Again.";
+        private string _tryAgainHeaderText = DefaultTryAgainHeaderText;
+        private string _tryAgainHelpText = DefaultTryAgainMessageText;
 
         protected TalvabexViewModel(ILifetimeScope scope)
         {
@@ -47,7 +49,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public ILifetimeScope Scope { get; }
         public ITalvabexTracer Tracer { get; }
         public ITalvabexNavigationService NavigationService { get; }
-        public IMobileAnalytics Analytics => MobileApp.Instance.MobileAnalytics;
+        public static IMobileAnalytics Analytics => MobileApp.Instance.MobileAnalytics;
         public IFirebasePerformance Performance => MobileApp.Instance.FirebasePerformance;
 
         #region State
@@ -60,6 +62,20 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public ICommand TryAgainCommand { get => _tryAgainCommand; set => SetProperty(ref _tryAgainCommand, value); }
         public string TryAgainHeaderText { get => _tryAgainHeaderText; set => SetProperty(ref _tryAgainHeaderText, value); }
         public string TryAgainHelpText { get => _tryAgainHelpText; set => SetProperty(ref _tryAgainHelpText, value); }
+
+        /// <summary>
+        /// The last error of a service call, for the page's inline message.
+        /// </summary>
+        public Exception ServiceCallException { get; set; }
+
+        /// <summary>
+        /// The panels of a list page, shown through its template selector.
+        /// </summary>
+        public ListViewModel ListData { get => _listData; set => SetProperty(ref _listData, value); }
+        private ListViewModel _listData;
+
+        public const string DefaultTryAgainHeaderText = "Unable to Connect";
+        public const string DefaultTryAgainMessageText = "Make sure you have a valid connection and tap Try Again.";
 
         public bool InModalNavigation { get; set; }
         public bool ModalNavigationExists => NavigationService.ModalNavigationExists;
@@ -75,6 +91,67 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// </summary>
         public bool AutoTrackTealiumPageView { get; set; }
         public string InAppMessagePageName { get; set; }
+        #endregion
+
+
+        #region Membership
+        /// <summary>
+        /// The membership program's name, as the settings give it.
+        /// </summary>
+        public string ProgramName => MobileApp.Instance.Settings.SubscriptionsProgramName;
+
+        /// <summary>
+        /// The name of the customer's program as the app shows it.
+        /// </summary>
+        public string CustomerProgramDisplayName
+        {
+            get
+            {
+                switch (Account.Instance.CustomerAcctStatus.Program)
+                {
+                    case Lanrovo.Framework.Enums.Customer.Program.Loyalty:
+                        return "Movie Fan";
+                    case Lanrovo.Framework.Enums.Customer.Program.MovieClubLite:
+                    case Lanrovo.Framework.Enums.Customer.Program.Lite:
+                        return "Movie Club Lite";
+                    case Lanrovo.Framework.Enums.Customer.Program.Gold:
+                        return "Movie Club Gold";
+                    default:
+                        return "Movie Club";
+                }
+            }
+        }
+
+        public string DashProgramDisplayName => CustomerProgramDisplayName + " Member";
+
+        /// <summary>
+        /// What keeps the membership's benefits back, or empty.
+        /// </summary>
+        public string CustomerAccountDashStatus
+        {
+            get
+            {
+                var status = Account.Instance.CustomerAcctStatus;
+                if (!Account.Instance.IsLoggedIn || status == null)
+                    return string.Empty;
+                if (status.IsPaused)
+                    return "Paused";
+                if (status.IsOnHold)
+                    return "On Hold";
+                if (status.HasInvalidPayment)
+                    return "Payment Declined";
+                return string.Empty;
+            }
+        }
+
+        public bool HasStatusDetails => !string.IsNullOrEmpty(CustomerAccountDashStatus);
+
+        /// <summary>
+        /// A member of the tiered program; eligible when the settings offer it.
+        /// </summary>
+        public bool IsMCPTier => Account.Instance.IsInMCP;
+
+        public bool IsMCPEligible => MobileApp.Instance.Settings.EnableMCP && Account.Instance.HasSubscriptionBenefits;
         #endregion
 
         #region Life cycle
@@ -96,7 +173,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
         }
 
-        public void RaisePropertyChanged(string propertyName) => OnPropertyChanged(propertyName);
+        public void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = "") => OnPropertyChanged(propertyName);
 
         public void RaiseAllPropertiesChanged() => OnPropertyChanged(string.Empty);
         #endregion
@@ -313,6 +390,193 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public Task<bool> CloseForcefully() => NavigationService.CloseForcefully(this);
 
         public Task DismissModal() => NavigationService.DismissModal();
+
+        public Task ClearToRoot() => NavigationService.ClearToRoot();
+
+        public Task ClearStack(bool includeRoot = false, bool includeTop = false) => NavigationService.ClearStack(includeRoot, includeTop);
+
+        public void SetActiveTab(MainPageTab tab, string tag = null) => NavigationService.SetActiveTab(tab, tag);
+
+        public Task CloseThenGoToRequestedBy() => Close().ContinueWith(_ => GoToRequestedBy(), TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
+
+        public async Task DismissModalThenGoToRequestedBy()
+        {
+            await DismissModal();
+            await GoToRequestedBy();
+        }
+
+        /// <summary>
+        /// Opens the page that sent the customer to sign in, now that the customer has; the
+        /// site links for those pages lead there with what they need.
+        /// </summary>
+        public async Task GoToRequestedBy()
+        {
+            var parameters = RequestedByParameters ?? new Dictionary<string, string>();
+            string Get(string key) => parameters.TryGetValue(key, out var value) ? value : "";
+            switch (RequestedBy)
+            {
+                case MustBeLoggedInPages.ChangeEmail:
+                    await NavigateModal<UpdateEmailViewModel>();
+                    return;
+                case MustBeLoggedInPages.ChangePassword:
+                    await NavigateModal<ChangePasswordViewModel>();
+                    return;
+                case MustBeLoggedInPages.None:
+                case MustBeLoggedInPages.Subscriptions:
+                    return;
+            }
+            var path = RequestedBy switch
+            {
+                MustBeLoggedInPages.Confirmation => $"/confirmation/{Get("confirmationId")}",
+                MustBeLoggedInPages.TicketQRCodeModal => $"/showtime-qrcode?showtimeId={Get("showtimeId")}&showtime={Uri.EscapeDataString(Get("showtime"))}&confirmation={Get("confirmation")}&type={Get("type")}",
+                MustBeLoggedInPages.YourAccountProfile => "/account/profile",
+                MustBeLoggedInPages.YourAccountPurchases => "/account/purchases",
+                MustBeLoggedInPages.YourAccountWatchList => "/account/watchlist",
+                MustBeLoggedInPages.ManageYourMembership => "/movie-rewards?managemembership=true",
+                MustBeLoggedInPages.OscarsMovieWeek => "/specialevent",
+                MustBeLoggedInPages.LoyaltyReward => $"/movie-rewards/loyalty-reward/{Get("rewardId")}",
+                MustBeLoggedInPages.Loyalty or MustBeLoggedInPages.MovieRewards => "/movie-rewards",
+                _ => "/"
+            };
+            await Navigate(MobileApp.Instance.AppEnvironment.BaseWebUrl + path);
+        }
+
+        /// <summary>
+        /// After signing in: a customer the service asks to turn on two-step verification is
+        /// offered it; otherwise the sign-in closes and the requesting page opens.
+        /// </summary>
+        public async Task CheckForMFAAfterSignIn(bool closeWhenDone = true)
+        {
+            var customer = Account.Instance.Customer;
+            if (customer != null && !customer.MFAEnrolled && customer.PromptEnableMfaDuringSignIn && MobileApp.Instance.Settings.EnableMFAEnrollmentAtSignIn)
+            {
+                await Navigate<MFAEnrollmentViewModel, MFAEnrollmentViewModel.Parameters>(new MFAEnrollmentViewModel.Parameters
+                {
+                    AgreeToMFACompletionHandler = closeWhenDone ? CloseThenGoToRequestedBy : GoToRequestedBy
+                });
+            }
+            else if (closeWhenDone)
+            {
+                await CloseThenGoToRequestedBy();
+            }
+            else
+            {
+                await GoToRequestedBy();
+            }
+        }
+
+        /// <summary>
+        /// Asks for the fingerprint again when the last check has expired; true when the customer
+        /// may go on.
+        /// </summary>
+        public async Task<bool> ValidatedUser(string title, string reason)
+        {
+            if (!Account.Instance.ShouldUseBiometrics || !Account.Instance.BiometricVerificationExpired)
+                return true;
+            var result = await Account.Instance.BiometricVerifyAsync(title, reason);
+            return result.Status == FingerprintAuthenticationResultStatus.Succeeded;
+        }
+
+        public Task RenewToken() => AuthenticatedServiceClient.RenewToken();
+
+        /// <summary>
+        /// Shows a reward: a guest is asked to sign in; a customer sees the reward's page, from
+        /// which it is redeemed or, once redeemed, shown again.
+        /// </summary>
+        public async Task ShowCustomerReward(LoyaltyCustomerReward reward, string invokedFrom = "", bool isMyReward = false)
+        {
+            if (!Account.Instance.IsLoggedIn)
+            {
+                ShowAlert("Sign In", "Please sign in or create an account to redeem rewards.");
+                return;
+            }
+            await Navigate<LoyaltyRedeemViewModel, LoyaltyRedeemViewModel.Parameters>(new LoyaltyRedeemViewModel.Parameters
+            {
+                CustomerReward = Newtonsoft.Json.JsonConvert.SerializeObject(reward),
+                InvokedFrom = invokedFrom
+            });
+        }
+
+        public Task ShowCustomerReward(LoyaltyRewardInfo rewardInfo, string invokedFrom = "", bool isMyReward = false) =>
+            ShowCustomerReward(rewardInfo.Reward, invokedFrom, isMyReward);
+
+        public Task ShowCustomerReward(LoyaltyRedemption redemption, string invokedFrom = "", bool isMyReward = true) =>
+            ShowCustomerReward(redemption.Reward, invokedFrom, true);
+
+        /// <summary>
+        /// A list's short form of a reward: its full details are loaded first.
+        /// </summary>
+        public async Task ShowCustomerReward(LoyaltyCustomerRewardMini reward, string invokedFrom = "", bool isMyReward = false)
+        {
+            if (!Account.Instance.IsLoggedIn)
+            {
+                ShowAlert("Sign In", "Please sign in or create an account to redeem rewards.");
+                return;
+            }
+            var response = await new LoyaltyClient().GetCustomerLoyaltyReward(Account.Instance.Customer.Id, reward.Id);
+            await ShowCustomerReward(response.Data, invokedFrom, isMyReward);
+        }
+
+        /// <summary>
+        /// Opens the phone's map at a theatre.
+        /// </summary>
+        public Task OpenExternalMap(string name, double latitude, double longitude) =>
+            Map.OpenAsync(new Location(latitude, longitude), new MapLaunchOptions { Name = name, NavigationMode = NavigationMode.Driving });
+
+        /// <summary>
+        /// Whether a showtime can still be bought: not sold out and not yet past the cut-off.
+        /// </summary>
+        public bool IsShowtimeSellable(BasicShowtime showtime) =>
+            showtime != null
+            && showtime.Status != Lanrovo.Framework.Enums.Showtime.StatusType.SoldOut
+            && showtime.StartTime.AddMinutes(MobileApp.Instance.Settings.ShowtimeCutoffMinutes) > DateTime.Now;
+
+        /// <summary>
+        /// The web pages' theme parameter, so they match the app.
+        /// </summary>
+        public string GetThemeQueryParamString() => $"theme={App.Current.SelectedTheme.ToString().ToLowerInvariant()}";
+
+        /// <summary>
+        /// The name of the page on top, for analytics.
+        /// </summary>
+        public string GetCurrentPageName() => NavigationService.ActivePage?.GetType().Name ?? GetType().Name;
+
+        /// <summary>
+        /// Measures a tap on a food-and-drink offer.
+        /// </summary>
+        public void TrackSIATUpsell(string movieTitle, string genre, string source)
+        {
+            Analytics?.MeasureEvent(AnalyticsEventIds.SIATUpsell, new Dictionary<string, string>
+            {
+                { "movie_title", movieTitle },
+                { "genre", genre },
+                { "source", source }
+            });
+        }
+
+        /// <summary>
+        /// The kind of a recommendation, from the text shown with it, for analytics.
+        /// </summary>
+        protected static string GetRecType(string recommendedItemText) =>
+            string.Join("_", (recommendedItemText ?? "").ToLowerInvariant().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+
+        /// <summary>
+        /// Shows the loading row at the end of the list while panels load.
+        /// </summary>
+        protected void AddLoadingIndicatorToListData()
+        {
+            ListData ??= new ListViewModel();
+            if (!ListData.ListItems.OfType<LoadingIndicatorViewModel>().Any())
+                ListData.ListItems.Add(new LoadingIndicatorViewModel());
+        }
+
+        protected void RemoveLoadingIndicators(IList list)
+        {
+            foreach (var indicator in ListData?.ListItems.OfType<LoadingIndicatorViewModel>().ToList() ?? new List<LoadingIndicatorViewModel>())
+                ListData.ListItems.Remove(indicator);
+            foreach (var indicator in list.OfType<LoadingIndicatorViewModel>().ToList())
+                list.Remove(indicator);
+        }
         #endregion
     }
 }

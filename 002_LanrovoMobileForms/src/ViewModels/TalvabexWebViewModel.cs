@@ -52,6 +52,37 @@ public class TalvabexWebViewModel : TalvabexViewModel
         }
     }
 
+    /// <summary>
+    /// Whether the web page may track the customer; the privacy manager decides.
+    /// </summary>
+    public bool IsTrackingAllowed
+    {
+        get => _isTrackingAllowed;
+        set => SetProperty(ref _isTrackingAllowed, value);
+    }
+    bool _isTrackingAllowed;
+
+    protected async void SetTrackingPermission()
+    {
+        IsTrackingAllowed = await Scope.Resolve<Services.IDataPrivacyMgr>().IsTrackingAllowed(true);
+    }
+
+    /// <summary>
+    /// The signature and token headers a signed-in customer's page request carries, as the
+    /// service calls do.
+    /// </summary>
+    protected IDictionary<string, string> GenerateSecurityHeaders(ServiceMethod method, string url)
+    {
+        var headers = new Dictionary<string, string>();
+        var resource = url ?? "";
+        var address = HttpServiceClient.GlobalServiceAddress ?? "";
+        if (resource.StartsWith(address, StringComparison.OrdinalIgnoreCase))
+            resource = resource.Substring(address.Length).TrimStart('/');
+        HttpServiceClient.AddRequestTokenHeaders(headers, method.ToString(), "Json", resource, "");
+        AuthenticatedServiceClient.AddAuthTokenHeaders(headers);
+        return headers;
+    }
+
     public ICommand OnWebViewErrorCommand { get; protected set; }
 
     public virtual void OnWebViewErrorHandler(TalvabexWebViewErrorEventArgs e)

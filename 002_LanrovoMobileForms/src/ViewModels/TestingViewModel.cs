@@ -270,7 +270,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             await Task.Delay(2000);
 
             ShowPopToast("Test PopToast", 5000);
-            ShowAlert("Test", "Test Message", false, "Okay");
+            ShowAlert("Test", "Test Message", "Okay");
 
             // Each pass keeps progress up for 2 seconds and hidden for 1 second. Ten passes plus
             // the first delay take about 2 + 10 × 3 = 32 seconds.

@@ -57,7 +57,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             // The modal is dismissed first, so the navigation checks below see the underlying
             // stack.
-            if (_navService.ModalNavigationExists)
+            if (NavigationService.ModalNavigationExists)
             {
                 await DismissModal();
             }
@@ -75,7 +75,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
 
             // if we were not the root page and are not already on the Theater Home page, then we need to navigate to it
-            if (!_navService.IsRoot && !(_navService.ActivePage is TheaterHomePage))
+            if (!NavigationService.IsRoot && !(NavigationService.ActivePage is TheaterHomePage))
             {
                 await this.Navigate<TheaterHomeViewModel>();
             }

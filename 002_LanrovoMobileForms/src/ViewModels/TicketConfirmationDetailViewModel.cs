@@ -277,7 +277,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             };
 
             // When a modal stack is already open, push onto it instead of opening a second modal.
-            if(_navService.ModalNavigationExists == true)
+            if(NavigationService.ModalNavigationExists == true)
             {
                 await Navigate<TicketBarcodeScanViewModel, TicketBarcodeScanViewModel.Parameter>(parameter);
             }

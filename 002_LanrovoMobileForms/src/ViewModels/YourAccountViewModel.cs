@@ -116,7 +116,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public ICommand GoToPersonalInformationCommand { get; }
 		private async Task GoToPersonalInformation()
 		{
-			await ValidateUserThenNavigate<PersonalInformationViewModel>();
+			await ValidateUserThenNavigate<UpdateProfileViewModel>();
         }
 
         public ICommand EditEmailAddressCommand { get; }

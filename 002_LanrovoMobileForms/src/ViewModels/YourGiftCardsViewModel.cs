@@ -239,7 +239,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public ICommand CheckGiftCardBalanceCommand { get; private set; }
         private async Task CheckGiftCardBalanceHandler()
         {
-            if (MobileApp.Instance.Mode == LanrovoAppMode.Online)
+            if (MobileApp.Instance.Mode == MobileAppMode.Online)
             {
                 // The click is tracked before the URL is checked, so it is recorded even when the
                 // URL is empty.

@@ -1,4 +1,5 @@
 using System;
+using CommunityToolkit.Mvvm.Messaging;
 using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.ViewModels;
@@ -18,7 +19,7 @@ namespace Lanrovo.Mobile.Forms.Views
             _cineModeService = cineModeService;
             InitializeComponent();
             NavigationPage.SetHasNavigationBar(this, false);
-            MessagingCenter.Subscribe<AppLifeCycleEventMessage>(this, AppLifeCycleEventMessage.MESSAGE, OnAppLifeCycleEvent);
+            WeakReferenceMessenger.Default.Register<AppLifeCycleEventMessage>(this, OnAppLifeCycleEvent);
         }
 
         protected override void OnViewModelSet()
@@ -29,7 +30,7 @@ namespace Lanrovo.Mobile.Forms.Views
             _cineModeService.Initialize(this);
         }
 
-        protected override void OnAppLifeCycleEvent(AppLifeCycleEventMessage message)
+        protected override void OnAppLifeCycleEvent(object recipient, AppLifeCycleEventMessage message)
         {
             // Re-dims on resume only while CineMode is on, because brightness may have changed
             // while the app was in the background. A screen already at or below CineModeBrightness
@@ -45,7 +46,7 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             // This undoes the constructor and OnViewModelSet subscriptions, so no events reach the
             // page after Stop.
-            MessagingCenter.Unsubscribe<AppLifeCycleEventMessage>(this, AppLifeCycleEventMessage.MESSAGE);
+            WeakReferenceMessenger.Default.Unregister<AppLifeCycleEventMessage>(this);
             _cineModeService.CleanUp();
             ViewModel.CineModeStarted -= OnCineModeStarted;
             ViewModel.CineModeStopped -= OnCineModeStopped;

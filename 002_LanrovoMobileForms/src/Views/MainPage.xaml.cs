@@ -161,10 +161,6 @@ namespace Lanrovo.Mobile.Forms.Views
 
         private async Task SetupTabs()
         {
-            // Mode is read only after the offline manager finishes, so each Create*Root picks the
-            // right offline or online variant.
-            await MobileApp.Instance.OfflineManager.Initialized.WaitUntilTrue();
-
             if (MobileApp.Instance.Mode == MobileAppMode.Offline)
             {
 

@@ -42,19 +42,19 @@ namespace Lanrovo.Mobile.Forms.Views
 
         void Tab1_Tapped(object sender, System.EventArgs args)
         {
-            ViewModel.SelectedTab = LoyaltyTierSelectedTab.Tab1;
+            ViewModel.SelectedTab = 1;
             SetupView();
         }
 
         void Tab2_Tapped(object sender, System.EventArgs args)
         {
-            ViewModel.SelectedTab = LoyaltyTierSelectedTab.Tab2;
+            ViewModel.SelectedTab = 2;
             SetupView();
         }
 
         void ShadeTabs()
         {
-            if (ViewModel.SelectedTab == LoyaltyTierSelectedTab.Tab1)
+            if (ViewModel.SelectedTab == 1)
             {
                 // Dynamic resources keep the tab colours in step with theme changes; the selected
                 // tab takes the card colour so it merges with the card below.

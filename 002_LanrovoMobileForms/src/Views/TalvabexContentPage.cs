@@ -1,6 +1,7 @@
 using System;
 using CommunityToolkit.Mvvm.Messaging;
 using Lanrovo.Mobile.Forms.Messages;
+using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Xamarin.Forms;
 
@@ -13,6 +14,20 @@ namespace Lanrovo.Mobile.Forms.Views
     public class TalvabexContentPage : ContentPage, ITalvabexView
     {
         private ITalvabexViewModel _viewModel;
+
+        public TalvabexContentPage()
+        {
+        }
+
+        /// <summary>
+        /// For pages that change the screen's brightness.
+        /// </summary>
+        public TalvabexContentPage(IDeviceBrightnessService deviceBrightnessService)
+        {
+            DeviceBrightnessService = deviceBrightnessService;
+        }
+
+        protected IDeviceBrightnessService DeviceBrightnessService { get; }
 
         public ITalvabexViewModel ViewModel
         {
@@ -32,7 +47,51 @@ namespace Lanrovo.Mobile.Forms.Views
 
         public Action CustomBackButtonAction { get; set; }
 
+        /// <summary>
+        /// Pages show the search button in their toolbar unless they hide it.
+        /// </summary>
         public bool HideOmniSearch { get; set; }
+
+        /// <summary>
+        /// Shows the notifications button in the toolbar.
+        /// </summary>
+        public bool ShowNotificationIcon { get; set; }
+
+        /// <summary>
+        /// Full brightness while the page shows, for a code to be scanned.
+        /// </summary>
+        public bool SetScreenMaxBrightness { get; set; }
+
+        private ToolbarItem _notificationToolbarItem;
+        private ToolbarItem _searchToolbarItem;
+
+        /// <summary>
+        /// The notifications button shows whether unviewed notifications wait.
+        /// </summary>
+        protected void SetNotificationToolbarImage(bool hasUnviewedNotifications)
+        {
+            if (_notificationToolbarItem != null)
+            {
+                _notificationToolbarItem.IconImageSource = hasUnviewedNotifications ? App.Current.NamedResources.notificationOn : App.Current.NamedResources.notificationOff;
+            }
+        }
+
+        private void AddToolbarItems()
+        {
+            var navigationService = App.Current.NavigationService;
+            if (ShowNotificationIcon && _notificationToolbarItem == null)
+            {
+                _notificationToolbarItem = new ToolbarItem { Text = "Notifications", IconImageSource = App.Current.NamedResources.notificationOff };
+                _notificationToolbarItem.Clicked += async (sender, e) => await navigationService.Navigate<NotificationsViewModel>();
+                ToolbarItems.Add(_notificationToolbarItem);
+            }
+            if (!HideOmniSearch && _searchToolbarItem == null)
+            {
+                _searchToolbarItem = new ToolbarItem { Text = "Search" };
+                _searchToolbarItem.Clicked += async (sender, e) => await navigationService.NavigateModal<OmniSearchViewModel>();
+                ToolbarItems.Add(_searchToolbarItem);
+            }
+        }
 
         protected virtual void OnViewModelSet()
         {
@@ -53,13 +112,36 @@ namespace Lanrovo.Mobile.Forms.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            AddToolbarItems();
+            if (SetScreenMaxBrightness)
+            {
+                DeviceBrightnessService.CacheBrightness();
+                DeviceBrightnessService.SetMaxBrightness();
+            }
             (ViewModel as TalvabexViewModel)?.OnAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            if (SetScreenMaxBrightness)
+            {
+                DeviceBrightnessService.RestoreBrightness();
+            }
         }
     }
 
     public class TalvabexContentPage<TViewModel> : TalvabexContentPage, ITalvabexView<TViewModel>
         where TViewModel : class, ITalvabexViewModel
     {
+        public TalvabexContentPage()
+        {
+        }
+
+        public TalvabexContentPage(IDeviceBrightnessService deviceBrightnessService) : base(deviceBrightnessService)
+        {
+        }
+
         public new TViewModel ViewModel
         {
             get => base.ViewModel as TViewModel;

@@ -24,9 +24,9 @@ namespace Lanrovo.Mobile.Forms.Views
             base.OnBindingContextChanged();
             // Any other BindingContext type leaves ViewModel null, so taps are ignored.
             ViewModel = this.BindingContext as ConcessionConfirmationMiniViewModel;
-            // Only the Theater theme gets a border; other themes keep the transformation's XAML
+            // Only the dark theme gets a border; the light theme keeps the transformation's XAML
             // defaults. This runs again on every binding-context change.
-            if ((ThemeTypes)App.Current.SelectedTheme == ThemeTypes.Theater) ApplyBorderToCircleImage();
+            if (App.Current.SelectedTheme == AppTheme.Dark) ApplyBorderToCircleImage();
         }
 
 

@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 namespace Lanrovo.Mobile.Forms.Views
 {
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class TransactionsPage : global::Lanrovo.Mobile.Forms.CustomElements.TalvabexContentPage<global::Lanrovo.Mobile.Forms.ViewModels.TransactionsViewModel>
+public partial class TransactionsPage : global::Lanrovo.Mobile.Forms.Views.TalvabexContentPage<global::Lanrovo.Mobile.Forms.ViewModels.TransactionsViewModel>
 {
 public TransactionsPage()
 {

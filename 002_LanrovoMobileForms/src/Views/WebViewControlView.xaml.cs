@@ -68,7 +68,7 @@ namespace Lanrovo.Mobile.Forms.Views
 
             // The flag is cleared before going back, so a later Navigated does not go back a
             // second time.
-            if (_androidCancelWasRequested && MobileApp.Instance.Platform == Platform.Android)
+            if (_androidCancelWasRequested && MobileApp.Instance.Platform == Lanrovo.Framework.Enums.Mobile.Platform.Android)
             {
                 _androidCancelWasRequested = false;
 
@@ -102,7 +102,7 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             ToggleActivityIndicator(false);
 
-            if (MobileApp.Instance.Platform == Platform.Android)
+            if (MobileApp.Instance.Platform == Lanrovo.Framework.Enums.Mobile.Platform.Android)
             {
                 _androidCancelWasRequested = true;
             }

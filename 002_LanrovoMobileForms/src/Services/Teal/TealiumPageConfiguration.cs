@@ -48,387 +48,381 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
                     // model keeps the mapping. Lookups compare against Type.Name, which has no
                     // namespace, so two view models with the same short name in different
                     // namespaces would collide here.
-                    ViewModelName = nameof(Viewmodels.HomeViewModel),
+                    ViewModelName = nameof(ViewModels.HomeViewModel),
                     EventToTrackName = "home_page",
                     PageName = "home",
                     PageType = "home",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MovieRewardsViewModel),
+                    ViewModelName = nameof(ViewModels.MovieRewardsViewModel),
                     EventToTrackName = "loyalty",
                     PageName = "movie rewards",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.YourAccountViewModel),
+                    ViewModelName = nameof(ViewModels.YourAccountViewModel),
                     EventToTrackName = "account_view",
                     PageName = "your account",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.BuyTicketsConfirmationViewModel),
+                    ViewModelName = nameof(ViewModels.BuyTicketsConfirmationViewModel),
                     EventToTrackName = "purchase",
                     PageName = "purchase confirmation",
                     PageType = "order",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.BuyConcessionsConfirmationViewModel),
+                    ViewModelName = nameof(ViewModels.BuyConcessionsConfirmationViewModel),
                     EventToTrackName = "purchase",
                     PageName = "concessions confirmation",
                     PageType = "order",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.AboutAppViewModel),
+                    ViewModelName = nameof(ViewModels.AboutAppViewModel),
                     PageName = "about app",
                     PageType = "about lanrovo",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.AppTrackingTransparencyViewModel),
+                    ViewModelName = nameof(ViewModels.AppTrackingTransparencyViewModel),
                     PageName = "app tracking transparency",
                     PageType = "about lanrovo",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.BuyGiftCardsViewModel),
+                    ViewModelName = nameof(ViewModels.BuyGiftCardsViewModel),
                     PageName = "your gift cards",
                     PageType = "gift card",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ChangeSeatsViewModel),
+                    ViewModelName = nameof(ViewModels.ChangeSeatsViewModel),
                     PageName = "change seats",
                     PageType = "seat_map",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ChangePasswordViewModel),
+                    ViewModelName = nameof(ViewModels.ChangePasswordViewModel),
                     PageName = "change password",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ChangeShippingAddressViewModel),
+                    ViewModelName = nameof(ViewModels.ChangeShippingAddressViewModel),
                     PageName = "change seats",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MFASMSSetupViewModel),
+                    ViewModelName = nameof(ViewModels.MFASMSSetupViewModel),
                     PageName = "add mfa text phone",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.BuyConcessionsPurchaseViewModel),
+                    ViewModelName = nameof(ViewModels.BuyConcessionsPurchaseViewModel),
                     PageName = "concessions checkout",
                     PageType = "cart",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.BuyTicketsPurchaseViewModel),
+                    ViewModelName = nameof(ViewModels.BuyTicketsPurchaseViewModel),
                     PageName = "checkout",
                     PageType = "cart",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ContactUsViewModel),
+                    ViewModelName = nameof(ViewModels.ContactUsViewModel),
                     PageName = "contact us",
                     PageType = "about lanrovo",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.DelayBillingViewModel),
+                    ViewModelName = nameof(ViewModels.DelayBillingViewModel),
                     PageName = "delay billing",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.GiftCardDetailViewModel),
+                    ViewModelName = nameof(ViewModels.GiftCardDetailViewModel),
                     PageName = "scan gift card",
                     PageType = "gift card",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.SignInViewModel),
+                    ViewModelName = nameof(ViewModels.SignInViewModel),
                     PageName = "sign in",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyRewardsViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyRewardsViewModel),
                     PageName = "all movie rewards",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyHistoryViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyHistoryViewModel),
                     PageName = "movie rewards history",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyLinkViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyLinkViewModel),
                     PageName = "movie rewards link",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyOnlineCodeViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyOnlineCodeViewModel),
                     PageName = "movie rewards online code",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyRedeemViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyRedeemViewModel),
                     PageName = "movie rewards redeemed",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyUnlockDirectionsViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyUnlockDirectionsViewModel),
                     PageName = "movie rewards unlock directions",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltyShippableConfirmViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltyShippableConfirmViewModel),
                     PageName = "movie rewards shippable reward confirm",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.LoyaltySweepstakesConfirmViewModel),
+                    ViewModelName = nameof(ViewModels.LoyaltySweepstakesConfirmViewModel),
                     PageName = "movie rewards Sweepstakes Reward Confirm",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MembershipManagementViewModel),
+                    ViewModelName = nameof(ViewModels.MembershipManagementViewModel),
                     PageName = "manage membership",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MoreViewModel),
+                    ViewModelName = nameof(ViewModels.MoreViewModel),
                     PageName = "more",
                     PageType = "misc",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.FAQListViewModel),
+                    ViewModelName = nameof(ViewModels.FAQListViewModel),
                     PageName = "movie club faq",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.FAQListViewModel),
+                    ViewModelName = nameof(ViewModels.FAQListViewModel),
                     PageName = "movie club lite faq",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.FAQListViewModel),
+                    ViewModelName = nameof(ViewModels.FAQListViewModel),
                     PageName = "movie club pause faq",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MovieDetailViewModel),
+                    ViewModelName = nameof(ViewModels.MovieDetailViewModel),
                     EventToTrackName = "mdp_view",
                     PageName = "mdp",
                     PageType = "mdp",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MovieRewardsFAQViewModel),
+                    ViewModelName = nameof(ViewModels.MovieRewardsFAQViewModel),
                     PageName = "movie rewards faq",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MovieRewardsInfoViewModel),
+                    ViewModelName = nameof(ViewModels.MovieRewardsInfoViewModel),
                     PageName = "movie rewards info",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MoviesViewModel),
+                    ViewModelName = nameof(ViewModels.MoviesViewModel),
                     EventToTrackName = "movie_list_view",
                     PageName = "movies",
                     PageType = "movies",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.MovieInfoPopupViewModel),
+                    ViewModelName = nameof(ViewModels.MovieInfoPopupViewModel),
                     PageName = "movies quickview",
                     PageType = "movies",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.AboutDetailViewModel),
+                    ViewModelName = nameof(ViewModels.AboutDetailViewModel),
                     PageName = "mpaa rating",
                     PageType = "about lanrovo",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.NotificationsViewModel),
+                    ViewModelName = nameof(ViewModels.NotificationsViewModel),
                     PageName = "notifications",
                     PageType = "misc",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.OfflineViewModel),
+                    ViewModelName = nameof(ViewModels.OfflineViewModel),
                     PageName = "offline",
                     PageType = "misc",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.OfflineRewardsViewModel),
+                    ViewModelName = nameof(ViewModels.OfflineRewardsViewModel),
                     PageName = "offline movie rewards",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.PersonalInformationViewModel),
-                    PageName = "personal information",
-                    PageType = "account",
-                },
-                new TealiumPageEvent()
-                {
-                    ViewModelName = nameof(Viewmodels.PlayTrailerViewModel),
+                    ViewModelName = nameof(ViewModels.PlayTrailerViewModel),
                     PageName = "play trailer",
                     PageType = "movies",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.AboutDetailViewModel),
+                    ViewModelName = nameof(ViewModels.AboutDetailViewModel),
                     PageName = "privacy policy",
                     PageType = "about lanrovo",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.TransactionsViewModel),
+                    ViewModelName = nameof(ViewModels.TransactionsViewModel),
                     PageName = "recurring payments",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.RegisterViewModel),
+                    ViewModelName = nameof(ViewModels.RegisterViewModel),
                     PageName = "create account",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.RegisterGiftCardViewModel),
+                    ViewModelName = nameof(ViewModels.RegisterGiftCardViewModel),
                     PageName = "add a gift card",
                     PageType = "gift card",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ForgotPasswordViewModel),
+                    ViewModelName = nameof(ViewModels.ForgotPasswordViewModel),
                     PageName = "reset your password",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.SubscriptionChangePlanViewModel),
+                    ViewModelName = nameof(ViewModels.SubscriptionChangePlanViewModel),
                     PageName = "switch membership",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.SubscriptionPauseViewModel),
+                    ViewModelName = nameof(ViewModels.SubscriptionPauseViewModel),
                     PageName = "pause membership",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.SubscriptionPauseConfirmationViewModel),
+                    ViewModelName = nameof(ViewModels.SubscriptionPauseConfirmationViewModel),
                     PageName = "pause membership confirmation",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.SubscriptionsChangeMembershipConfirmationViewModel),
+                    ViewModelName = nameof(ViewModels.SubscriptionsChangeMembershipConfirmationViewModel),
                     PageName = "reactivate membership confirmation",
                     PageType = "loyalty",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.AboutDetailViewModel),
+                    ViewModelName = nameof(ViewModels.AboutDetailViewModel),
                     PageName = "terms and conditions",
                     PageType = "about lanrovo",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.TheaterHomeViewModel),
+                    ViewModelName = nameof(ViewModels.TheaterHomeViewModel),
                     EventToTrackName = "theatre_view",
                     PageName = "local theatre",
                     PageType = "theatres",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.TheatersViewModel),
+                    ViewModelName = nameof(ViewModels.TheatersViewModel),
                     PageName = "theatre listing",
                     PageType = "theatres",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ThemeSettingViewModel),
+                    ViewModelName = nameof(ViewModels.ThemeSettingViewModel),
                     PageName = "theme setting",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.ConcessionsConfirmationDetailViewModel),
+                    ViewModelName = nameof(ViewModels.ConcessionsConfirmationDetailViewModel),
                     PageName = "transaction details",
                     PageType = "order",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.TicketConfirmationDetailViewModel),
+                    ViewModelName = nameof(ViewModels.TicketConfirmationDetailViewModel),
                     PageName = "transaction details",
                     PageType = "order",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.OmniSearchViewModel),
+                    ViewModelName = nameof(ViewModels.OmniSearchViewModel),
                     PageName = "search",
                     PageType = "search",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.UpdateEmailViewModel),
+                    ViewModelName = nameof(ViewModels.UpdateEmailViewModel),
                     PageName = "update email address",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.UpdateProfileViewModel),
+                    ViewModelName = nameof(ViewModels.UpdateProfileViewModel),
                     PageName = "edit profile",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.TransactionsViewModel),
+                    ViewModelName = nameof(ViewModels.TransactionsViewModel),
                     PageName = "all orders",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.TransactionsViewModel),
+                    ViewModelName = nameof(ViewModels.TransactionsViewModel),
                     PageName = "upcoming tickets and orders",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(Viewmodels.WatchListViewModel),
+                    ViewModelName = nameof(ViewModels.WatchListViewModel),
                     PageName = "watchlist",
                     PageType = "account",
                 },

@@ -21,7 +21,7 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
         /// </summary>
         public static bool TealiumDataLayerInitialized = false;
 
-        public static void InitializeDataLayer(Expiry expiry)
+        public static void InitializeDataLayer(Expiry expiry = Expiry.BeforeRestart)
         {
             try
             {

@@ -1,0 +1,68 @@
+// Stand-in for the Android head that starts the app: the platform, the main loop, the device
+// services, `new App(...)`, and the screen the commands act on.
+using System;
+using System.Threading.Tasks;
+using Lanrovo.Mobile.Forms;
+using Xamarin.Forms;
+
+namespace Lanrovo.Host
+{
+    public sealed class Phone
+    {
+        private readonly MainLoop _loop = new MainLoop();
+        private readonly Screen _screen = new Screen();
+        private readonly Func<int> _requestsInFlight;
+
+        private Phone(Func<int> requestsInFlight)
+        {
+            _requestsInFlight = requestsInFlight;
+        }
+
+        /// <summary>
+        /// Starts the app against the backend at serviceUrl and waits for its first screen.
+        /// </summary>
+        public static async Task<Phone> Start(string serviceUrl, Func<int> requestsInFlight)
+        {
+            var phone = new Phone(requestsInFlight);
+            PhonePlatform.Init(phone._loop);
+            var environment = new AppEnvironment
+            {
+                Name = "Phone (local backend)",
+                BaseServiceUrl = serviceUrl,
+                BaseWebUrl = serviceUrl,
+                IsReleaseMode = false
+            };
+            await phone._loop.Invoke(() =>
+            {
+                var app = new App(new PhoneRegistry(phone._screen), environment);
+                app.ModalPushed += (sender, e) => e.Modal.SendAppearing();
+                app.ModalPopped += (sender, e) => e.Modal.SendDisappearing();
+                app.PropertyChanging += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendDisappearing(); };
+                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendAppearing(); };
+                app.MainPage?.SendAppearing();
+            });
+            await phone.Settle();
+            return phone;
+        }
+
+        private Task Settle() => _loop.WaitIdle(_requestsInFlight, TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(20));
+
+        /// <summary>
+        /// Carries out one command and returns the screen once the app has settled.
+        /// </summary>
+        public async Task<string> Run(string command)
+        {
+            string error = null;
+            await _loop.Invoke(() => error = _screen.Execute(command));
+            await Settle();
+            return (error != null ? error + "\n" : "") + await Show();
+        }
+
+        public async Task<string> Show()
+        {
+            string text = null;
+            await _loop.Invoke(() => text = _screen.Render());
+            return text;
+        }
+    }
+}

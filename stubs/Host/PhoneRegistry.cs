@@ -1,0 +1,138 @@
+// Stand-ins for what the phone head registers: app and device facts, push, analytics, brightness,
+// privacy, QR codes, progress HUD and the other device services. Each does the plainest thing that
+// lets the app's code run; what a user would see is printed on the screen.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading.Tasks;
+using Autofac;
+using Lanrovo.Framework.Enums.Mobile;
+using Lanrovo.Mobile.Common.Interfaces;
+using Lanrovo.Mobile.Forms;
+using Lanrovo.Mobile.Forms.Services;
+using Lanrovo.Mobile.Forms.Utilities;
+using Lanrovo.Mobile.Forms.Views;
+
+namespace Lanrovo.Host
+{
+    internal sealed class PhoneRegistry : Module
+    {
+        private readonly Screen _screen;
+
+        public PhoneRegistry(Screen screen)
+        {
+            _screen = screen;
+        }
+
+        protected override void Load(ContainerBuilder builder)
+        {
+            builder.RegisterInstance(new PhoneAppInfo()).As<IAppInfo>();
+            builder.RegisterInstance(new SilentAnalytics()).As<IMobileAnalytics>();
+            builder.RegisterInstance(new PhonePush()).As<IPushNotificationHelper>();
+            builder.RegisterInstance(new NoTraces()).As<IFirebasePerformance>();
+            builder.RegisterInstance(new PhoneBrightness()).As<IDeviceBrightnessService>();
+            builder.RegisterInstance(new PhonePrivacy()).As<IDataPrivacyMgr>();
+            builder.RegisterInstance(new TextQrCodes()).As<IQrCodeService>();
+            builder.RegisterInstance(new NoAds()).As<IAldevikService>();
+            builder.RegisterInstance(new PhoneAppStore()).As<IAppStoreDirector>();
+            builder.RegisterInstance(new PhoneCineMode()).As<ICineModeService>();
+            builder.RegisterInstance(_screen).As<IProgressIndicator>();
+        }
+
+        /// <summary>
+        /// The installed app: version 5.0.0 on Android 13.
+        /// </summary>
+        private sealed class PhoneAppInfo : IAppInfo
+        {
+            public string AppVersion => "5.0.0";
+            public string AppVersionDisplay => "5.0.0 (500)";
+            public string OsVersion => "13";
+            public Platform Platform => Platform.Android;
+        }
+
+        private sealed class SilentAnalytics : IMobileAnalytics
+        {
+            public void InitializeAnalytics() { }
+            public void MeasureScreen(string screenName) { }
+            public void MeasureEvent(string category, string action, string label = null, long value = 0, Dictionary<string, string> eventParams = null) { }
+            public void MeasureEvent(string eventId, Dictionary<string, string> eventParams = null, bool keepValueSpaces = false) { }
+            public void MeasureECommerce(ECommerceTransaction transaction) { }
+            public void ReportException(Exception exeption, Dictionary<string, string> additionalInfo = null) => Console.Error.WriteLine($"[Exception] {exeption.Message}");
+            public void SetUserId(string userId) { }
+        }
+
+        /// <summary>
+        /// Push is allowed on this phone; the token is a fixed one.
+        /// </summary>
+        private sealed class PhonePush : IPushNotificationHelper
+        {
+            public Task<bool> PushNotificationsAllowed() => Task.FromResult(true);
+            public void OpenSettings() => Console.WriteLine("[Settings] notifications");
+            public Task<bool> EnablePushNotificationsForDevice()
+            {
+                Lanrovo.Mobile.Forms.Settings.TalvabexPushToken = "phone-push-token";
+                return Task.FromResult(true);
+            }
+            public Task<bool> HasUserPreviouslyDeniedNotifications() => Task.FromResult(false);
+            public void SetAppIconBadgeCount(int badgeCount) { }
+            public LanrovoRemoteNotification ParseNotification<T>(T data) => data as LanrovoRemoteNotification;
+        }
+
+        private sealed class NoTraces : IFirebasePerformance
+        {
+            public void IncrementMetric(string metricName, long incrementValue) { }
+            public object StartTrace(string name) => name;
+            public void StopTrace(object instance) { }
+            public void StopTrace() { }
+        }
+
+        private sealed class PhoneBrightness : IDeviceBrightnessService
+        {
+            private float _brightness = 0.5f;
+            private float _cached = 0.5f;
+            public float GetBrightness() => _brightness;
+            public void CacheBrightness() => _cached = _brightness;
+            public void SetBrightness(float brightness) => _brightness = brightness;
+            public void SetMaxBrightness() => _brightness = 1;
+            public void RestoreBrightness() => _brightness = _cached;
+        }
+
+        /// <summary>
+        /// Android asks for no tracking consent; tracking is allowed.
+        /// </summary>
+        private sealed class PhonePrivacy : IDataPrivacyMgr
+        {
+            public Task<AdvertisingInfo> GetAdvertisingInfo() => Task.FromResult(new AdvertisingInfo { IsAdTrackingEnabled = true, AdvertisingId = "00000000-0000-0000-0000-000000000000" });
+            public Task<bool> IsTrackingAllowed(bool includeCCPACheck, bool includeEverDeniedCheck = false) => Task.FromResult(true);
+            public bool ShouldShowAppTrackingTransparencyPrompt() => false;
+            public Task<bool> ShowAppTrackingTransparencyPrompt() => Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// Nothing is drawn here, so a QR code's bytes are its text.
+        /// </summary>
+        private sealed class TextQrCodes : IQrCodeService
+        {
+            public Task<byte[]> GetQrCodeBytesAsync(string qrCode, int height, int width) => Task.FromResult(Encoding.UTF8.GetBytes(qrCode ?? ""));
+        }
+
+        private sealed class NoAds : IAldevikService
+        {
+            public void InitializeSDK(string clientKey) { }
+        }
+
+        private sealed class PhoneAppStore : IAppStoreDirector
+        {
+            public void GoToAppStore() => Console.WriteLine("[Store] app page");
+        }
+
+        private sealed class PhoneCineMode : ICineModeService
+        {
+            public bool IsCineModeOn { get; private set; }
+            public void Initialize(CineModePage cineModePage) => IsCineModeOn = true;
+            public void CleanUp() => IsCineModeOn = false;
+            public void OnSleep() { }
+            public void OnResume() { }
+        }
+    }
+}

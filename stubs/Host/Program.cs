@@ -1,0 +1,44 @@
+// Stand-in for the phone: starts the app as its Android head would and lets a person use it from a
+// terminal. Commands come from standard input, one a line: tap TEXT, type FIELD TEXT, back,
+// answer TEXT, show, quit. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
+using System;
+using System.Threading.Tasks;
+using Lanrovo.MobileApiServer;
+
+namespace Lanrovo.Host
+{
+    public static class Program
+    {
+        /// <summary>
+        /// Printed after each screen, so a script reading the output knows the screen is complete.
+        /// </summary>
+        public const string EndOfScreen = "----";
+
+        public static async Task Main()
+        {
+            BackendServer server = null;
+            var serviceUrl = Environment.GetEnvironmentVariable("LANROVO_SERVICE_URL");
+            if (string.IsNullOrEmpty(serviceUrl))
+            {
+                server = await BackendServer.StartAsync();
+                serviceUrl = server.Url;
+            }
+
+            var phone = await Phone.Start(serviceUrl, () => server?.InFlight ?? 0);
+            Console.Write(await phone.Show());
+            Console.WriteLine(EndOfScreen);
+
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                if (line.Trim().Length == 0)
+                    continue;
+                Console.Write(await phone.Run(line));
+                Console.WriteLine(EndOfScreen);
+            }
+
+            if (server != null)
+                await server.DisposeAsync();
+        }
+    }
+}

@@ -1,0 +1,463 @@
+// Stand-in for the phone's display and touch: prints the page on top as text and carries out the
+// commands tap, type, back, answer and show on it, as a finger would.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using Lanrovo.Mobile.Forms.Services;
+using Lanrovo.Mobile.Forms.Views;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Lanrovo.Host
+{
+    internal sealed class Screen : IProgressIndicator
+    {
+        private readonly List<object> _dialogs = new List<object>();
+        private readonly List<string> _notices = new List<string>();
+        private readonly Dictionary<WebView, List<(string Text, string Url)>> _links = new Dictionary<WebView, List<(string, string)>>();
+        private List<Target> _targets = new List<Target>();
+        private string _progress;
+
+        private sealed class Target
+        {
+            public string Text;
+            public int Depth;
+            public Action Tap;
+            public Action<string> Type;
+        }
+
+        public Screen()
+        {
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => _dialogs.Add(args));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => _dialogs.Add(args));
+        }
+
+        #region IProgressIndicator
+        public void Show() => _progress = "Loading";
+        public void Show(string message) => _progress = message;
+        public void ShowToast(string message) => _notices.Add($"[Toast] {message}");
+        public void Dismiss() => _progress = null;
+        #endregion
+
+        #region Printing
+        /// <summary>
+        /// The page the user sees: the top popup, else the top modal, else the main page, down to
+        /// the current page of navigation and tabbed pages.
+        /// </summary>
+        private static Page TopPage(out TabbedPage tabs)
+        {
+            tabs = null;
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+                return PopupNavigation.Instance.PopupStack.Last();
+
+            var page = Application.Current?.MainPage;
+            var modal = page?.Navigation.ModalStack.LastOrDefault();
+            if (modal != null)
+                page = modal;
+            while (true)
+            {
+                if (page is NavigationPage navigationPage && navigationPage.CurrentPage != null)
+                    page = navigationPage.CurrentPage;
+                else if (page is TabbedPage tabbedPage && tabbedPage.CurrentPage != null)
+                {
+                    tabs = tabbedPage;
+                    page = tabbedPage.CurrentPage;
+                }
+                else
+                    return page;
+            }
+        }
+
+        public string Render()
+        {
+            var output = new StringBuilder();
+            _targets = new List<Target>();
+
+            var page = TopPage(out var tabs);
+            if (page == null)
+                return "(no page)\n";
+
+            var title = tabs?.Title ?? page.Title;
+            output.AppendLine($"== {(string.IsNullOrEmpty(title) ? page.GetType().Name : title)} ==");
+            if (page.Navigation.NavigationStack.Count > 1 || page.Parent is NavigationPage { Navigation.NavigationStack.Count: > 1 })
+                Add("Back", 0, GoBack);
+
+            foreach (var item in (tabs?.ToolbarItems ?? new List<ToolbarItem>()).Concat(page.ToolbarItems))
+            {
+                var text = string.IsNullOrEmpty(item.Text) ? item.AutomationId ?? item.IconImageSource?.ToString() : item.Text;
+                output.AppendLine($"[Toolbar: {text}]");
+                Add(text, 0, () => ((IMenuItemController)item).Activate());
+            }
+
+            if (tabs != null)
+            {
+                output.AppendLine("Tabs: " + string.Join(" | ", tabs.Children.Select(child => child == tabs.CurrentPage ? $"*{child.Title}*" : child.Title)));
+                foreach (var child in tabs.Children)
+                {
+                    var tab = child;
+                    Add(tab.Title, 0, () =>
+                    {
+                        if (tabs.CurrentPage == tab)
+                            tabs.GetType().GetMethod("SendPageReselected")?.Invoke(tabs, null);
+                        else
+                            tabs.CurrentPage = tab;
+                    });
+                }
+            }
+
+            Walk(page is ContentPage contentPage ? contentPage.Content : page, output, 1, "");
+
+            if (_progress != null)
+                output.AppendLine($"[Progress: {_progress}]");
+            foreach (var notice in _notices)
+                output.AppendLine(notice);
+            _notices.Clear();
+
+            var dialog = _dialogs.FirstOrDefault();
+            if (dialog is AlertArguments alert)
+            {
+                output.AppendLine($"[Alert] {alert.Title}: {alert.Message}");
+                output.AppendLine($"  [{alert.Accept}]" + (alert.Cancel != null ? $" [{alert.Cancel}]" : ""));
+            }
+            else if (dialog is ActionSheetArguments sheet)
+            {
+                output.AppendLine($"[Choose] {sheet.Title}");
+                foreach (var button in new[] { sheet.Destruction }.Concat(sheet.Buttons).Append(sheet.Cancel).Where(b => b != null))
+                    output.AppendLine($"  [{button}]");
+            }
+            return output.ToString();
+        }
+
+        private void Add(string text, int depth, Action tap, Action<string> type = null)
+        {
+            if (!string.IsNullOrWhiteSpace(text))
+                _targets.Add(new Target { Text = text.Trim(), Depth = depth, Tap = tap, Type = type });
+        }
+
+        private static bool Shown(Element element) => element is not VisualElement visual || visual.IsVisible;
+
+        /// <summary>
+        /// Prints the element and what it holds; returns the text it shows, for the targets of the
+        /// taps around it.
+        /// </summary>
+        private string Walk(Element element, StringBuilder output, int depth, string indent)
+        {
+            if (element == null || !Shown(element))
+                return "";
+
+            var shown = new StringBuilder();
+            void Line(string text)
+            {
+                output.AppendLine(indent + text);
+                shown.Append(text).Append(' ');
+            }
+
+            switch (element)
+            {
+                case Label label:
+                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                    if (!string.IsNullOrWhiteSpace(text))
+                        Line(text.Trim());
+                    if (label.FormattedText != null)
+                        foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Count > 0))
+                            Add(span.Text, depth + 1, () => TapRecognizers(span.GestureRecognizers, label));
+                    break;
+                case Button button:
+                    Line($"[Button {button.Text}]");
+                    Add(button.Text, depth, () => { if (button.IsEnabled) ((IButtonController)button).SendClicked(); });
+                    break;
+                case Entry entry:
+                    Line($"[Entry {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
+                    Add(entry.Placeholder, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                    Add(entry.AutomationId ?? entry.StyleId, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                    break;
+                case Editor editor:
+                    Line($"[Editor {editor.Placeholder}: {editor.Text}]");
+                    Add(editor.Placeholder, depth, null, value => editor.Text = value);
+                    break;
+                case SearchBar search:
+                    Line($"[Search {search.Placeholder}: {search.Text}]");
+                    Add(search.Placeholder, depth, null, value => { search.Text = value; ((ISearchBarController)search).OnSearchButtonPressed(); });
+                    break;
+                case Switch toggle:
+                    Line($"[Switch {(toggle.IsToggled ? "on" : "off")}]");
+                    break;
+                case CheckBox checkBox:
+                    Line(checkBox.IsChecked ? "[x]" : "[ ]");
+                    Add("checkbox", depth, () => checkBox.IsChecked = !checkBox.IsChecked);
+                    break;
+                case Picker picker:
+                    Line($"[Picker {picker.Title}: {picker.SelectedItem}]");
+                    Add(picker.Title, depth, null, value =>
+                    {
+                        var index = picker.Items.ToList().FindIndex(i => i.IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0);
+                        if (index >= 0)
+                            picker.SelectedIndex = index;
+                    });
+                    break;
+                case DatePicker datePicker:
+                    Line($"[Date {datePicker.Date:d}]");
+                    break;
+                case ActivityIndicator indicator:
+                    if (indicator.IsRunning)
+                        Line("(loading)");
+                    break;
+                case WebView webView:
+                    WalkWebView(webView, Line, depth);
+                    break;
+                case ListView listView:
+                    WalkItems(listView, listView.ItemsSource, listView.ItemTemplate, output, depth, indent, (item, index) =>
+                        listView.GetType().GetMethod("NotifyRowTapped", new[] { typeof(int), typeof(Cell) })?.Invoke(listView, new object[] { index, null }));
+                    break;
+                case ItemsView itemsView when element is not CarouselView:
+                    WalkItems(itemsView, itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
+                    {
+                        if (itemsView is SelectableItemsView selectable)
+                        {
+                            selectable.SelectedItem = null;
+                            selectable.SelectedItem = item;
+                        }
+                    });
+                    break;
+                default:
+                    foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                        shown.Append(Walk(child, output, depth + 1, indent));
+                    break;
+            }
+
+            if (element is View view && element is not Button)
+            {
+                var tapText = shown.ToString().Trim();
+                if (view.GestureRecognizers.Any(g => g is TapGestureRecognizer))
+                    Add(tapText, depth, () => TapRecognizers(view.GestureRecognizers, view));
+                else if (view.Effects.Count > 0 || TouchCommand(view) != null)
+                {
+                    var command = TouchCommand(view);
+                    if (command != null)
+                        Add(tapText, depth, () => command.Execute(view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.CommandParameterProperty)));
+                }
+            }
+            return shown.ToString();
+        }
+
+        private static System.Windows.Input.ICommand TouchCommand(View view) =>
+            view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.CommandProperty) as System.Windows.Input.ICommand;
+
+        /// <summary>
+        /// Each item of a list is drawn from its template (or the template its selector picks)
+        /// with the item as binding context.
+        /// </summary>
+        private void WalkItems(Element list, IEnumerable items, DataTemplate template, StringBuilder output, int depth, string indent, Action<object, int> select)
+        {
+            if (items == null)
+                return;
+            int index = 0;
+            foreach (var item in items.Cast<object>().ToList())
+            {
+                var itemTemplate = template is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : template;
+                var content = itemTemplate?.CreateContent();
+                var view = content is ViewCell cell ? cell.View : content as View;
+                var position = index;
+                var before = output.Length;
+                string text;
+                if (view != null)
+                {
+                    view.BindingContext = item;
+                    view.Parent = list;
+                    text = Walk(view, output, depth + 1, indent + "  ");
+                }
+                else if (content is TextCell textCell)
+                {
+                    textCell.BindingContext = item;
+                    text = $"{textCell.Text} {textCell.Detail}".Trim();
+                    output.AppendLine(indent + "  " + text);
+                }
+                else
+                {
+                    text = item.ToString();
+                    output.AppendLine(indent + "  " + text);
+                }
+                if (output.Length > before)
+                    output.Insert(before, indent + "- item\n");
+                Add(text.Trim(), depth, () => select(item, position));
+                index++;
+            }
+        }
+
+        private static void TapRecognizers(IEnumerable<IGestureRecognizer> recognizers, View view)
+        {
+            foreach (var tap in recognizers.OfType<TapGestureRecognizer>())
+            {
+                typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.Invoke(tap, new object[] { view });
+            }
+        }
+
+        private void WalkWebView(WebView webView, Action<string> line, int depth)
+        {
+            var url = (webView.Source as UrlWebViewSource)?.Url;
+            line($"[Web {url}]");
+            if (url == null)
+                return;
+            if (!_links.TryGetValue(webView, out var links) || links == null)
+            {
+                links = LoadLinks(url);
+                _links[webView] = links;
+            }
+            foreach (var (text, href) in links)
+            {
+                line($"[Link {text}]");
+                Add(text, depth + 1, () => Navigate(webView, href));
+            }
+        }
+
+        private static List<(string, string)> LoadLinks(string url)
+        {
+            try
+            {
+                using var client = new HttpClient();
+                var html = client.GetStringAsync(url).GetAwaiter().GetResult();
+                return Regex.Matches(html, "<a[^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase)
+                    .Select(m => (Regex.Replace(m.Groups[2].Value, "<[^>]+>", "").Trim(), new Uri(new Uri(url), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToString()))
+                    .ToList();
+            }
+            catch (Exception)
+            {
+                return new List<(string, string)>();
+            }
+        }
+
+        /// <summary>
+        /// Following a link as a phone's web view does: Navigating (which the app may cancel),
+        /// then the new page and Navigated.
+        /// </summary>
+        private void Navigate(WebView webView, string url)
+        {
+            var source = new UrlWebViewSource { Url = url };
+            var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url);
+            ((IWebViewController)webView).SendNavigating(navigating);
+            if (navigating.Cancel)
+                return;
+            webView.Source = source;
+            _links.Remove(webView);
+            ((IWebViewController)webView).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, WebNavigationResult.Success));
+        }
+        #endregion
+
+        #region Commands
+        /// <summary>
+        /// Carries out one command line; returns an error to print, or null.
+        /// </summary>
+        public string Execute(string line)
+        {
+            var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+                return null;
+            var argument = parts.Length > 1 ? parts[1].Trim() : "";
+            Render();
+            switch (parts[0].ToLowerInvariant())
+            {
+                case "show":
+                    return null;
+                case "tap":
+                    return Tap(argument);
+                case "type":
+                    return TypeText(argument);
+                case "back":
+                    GoBack();
+                    return null;
+                case "answer":
+                    return Answer(argument);
+                default:
+                    return $"Unknown command: {parts[0]} (tap, type, back, answer, show, quit)";
+            }
+        }
+
+        private Target Find(string text, Func<Target, bool> usable)
+        {
+            var candidates = _targets.Where(usable).ToList();
+            return candidates.Where(t => string.Equals(t.Text, text, StringComparison.OrdinalIgnoreCase)).OrderByDescending(t => t.Depth).FirstOrDefault()
+                ?? candidates.Where(t => t.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).OrderByDescending(t => t.Depth).FirstOrDefault();
+        }
+
+        private string Tap(string text)
+        {
+            if (_dialogs.Count > 0)
+                return Answer(text);
+            var target = Find(text, t => t.Tap != null);
+            if (target == null)
+                return $"Nothing to tap: {text}";
+            target.Tap();
+            return null;
+        }
+
+        /// <summary>
+        /// "type Email ann@example.com": the field's name may have several words, so the longest
+        /// leading words that name a field are the field.
+        /// </summary>
+        private string TypeText(string argument)
+        {
+            var words = argument.Split(' ');
+            for (int count = words.Length - 1; count >= 1; count--)
+            {
+                var field = string.Join(' ', words.Take(count));
+                var target = Find(field, t => t.Type != null);
+                if (target != null)
+                {
+                    target.Type(string.Join(' ', words.Skip(count)));
+                    return null;
+                }
+            }
+            return $"No field to type in: {argument}";
+        }
+
+        private string Answer(string text)
+        {
+            var dialog = _dialogs.FirstOrDefault();
+            if (dialog is AlertArguments alert)
+            {
+                _dialogs.RemoveAt(0);
+                alert.SetResult(alert.Cancel == null || !string.Equals(text, alert.Cancel, StringComparison.OrdinalIgnoreCase));
+                return null;
+            }
+            if (dialog is ActionSheetArguments sheet)
+            {
+                _dialogs.RemoveAt(0);
+                var choice = new[] { sheet.Destruction, sheet.Cancel }.Concat(sheet.Buttons)
+                    .FirstOrDefault(b => b != null && b.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+                sheet.SetResult(choice ?? sheet.Cancel);
+                return null;
+            }
+            return "No alert to answer.";
+        }
+
+        /// <summary>
+        /// The phone's back button: closes the top popup, else lets the page handle it, else pops
+        /// the page or the modal.
+        /// </summary>
+        private void GoBack()
+        {
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                PopupNavigation.Instance.PopAsync();
+                return;
+            }
+            var mainPage = Application.Current.MainPage;
+            var modal = mainPage.Navigation.ModalStack.LastOrDefault();
+            if (modal != null)
+            {
+                if (!modal.SendBackButtonPressed())
+                    mainPage.Navigation.PopModalAsync();
+                return;
+            }
+            if (!mainPage.SendBackButtonPressed())
+                _notices.Add("(the app would close)");
+        }
+        #endregion
+    }
+}
