@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Autofac;
 using Lanrovo.Framework.Enums.Customer;
 using Lanrovo.Mobile.Common.Interfaces;
+using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
@@ -65,7 +66,7 @@ namespace Lanrovo.Mobile.Forms
 
         public CustomerSpecialEventInfo CustomerSpecialEventInfo { get; private set; }
 
-        public IEnumerable<BasicTheater> Favorites => (IEnumerable<BasicTheater>)Customer?.FavoriteTheaters ?? new List<BasicTheater>();
+        public List<BasicTheater> Favorites => Customer?.FavoriteTheaters.Cast<BasicTheater>().ToList() ?? new List<BasicTheater>();
 
         public List<MovieMetaData> MoviesWatchList { get; private set; } = new List<MovieMetaData>();
 
@@ -162,15 +163,7 @@ namespace Lanrovo.Mobile.Forms
 
         public async Task RegisterAsync(string firstName, string lastName, string email, string password, string phone, string postalCode, bool saveCredentials)
         {
-            await new CustomerClient().CreateAsync(new CustomerCreate
-            {
-                FirstName = firstName,
-                LastName = lastName,
-                Email = email,
-                Password = password,
-                PhoneNumber = phone,
-                PostalCode = postalCode
-            });
+            await new CustomerClient().CreateAsync(firstName, lastName, email, password, phone, postalCode);
             if (saveCredentials)
             {
                 await SecureStorage.SetAsync(CredentialsKey, JsonConvert.SerializeObject(new Credentials { UserName = email, Password = password }));
@@ -469,19 +462,31 @@ namespace Lanrovo.Mobile.Forms
 
         #region Confirmations
         /// <summary>
-        /// Today's and later tickets and orders between the two times, from the service.
+        /// Today's and later tickets and orders between the two times: from the service for a
+        /// signed-in customer, from this device for a guest.
         /// </summary>
         public async Task<MyConfirmatonMinisResponse> GetConfirmationMinis(DateTime startTime, DateTime endTime, bool includeRefunds)
         {
+            if (!IsLoggedIn)
+                return LocalMinis();
             var response = await new CustomerClient().TodayConfirmationsV2Async(Customer.Id, startTime, endTime, includeRefunds);
             return ToMinisResponse(response.Data);
         }
 
         public async Task<MyConfirmatonMinisResponse> GetUpcomingTickets(bool includeOnline)
         {
+            if (!IsLoggedIn || !includeOnline)
+                return LocalMinis();
             var response = await new CustomerClient().UpcomingTicketsAsync(Customer.Id);
             return ToMinisResponse(response.Data);
         }
+
+        private MyConfirmatonMinisResponse LocalMinis() => new MyConfirmatonMinisResponse
+        {
+            IncludesOnlineConfirmations = false,
+            TicketConfirmationMinis = GetLocalTicketConfirmations(true).Select(x => x.ToTicketConfirmationMini()).ToList(),
+            ConcessionConfirmationMinis = GetLocalConcessionsConfirmations(true).Select(x => x.ToMiniConcessionConfirmation()).ToList()
+        };
 
         private static MyConfirmatonMinisResponse ToMinisResponse(ConfirmationMinis minis) => new MyConfirmatonMinisResponse
         {
@@ -501,7 +506,7 @@ namespace Lanrovo.Mobile.Forms
 
         public List<ConcessionConfirmation> GetLocalConcessionsConfirmations(bool upcomingOnly) =>
             ReadFile<List<ConcessionConfirmation>>(ConcessionConfirmationsFilename)?
-                .Where(x => !upcomingOnly || x.Showtimes == null || x.Showtimes.Any(s => s.StartTime >= DateTime.Today)).ToList()
+                .Where(x => !upcomingOnly || x.StartTime >= DateTime.Today).ToList()
             ?? new List<ConcessionConfirmation>();
 
         public void SaveTicketConfirmationLocally(TicketConfirmation confirmation)

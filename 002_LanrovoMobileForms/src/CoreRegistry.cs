@@ -66,7 +66,6 @@ namespace Lanrovo.Mobile.Forms
             builder.RegisterType<DataService>().As<IDataService>().SingleInstance();
 
             builder.RegisterType<TalvabexTracer>().As<Lanrovo.Mobile.Common.ITalvabexTracer>().SingleInstance();
-            builder.RegisterType<RatingMgr>().As<IRatingMgr>().SingleInstance();
             builder.RegisterType<Services.Facebook.Facebook>().As<Services.Facebook.IFacebook>().SingleInstance();
         }
     }

@@ -535,6 +535,20 @@ namespace Lanrovo.Mobile.Forms
             get { return GetSettingValue<bool>("EnableTierProgressWebView", false); }
         }
 
+        /// <summary>
+        /// Minutes CineMode must stay on to earn its reward.
+        /// </summary>
+        public int CineModeRewardTime {
+            get { return GetSettingValue<int>("CineModeRewardTime", 30); }
+        }
+
+        /// <summary>
+        /// A reward description that CineMode does not show.
+        /// </summary>
+        public string CineModeDescriptionBlackList {
+            get { return GetSettingValue<string>("CineModeDescriptionBlackList"); }
+        }
+
         public string TierProgressWebViewURL {
             get { return GetSettingValue<string>("TierProgressWebViewURL", DEFAULT_TIER_PROGRESS_WEBVIEW_URL); }
         }

@@ -17,5 +17,7 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiModels
         public bool PassRestricted { get; set; }
 
         public List<ShowtimesByPrintType> ShowtimesByPrintType { get; set; }
+
+        public BxGyPromo BxGyPromo { get; set; }
     }
 }

@@ -37,6 +37,19 @@ namespace Lanrovo.Host
             builder.RegisterInstance(new PhoneAppStore()).As<IAppStoreDirector>();
             builder.RegisterInstance(new PhoneCineMode()).As<ICineModeService>();
             builder.RegisterInstance(_screen).As<IProgressIndicator>();
+            builder.RegisterType<PhoneRatingMgr>().As<IRatingMgr>().SingleInstance();
+        }
+
+        /// <summary>
+        /// The store's rating prompt, as the line it would show.
+        /// </summary>
+        private sealed class PhoneRatingMgr : RatingMgr
+        {
+            public PhoneRatingMgr(IMobileAnalytics analytics, IFileHandler fileHandler) : base(analytics, fileHandler)
+            {
+            }
+
+            public override void DoAppRating(string triggerName = null) => Console.WriteLine("[Store] rate this app");
         }
 
         /// <summary>
@@ -57,7 +70,7 @@ namespace Lanrovo.Host
             public void MeasureEvent(string category, string action, string label = null, long value = 0, Dictionary<string, string> eventParams = null) { }
             public void MeasureEvent(string eventId, Dictionary<string, string> eventParams = null, bool keepValueSpaces = false) { }
             public void MeasureECommerce(ECommerceTransaction transaction) { }
-            public void ReportException(Exception exeption, Dictionary<string, string> additionalInfo = null) => Console.Error.WriteLine($"[Exception] {exeption.Message}");
+            public void ReportException(Exception exeption, Dictionary<string, string> additionalInfo = null) => Console.Error.WriteLine($"[Exception] {exeption}");
             public void SetUserId(string userId) { }
         }
 

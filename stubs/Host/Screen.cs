@@ -215,7 +215,13 @@ namespace Lanrovo.Host
                     WalkItems(listView, listView.ItemsSource, listView.ItemTemplate, output, depth, indent, (item, index) =>
                         listView.GetType().GetMethod("NotifyRowTapped", new[] { typeof(int), typeof(Cell) })?.Invoke(listView, new object[] { index, null }));
                     break;
-                case ItemsView itemsView when element is not CarouselView:
+                case CarouselView carousel:
+                    WalkCard(carousel, carousel.ItemsSource, carousel.ItemTemplate, carousel.Position, position => carousel.Position = position, output, depth, indent);
+                    break;
+                case PanCardView.CarouselView cards:
+                    WalkCard(cards, cards.ItemsSource, cards.ItemTemplate, cards.SelectedIndex, position => cards.SelectedIndex = position, output, depth, indent);
+                    break;
+                case ItemsView itemsView:
                     WalkItems(itemsView, itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
                     {
                         if (itemsView is SelectableItemsView selectable)
@@ -288,6 +294,28 @@ namespace Lanrovo.Host
                 Add(text.Trim(), depth, () => select(item, position));
                 index++;
             }
+        }
+
+        /// <summary>
+        /// A carousel shows one card; "next" and "previous" swipe to the neighbouring cards.
+        /// </summary>
+        private void WalkCard(Element carousel, IEnumerable items, DataTemplate template, int position, Action<int> swipe, StringBuilder output, int depth, string indent)
+        {
+            var list = items?.Cast<object>().ToList() ?? new List<object>();
+            if (list.Count == 0)
+                return;
+            position = Math.Max(0, Math.Min(position, list.Count - 1));
+            output.AppendLine($"{indent}(card {position + 1} of {list.Count})");
+            var item = list[position];
+            var itemTemplate = template is DataTemplateSelector selector ? selector.SelectTemplate(item, carousel) : template;
+            if (itemTemplate?.CreateContent() is View view)
+            {
+                view.BindingContext = item;
+                view.Parent = carousel;
+                Walk(view, output, depth + 1, indent + "  ");
+            }
+            Add("next", depth, () => swipe((position + 1) % list.Count));
+            Add("previous", depth, () => swipe((position + list.Count - 1) % list.Count));
         }
 
         private static void TapRecognizers(IEnumerable<IGestureRecognizer> recognizers, View view)

@@ -22,6 +22,7 @@ namespace Lanrovo.MobileApiServer
         public Dictionary<MobileGenericMessageKey, Message> GenericMessages { get; set; } = new Dictionary<MobileGenericMessageKey, Message>();
         public List<MobileRegistration> Registrations { get; set; } = new List<MobileRegistration>();
         public List<SeedCustomer> Customers { get; set; } = new List<SeedCustomer>();
+        public List<BasicTheater> Theaters { get; set; } = new List<BasicTheater>();
 
         public string WithBase(string text) => text?.Replace("{base}", BaseUrl);
 

@@ -11,10 +11,9 @@ namespace Lanrovo.Mobile.Forms.DataTemplates
 		{
 			InitializeComponent();
 
-            // The same placeholder serves loading and error; `as` yields null if the resource is
-            // not an ImageSource, leaving no placeholder.
-            MovieImage.LoadingPlaceholder = App.Current.NamedResources.posterPlaceholder as ImageSource;
-            MovieImage.ErrorPlaceholder = App.Current.NamedResources.posterPlaceholder as ImageSource;
+            // The same placeholder image serves loading and error.
+            MovieImage.LoadingPlaceholder = App.Current.NamedResources.posterPlaceholder;
+            MovieImage.ErrorPlaceholder = App.Current.NamedResources.posterPlaceholder;
         }
 	}
 }

@@ -2,7 +2,6 @@ using global::System;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
-using System.Reflection.Emit;
 using Xamarin.Forms;
 
 [assembly: global::Xamarin.Forms.Xaml.XamlResourceIdAttribute("Lanrovo.Mobile.Forms.DataTemplates.ShowtimeItemTemplate.xaml", "Views/DataTemplates/ShowtimeItemTemplate.xaml", typeof(global::Lanrovo.Mobile.Forms.DataTemplates.ShowtimeItemTemplate))]
@@ -146,7 +145,7 @@ namespace Lanrovo.Mobile.Forms.DataTemplates {
             var __valueTarget1 = new global::Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider(new object[] {this}, Xamarin.Forms.VisualElement.BackgroundColorProperty, __namescope);
             __serviceProvider1.Add(typeof(global::Xamarin.Forms.Xaml.IProvideValueTarget), __valueTarget1);
             __serviceProvider1.Add(typeof(global::Xamarin.Forms.Xaml.IReferenceProvider), __valueTarget1);
-            __serviceProvider1.Add(typeof(global::Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver(new Xamarin.Forms.Xaml.Internals.XmlNamespaceResolver{{"", "http://xamarin.com/schemas/2014/forms"},{"x", "http://schemas.microsoft.com/winfx/2009/xaml"},{"views", "clr-namespace:Lanrovo.Mobile.Forms.Views"},{"viewModels", "clr-namespace:Lanrovo.Mobile.Forms.ViewModels"}}, typeof(global::Lanrovo.Mobile.Forms.DataTemplates.ShowtimeItemTemplate).GetTypeInfo().Assembly));
+            __serviceProvider1.Add(typeof(global::Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver(CreateNamespaceResolver(), typeof(global::Lanrovo.Mobile.Forms.DataTemplates.ShowtimeItemTemplate).GetTypeInfo().Assembly));
             __serviceProvider1.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new Xamarin.Forms.Xaml.XmlLineInfo(9, 5)));
             var __dynResValue1 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.Internals.DynamicResource>)__dynRes1).ProvideValue(__serviceProvider1);
             this.SetDynamicResource(Xamarin.Forms.VisualElement.BackgroundColorProperty, __dynResValue1.Key);
@@ -180,7 +179,7 @@ namespace Lanrovo.Mobile.Forms.DataTemplates {
             var __valueTarget16 = new global::Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider(new object[] {__obj18, __obj19, this}, Xamarin.Forms.VisualElement.StyleProperty, __namescope);
             __serviceProvider16.Add(typeof(global::Xamarin.Forms.Xaml.IProvideValueTarget), __valueTarget16);
             __serviceProvider16.Add(typeof(global::Xamarin.Forms.Xaml.IReferenceProvider), __valueTarget16);
-            __serviceProvider16.Add(typeof(global::Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver(new Xamarin.Forms.Xaml.Internals.XmlNamespaceResolver{{"", "http://xamarin.com/schemas/2014/forms"},{"x", "http://schemas.microsoft.com/winfx/2009/xaml"},{"views", "clr-namespace:Lanrovo.Mobile.Forms.Views"},{"viewModels", "clr-namespace:Lanrovo.Mobile.Forms.ViewModels"}}, typeof(global::Lanrovo.Mobile.Forms.DataTemplates.ShowtimeItemTemplate).GetTypeInfo().Assembly));
+            __serviceProvider16.Add(typeof(global::Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver(CreateNamespaceResolver(), typeof(global::Lanrovo.Mobile.Forms.DataTemplates.ShowtimeItemTemplate).GetTypeInfo().Assembly));
             __serviceProvider16.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new Xamarin.Forms.Xaml.XmlLineInfo(43, 9)));
             var __dynResValue16 = ((global::Xamarin.Forms.Xaml.IMarkupExtension<global::Xamarin.Forms.Internals.DynamicResource>)__dynRes16).ProvideValue(__serviceProvider16);
             __obj18.SetDynamicResource(Xamarin.Forms.VisualElement.StyleProperty, __dynResValue16.Key);
@@ -203,6 +202,15 @@ namespace Lanrovo.Mobile.Forms.DataTemplates {
             ShowtimeSpacerLabel = this.FindByName<Label>("ShowtimeSpacerLabel");
             ShowtimeFrame = this.FindByName<Frame>("ShowtimeFrame");
             ShowtimeLabel = this.FindByName<Label>("ShowtimeLabel");
+        }
+    
+        private static Xamarin.Forms.Xaml.Internals.XmlNamespaceResolver CreateNamespaceResolver() {
+            var resolver = new Xamarin.Forms.Xaml.Internals.XmlNamespaceResolver();
+            resolver.Add("", "http://xamarin.com/schemas/2014/forms");
+            resolver.Add("x", "http://schemas.microsoft.com/winfx/2009/xaml");
+            resolver.Add("views", "clr-namespace:Lanrovo.Mobile.Forms.Views");
+            resolver.Add("viewModels", "clr-namespace:Lanrovo.Mobile.Forms.ViewModels");
+            return resolver;
         }
     }
 }

@@ -8,6 +8,9 @@ namespace Lanrovo.Mobile.Forms.Services
     public static class AnalyticsScreenNames
     {
         public static string TheaterHome = "Theater Home";
+        public static string CineMode = "CineMode";
+        public static string CineModeRewards = "CineMode Rewards";
+        public static string LoyaltyExternalLink = "Loyalty External Link";
         public static string FeaturedTab = "Featured Tab";
         public static string MoviesTab = "Movies Tab";
         public static string ShowtimesTabByMovieTitle = "Showtimes by Movie Tab";

@@ -212,7 +212,7 @@ namespace Lanrovo.Mobile.Forms.Services
                 using (var isf = IsolatedStorageFile.GetUserStoreForApplication())
                 {
                     fi.Filename = filename;
-                    fi.CreationDate = isf.GetCreationTime(Path.Combine(directory, filename));
+                    fi.CreationDate = isf.GetCreationTime(Path.Combine(directory, filename)).LocalDateTime;
 
                     // The length is read by opening each file; a file removed after listing makes
                     // OpenFile throw.

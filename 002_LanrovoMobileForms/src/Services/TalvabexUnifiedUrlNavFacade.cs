@@ -242,7 +242,7 @@ namespace Lanrovo.Mobile.Forms.Services
 
             // DateTime.TryParse uses the current culture, so a month-first date fails in day-first
             // cultures and leaves SelectedDate unset.
-            if (!queryParameters.Get("showdate").IsNullOrWhiteSpace() && DateTime.TryParse(queryParameters.Get("showdate"), out var showDate))
+            if (!string.IsNullOrWhiteSpace(queryParameters.Get("showdate")) && DateTime.TryParse(queryParameters.Get("showdate"), out var showDate))
             {
                 // Past dates are clamped to today at midnight. A link dated three days ago opens
                 // today, and tomorrow's date keeps its time.
@@ -250,7 +250,7 @@ namespace Lanrovo.Mobile.Forms.Services
             }
 
             // Only a numeric trailer id turns on autoplay. Other values are ignored.
-            if (!queryParameters.Get("trailer").IsNullOrWhiteSpace() && int.TryParse(queryParameters.Get("trailer"), out var trailerId))
+            if (!string.IsNullOrWhiteSpace(queryParameters.Get("trailer")) && int.TryParse(queryParameters.Get("trailer"), out var trailerId))
             {
                 parameters.TrailerId = trailerId;
                 autoPlayTrailer = true;
@@ -267,7 +267,7 @@ namespace Lanrovo.Mobile.Forms.Services
                 {
                     // Maps the URL title to a movie id. Any failure opens the link in the browser.
                     // A result of 0 or below also ends in the browser.
-                    BaseResponse<int> response = await new MovieClient(useDummyData: false).GetMovieIdFromUrlTitle(movieNameSegment);
+                    BaseResponse<int> response = await new MovieClient().GetMovieIdFromUrlTitle(movieNameSegment);
                     parameters.LanrovoId = response.Data;
                 }
                 catch (Exception ex)
@@ -321,7 +321,7 @@ namespace Lanrovo.Mobile.Forms.Services
                     }
                 }
 
-                var movieClient = new MovieClient(useDummyData: false);
+                var movieClient = new MovieClient();
 
                 string movieIdString = queryParameters.Get("lanrovomovieid");
 
@@ -463,7 +463,7 @@ namespace Lanrovo.Mobile.Forms.Services
                     SelectedTicketType = selectedTicketType
                 };
 
-                await _navigationService.Navigate<TicketBarcodeScanViewModel, TicketBarcodeScanViewModel.Parameter>(parameter, useModalWrapperNavPage: true);
+                await _navigationService.NavigateModal<TicketBarcodeScanViewModel, TicketBarcodeScanViewModel.Parameter>(parameter);
             }
             else
             {
@@ -618,7 +618,7 @@ namespace Lanrovo.Mobile.Forms.Services
 
         Task NavigateToGiftsPage()
         {
-            return _navigationService.Navigate<BuyGiftCardsViewModel>(useModalWrapperNavPage: true);
+            return _navigationService.NavigateModal<BuyGiftCardsViewModel>();
         }
 
         async Task EnablePushNotifications()
@@ -738,7 +738,7 @@ namespace Lanrovo.Mobile.Forms.Services
                         ConfirmationId = confirmationId
                     };
 
-                    await _navigationService.Navigate<BuyTicketsConfirmationViewModel, BuyTicketsConfirmationViewModel.Parameters>(parameters, useModalWrapperNavPage: true);
+                    await _navigationService.NavigateModal<BuyTicketsConfirmationViewModel, BuyTicketsConfirmationViewModel.Parameters>(parameters);
                 }
                 else
                 {
@@ -778,7 +778,7 @@ namespace Lanrovo.Mobile.Forms.Services
                 {
                     DisplayFilter = TransactionsViewModel.DisplayFilter.All
                 };
-                await _navigationService.Navigate<TransactionsViewModel, TransactionsViewModel.Parameters>(parameters, useModalWrapperNavPage: true);
+                await _navigationService.NavigateModal<TransactionsViewModel, TransactionsViewModel.Parameters>(parameters);
             }
         }
 
@@ -876,7 +876,7 @@ namespace Lanrovo.Mobile.Forms.Services
                     // is sent, not only the utm ones.
                     if (measurementData.Count > 0 && measurementData.ContainsKey("utm_campaign"))
                     {
-                        MobileApp.Instance.MobileAnalytics.MeasureEvent(AnalyticsEventIds.UTMCampaign, measurementData, includeSessionStat: false);
+                        MobileApp.Instance.MobileAnalytics.MeasureEvent(AnalyticsEventIds.UTMCampaign, measurementData);
                     }
                 }
             }
@@ -901,7 +901,7 @@ namespace Lanrovo.Mobile.Forms.Services
                         { "ShowTime", string.Format("{0:h:mm tt}", basicShowtime.StartTime) }
                     };
 
-                MobileApp.Instance.MobileAnalytics.MeasureEvent(AnalyticsCategory.Share, measurementData, includeSessionStat: false);
+                MobileApp.Instance.MobileAnalytics.MeasureEvent(AnalyticsCategory.Share, measurementData);
             }
             catch (Exception ex)
             {

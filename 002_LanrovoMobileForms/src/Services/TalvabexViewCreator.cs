@@ -180,13 +180,13 @@ namespace Lanrovo.Mobile.Forms.Services
         }
 
         /// <summary>
-        /// Stops the view before its view model. The view must already hold a view model.
+        /// Stops the view before its view model, if it has one.
         /// </summary>
         public void CleanupView(ITalvabexView view)
         {
             _tracer.TraceDebug(nameof(TalvabexViewCreator), $"CleanupView() called for {view.GetType().Name}");
             view.Stop();
-            view.ViewModel.Stop();
+            view.ViewModel?.Stop();
         }
     }
 }

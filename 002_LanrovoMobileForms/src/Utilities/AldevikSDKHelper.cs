@@ -95,7 +95,7 @@ namespace Lanrovo.Mobile.Forms.Utilities
 
                     // Dictionary.Add throws on a duplicate key, and the catch then returns only
                     // the entries added so far, so callers may get a partial set.
-                    ticketPurchaseAttributes.Add("emailsha256", EmailHelper.GetHashedEmail(ticketConfirmation?.Email, requireLowerCase: true));
+                    ticketPurchaseAttributes.Add("emailsha256", EmailHelper.GetHashedEmail(ticketConfirmation?.Email, true));
                     ticketPurchaseAttributes.Add("firstname", FirstName);
                     ticketPurchaseAttributes.Add("lastname", LastName);
                     ticketPurchaseAttributes.Add("customertype", CustomerType);
@@ -130,7 +130,7 @@ namespace Lanrovo.Mobile.Forms.Utilities
                 {
                     // Same keys and order as the ticket attributes; a failure part way also
                     // returns a partial dictionary.
-                    concessionPurchaseAttributes.Add("emailsha256", EmailHelper.GetHashedEmail(confirmation?.Email, requireLowerCase: true));
+                    concessionPurchaseAttributes.Add("emailsha256", EmailHelper.GetHashedEmail(confirmation?.Email, true));
                     concessionPurchaseAttributes.Add("firstname", FirstName);
                     concessionPurchaseAttributes.Add("lastname", LastName);
                     concessionPurchaseAttributes.Add("customertype", CustomerType);

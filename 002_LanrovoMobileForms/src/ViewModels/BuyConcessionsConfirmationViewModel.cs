@@ -493,11 +493,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     // Otherwise it opens as a new modal.
                     if (InModalNavigation)
                     {
-                        await Navigate<RefundTicketsViewModel, RefundTicketsViewModel.Parameters>(parameters, addToBackstack: true);
+                        await Navigate<RefundTicketsViewModel, RefundTicketsViewModel.Parameters>(parameters);
                     }
                     else
                     {
-                        await NavigateModal<RefundTicketsViewModel, RefundTicketsViewModel.Parameters>(parameters, addToBackstack: true);
+                        await NavigateModal<RefundTicketsViewModel, RefundTicketsViewModel.Parameters>(parameters);
                     }
                 }
                 else

@@ -488,7 +488,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 else
                 {
                     //Show Error
-                    ShowAlert("Error", () => { Close(); }, "Unable to display ticket confirmation at this time.");
+                    ShowAlert("Error", "Unable to display ticket confirmation at this time.", "OK", () => { Close(); });
                 }
             }
 
@@ -854,14 +854,12 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     }
                     else
                     {
-                        ShowAlert("Load Ticket Confirmation",
-                            () => { Close(); }, "Unable to load Ticket Confirmation at this time.");
+                        ShowAlert("Load Ticket Confirmation", "Unable to load Ticket Confirmation at this time.", "OK", () => { Close(); });
                     }
                 }
                 else
                 {
-                    ShowAlert("Load Ticket Confirmation",
-                            () => { Close(); }, "Unable to load Ticket Confirmation at this time.");
+                    ShowAlert("Load Ticket Confirmation", "Unable to load Ticket Confirmation at this time.", "OK", () => { Close(); });
                 }
 
                 response = null;

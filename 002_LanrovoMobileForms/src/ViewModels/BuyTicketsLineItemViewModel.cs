@@ -12,6 +12,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
     /// </summary>
     public class BuyTicketsLineItemViewModel : TalvabexViewModel
     {
+        /// <summary>
+        /// Sent through MessagingCenter whenever a line's count changes.
+        /// </summary>
+        public const string MsgTicketQuantityUpdated = "TicketQuantityUpdated";
+
         private int _count;
         private int _availTickets;
         private bool _isVR;
@@ -27,6 +32,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 RaisePropertyChanged("CanIncrementCount");
                 RaisePropertyChanged("CanDecrementCount");
                 RaisePropertyChanged("Total");
+                MessagingCenter.Send(this, MsgTicketQuantityUpdated);
             }
         }
 

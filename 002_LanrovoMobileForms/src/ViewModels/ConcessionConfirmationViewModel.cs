@@ -103,7 +103,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
         }
 
-        public bool IsDeliveryToSeat => Confirmation?.FulFillmentTypeId == Lanrovo.Web.Umbraco.Mobile.ApiClients.ConcessionFulfillmentTypeId.DeliveryToSeat ? true : false;
+        public bool IsDeliveryToSeat => Confirmation?.FulFillmentTypeId == (int)Framework.Enums.Mobile.FulFillmentType.DeliveryToSeat ? true : false;
 
         /// <summary>
         /// Sums the quantities, e.g. items of 2 and 1 give "Food &amp; Drink Order (3)". A null

@@ -153,7 +153,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 TheaterViewModel = TheaterViewModel.FromBasicTheater(Scope, ConfirmationViewModel.Theater);
                 if (ConfirmationViewModel.Confirmation.Bulletin != null)
                 {
-                    SIATBulletin = new BulletinViewModel(Scope)
+                    SIATBulletin = new BulletinViewModel(Scope, null)
                     {
                         TalvabexBulletin = ConfirmationViewModel.Confirmation.Bulletin,
                         OnlyContent = true

@@ -37,10 +37,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             set
             {
                 DigitalFestivalBadgesSeriesUrl = value;
-                RaisePropertyChanged(() => WebViewUrl);
+                RaisePropertyChanged(nameof(WebViewUrl));
                 // Headers are raised together with the URL so the web view picks up both for the
                 // new address.
-                RaisePropertyChanged(() => WebViewHttpHeaders);
+                RaisePropertyChanged(nameof(WebViewHttpHeaders));
             }
         }
 

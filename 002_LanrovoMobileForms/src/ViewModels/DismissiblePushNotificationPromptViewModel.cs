@@ -1,4 +1,5 @@
 using System;
+using CommunityToolkit.Mvvm.Messaging;
 using System.Threading.Tasks;
 using Autofac;
 using CommunityToolkit.Mvvm.ComponentModel;

@@ -150,7 +150,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 LanrovoId = basicMovie.LanrovoId,
                 Theater = Theater,
                 SelectedDate = MobileApp.Instance.SelectedDate
-            }, addToBackStack: true);
+            });
 
             // Click-throughs are sent after navigation completes. A movie flagged both ways sends
             // both.

@@ -84,7 +84,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 string helpText = "The showtime you selected has passed.";
                 string buttonText = "Refresh Page";
 
-                ShowAlert(headerText, Action, helpText, buttonText);
+                ShowAlert(headerText, helpText, buttonText, Action);
 
                 // Async void because the alert takes a plain callback; an exception from the
                 // refresh is not observed here.
@@ -99,7 +99,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // Tracked only for sellable showtimes, after the early return above.
             TealiumService.TrackShowtimeClick(GoNowShowtime.LanrovoId, GoNowShowtime.Title, GoNowShowtime.Showtime.StartTime);
 
-            var urlHelper = new BuyTicketsUrlHelper(MobileApp.Instance.SelectedTheater, GoNowShowtime.Movie, GoNowShowtime.Showtime);
+            var urlHelper = new BuyTicketsUrlHelper(MobileApp.Instance.SelectedTheater, GoNowShowtime.Movie, GoNowShowtime.Showtime, null, null);
             var parameters = new BuyTicketsPurchaseViewModel.Parameters()
             {
                 Movie = GoNowShowtime.Movie,

@@ -103,7 +103,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 			
 			PlayTrailerCommand = SetupAsyncCommand(PlayTrailerHandler);
 			ShowMovieDetailsCommand = SetupAsyncCommand(ShowMovieDetailsHandler);
-			RemoveMovieCommand = SetupAsyncCommand(RemoveMovieHandler, prevent999Taps: true);
+			RemoveMovieCommand = SetupAsyncCommand(RemoveMovieHandler);
 		}
 
 		#region Static Helper Functions

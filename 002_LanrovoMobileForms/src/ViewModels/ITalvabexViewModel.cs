@@ -38,21 +38,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
     {
     }
 
-    public enum HandleExceptionType
-    {
-        ShowAlert,
-        InLineError
-    }
-
-    /// <summary>
-    /// Global lets one command of all view models run at a time; ViewModel, one per view model.
-    /// </summary>
-    public enum CommandCoordinatorScope
-    {
-        ViewModel,
-        Global
-    }
-
     /// <summary>
     /// The page that sent the customer to sign in, so sign-in can go on to it.
     /// </summary>

@@ -669,7 +669,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         void HistorySelectedHandler()
         {
-            Navigate<LoyaltyHistoryViewModel>(addToBackStack: true);
+            Navigate<LoyaltyHistoryViewModel>();
         }
 
         ICommand _viewAllAvailableSelected;
@@ -701,7 +701,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 Mode = Mode.Available
             };
 
-            Navigate<LoyaltyRewardsViewModel, LoyaltyRewardsViewModel.Parameters>(navData, addToBackStack: true);
+            Navigate<LoyaltyRewardsViewModel, LoyaltyRewardsViewModel.Parameters>(navData);
         }
 
         ICommand _viewAllRedeemedSelected;
@@ -732,7 +732,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 Mode = Mode.Redeemed
             };
 
-            Navigate<LoyaltyRewardsViewModel, LoyaltyRewardsViewModel.Parameters>(navData, addToBackStack: true);
+            Navigate<LoyaltyRewardsViewModel, LoyaltyRewardsViewModel.Parameters>(navData);
         }
 
         ICommand _faqSelected;
@@ -754,7 +754,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         void FaqSelectedHandler()
         {
-            Navigate<FAQListViewModel, FAQListViewModel.Parameters>(new FAQListViewModel.Parameters { Category = FAQListViewModel.FaqCategory.Connections }, addToBackStack: true);
+            Navigate<FAQListViewModel, FAQListViewModel.Parameters>(new FAQListViewModel.Parameters { Category = FAQListViewModel.FaqCategory.Connections });
         }
 
         ICommand _rewardSelected;
@@ -802,7 +802,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         void SignInSelectedHandler()
         {
 
-            Navigate<SignInViewModel, SignInViewModel.Parameter>(new SignInViewModel.Parameter { RequestedBy = MustBeLoggedInPages.Loyalty }, addToBackStack: true);
+            Navigate<SignInViewModel, SignInViewModel.Parameter>(new SignInViewModel.Parameter { RequestedBy = MustBeLoggedInPages.Loyalty });
         }
 
         ICommand _registerSelected;
@@ -824,7 +824,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         void RegisterSelectedHandler()
         {
-            Navigate<RegisterViewModel, RegisterViewModel.Parameters>(new RegisterViewModel.Parameters { RequestedBy = MustBeLoggedInPages.Loyalty }, addToBackStack: true);
+            Navigate<RegisterViewModel, RegisterViewModel.Parameters>(new RegisterViewModel.Parameters { RequestedBy = MustBeLoggedInPages.Loyalty });
         }
 
         ICommand _toggleExpirationRulePanel;
@@ -863,13 +863,13 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // Since it's the Connections page, we need to show either online or offline
             if (MobileApp.Instance.Mode == ApplicationMode.Online)
             {
-                await viewModel.Navigate<LoyaltyMainViewModel>(addToBackStack: true);                
+                await viewModel.Navigate<LoyaltyMainViewModel>();                
             }
             else
             {
                 if (Account.Instance.IsLoggedIn)
                 {
-                    await viewModel.Navigate<OfflineRewardsViewModel>(addToBackStack: true);
+                    await viewModel.Navigate<OfflineRewardsViewModel>();
                 }
                 else
                 {

@@ -191,12 +191,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
             catch (Exception ex)
             {
-                // Wallet failures are shown as an alert and are not tracked as errors.
+                // Wallet failures are shown as an alert.
                 HandleException(
                     ex,
                     "Error Attempting to add user to wallet.",
-                    shouldTrackError: false,
-                    HandleExceptionType.ShowAlert
+                    handleExceptionType: HandleExceptionType.ShowAlert
                 );
             }
         }

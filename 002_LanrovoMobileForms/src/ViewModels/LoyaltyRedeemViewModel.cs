@@ -129,7 +129,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     CustomerReward = JsonConvert.SerializeObject(CustomerReward),
                     InvokedFrom = this.InvokedFrom
-                }, withNavigationPage: true);
+                });
 
                 await Close();
 
@@ -286,7 +286,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 RedeemCompletion = true,
                 Reward = JsonConvert.SerializeObject(Redemption.Reward)
-            }, withNavigationPage: true);
+            });
         }
 
         [RelayCommand]
@@ -295,7 +295,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             await Navigate<LoyaltyLinkViewModel, LoyaltyLinkViewModel.Parameters>(new LoyaltyLinkViewModel.Parameters
             {
                 Reward = JsonConvert.SerializeObject(Redemption.Reward)
-            }, withNavigationPage: true);
+            });
         }
 
         #endregion

@@ -124,8 +124,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public LoyaltyRewardsViewModel(Autofac.ILifetimeScope scope) : base(scope)
         {
             // Init Commands
-            RewardSelected = SetupAsyncCommand<LoyaltyCustomerRewardMiniViewModel>(RewardSelectedHandler, isUserInitiated: true, disableButtonWhileExecuting: false);
-            PullRefreshCommand = SetupAsyncCommand(PullRefreshHandler, isUserInitiated: false, disableButtonWhileExecuting: false);
+            RewardSelected = SetupAsyncCommand<LoyaltyCustomerRewardMiniViewModel>(RewardSelectedHandler, isUserInitiated: true);
+            PullRefreshCommand = SetupAsyncCommand(PullRefreshHandler, isUserInitiated: false);
             AutoTrackTealiumPageView = true;
         }
 
@@ -263,7 +263,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                 if (SelectedMode == Mode.Loyalty)
                 {
-                    var getRewardsResponse = await client.AvailableRewardsMinified(customerId, platform);
+                    var getRewardsResponse = await client.AvailableRewardsMinified(customerId, platform, int.MaxValue);
                     // The ObservableCollection constructor throws on a null list, so a response
                     // without data lands in the catch below. In that case the previous Rewards and
                     // Categories are kept.
@@ -272,7 +272,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 }
                 else
                 {
-                    var getRewardsResponse = await client.RedeemedRewardsMinified(customerId, platform);
+                    var getRewardsResponse = await client.RedeemedRewardsMinified(customerId, platform, int.MaxValue);
                     Rewards = new ObservableCollection<LoyaltyCustomerRewardMini>(getRewardsResponse.Data.RewardMinis);
                     Categories = new ObservableCollection<LoyaltyCategory>(getRewardsResponse.Data.Categories);
                 }

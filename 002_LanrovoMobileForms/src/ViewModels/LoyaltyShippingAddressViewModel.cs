@@ -116,7 +116,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         public LoyaltyShippingAddressViewModel(ILifetimeScope scope) : base(scope)
         {
-            ContinueCommand = SetupAsyncCommand(ContinueHandler, scope: CommandCoordinatorScope.ViewModel);
+            ContinueCommand = SetupAsyncCommand(ContinueHandler, commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
 
             Title = "Address";
 

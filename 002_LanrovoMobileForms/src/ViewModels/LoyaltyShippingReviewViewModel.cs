@@ -52,7 +52,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         public LoyaltyShippingReviewViewModel(ILifetimeScope scope) : base(scope)
         {
-            SubmitCommand = SetupAsyncCommand(SubmitHandler, scope: CommandCoordinatorScope.ViewModel);
+            SubmitCommand = SetupAsyncCommand(SubmitHandler, commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
             GoBack = SetupCommand(GoBackHandler, false, CommandCoordinatorScope.ViewModel);
             Title = "Address Review";
         }

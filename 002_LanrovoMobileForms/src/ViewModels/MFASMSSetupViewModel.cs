@@ -89,7 +89,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
             catch (Exception e)
             {
-                this.HandleException(exception: e, title: "Update Profile Error");
+                this.HandleException(e, alertTitle: "Update Profile Error");
             }
             finally
             {

@@ -379,7 +379,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             try
             {
-                var verificationResponse = await new CustomerClient().SendCodeV2(Account.Instance.Customer.Id, MfaCodeProvider.Email);
+                var verificationResponse = await new CustomerClient().SendCodeV2(Account.Instance.Customer.Id, (int)MfaCodeProvider.Email);
                 // A null response, null Data or false are all treated as a failed send.
                 if (verificationResponse?.Data == null || verificationResponse.Data == false)
                 {
@@ -434,7 +434,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             try
             {
-                var verificationResponse = await new CustomerClient().SendCodeV2(Account.Instance.Customer.Id, MfaCodeProvider.Sms);
+                var verificationResponse = await new CustomerClient().SendCodeV2(Account.Instance.Customer.Id, (int)MfaCodeProvider.Sms);
                 if (verificationResponse?.Data == null || verificationResponse.Data == false)
                 {
                     ShowAlert("Send Error", "There was a problem sending you a verification code. Please try again.", "OK");

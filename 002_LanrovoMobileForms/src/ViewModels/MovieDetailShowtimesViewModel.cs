@@ -139,7 +139,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                     if (nearestTheater != null && nearestTheater.Data > 0)
                     {
-                        response = await _movieClient.NearByTheatersMovieShowtimes(Movie.LanrovoId, selectedDate, nearestTheater.Data, true);
+                        response = await _movieClient.NearByTheatersMovieShowtimes(Movie.LanrovoId, selectedDate, nearestTheater.Data);
                     }
                     else
                     {

@@ -140,7 +140,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     // The offset equals the rows already held, so after two full pages the next
                     // request starts at 40.
-                    var response = await new SubscriptionsClient().GetCreditsHistory(customerId:Account.Instance.Customer.Id, offset:CreditTransactions.Count, count:PagingCount, excludeConcessionPurchases: true);
+                    var response = await new SubscriptionsClient().GetCreditsHistory(Account.Instance.Customer.Id, skip: CreditTransactions.Count, take: PagingCount);
 
                     if (response?.Data != null)
                     {

@@ -54,7 +54,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 IsBusy = true;
 
                 _movieRewardsHistoryPointsViewModel = new MovieRewardsHistoryPointsViewModel(this.Scope, visible: true);
-                _movieRewardsHistoryCreditViewModel = new MovieRewardsHistoryCreditViewModel(this.Scope, visible: true);
+                _movieRewardsHistoryCreditViewModel = new MovieRewardsHistoryCreditViewModel(this.Scope, showCreditsPanel: true);
 
                 // The add order must match the indices used in SelectDefaultTab.
                 this.TabViewModels.Add(_movieRewardsHistoryPointsViewModel);

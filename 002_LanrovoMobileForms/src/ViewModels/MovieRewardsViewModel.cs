@@ -264,11 +264,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // Start the Firebase Trace
             object loadTimeRewardsTabCustomTrace = Performance.StartTrace(FirebasePerformanceCustomTrace.LoadTimeRewardsTab);
 
-            MobileApp.Instance.LeaveBreadcrumb(BreadcrumbLevel.Level5, "MovieRewardsViewModel.LoadData Start",
-            isOperation: true);
+            MobileApp.Instance.LeaveBreadcrumb(BreadcrumbLevel.Level5, "MovieRewardsViewModel.LoadData Start");
             await LoadDataHelper(true);
-            MobileApp.Instance.LeaveBreadcrumb(BreadcrumbLevel.Level5, "MovieRewardsViewModel.LoadData End",
-            isOperation: true);
+            MobileApp.Instance.LeaveBreadcrumb(BreadcrumbLevel.Level5, "MovieRewardsViewModel.LoadData End");
 
             // Stop the Firebase Trace
             Performance.StopTrace(loadTimeRewardsTabCustomTrace);

@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using Autofac;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {

@@ -38,7 +38,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public PushNotificationPromptViewModel(ILifetimeScope scope) : base(scope)
         {
             _pushNotificationHelper = scope.Resolve<IPushNotificationHelper>();
-            EnableRemoteNotificationsCommand = SetupAsyncCommand(EnableRemoteNotificationsHandler, executeOnlyWhenOnline: false);
+            EnableRemoteNotificationsCommand = SetupAsyncCommand(EnableRemoteNotificationsHandler);
 
         }
 

@@ -109,7 +109,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             try
             {
                 GiftCard.Name = GiftCardName.Value;
-                PointsResponse response = await new CustomerClient()
+                var response = await new CustomerClient()
                     .UpdateGiftCard(Account.Instance.Customer.Id, GiftCard.Name, GiftCard.Number);
                 
                 // A false result becomes an exception so it reaches the same error alert as a

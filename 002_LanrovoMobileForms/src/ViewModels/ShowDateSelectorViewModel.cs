@@ -168,7 +168,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     ShowDates = new ObservableCollection<DateTime>();
                     ShowTryAgain = true;
-                    SetViewModelException(ex);
+                    SetViewModelException(ex, null, null);
                     MobileApp.Instance.LogException(ex);
                 }
                 finally
@@ -212,7 +212,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     ShowDates = new ObservableCollection<DateTime>();
                     ShowTryAgain = true;
-                    SetViewModelException(ex);
+                    SetViewModelException(ex, null, null);
                     MobileApp.Instance.LogException(ex);
                 }
                 finally

@@ -143,22 +143,14 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             _keyboardService = talvabexKeyboardService;
 
             this.SignInCommand = SetupAsyncCommand(this.SignInHandler
-               , allowConcurrent: true
-               , allowMultipleExecutionInChain: false
                , commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
             this.ShowForgotPasswordCommand = SetupCommand(this.ShowForgotPasswordHandler
-                            , allowMultipleExecutionInChain: false
                             , commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
             this.ShowRegisterUserCommand = SetupAsyncCommand(this.ShowRegisterUserHandler
-               , allowConcurrent: true
-               , allowMultipleExecutionInChain: false
                , commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
             this.EvaluateBiometricCommand = SetupAsyncCommand(this.EvaluateBiometricHandler
-                , allowConcurrent: true
-                , allowMultipleExecutionInChain: false
                 , commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
             this.GuestCheckoutCommand = SetupCommand(this.GuestCheckCheckoutHandler
-                            , allowMultipleExecutionInChain: false
                             , commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
 
 
@@ -199,7 +191,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 Credentials credentials = await Account.Instance.LoadCredentials();
                 this.EmailAddress.Value = credentials.UserName;
-                this.UseFingerPrintSignIn = this.Settings.UseBiometrics;
+                this.UseFingerPrintSignIn = Settings.UseBiometrics;
             }
 
             try

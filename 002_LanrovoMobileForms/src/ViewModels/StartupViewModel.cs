@@ -69,7 +69,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             try
             {
                 // Reset Secure Storage
-                if (this.Settings.FirstLaunch)
+                if (Settings.FirstLaunch)
                 {
                     // On the first launch, secure storage is wiped so entries that survived a
                     // reinstall are not reused.
@@ -259,7 +259,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             var currentAppVersion = new Version(this._ratingMgr.AppVersion);
 
             var flashCardCollection = GenerateFlashCards();
-            if (hasAppVersionChanged && (currentAppVersion > lastAppLaunchedVersion || this.Settings.FirstLaunch))
+            if (hasAppVersionChanged && (currentAppVersion > lastAppLaunchedVersion || Settings.FirstLaunch))
             {
                 // An empty selection falls through to the main page.
                 if (flashCardCollection.Count > 0)
@@ -329,7 +329,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         #region flashcards
         private bool IsNewInstall()
         {
-            return this.Settings.FirstLaunch;
+            return Settings.FirstLaunch;
         }
 
         /// <summary>

@@ -128,7 +128,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 		{
 			Title = "Refund";
 			DialCusomterServiceCommand = SetupCommand(DialCustomerServiceHandler, false);
-			RefundStoreCreditCommand = SetupAsyncCommand(RefundStoreCreditHandler, coordinatorScope:CommandCoordinatorScope.ViewModel);
+			RefundStoreCreditCommand = SetupAsyncCommand(RefundStoreCreditHandler, commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
 		}
 
 

@@ -26,6 +26,21 @@ namespace Lanrovo.Mobile.Forms.ViewModels
     /// </summary>
     public abstract class TalvabexViewModel : ObservableObject, ITalvabexViewModel
     {
+        public enum HandleExceptionType
+        {
+            ShowAlert,
+            InLineError
+        }
+
+        /// <summary>
+        /// Global lets one command of all view models run at a time; ViewModel, one per view model.
+        /// </summary>
+        public enum CommandCoordinatorScope
+        {
+            ViewModel,
+            Global
+        }
+
         private static readonly HashSet<object> RunningCommandScopes = new HashSet<object>();
         private static readonly object GlobalCommandScope = new object();
 
@@ -179,6 +194,21 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         #endregion
 
         #region Tracking
+        /// <summary>
+        /// Whether the web page may track the customer; the privacy manager decides.
+        /// </summary>
+        public bool IsTrackingAllowed
+        {
+            get => _isTrackingAllowed;
+            set => SetProperty(ref _isTrackingAllowed, value);
+        }
+        bool _isTrackingAllowed;
+
+        protected async void SetTrackingPermission()
+        {
+            IsTrackingAllowed = await Scope.Resolve<IDataPrivacyMgr>().IsTrackingAllowed(true);
+        }
+
         public virtual void TrackTealiumPageEvents(Dictionary<string, object> extraData = null)
         {
             TealiumService.TrackViewEventByType(GetType(), extraData);

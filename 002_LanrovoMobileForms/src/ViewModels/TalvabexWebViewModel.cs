@@ -53,21 +53,6 @@ public class TalvabexWebViewModel : TalvabexViewModel
     }
 
     /// <summary>
-    /// Whether the web page may track the customer; the privacy manager decides.
-    /// </summary>
-    public bool IsTrackingAllowed
-    {
-        get => _isTrackingAllowed;
-        set => SetProperty(ref _isTrackingAllowed, value);
-    }
-    bool _isTrackingAllowed;
-
-    protected async void SetTrackingPermission()
-    {
-        IsTrackingAllowed = await Scope.Resolve<Services.IDataPrivacyMgr>().IsTrackingAllowed(true);
-    }
-
-    /// <summary>
     /// The signature and token headers a signed-in customer's page request carries, as the
     /// service calls do.
     /// </summary>

@@ -161,10 +161,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
             WeakReferenceMessenger.Default.Register<MovieSortOrderMessage>(this, OnMovieSortOrder);
             WeakReferenceMessenger.Default.Register<ShowtimesSortOrderMessage>(this, OnShowtimesSortOrder);
-            PullRefreshCommand = SetupAsyncCommand(PullRefresh, showFullScreenPopup:false, canRetryNonBusy:true);
+            PullRefreshCommand = SetupAsyncCommand(PullRefresh);
 
             MobileApp.Instance.SelectedTheaterChanged += OnSelectedTheaterChange;
-            TryAgainCommand = SetupAsyncCommand(ReloadData, showFullScreenPopup: false, canRetryNonBusy: false);
+            TryAgainCommand = SetupAsyncCommand(ReloadData);
 
             ShowTheaterBulletin = false;
 
@@ -290,7 +290,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     // the refreshed SelectedTheater rather than the one from before this call.
                     var response = await new TheaterClient().GetAsync(MobileApp.Instance.SelectedTheater.Id);
                     MobileApp.Instance.SetSelectedTheater(response.Data, true);
-                    TealiumService.SetTheater(isRefreshed: true);
+                    TealiumService.SetTheater(false);
                     var selectedTheater = MobileApp.Instance.SelectedTheater;
                     var selectedTheaterId = selectedTheater.Id;
                     // The flag is captured here because featured movies are created early but

@@ -194,7 +194,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                 if (ticketConfirmation.Bulletin != null)
                 {
-                    TicketBulletin = new BulletinViewModel(this.Scope)
+                    TicketBulletin = new BulletinViewModel(this.Scope, null)
                     {
                         TalvabexBulletin = ticketConfirmation.Bulletin,
                         OnlyContent = true

@@ -48,7 +48,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 	            // still raises a change.
 	            if (Equals(_qrCodeImageBytes, value)) return;
 	            _qrCodeImageBytes = value;
-	            RaisePropertyChanged(() => QrCodeImageBytes);
+	            RaisePropertyChanged(nameof(QrCodeImageBytes));
 	        }
 	    }
 
@@ -60,7 +60,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 			{
 				if (Equals(_closeModalCommand, value)) return;
 				_closeModalCommand = value;
-				RaisePropertyChanged(() => CloseModalCommand);
+				RaisePropertyChanged(nameof(CloseModalCommand));
 			}
 		}
 

@@ -76,8 +76,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             this.VerifiedDevice = verifiedDevice;
 
             this.RemoveDeviceCommand = base.SetupAsyncCommand(RemoveDeviceHandler
-               , allowConcurrent: true
-               , allowMultipleExecutionInChain: false
                , commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
         }
 

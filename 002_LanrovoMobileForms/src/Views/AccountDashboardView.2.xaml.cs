@@ -8,9 +8,35 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/Common/AccountDashboardView.xaml")]
     public partial class AccountDashboardView : TalvabexContentView
     {
+        private AccountDashboardView dashboardAccount;
+        private Grid memberRewardsGrid, gridAccountItems;
+        private StackLayout layoutRewards, layoutMessages, toggleLayout, PointStack;
+        private DynamicThemeLabel memberStatus, memberType;
+        private Image qrCodeImage, ExpandedRewardsImage;
+        private TalvabexCountDownView ShowtimeCountDownView;
+        private SectionTryAgainView SectionTryAgainView;
+
+        /// <summary>
+        /// Builds one row of the expiration messages: the message's text.
+        /// </summary>
+        private class ExpirationMessageTemplate
+        {
+            internal object[] parentValues;
+            internal AccountDashboardView root;
+
+            internal object LoadDataTemplate()
+            {
+                var label = new DynamicThemeLabel();
+                label.SetBinding(DynamicThemeLabel.IsSelectedProperty, new Binding("IsMCPTier", source: root.BindingContext));
+                label.SetValue(DynamicThemeLabel.NormalLabelStyleProperty, ThemeLabelStyle.CTAText);
+                label.SetValue(DynamicThemeLabel.SelectedLabelStyleProperty, ThemeLabelStyle.CTATextPlatinum);
+                label.SetBinding(Label.TextProperty, ".");
+                return label;
+            }
+        }
+
         /// <summary>
         /// Builds the card in code; the name IsMCPTier drives every platinum style, background,
         /// avatar and iOS border switch.

@@ -115,8 +115,8 @@ namespace Lanrovo.Mobile.Forms.Views
             {
                 if (BindingContext is LoyaltyCustomerRewardViewModel selectedItem)
                 {
-                    if(normalTemplateParent.RewardSelected != null)
-                        normalTemplateParent.RewardSelected.Execute(selectedItem);
+                    if(normalTemplateParent.RewardSelectedCommand != null)
+                        normalTemplateParent.RewardSelectedCommand.Execute(selectedItem);
                 }
                 return;
             }

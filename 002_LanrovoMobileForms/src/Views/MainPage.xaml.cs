@@ -147,9 +147,13 @@ namespace Lanrovo.Mobile.Forms.Views
             {
                 SetTabIcon(page);
 
-                var oldPage = Children[(int)tab] as ITalvabexView;
+                // Tabs are added in enum order, so a tab not yet shown is the next child.
+                var oldPage = (int)tab < Children.Count ? Children[(int)tab] as ITalvabexView : null;
 
-                Children[(int)tab] = page;
+                if ((int)tab < Children.Count)
+                    Children[(int)tab] = page;
+                else
+                    Children.Add(page);
                 Tabs[tab] = page;
 
                 if (oldPage != null)

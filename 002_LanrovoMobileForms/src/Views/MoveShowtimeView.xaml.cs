@@ -1,5 +1,6 @@
 using System;
 using Lanrovo.Framework.Enums;
+using Showtime = Lanrovo.Framework.Enums.Showtime;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -10,7 +10,6 @@ using Lanrovo.Mobile.Forms.ViewModels;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MovieDetailInfoView : TalvabexContentView<MovieDetailInfoViewModel>
 	{
 		private PancakeView MainStack;
@@ -38,8 +37,6 @@ namespace Lanrovo.Mobile.Forms.Views
 		private Label HeightDescLabel;
 		private Label VrHowDoesItWorkTitleLabel;
 		private MultiLineLabel VRHowDoesItWorksDesc;
-
-		public MovieDetailInfoView() => InitializeComponent();
 
 		/// <summary>
 		/// Builds the whole view tree in code. Every field above is assigned here, so the tap
@@ -350,43 +347,6 @@ namespace Lanrovo.Mobile.Forms.Views
 		protected override void OnBindingContextChanged()
 		{
 			base.OnBindingContextChanged();
-		}
-
-        /// <summary>
-        /// Flips VM.IsMovieInfoVisible and shows ExpandedMovieDetailsGrid only when the flag turns
-        /// true. The grid starts hidden, so if the flag starts false, the first tap expands it.
-        /// </summary>
-        void OnExpandToggle(object sender, System.EventArgs e)
-        {
-			var rowHeigth = 0;
-			var scrollViewHeight = 0;
-			var scrollViewIshVisible = false;
-			// The view model's flag, not the grid's IsVisible, decides the direction, so the two
-			// must stay in step.
-			if (VM.IsMovieInfoVisible)
-            {
-				rowHeigth = 0;
-				VM.IsMovieInfoVisible = false;
-			} else
-            {
-				rowHeigth = 200;
-				VM.IsMovieInfoVisible = true;
-				scrollViewIshVisible = true;
-			}
-
-			ExpandedMovieDetailsGrid.RowDefinitions[0].Height = scrollViewHeight;
-			ExpandedMovieDetailsGrid.IsVisible = scrollViewIshVisible;
-		}
-
-		/// <summary>
-		/// Handles taps on the attribute stack and flips IsTitleInfoVisible on the view model.
-		/// </summary>
-		void TapGestureRecognizer_OnTapped(object sender, System.EventArgs e)
-		{
-			if (VM.IsTitleInfoVisible)
-				VM.IsTitleInfoVisible = false;
-			else
-				VM.IsTitleInfoVisible = true;
 		}
     }
 }

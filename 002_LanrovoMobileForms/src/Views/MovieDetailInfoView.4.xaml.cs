@@ -1,73 +1,14 @@
 using System;
 using Lanrovo.Mobile.Forms.ViewModels;
+using Lanrovo.Mobile.Forms.Views.DataTemplates;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MovieDetailInfoView: TalvabexContentView<MovieDetailInfoViewModel>
     {
-        #region Constructors
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="T:Lanrovo.Mobile.Forms.Views.MovieDetailInfoView"/> class.
-        /// </summary>
-        public MovieDetailInfoView()
-        {
-            InitializeComponent();
-        }
-
-        #endregion
-        
-        #region Event Handlers
-
-        /// <summary>
-        /// Called when [movie image tapped].
-        /// </summary>
-        /// <param name="sender">Sender.</param>
-        /// <param name="e">E.</param>
-        private void OnMovieImageTapped(object sender, EventArgs e) =>
-            DependencyService.Resolve<IGalleryLauncher>()
-                            .Launch(ViewModel.MovieImagesWithTrailersViewModels, 0);
-        
-        /// <summary>
-        /// Ons the learn more selected.
-        /// </summary>
-        /// <param name="sender">Sender.</param>
-        /// <param name="e">E.</param>
-        private void OnLearnMoreSelected(object sender, EventArgs e)
-        {
-            ViewModel.LearnMore();
-            // Slides the card up by the view model's height over 500 ms; TranslateTo is not
-            // awaited, so the handler returns while the animation runs.
-            MovieInfoCardView.TranslateTo(0, -ViewModel.GetHeight(), 500, Easing.CubicInOut);
-        }
-        
-        /// <summary>
-        /// Ons the show less selected.
-        /// </summary>
-        /// <param name="sender">Sender.</param>
-        /// <param name="e">E.</param>
-        private void OnShowLessSelected(object sender, EventArgs e)
-        {
-            // Show less first undoes the slide from learn more; only when the card is already at
-            // rest does it ask the view model to collapse the text.
-            if(IsMovieInfoCardTranslated())
-            {
-                // Snaps back with no animation, which also leaves a running slide-up in place only
-                // until this assignment takes over.
-                MovieInfoCardView.TranslationY = 0;
-            }
-            else
-            {
-                ViewModel.ShowLess();
-            }
-        }
-        
-        #endregion
-
         #region Templates
 
         /// <summary>
@@ -135,15 +76,15 @@ namespace Lanrovo.Mobile.Forms.Views
         private DataTemplate CreateCastMemberTemplate() =>
             new DataTemplate(() => new CastMemberItemTemplate());
 
-        #endregion
-
-        #region Private Methods
+        /// <summary>
+        /// Item content for the carousel's DataTemplate, built in MovieDetailInfoView.2.
+        /// </summary>
+        private object LoadImageItemTemplate() => CreateMovieImageTemplate().CreateContent();
 
         /// <summary>
-        /// Determines whether this instance is movie info card translated.
+        /// Item content for the cast list's DataTemplate, built in MovieDetailInfoView.2.
         /// </summary>
-        /// <returns><c>true</c> if this instance is movie info card translated; otherwise, <c>false</c>.</returns>
-        private bool IsMovieInfoCardTranslated() => MovieInfoCardView.TranslationY < 0;
+        private object LoadCastMemberTemplate() => CreateCastMemberTemplate().CreateContent();
 
         #endregion
     }

@@ -52,7 +52,7 @@ namespace Lanrovo.Mobile.Forms.Views
         #region Overrides
         private void SetupStickyHeader()
         {
-            _stickyShowDateSelector = new ShowDateSelectorView(hideTheater: false, hideDateHeader: true);
+            _stickyShowDateSelector = new ShowDateSelectorView(false, true);
 
             LockedHeaderStack.Children.Clear();
             LockedHeaderStack.Children.Add(_stickyShowDateSelector);
@@ -184,14 +184,14 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             switch (eventArgs.PropertyName)
             {
-                case nameof(ViewModel.MovieDetailInfoViewModel_Loaded):
+                case "MovieDetailInfoViewModel_Loaded":
                     MovieDetailInfoView.ViewModel = ViewModel.MovieDetailInfoVM;
                     Title = MovieDetailInfoView.ViewModel.MovieShortTitle;
                     break;
-                case nameof(ViewModel.PromosViewModel_Loaded):
+                case "PromosViewModel_Loaded":
                     PromosView.ViewModel = ViewModel.PromosViewVM;
                     break;
-                case nameof(ViewModel.ShowDateSelectorViewModel_Loaded):
+                case "ShowDateSelectorViewModel_Loaded":
                     ShowDateSelectorView.ViewModel = ViewModel.ShowDateSelectorVM;
 
                     // Both selectors share one view model; the sticky copy stays hidden until the

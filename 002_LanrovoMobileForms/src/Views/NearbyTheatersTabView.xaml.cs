@@ -18,9 +18,9 @@ namespace Lanrovo.Mobile.Forms.Views
             // When the theme's backgroundColor resource changes, the shadow effect is rebuilt so
             // it is drawn against the new colors. Clearing first keeps exactly one shadow effect
             // on the frame.
-            if (propertyName == nameof(BackgroundColor))
+            // The root's colour is set while the page is built, before TryAgainStack exists.
+            if (propertyName == nameof(BackgroundColor) && TryAgainStack is Frame tryAgainContainer)
             {
-                var tryAgainContainer = TryAgainStack as Frame;
                 tryAgainContainer.Effects.Clear();
                 tryAgainContainer.Effects.Add(new Lanrovo.Mobile.Forms.Effects.ViewShadowEffect());
             }

@@ -13,8 +13,6 @@ namespace Lanrovo.Mobile.Forms.Views
     /// </summary>
     public class TalvabexContentPage : ContentPage, ITalvabexView
     {
-        private ITalvabexViewModel _viewModel;
-
         public TalvabexContentPage()
         {
         }
@@ -29,13 +27,23 @@ namespace Lanrovo.Mobile.Forms.Views
 
         protected IDeviceBrightnessService DeviceBrightnessService { get; }
 
+        /// <summary>
+        /// The view model is the binding context, whether the view creator sets it or a template
+        /// or parent hands it down.
+        /// </summary>
         public ITalvabexViewModel ViewModel
         {
-            get => _viewModel;
-            set
+            get => BindingContext as ITalvabexViewModel;
+            set => BindingContext = value;
+        }
+
+        protected virtual bool IsViewModel(object bindingContext) => bindingContext is ITalvabexViewModel;
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (IsViewModel(BindingContext))
             {
-                _viewModel = value;
-                BindingContext = value;
                 OnViewModelSet();
             }
         }
@@ -147,6 +155,8 @@ namespace Lanrovo.Mobile.Forms.Views
             get => base.ViewModel as TViewModel;
             set => base.ViewModel = value;
         }
+
+        protected override bool IsViewModel(object bindingContext) => bindingContext is TViewModel;
     }
 
     /// <summary>

@@ -8,15 +8,23 @@ namespace Lanrovo.Mobile.Forms.Views
     /// </summary>
     public class TalvabexContentView : ContentView, ITalvabexView
     {
-        private ITalvabexViewModel _viewModel;
-
+        /// <summary>
+        /// The view model is the binding context, whether the view creator sets it or a template
+        /// or parent hands it down.
+        /// </summary>
         public ITalvabexViewModel ViewModel
         {
-            get => _viewModel;
-            set
+            get => BindingContext as ITalvabexViewModel;
+            set => BindingContext = value;
+        }
+
+        protected virtual bool IsViewModel(object bindingContext) => bindingContext is ITalvabexViewModel;
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (IsViewModel(BindingContext))
             {
-                _viewModel = value;
-                BindingContext = value;
                 OnViewModelSet();
             }
         }
@@ -42,5 +50,7 @@ namespace Lanrovo.Mobile.Forms.Views
             get => base.ViewModel as TViewModel;
             set => base.ViewModel = value;
         }
+
+        protected override bool IsViewModel(object bindingContext) => bindingContext is TViewModel;
     }
 }

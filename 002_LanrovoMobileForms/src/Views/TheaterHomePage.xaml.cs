@@ -52,7 +52,7 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             // This is a second selector built with the same arguments as the inline one. It lives
             // in LockedHeaderStack, which stays hidden until the threshold is passed.
-            _stickyShowDateSelector = new ShowDateSelectorView(false, canExpand: true);
+            _stickyShowDateSelector = new ShowDateSelectorView(false, true);
             LockedHeaderStack.Children.Clear();
             LockedHeaderStack.Children.Add(_stickyShowDateSelector);
             LockedHeaderStack.IsVisible = false;
