@@ -11,19 +11,14 @@ namespace Lanrovo.Host
     {
         private readonly MainLoop _loop = new MainLoop();
         private readonly Screen _screen = new Screen();
-        private readonly Func<int> _requestsInFlight;
-
-        private Phone(Func<int> requestsInFlight)
-        {
-            _requestsInFlight = requestsInFlight;
-        }
+        private readonly NetworkActivity _network = new NetworkActivity();
 
         /// <summary>
         /// Starts the app against the backend at serviceUrl and waits for its first screen.
         /// </summary>
-        public static async Task<Phone> Start(string serviceUrl, Func<int> requestsInFlight)
+        public static async Task<Phone> Start(string serviceUrl)
         {
-            var phone = new Phone(requestsInFlight);
+            var phone = new Phone();
             PhonePlatform.Init(phone._loop);
             var environment = new AppEnvironment
             {
@@ -45,7 +40,7 @@ namespace Lanrovo.Host
             return phone;
         }
 
-        private Task Settle() => _loop.WaitIdle(_requestsInFlight, TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(20));
+        private Task Settle() => _loop.WaitIdle(() => _network.InFlight, TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(20));
 
         /// <summary>
         /// Carries out one command and returns the screen once the app has settled.

@@ -24,7 +24,7 @@ namespace Lanrovo.Host
                 serviceUrl = server.Url;
             }
 
-            var phone = await Phone.Start(serviceUrl, () => server?.InFlight ?? 0);
+            var phone = await Phone.Start(serviceUrl);
             Console.Write(await phone.Show());
             Console.WriteLine(EndOfScreen);
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Threading;
 using System.Threading.Tasks;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Microsoft.AspNetCore.Builder;
@@ -24,36 +23,30 @@ namespace Lanrovo.MobileApiServer
     {
         private readonly WebApplication _app;
         private readonly List<Route> _routes = new List<Route>();
-        private int _inFlight;
 
         public string Url { get; private set; }
 
         public Seed Data { get; }
 
-        /// <summary>
-        /// Requests being answered now; the phone's screen waits for none before it prints.
-        /// </summary>
-        public int InFlight => _inFlight;
-
-        private BackendServer(Seed data)
+        private BackendServer(Seed data, int port)
         {
             Data = data;
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
-            builder.WebHost.UseKestrel(options => options.Listen(IPAddress.Loopback, 0));
+            builder.WebHost.UseKestrel(options => options.Listen(IPAddress.Loopback, port));
             _app = builder.Build();
             _app.Run(Handle);
             AddMobileRoutes();
         }
 
         /// <summary>
-        /// Starts a backend on a free 127.0.0.1 port with the data of seedFile (the seed.json beside
-        /// this assembly by default).
+        /// Starts a backend on 127.0.0.1 (a free port unless one is given) with the data of the seed
+        /// folder (the one beside this assembly by default).
         /// </summary>
-        public static async Task<BackendServer> StartAsync(string seedFile = null)
+        public static async Task<BackendServer> StartAsync(int port = 0, string seedFolder = null)
         {
-            seedFile ??= Path.Combine(AppContext.BaseDirectory, "seed.json");
-            var server = new BackendServer(Seed.Load(seedFile));
+            seedFolder ??= Path.Combine(AppContext.BaseDirectory, "seed");
+            var server = new BackendServer(Seed.Load(seedFolder), port);
             await server._app.StartAsync();
             var address = server._app.Services.GetService(typeof(Microsoft.AspNetCore.Hosting.Server.IServer)) as Microsoft.AspNetCore.Hosting.Server.IServer;
             server.Url = address.Features.Get<IServerAddressesFeature>().Addresses.First().TrimEnd('/');
@@ -65,36 +58,28 @@ namespace Lanrovo.MobileApiServer
 
         private async Task Handle(HttpContext context)
         {
-            Interlocked.Increment(ref _inFlight);
-            try
-            {
-                var body = await new StreamReader(context.Request.Body).ReadToEndAsync();
-                var resource = (context.Request.Path.Value ?? "").TrimStart('/') + context.Request.QueryString.Value;
+            var body = await new StreamReader(context.Request.Body).ReadToEndAsync();
+            var resource = (context.Request.Path.Value ?? "").TrimStart('/') + context.Request.QueryString.Value;
 
-                if (resource.StartsWith("Base/", StringComparison.OrdinalIgnoreCase))
-                {
-                    if (!Signature.IsValid(context.Request.Method, resource, body, context.Request.Headers["CMSTIME"], context.Request.Headers["CMSDATA"]))
-                    {
-                        await Write(context, Reply.Forbidden());
-                        return;
-                    }
-                }
-
-                var call = new Call(this, context, resource, body);
-                foreach (var route in _routes)
-                {
-                    if (route.Match(context.Request.Method, call))
-                    {
-                        await Write(context, Locked(() => route.Handler(call)));
-                        return;
-                    }
-                }
-                await Write(context, Reply.NotFound());
-            }
-            finally
+            if (resource.StartsWith("Base/", StringComparison.OrdinalIgnoreCase))
             {
-                Interlocked.Decrement(ref _inFlight);
+                if (!Signature.IsValid(context.Request.Method, resource, body, context.Request.Headers["CMSTIME"], context.Request.Headers["CMSDATA"]))
+                {
+                    await Write(context, Reply.Forbidden());
+                    return;
+                }
             }
+
+            var call = new Call(this, context, resource, body);
+            foreach (var route in _routes)
+            {
+                if (route.Match(context.Request.Method, call))
+                {
+                    await Write(context, Locked(() => route.Handler(call)));
+                    return;
+                }
+            }
+            await Write(context, Reply.NotFound());
         }
 
         /// <summary>

@@ -26,9 +26,15 @@ namespace Lanrovo.MobileApiServer
 
         public string WithBase(string text) => text?.Replace("{base}", BaseUrl);
 
-        public static Seed Load(string file)
+        /// <summary>
+        /// Reads every .json file of the folder into one seed; each file holds some of its lists.
+        /// </summary>
+        public static Seed Load(string folder)
         {
-            return JsonConvert.DeserializeObject<Seed>(File.ReadAllText(file));
+            var seed = new Seed();
+            foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(f => f))
+                JsonConvert.PopulateObject(File.ReadAllText(file), seed);
+            return seed;
         }
     }
 
