@@ -38,6 +38,41 @@ namespace Lanrovo.Host
             builder.RegisterInstance(new PhoneCineMode()).As<ICineModeService>();
             builder.RegisterInstance(_screen).As<IProgressIndicator>();
             builder.RegisterType<PhoneRatingMgr>().As<IRatingMgr>().SingleInstance();
+            builder.RegisterInstance(new NoKeyboard()).As<ITalvabexKeyboardService>();
+            builder.RegisterInstance(new NoRecommendations()).As<IRecommendationEngine>();
+            builder.RegisterInstance(new NoWallet()).As<IAppleWallet>();
+        }
+
+        /// <summary>
+        /// No on-screen keyboard: commands type straight into the fields.
+        /// </summary>
+        private sealed class NoKeyboard : ITalvabexKeyboardService
+        {
+            public Task HideKeyboard(int postDelay = 0) => Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The recommendation SDK of the phone: it has nothing to recommend.
+        /// </summary>
+        private sealed class NoRecommendations : IRecommendationEngine
+        {
+            private RecommendedMoviesCallback _recommended;
+            private TrendingMoviesCallback _trending;
+            public void SetRecommendedMoviesHandler(RecommendedMoviesCallback handler) => _recommended = handler;
+            public void CallRecommendedMoviesHandler() => _recommended?.Invoke(new List<Lanrovo.Web.Umbraco.Mobile.ApiModels.RecommendedMovieItem>());
+            public void SetTrendingMoviesHandler(TrendingMoviesCallback handler) => _trending = handler;
+            public void CallTrendingMoviesHandler() => _trending?.Invoke(new List<Lanrovo.Web.Umbraco.Mobile.ApiModels.RecommendedMovieItem>());
+            public void SendRecommendedMovieClickThru() { }
+            public void SendTrendingMovieClickThru() { }
+        }
+
+        /// <summary>
+        /// Android has no Apple Wallet.
+        /// </summary>
+        private sealed class NoWallet : IAppleWallet
+        {
+            public Task<bool> AddToPassbook(string customerd, Lanrovo.Mobile.Forms.ViewModels.TalvabexViewModel vm) => Task.FromResult(false);
+            public Task<bool> AddToPassbook(long confirmationNumber, string emailAddress, Lanrovo.Mobile.Forms.ViewModels.TalvabexViewModel vm) => Task.FromResult(false);
         }
 
         /// <summary>

@@ -37,6 +37,7 @@ namespace Lanrovo.MobileApiServer
             _app = builder.Build();
             _app.Run(Handle);
             AddMobileRoutes();
+            AddCustomerRoutes();
         }
 
         /// <summary>
@@ -50,7 +51,7 @@ namespace Lanrovo.MobileApiServer
             await server._app.StartAsync();
             var address = server._app.Services.GetService(typeof(Microsoft.AspNetCore.Hosting.Server.IServer)) as Microsoft.AspNetCore.Hosting.Server.IServer;
             server.Url = address.Features.Get<IServerAddressesFeature>().Addresses.First().TrimEnd('/');
-            server.Data.BaseUrl = server.Url;
+            server.Data.Prepare(server.Url);
             return server;
         }
 
@@ -190,14 +191,7 @@ namespace Lanrovo.MobileApiServer
         /// <summary>
         /// The customer whose token came with the request, or null.
         /// </summary>
-        public SeedCustomer TokenCustomer
-        {
-            get
-            {
-                var token = Context.Request.Headers["CMSTAG"].ToString();
-                return string.IsNullOrEmpty(token) ? null : _server.Data.Customers.FirstOrDefault(c => c.Tokens.Contains(token));
-            }
-        }
+        public SeedCustomer TokenCustomer => Tokens.Customer(_server.Data, Context.Request.Headers["CMSTAG"].ToString());
 
         /// <summary>
         /// Runs the handler for the customer the id names when the token is that customer's;

@@ -32,6 +32,31 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
+        public async Task RenewedTermsAskTheSignedInCustomerToAgreeOnce()
+        {
+            var data = Directory.CreateTempSubdirectory("lanrovo-phone-").FullName;
+            await using var backend = await BackendServer.StartAsync();
+            await using (var phone = await PhoneSession.Start(backend, data))
+            {
+                await phone.Send("tap Skip");
+                await phone.Send("tap Sign In");
+                await phone.Send("type Email bob@example.com");
+                await phone.Send("type Password Secret123!");
+                Assert.Contains("Hi, Bob", await phone.Send("tap Sign In"));
+            }
+            await using (var again = await PhoneSession.Start(backend, data))
+            {
+                Assert.Contains("We’ve updated our Terms & Conditions and Privacy Policy", again.Screen);
+                Assert.Contains("Hi, Bob", await again.Send("tap I Agree"));
+            }
+            await using (var third = await PhoneSession.Start(backend, data))
+            {
+                Assert.DoesNotContain("updated our Terms", third.Screen);
+            }
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
         public async Task VersionBelowTheMinimumShowsNewVersionPage()
         {
             await using var backend = await BackendServer.StartAsync();
