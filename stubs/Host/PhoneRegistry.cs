@@ -112,13 +112,27 @@ namespace Lanrovo.Host
         /// <summary>
         /// Push is allowed on this phone; the token is a fixed one.
         /// </summary>
+        /// <summary>
+        /// Notifications stay off until the user allows them at the system prompt, which this
+        /// phone answers "Allow" and remembers in its own settings. The prompt pauses the app, so
+        /// the app resumes when it closes.
+        /// </summary>
         private sealed class PhonePush : IPushNotificationHelper
         {
-            public Task<bool> PushNotificationsAllowed() => Task.FromResult(true);
+            private static readonly string AllowedFile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "phone-settings", "notifications-allowed");
+
+            public Task<bool> PushNotificationsAllowed() => Task.FromResult(System.IO.File.Exists(AllowedFile));
             public void OpenSettings() => Console.WriteLine("[Settings] notifications");
             public Task<bool> EnablePushNotificationsForDevice()
             {
                 Lanrovo.Mobile.Forms.Settings.TalvabexPushToken = "phone-push-token";
+                if (!System.IO.File.Exists(AllowedFile))
+                {
+                    Console.WriteLine("[System] Allow Lanrovo to send you notifications? Allow");
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(AllowedFile));
+                    System.IO.File.WriteAllText(AllowedFile, "");
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() => Xamarin.Forms.Application.Current.SendResume());
+                }
                 return Task.FromResult(true);
             }
             public Task<bool> HasUserPreviouslyDeniedNotifications() => Task.FromResult(false);

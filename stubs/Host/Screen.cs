@@ -204,6 +204,9 @@ namespace Lanrovo.Host
                 case DatePicker datePicker:
                     Line($"[Date {datePicker.Date:d}]");
                     break;
+                case Image image when !string.IsNullOrEmpty(AutomationProperties.GetHelpText(image)):
+                    Line($"[Image {AutomationProperties.GetHelpText(image)}]");
+                    break;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning)
                         Line("(loading)");

@@ -105,6 +105,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             MobileApp.Instance.LastSearchedMode = MobileApp.LastSearchMode.ZipCode;
             Analytics.MeasureEvent(AnalyticsActions.HomeLocationDisplayGeoTapped);
             RaisePropertyChanged(nameof(HasLocation));
+            // As for a device location, the nearby results reload through the messenger.
+            WeakReferenceMessenger.Default.Send(new LocationUpdatedMessage(GetType()));
             PerformedSearch?.Invoke(this, null);
         }
 

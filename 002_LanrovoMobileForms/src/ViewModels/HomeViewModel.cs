@@ -1199,7 +1199,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         private void OnZipCodeSelected(object r, ZipCodeEntryMessage msg)
         {
-            this.HomeLocationDisplayViewModel?.UpdateLocation();
+            this.HomeLocationDisplayViewModel?.SearchByZipCodeCommand.Execute(msg.SelectedZipCode);
         }
 
         /// <summary>

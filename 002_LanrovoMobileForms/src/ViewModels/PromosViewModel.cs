@@ -47,6 +47,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         }
 
         public PromoAd CurrentPromo { get; }
+        public string AltText => CurrentPromo?.AltText;
         public ICommand LaunchPromoCommand { get; }
 
         private async Task LaunchPromoHandler(PromoAd promoAd)

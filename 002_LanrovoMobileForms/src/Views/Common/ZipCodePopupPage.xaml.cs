@@ -18,6 +18,7 @@ namespace Lanrovo.Mobile.Forms.Views.Common
         public ZipCodePopupPage()
         {
             InitializeComponent();
+            ZipCodeEntryField.Entry.AutomationId = "ZipCodeEntryField";
         }
 
         protected override void OnAppearing()

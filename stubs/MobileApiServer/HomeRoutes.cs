@@ -1,0 +1,153 @@
+// Part of the backend stand-in: the routes of the Home tab's panels (panel order, hot movie,
+// featured movies, promos, bulletin, Go Now, featured rewards, the member dashboard) and the
+// theatre search its nearby panel uses.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Lanrovo.Web.Umbraco.Mobile.ApiModels;
+
+namespace Lanrovo.MobileApiServer
+{
+    public sealed partial class BackendServer
+    {
+        private const int GoNowCount = 10;
+
+        private void AddHomeRoutes()
+        {
+            // The phone sends its own local time as yyyyMMddTHHmmss followed by its UTC offset.
+            Get("Base/Mobile/IsDynamicHomeOrder/{timestamp}", call =>
+            {
+                if (!DateTime.TryParseExact(call["timestamp"].Substring(0, Math.Min(15, call["timestamp"].Length)), "yyyyMMdd'T'HHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var phoneTime))
+                    return Reply.Error("The time is not valid.");
+                return Reply.Ok(phoneTime.TimeOfDay >= Data.DynamicHomeOrderFrom && phoneTime.TimeOfDay <= Data.DynamicHomeOrderTo);
+            });
+
+            Get("Base/Movie/GetHotMoviePanel", call => Reply.Ok(Data.Movie(Data.HotMovieId)?.ToMini()));
+
+            Get("Base/Mobile/MobileHomeFeaturedMovies", call => Reply.Ok(FeaturedMovies()));
+            // shared with Theatres
+            Get("Base/Theater/FeaturedMovies/{theaterId}/{customerId}", call => Data.Theater(call.Int("theaterId")) == null
+                ? Reply.Error("The theatre was not found.")
+                : Reply.Ok(FeaturedMovies()));
+            // shared with Theatres
+            Get("Base/Theater/FeaturedMoviesCS/{theaterId}", call => Data.Theater(call.Int("theaterId")) == null
+                ? Reply.Error("The theatre was not found.")
+                : Reply.Ok(FeaturedMovies()));
+
+            Get("Base/Mobile/MobileHomePromos", call => Reply.Ok(Data.HomePromos.Select(p => new PromoAd
+            {
+                Title = p.Title,
+                Text = p.Text,
+                AltText = p.AltText,
+                ImageUrl = Data.WithBase(p.ImageUrl),
+                TargetUrl = Data.WithBase(p.TargetUrl),
+                ButtonUrl = Data.WithBase(p.ButtonUrl)
+            }).ToList()));
+
+            Get("Base/Mobile/MobileBulletin", call =>
+            {
+                var bulletin = Data.HomeBulletin;
+                if (bulletin == null)
+                    return Reply.Ok(null);
+                return Reply.Ok(new Bulletin
+                {
+                    Id = bulletin.Id,
+                    Type = bulletin.Type,
+                    Title = bulletin.Title,
+                    Description = bulletin.Description,
+                    CTAButtonText = bulletin.CTAButtonText,
+                    CTAButtonLinkUrl = Data.WithBase(bulletin.CTAButtonLinkUrl),
+                    LastPublishedDate = bulletin.LastPublishedDate,
+                    MaxViews = bulletin.MaxViews,
+                    IsDismissable = bulletin.IsDismissable
+                });
+            });
+
+            // The theatre's next showtimes still on sale, soonest first.
+            Get("Base/Theater/GoNowShowTimes/{theaterId}", call =>
+            {
+                var theater = Data.Theater(call.Int("theaterId"));
+                if (theater == null)
+                    return Reply.Error("The theatre was not found.");
+                var onSaleAfter = DateTime.Now.AddMinutes(-int.Parse(Data.Settings["ShowtimeCutoffMinutes"]));
+                var next = Seed.Week
+                    .SelectMany(date => Data.Movies.SelectMany(movie => Data.Showtimes(theater.Id, movie.LanrovoId, date).Select(showtime => (movie, showtime))))
+                    .Where(s => s.showtime.StartTime > onSaleAfter)
+                    .OrderBy(s => s.showtime.StartTime)
+                    .Take(GoNowCount);
+                return Reply.Ok(next.Select(s => new GoNowShowtime
+                {
+                    LanrovoId = s.movie.LanrovoId,
+                    Title = s.movie.Title,
+                    HiResMoviePosterUrl = s.movie.HiResMoviePosterUrl,
+                    Movie = s.movie.ToBasicMovie(),
+                    Showtime = s.showtime
+                }).ToList());
+            });
+
+            Get("Base/Loyalty/FeaturedRewardsMini/{id}/{platform}/{count}", call =>
+                Reply.Ok(Data.FeaturedRewards.Take(Math.Max(0, call.Int("count"))).ToList()));
+
+            Get("Base/Loyalty/ProgressbarMinifiedRewards/{id}/{platform}", call => call.ForCustomer("id", customer =>
+                Reply.Ok(Data.FeaturedRewards.OrderBy(r => r.RequiredPoints).ToList())));
+
+            Get("Base/Loyalty/YourCouponRewardsMini/{id}/{platform}", call => call.ForCustomer("id", customer =>
+                Reply.Ok(new List<LoyaltyCustomerRewardMini>())));
+
+            Get("Base/Customer/GiftCards/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.GiftCards)));
+
+            Get("Base/Customer/GetCustomerSpecialEventInfo/{id}", call => call.ForCustomer("id", customer =>
+                Reply.Ok(new CustomerSpecialEventInfo())));
+
+            // The customer's tickets for shows between the two times the phone sends.
+            Get("Base/Customer/TodayConfirmationsv2/{id}/{start}/{end}/{includeRefunds}", call => call.ForCustomer("id", customer =>
+            {
+                DateTime Time(string name) => DateTime.ParseExact(call[name].Substring(0, 15), "yyyyMMdd'T'HHmmss", CultureInfo.InvariantCulture);
+                var (start, end) = call["start"] == "" ? (DateTime.Today, DateTime.Today.AddDays(1)) : (Time("start"), Time("end"));
+                return Reply.Ok(new ConfirmationMinis
+                {
+                    TicketConfirmationMinis = customer.Tickets
+                        .Where(t => t.StartTime >= start && t.StartTime <= end)
+                        .Select(t => t.ToMini(Data, customer.Customer.Email))
+                        .ToList(),
+                    ConcessionConfirmationMinis = new List<ConcessionConfirmationMini>()
+                });
+            }));
+
+            // shared with Movies
+            Get("Base/Customer/GetCustomerWatchList/{id}", call => call.ForCustomer("id", customer =>
+                Reply.Ok(customer.WatchList.Select(id => Data.Movie(id).ToMetaData()).ToList())));
+
+            // Recommended for the customer: movies now playing that are not on the watch list.
+            Get("Base/Customer/CustomerMovieScroller/{id}", call => call.ForCustomer("id", customer =>
+                Reply.Ok(Data.Movies
+                    .Where(m => m.FlagNowShowing && !customer.WatchList.Contains(m.LanrovoId))
+                    .Select(m =>
+                    {
+                        var item = m.ToMetaData();
+                        item.TargetPage = TargetPage.HomePage;
+                        item.RecommendationText = "Now Playing";
+                        return item;
+                    })
+                    .ToList())));
+
+            // shared with Theatres
+            Get("Base/Theater/SearchByCityStateZip/{zip}/{radius}/{max}", call =>
+            {
+                if (!Data.ZipCodes.TryGetValue(call["zip"], out var centre))
+                    return Reply.Ok(new TheaterSearchResults { Theaters = new List<BasicTheater>() });
+                return Reply.Ok(new TheaterSearchResults { Theaters = Data.TheatersNear(centre[0], centre[1], (int)call.Float("radius"), call.Int("max")) });
+            });
+
+            // shared with Theatres
+            Get("Base/Theater/SearchByGeoCoordinates/{lat}/{lon}/{radius}/{max}", call => Reply.Ok(new TheaterSearchResults
+            {
+                Theaters = Data.TheatersNear(call.Float("lat"), call.Float("lon"), (int)call.Float("radius"), call.Int("max"))
+            }));
+        }
+
+        private FeaturedMoviesModel FeaturedMovies() =>
+            new FeaturedMoviesModel { Movies = Data.FeaturedMovieIds.Select(id => Data.Movie(id).ToBasicMovie()).ToList() };
+    }
+}

@@ -1,0 +1,117 @@
+// Part of the backend stand-in: the data of the Home tab's panels (seed/home.json) and the
+// customers' own Home data (tickets for today, gift cards, watch list).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Lanrovo.Web.Umbraco.Mobile.ApiModels;
+using Newtonsoft.Json;
+
+namespace Lanrovo.MobileApiServer
+{
+    public sealed partial class Seed
+    {
+        /// <summary>
+        /// The hours of the phone's day in which Home shows its panels in the dynamic order.
+        /// </summary>
+        public TimeSpan DynamicHomeOrderFrom { get; set; }
+        public TimeSpan DynamicHomeOrderTo { get; set; }
+
+        /// <summary>
+        /// The movie of the hot-movie panel; 0 for none.
+        /// </summary>
+        public int HotMovieId { get; set; }
+        public List<int> FeaturedMovieIds { get; set; } = new List<int>();
+        public List<PromoAd> HomePromos { get; set; } = new List<PromoAd>();
+        public Bulletin HomeBulletin { get; set; }
+        public List<LoyaltyCustomerRewardMini> FeaturedRewards { get; set; } = new List<LoyaltyCustomerRewardMini>();
+
+        /// <summary>
+        /// The centre (latitude, longitude) of each ZIP code the theatre search knows.
+        /// </summary>
+        public Dictionary<string, float[]> ZipCodes { get; set; } = new Dictionary<string, float[]>();
+
+        /// <summary>
+        /// Buy-x-get-y offers by movie id.
+        /// </summary>
+        public Dictionary<int, BxGyPromo> BxGyPromos { get; set; } = new Dictionary<int, BxGyPromo>();
+
+        /// <summary>
+        /// The theatres within the radius of the point, nearest first, with their distance.
+        /// </summary>
+        public List<BasicTheater> TheatersNear(float latitude, float longitude, int radius, int max) => Theaters
+            .Select(t => (Theater: t, Miles: Miles(latitude, longitude, t.Latitude, t.Longitude)))
+            .Where(t => t.Miles <= radius)
+            .OrderBy(t => t.Miles)
+            .Take(max)
+            .Select(t =>
+            {
+                var theater = JsonConvert.DeserializeObject<BasicTheater>(JsonConvert.SerializeObject(t.Theater));
+                theater.Distance = Math.Round(t.Miles, 1);
+                return theater;
+            })
+            .ToList();
+    }
+
+    public sealed partial class SeedCustomer
+    {
+        public List<SeedTicket> Tickets { get; set; } = new List<SeedTicket>();
+        public List<GiftCard> GiftCards { get; set; } = new List<GiftCard>();
+        // shared with Movies
+        public List<int> WatchList { get; set; } = new List<int>();
+    }
+
+    /// <summary>
+    /// Tickets a customer bought, for a show starting the given minutes after the backend started.
+    /// </summary>
+    public sealed class SeedTicket
+    {
+        private static readonly DateTime Started = DateTime.Now;
+
+        public long Confirmation { get; set; }
+        public int TheaterId { get; set; }
+        public int MovieId { get; set; }
+        public int StartsInMinutes { get; set; }
+        public string Seats { get; set; }
+        public int Quantity { get; set; }
+
+        public DateTime StartTime
+        {
+            get
+            {
+                var start = Started.AddMinutes(StartsInMinutes);
+                return start.Date.AddHours(start.Hour).AddMinutes(start.Minute / 5 * 5);
+            }
+        }
+
+        public TicketConfirmationMini ToMini(Seed seed, string email)
+        {
+            var theater = seed.Theater(TheaterId);
+            var movie = seed.Movie(MovieId);
+            return new TicketConfirmationMini
+            {
+                Confirmation = Confirmation,
+                Email = email,
+                OrderNumber = Confirmation.ToString(),
+                TheaterId = theater.Id,
+                TheaterName = theater.Name,
+                IsConcessionsEnabled = theater.IsConcessionsEnabled,
+                TransactionDate = DateTime.Today,
+                ShowtimeMinis = new List<ConfirmationShowtimeMini>
+                {
+                    new ConfirmationShowtimeMini
+                    {
+                        Title = movie.Title,
+                        StartTime = StartTime,
+                        PrintType = movie.PrintTypes[0],
+                        MovieId = movie.LanrovoId,
+                        MovieImageUrl = movie.HiResMoviePosterUrl,
+                        MovieStillLargeImageUrl = movie.PrimaryMovieStill,
+                        SeatsString = Seats,
+                        TotalTickets = Quantity,
+                        AuditoriumName = "Auditorium 4"
+                    }
+                }
+            };
+        }
+    }
+}
