@@ -74,6 +74,17 @@ namespace Lanrovo.Host
             }
         }
 
+        /// <summary>
+        /// A phone's renderers mark each page they show as on the platform; only then does a page
+        /// send the alerts it was asked for.
+        /// </summary>
+        private static void ShowOnPlatform(Page page)
+        {
+            ((IVisualElementController)page).IsPlatformEnabled = true;
+            foreach (var child in page is MultiPage<Page> multi ? multi.Children : page is NavigationPage navigation ? navigation.Navigation.NavigationStack : Enumerable.Empty<Page>())
+                ShowOnPlatform(child);
+        }
+
         public string Render()
         {
             var output = new StringBuilder();
@@ -82,6 +93,9 @@ namespace Lanrovo.Host
             var page = TopPage(out var tabs);
             if (page == null)
                 return "(no page)\n";
+            ShowOnPlatform(Application.Current.MainPage);
+            foreach (var modal in Application.Current.MainPage.Navigation.ModalStack.Concat(PopupNavigation.Instance.PopupStack))
+                ShowOnPlatform(modal);
 
             var title = tabs?.Title ?? page.Title;
             output.AppendLine($"== {(string.IsNullOrEmpty(title) ? page.GetType().Name : title)} ==");

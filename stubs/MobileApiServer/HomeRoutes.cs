@@ -25,6 +25,11 @@ namespace Lanrovo.MobileApiServer
 
             Get("Base/Movie/GetHotMoviePanel", call => Reply.Ok(Data.Movie(Data.HotMovieId)?.ToMini()));
 
+            // shared with Movies
+            Get("Base/Movie/Movie/{movieId}", call => Data.Movie(call.Int("movieId")) is SeedMovie movie
+                ? Reply.Ok(movie.ToMovie())
+                : Reply.Error("The movie was not found."));
+
             Get("Base/Mobile/MobileHomeFeaturedMovies", call => Reply.Ok(FeaturedMovies()));
             // shared with Theatres
             Get("Base/Theater/FeaturedMovies/{theaterId}/{customerId}", call => Data.Theater(call.Int("theaterId")) == null
@@ -64,16 +69,15 @@ namespace Lanrovo.MobileApiServer
                 });
             });
 
-            // The theatre's next showtimes still on sale, soonest first.
+            // The theatre's next showtimes, soonest first.
             Get("Base/Theater/GoNowShowTimes/{theaterId}", call =>
             {
                 var theater = Data.Theater(call.Int("theaterId"));
                 if (theater == null)
                     return Reply.Error("The theatre was not found.");
-                var onSaleAfter = DateTime.Now.AddMinutes(-int.Parse(Data.Settings["ShowtimeCutoffMinutes"]));
                 var next = Seed.Week
                     .SelectMany(date => Data.Movies.SelectMany(movie => Data.Showtimes(theater.Id, movie.LanrovoId, date).Select(showtime => (movie, showtime))))
-                    .Where(s => s.showtime.StartTime > onSaleAfter)
+                    .Where(s => s.showtime.StartTime > DateTime.Now)
                     .OrderBy(s => s.showtime.StartTime)
                     .Take(GoNowCount);
                 return Reply.Ok(next.Select(s => new GoNowShowtime

@@ -231,7 +231,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         private async Task RefreshData()
         {
-            IsBusy = true;
             RaisePropertyChanged(nameof(IsGoNowVisible));
             await LoadGoNowData();
         }
