@@ -137,6 +137,53 @@ namespace Lanrovo.MobileApiServer
                     .ToList())));
 
             // shared with Theatres
+            Get("Base/Theater/ShowDates/{theaterId}", call => Data.Theater(call.Int("theaterId")) == null
+                ? Reply.Error("The theatre was not found.")
+                : Reply.Ok(Seed.Week.ToList()));
+
+            // shared with Theatres: the day's showtimes by movie and print type, each movie with
+            // its buy-x-get-y offer.
+            Get("Base/Theater/TheaterShowTimes/{theaterId}/{date}", call =>
+            {
+                var theater = Data.Theater(call.Int("theaterId"));
+                if (theater == null)
+                    return Reply.Error("The theatre was not found.");
+                var playing = Data.Movies
+                    .Select(movie => (movie, showtimes: Data.Showtimes(theater.Id, movie.LanrovoId, call.Date("date"))))
+                    .Where(m => m.showtimes.Count > 0)
+                    .ToList();
+                return Reply.Ok(new TheaterShowTimes
+                {
+                    Movies = playing.Select(m => m.movie.ToBasicMovie()).ToList(),
+                    ShowtimesByMovieIds = playing.Select(m => new ShowtimesByMovieId
+                    {
+                        MovieId = m.movie.LanrovoId,
+                        BxGyPromo = Data.BxGyPromos.TryGetValue(m.movie.LanrovoId, out var promo)
+                            ? new BxGyPromo { BxGyTitle = promo.BxGyTitle, BxGyDescription = promo.BxGyDescription, BxGyPromotionCode = promo.BxGyPromotionCode, CTAUrl = Data.WithBase(promo.CTAUrl) }
+                            : null,
+                        ShowtimesByPrintType = m.showtimes.GroupBy(s => s.PrintTypeName).Select(g => new ShowtimesByPrintType
+                        {
+                            PrintTypeName = g.Key,
+                            ReservedSeatingDisplay = g.First().ReservedSeatingDisplay,
+                            Showtimes = g.Cast<BasicShowtime>().ToList()
+                        }).ToList()
+                    }).ToList()
+                });
+            });
+
+            // shared with Movies: a movie's id from the title in its web address.
+            Get("Base/Movie/GetMovie/{urlTitle}", call =>
+            {
+                var movie = Data.Movies.FirstOrDefault(m => string.Equals(string.Join("-", m.Title.ToLowerInvariant().Split(' ')), call["urlTitle"], StringComparison.OrdinalIgnoreCase));
+                return Reply.Ok(movie?.LanrovoId ?? 0);
+            });
+
+            // shared with Theatres
+            Get("Base/Theater/{theaterId}", call => Data.Theater(call.Int("theaterId")) is BasicTheater theater
+                ? Reply.Ok(theater)
+                : Reply.Error("The theatre was not found."));
+
+            // shared with Theatres
             Get("Base/Theater/SearchByCityStateZip/{zip}/{radius}/{max}", call =>
             {
                 if (!Data.ZipCodes.TryGetValue(call["zip"], out var centre))
