@@ -108,7 +108,7 @@ namespace Lanrovo.MobileApiServer
                         MovieStillLargeImageUrl = movie.PrimaryMovieStill,
                         SeatsString = Seats,
                         TotalTickets = Quantity,
-                        AuditoriumName = "Auditorium 4"
+                        AuditoriumName = "4"
                     }
                 }
             };

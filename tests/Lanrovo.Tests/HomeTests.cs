@@ -119,6 +119,11 @@ namespace Lanrovo.Tests
             Assert.Contains("Birthday Card", home);
             Assert.Contains("Office Prize", home);
             Assert.DoesNotContain("Spent Card", home);
+
+            var ticket = await phone.Send("tap at Lanrovo Power & Light 12");
+            Assert.Contains("== TicketBarcodeScanPage ==", ticket);
+            Assert.Contains("880012345", ticket);
+            Assert.Contains("F7, F8", ticket);
         }
 
         [Fact]
