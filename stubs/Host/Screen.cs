@@ -30,6 +30,7 @@ namespace Lanrovo.Host
             public int Depth;
             public Action Tap;
             public Action<string> Type;
+            public bool Qualify;
         }
 
         public Screen()
@@ -160,6 +161,9 @@ namespace Lanrovo.Host
 
             switch (element)
             {
+                case Label label when label.TextColor == Color.Transparent:
+                    // Text drawn in no colour only takes up room.
+                    break;
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
@@ -211,7 +215,17 @@ namespace Lanrovo.Host
                 case WebView webView:
                     WalkWebView(webView, Line, depth);
                     break;
+                case Image image when image.AutomationId != null || image.GestureRecognizers.Any(g => g is TapGestureRecognizer):
+                    // An image shows its file; a tappable one is named by its file and the text
+                    // around it (see the layout case), below the targets of that text.
+                    var file = (image.Source as FileImageSource)?.File ?? (image.Source as UriImageSource)?.Uri?.ToString() ?? image.AutomationId ?? "image";
+                    Line($"[Image {file}]");
+                    if (image.GestureRecognizers.Any(g => g is TapGestureRecognizer))
+                        _targets.Add(new Target { Text = file, Depth = 0, Tap = () => TapRecognizers(image.GestureRecognizers, image), Qualify = true });
+                    return shown.ToString();
                 case ListView listView:
+                    if (listView.Header is View header)
+                        shown.Append(Walk(header, output, depth + 1, indent));
                     WalkItems(listView, listView.ItemsSource, listView.ItemTemplate, output, depth, indent, (item, index) =>
                         listView.GetType().GetMethod("NotifyRowTapped", new[] { typeof(int), typeof(Cell) })?.Invoke(listView, new object[] { index, null }));
                     break;
@@ -232,8 +246,14 @@ namespace Lanrovo.Host
                     });
                     break;
                 default:
+                    var firstTarget = _targets.Count;
                     foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                         shown.Append(Walk(child, output, depth + 1, indent));
+                    foreach (var target in _targets.Skip(firstTarget).Where(t => t.Qualify).ToList())
+                    {
+                        target.Text = Regex.Replace($"{target.Text} {shown.ToString().Replace($"[Image {target.Text}]", "")}", @"\s+", " ").Trim();
+                        target.Qualify = false;
+                    }
                     break;
             }
 

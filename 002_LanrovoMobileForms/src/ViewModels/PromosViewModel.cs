@@ -121,7 +121,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 IsBusy = false;
                 // Promos raises no change notification and ShowContent is computed, so both paths
-                // must raise it here.
+                // must raise them here.
+                RaisePropertyChanged(nameof(Promos));
                 RaisePropertyChanged(nameof(ShowContent));
             }
         }

@@ -34,6 +34,8 @@ namespace Lanrovo.Mobile.Forms.Views
 
             App.Current.SelectedThemeChanged += SelectedThemeChanged;
             Account.Instance.LoginStateChanged += LoginStateChanged;
+            MobileApp.Instance.SelectedTheaterChanged += SelectedTheaterChanged;
+            PageReselected += MainPage_PageReselected;
 
             WeakReferenceMessenger.Default.Register<MainPageGoToTabMessage>(this, GoToTab);
 
@@ -63,6 +65,8 @@ namespace Lanrovo.Mobile.Forms.Views
                     {
                         MainThread.BeginInvokeOnMainThread(async () =>
                         {
+                            // Tab changes are followed once every tab is in place.
+                            CurrentPageChanged += MainPage_CurrentPageChanged;
                             await ViewModel.ProcessPendingNavigation();
                         });
                     }
@@ -79,8 +83,7 @@ namespace Lanrovo.Mobile.Forms.Views
         }
 
         /// <summary>
-        /// Releases every tab's view and detaches all handlers. Removing SelectedTheaterChanged is
-        /// harmless even when it was never attached.
+        /// Releases every tab's view and detaches all handlers.
         /// </summary>
         public override void Stop()
         {
@@ -287,9 +290,9 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             if (CurrentPage != null)
             {
-                // Resets the previous tab's icon to inactive. This is skipped when that page has
-                // since been replaced and is no longer a child.
-                if (this.Children.Contains(_lastActivePage))
+                // Resets the previous tab's icon to inactive. This is skipped before any tab was
+                // shown and when that page has since been replaced and is no longer a child.
+                if (_lastActivePage != null && this.Children.Contains(_lastActivePage))
                 {
                     SetTabIcon(_lastActivePage);
                 }
@@ -458,10 +461,11 @@ namespace Lanrovo.Mobile.Forms.Views
             }
 
             // A stack of one means only this root page is visible, so the switch to the Theaters
-            // tab won't hide a page pushed on top.
+            // tab won't hide a page pushed on top. It is posted after the tab's new root, which
+            // would otherwise replace the shown page and leave the first tab showing.
             if (Application.Current.MainPage.Navigation.NavigationStack.Count < 2)
             {
-                SetActiveTab(MainPageTab.Theaters);
+                MainThread.BeginInvokeOnMainThread(() => SetActiveTab(MainPageTab.Theaters));
             }
         }
 

@@ -1,0 +1,135 @@
+// Part of the backend stand-in: the Base/Theater/ routes (search by place or position, a theatre,
+// its amenities, promos, bulletins, featured movies, show dates and showtimes) and the customer's
+// favourite theatres.
+using System;
+using System.Linq;
+using Lanrovo.Web.Umbraco.Mobile.ApiModels;
+
+namespace Lanrovo.MobileApiServer
+{
+    public sealed partial class BackendServer
+    {
+        private void AddTheaterRoutes()
+        {
+            Get("Base/Theater/SearchByCityStateZip/{cityStateZip}/{radius}/{max}", call =>
+            {
+                var point = Data.Locate(Uri.UnescapeDataString(call["cityStateZip"]));
+                return Reply.Ok(new TheaterSearchResults
+                {
+                    Theaters = point == null ? new System.Collections.Generic.List<BasicTheater>()
+                        : Data.TheatersNear(point.Value.Latitude, point.Value.Longitude, call.Float("radius"), call.Int("max"))
+                });
+            });
+
+            Get("Base/Theater/SearchByGeoCoordinates/{lat}/{lon}/{radius}/{max}", call => Reply.Ok(new TheaterSearchResults
+            {
+                Theaters = Data.TheatersNear(call.Float("lat"), call.Float("lon"), call.Float("radius"), call.Int("max"))
+            }));
+
+            Get("Base/Theater/Amenities/{theaterId}", call => ForTheater(call, theater => Reply.Ok(new TheaterAmenitiesModel
+            {
+                Amenities = Data.TheaterAmenities.Where(a => a.TheaterIds.Contains(theater.Id)).Select(a => new TheaterAmenity
+                {
+                    Name = a.Item.Name,
+                    Description = a.Item.Description,
+                    LargePhotoUrl = Data.WithBase(a.Item.LargePhotoUrl),
+                    LargeModalPhotoUrl = Data.WithBase(a.Item.LargeModalPhotoUrl)
+                }).ToList()
+            })));
+
+            Get("Base/Theater/TheaterPromos/{theaterId}/{customerId}", call => TheaterPromos(call));
+            Get("Base/Theater/TheaterPromosCS/{theaterId}", call => TheaterPromos(call));
+
+            Get("Base/Theater/GetTheaterBulletins/{theaterId}", call => ForTheater(call, theater =>
+                Reply.Ok(Data.TheaterBulletins.Where(b => b.TheaterIds.Contains(theater.Id)).Select(b => b.Item).ToList())));
+
+            Get("Base/Theater/FeaturedMovies/{theaterId}/{customerId}", call => FeaturedMovies(call));
+            Get("Base/Theater/FeaturedMoviesCS/{theaterId}", call => FeaturedMovies(call));
+
+            // The movie's show dates are shared with Movies.
+            Get("Base/Theater/ShowDates/{theaterId}/{movieId}", call => ForTheater(call, theater => Reply.Ok(Seed.Week
+                .Where(date => call["movieId"] == ""
+                    ? Data.Playing(theater.Id, date).Count > 0
+                    : Data.Showtimes(theater.Id, call.Int("movieId"), date).Count > 0)
+                .ToList())));
+
+            Get("Base/Theater/TheaterShowTimes/{theaterId}/{date}", call => ForTheater(call, theater =>
+            {
+                var playing = Data.Playing(theater.Id, call.Date("date"));
+                return Reply.Ok(new TheaterShowTimes
+                {
+                    Movies = playing.Select(p => p.Movie.ToBasicMovie()).ToList(),
+                    ShowtimesByMovieIds = playing.Select(p => new ShowtimesByMovieId
+                    {
+                        MovieId = p.Movie.LanrovoId,
+                        ShowtimesByPrintType = p.Showtimes.GroupBy(s => s.PrintTypeName).Select(g => new ShowtimesByPrintType
+                        {
+                            PrintTypeName = g.Key,
+                            ReservedSeatingDisplay = g.First().ReservedSeatingDisplay,
+                            Showtimes = g.Cast<BasicShowtime>().ToList()
+                        }).ToList()
+                    }).ToList()
+                });
+            }));
+
+            Get("Base/Theater/{theaterId}", call => ForTheater(call, theater => Reply.Ok(Data.TheaterCopy(theater))));
+
+            Post("Base/Customer/AddFavorite/{id}/{theaterId}", call => call.ForCustomer("id", customer => ForTheater(call, theater =>
+            {
+                var favorites = customer.Customer.FavoriteTheaters;
+                if (!favorites.Any(f => f.Id == theater.Id))
+                {
+                    var favorite = Newtonsoft.Json.JsonConvert.DeserializeObject<FavoriteTheater>(Newtonsoft.Json.JsonConvert.SerializeObject(Data.TheaterCopy(theater)));
+                    favorite.Rank = favorites.Count + 1;
+                    favorites.Add(favorite);
+                    customer.Customer.ProfileUpdateDate = DateTime.UtcNow;
+                }
+                return Reply.Ok(true);
+            })));
+
+            Post("Base/Customer/RemoveFavorite/{id}/{theaterId}", call => call.ForCustomer("id", customer =>
+            {
+                var favorites = customer.Customer.FavoriteTheaters;
+                if (favorites.RemoveAll(f => f.Id == call.Int("theaterId")) == 0)
+                    return Reply.Error("The theatre is not one of your favourites.");
+                for (int i = 0; i < favorites.Count; i++)
+                    favorites[i].Rank = i + 1;
+                customer.Customer.ProfileUpdateDate = DateTime.UtcNow;
+                return Reply.Ok(true);
+            }));
+        }
+
+        /// <summary>
+        /// Runs the handler for the theatre the route names; an unknown theatre is an error.
+        /// </summary>
+        private Reply ForTheater(Call call, Func<BasicTheater, Reply> handler)
+        {
+            var theater = Data.Theater(call.Int("theaterId"));
+            return theater == null ? Reply.Error("The theatre was not found.") : handler(theater);
+        }
+
+        private Reply TheaterPromos(Call call) => ForTheater(call, theater => Reply.Ok(Data.TheaterPromos
+            .Where(p => p.TheaterIds.Contains(theater.Id))
+            .Select(p => new PromoAd
+            {
+                Title = p.Item.Title,
+                Text = p.Item.Text,
+                AltText = p.Item.AltText,
+                ImageUrl = Data.WithBase(p.Item.ImageUrl),
+                TargetUrl = Data.WithBase(p.Item.TargetUrl),
+                ButtonUrl = Data.WithBase(p.Item.ButtonUrl)
+            }).ToList()));
+
+        /// <summary>
+        /// The movies a theatre plays this week, newest first.
+        /// </summary>
+        private Reply FeaturedMovies(Call call) => ForTheater(call, theater => Reply.Ok(new FeaturedMoviesModel
+        {
+            Movies = Data.Movies
+                .Where(m => Seed.Week.Any(date => Data.Showtimes(theater.Id, m.LanrovoId, date).Count > 0))
+                .OrderByDescending(m => m.OpenDate)
+                .Select(m => m.ToBasicMovie())
+                .ToList()
+        }));
+    }
+}
