@@ -75,10 +75,31 @@ namespace Lanrovo.Host
             }
         }
 
+        private static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// Pages on the display are attached to the phone's platform, as their renderers would be;
+        /// an alert a page asked for before that shows then.
+        /// </summary>
+        private static void Attach(Page page)
+        {
+            if (page == null)
+                return;
+            PlatformEnabled?.SetValue(page, true);
+            foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>().ToList())
+                Attach(child);
+        }
+
         public string Render()
         {
             var output = new StringBuilder();
             _targets = new List<Target>();
+            var mainPage = Application.Current?.MainPage;
+            Attach(mainPage);
+            foreach (var modal in mainPage?.Navigation.ModalStack.ToList() ?? new List<Page>())
+                Attach(modal);
+            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+                Attach(popup);
 
             var page = TopPage(out var tabs);
             if (page == null)

@@ -90,12 +90,11 @@ namespace Lanrovo.MobileApiServer
             Post("Base/Customer/RemoveFavorite/{id}/{theaterId}", call => call.ForCustomer("id", customer =>
             {
                 var favorites = customer.Customer.FavoriteTheaters;
-                if (favorites.RemoveAll(f => f.Id == call.Int("theaterId")) == 0)
-                    return Reply.Error("The theatre is not one of your favourites.");
+                var removed = favorites.RemoveAll(f => f.Id == call.Int("theaterId")) > 0;
                 for (int i = 0; i < favorites.Count; i++)
                     favorites[i].Rank = i + 1;
                 customer.Customer.ProfileUpdateDate = DateTime.UtcNow;
-                return Reply.Ok(true);
+                return Reply.Ok(removed);
             }));
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.Essentials' Browser, Launcher, Email, PhoneDialer, Share, Map and AppInfo: print one line saying what would open.
+// Stand-in for Xamarin.Essentials' Browser, Launcher, Email, PhoneDialer, Share, Map and AppInfo: print one line saying what would open
+// (e-mail only where the phone has a mail account).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,8 +56,14 @@ namespace Xamarin.Essentials
 
     public static class Email
     {
+        // A phone with no mail account: the file "no-email-account" in the phone's data folder.
+        static bool HasAccount => !File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "no-email-account"));
+
+        // Throws before composing, as Xamarin.Essentials does where no mail client can send.
         public static Task ComposeAsync(EmailMessage message)
         {
+            if (!HasAccount)
+                throw new FeatureNotSupportedException();
             string to = string.Join(", ", message?.To ?? new List<string>());
             string line = $"to {to}: {message?.Subject}";
             if (message?.Attachments?.Count > 0)

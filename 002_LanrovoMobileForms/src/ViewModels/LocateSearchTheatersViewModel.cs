@@ -49,6 +49,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private string _sectionTitleText;
 
         [ObservableProperty]
+        [NotifyPropertyChangedFor(nameof(ShowMessage))]
         private string _messageText;
 
         [ObservableProperty]
