@@ -2,8 +2,10 @@
 // its amenities, promos, bulletins, featured movies, show dates and showtimes) and the customer's
 // favourite theatres.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
+using Newtonsoft.Json;
 
 namespace Lanrovo.MobileApiServer
 {
@@ -16,7 +18,7 @@ namespace Lanrovo.MobileApiServer
                 var point = Data.Locate(Uri.UnescapeDataString(call["cityStateZip"]));
                 return Reply.Ok(new TheaterSearchResults
                 {
-                    Theaters = point == null ? new System.Collections.Generic.List<BasicTheater>()
+                    Theaters = point == null ? new List<BasicTheater>()
                         : Data.TheatersNear(point.Value.Latitude, point.Value.Longitude, call.Float("radius"), call.Int("max"))
                 });
             });
@@ -79,7 +81,7 @@ namespace Lanrovo.MobileApiServer
                 var favorites = customer.Customer.FavoriteTheaters;
                 if (!favorites.Any(f => f.Id == theater.Id))
                 {
-                    var favorite = Newtonsoft.Json.JsonConvert.DeserializeObject<FavoriteTheater>(Newtonsoft.Json.JsonConvert.SerializeObject(Data.TheaterCopy(theater)));
+                    var favorite = JsonConvert.DeserializeObject<FavoriteTheater>(JsonConvert.SerializeObject(Data.TheaterCopy(theater)));
                     favorite.Rank = favorites.Count + 1;
                     favorites.Add(favorite);
                     customer.Customer.ProfileUpdateDate = DateTime.UtcNow;

@@ -123,6 +123,7 @@ namespace Lanrovo.Tests
             var overlandPark = await phone.Send("tap Lanrovo Overland Park 16");
             Assert.Contains("*Theatre*", overlandPark);
             Assert.Contains("11701 Nall Ave, Overland Park, KS 66211", overlandPark);
+            Assert.Contains("Parking Lot Repairs", overlandPark);
 
             await phone.Send("tap Home");
             await phone.Send("type ZIP 66211");
