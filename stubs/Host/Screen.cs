@@ -30,6 +30,7 @@ namespace Lanrovo.Host
             public int Depth;
             public Action Tap;
             public Action<string> Type;
+            public bool Qualify;
         }
 
         public Screen()
@@ -74,28 +75,35 @@ namespace Lanrovo.Host
             }
         }
 
+        private static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
         /// <summary>
-        /// A phone's renderers mark each page they show as on the platform; only then does a page
-        /// send the alerts it was asked for.
+        /// Pages on the display are attached to the phone's platform, as their renderers would be;
+        /// an alert a page asked for before that shows then.
         /// </summary>
-        private static void ShowOnPlatform(Page page)
+        private static void Attach(Page page)
         {
-            ((IVisualElementController)page).IsPlatformEnabled = true;
-            foreach (var child in page is MultiPage<Page> multi ? multi.Children : page is NavigationPage navigation ? navigation.Navigation.NavigationStack : Enumerable.Empty<Page>())
-                ShowOnPlatform(child);
+            if (page == null)
+                return;
+            PlatformEnabled?.SetValue(page, true);
+            foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>().ToList())
+                Attach(child);
         }
 
         public string Render()
         {
             var output = new StringBuilder();
             _targets = new List<Target>();
+            var mainPage = Application.Current?.MainPage;
+            Attach(mainPage);
+            foreach (var modal in mainPage?.Navigation.ModalStack.ToList() ?? new List<Page>())
+                Attach(modal);
+            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+                Attach(popup);
 
             var page = TopPage(out var tabs);
             if (page == null)
                 return "(no page)\n";
-            ShowOnPlatform(Application.Current.MainPage);
-            foreach (var modal in Application.Current.MainPage.Navigation.ModalStack.Concat(PopupNavigation.Instance.PopupStack))
-                ShowOnPlatform(modal);
 
             var title = tabs?.Title ?? page.Title;
             output.AppendLine($"== {(string.IsNullOrEmpty(title) ? page.GetType().Name : title)} ==");
@@ -174,6 +182,9 @@ namespace Lanrovo.Host
 
             switch (element)
             {
+                case Label label when label.TextColor == Color.Transparent:
+                    // Text drawn in no colour only takes up room.
+                    break;
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
@@ -228,7 +239,17 @@ namespace Lanrovo.Host
                 case WebView webView:
                     WalkWebView(webView, Line, depth);
                     break;
+                case Image image when image.AutomationId != null || image.GestureRecognizers.Any(g => g is TapGestureRecognizer):
+                    // An image shows its file; a tappable one is named by its file and the text
+                    // around it (see the layout case), below the targets of that text.
+                    var file = (image.Source as FileImageSource)?.File ?? (image.Source as UriImageSource)?.Uri?.ToString() ?? image.AutomationId ?? "image";
+                    Line($"[Image {file}]");
+                    if (image.GestureRecognizers.Any(g => g is TapGestureRecognizer))
+                        _targets.Add(new Target { Text = file, Depth = 0, Tap = () => TapRecognizers(image.GestureRecognizers, image), Qualify = true });
+                    return shown.ToString();
                 case ListView listView:
+                    if (listView.Header is View header)
+                        shown.Append(Walk(header, output, depth + 1, indent));
                     WalkItems(listView, listView.ItemsSource, listView.ItemTemplate, output, depth, indent, (item, index) =>
                         listView.GetType().GetMethod("NotifyRowTapped", new[] { typeof(int), typeof(Cell) })?.Invoke(listView, new object[] { index, null }));
                     break;
@@ -249,8 +270,14 @@ namespace Lanrovo.Host
                     });
                     break;
                 default:
+                    var firstTarget = _targets.Count;
                     foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                         shown.Append(Walk(child, output, depth + 1, indent));
+                    foreach (var target in _targets.Skip(firstTarget).Where(t => t.Qualify).ToList())
+                    {
+                        target.Text = Regex.Replace($"{target.Text} {shown.ToString().Replace($"[Image {target.Text}]", "")}", @"\s+", " ").Trim();
+                        target.Qualify = false;
+                    }
                     break;
             }
 

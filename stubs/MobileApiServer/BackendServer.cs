@@ -39,6 +39,7 @@ namespace Lanrovo.MobileApiServer
             AddMobileRoutes();
             AddCustomerRoutes();
             AddHomeRoutes();
+            AddTheaterRoutes();
         }
 
         /// <summary>

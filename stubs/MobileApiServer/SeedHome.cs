@@ -26,30 +26,9 @@ namespace Lanrovo.MobileApiServer
         public List<LoyaltyCustomerRewardMini> FeaturedRewards { get; set; } = new List<LoyaltyCustomerRewardMini>();
 
         /// <summary>
-        /// The centre (latitude, longitude) of each ZIP code the theatre search knows.
-        /// </summary>
-        public Dictionary<string, float[]> ZipCodes { get; set; } = new Dictionary<string, float[]>();
-
-        /// <summary>
         /// Buy-x-get-y offers by movie id.
         /// </summary>
         public Dictionary<int, BxGyPromo> BxGyPromos { get; set; } = new Dictionary<int, BxGyPromo>();
-
-        /// <summary>
-        /// The theatres within the radius of the point, nearest first, with their distance.
-        /// </summary>
-        public List<BasicTheater> TheatersNear(float latitude, float longitude, int radius, int max) => Theaters
-            .Select(t => (Theater: t, Miles: Miles(latitude, longitude, t.Latitude, t.Longitude)))
-            .Where(t => t.Miles <= radius)
-            .OrderBy(t => t.Miles)
-            .Take(max)
-            .Select(t =>
-            {
-                var theater = JsonConvert.DeserializeObject<BasicTheater>(JsonConvert.SerializeObject(t.Theater));
-                theater.Distance = Math.Round(t.Miles, 1);
-                return theater;
-            })
-            .ToList();
     }
 
     public sealed partial class SeedCustomer

@@ -157,7 +157,8 @@ namespace Lanrovo.Tests
             await phone.Send("tap Enter ZIP Code");
             await phone.Send("type ZipCode 80202");
             await phone.Send("tap Search");
-            return await phone.Send("tap Lanrovo Denver Pavilions 15");
+            await phone.Send("tap Lanrovo Denver Pavilions 15");
+            return await phone.Send("tap Home");
         }
 
         private static string NextShowtime(BackendServer backend, int theaterId) => Seed.Week
