@@ -30,6 +30,7 @@ namespace Lanrovo.Host
             public int Depth;
             public Action Tap;
             public Action<string> Type;
+            public Action Hold;
         }
 
         public Screen()
@@ -160,6 +161,8 @@ namespace Lanrovo.Host
 
             switch (element)
             {
+                case Label label when label.TextColor == Color.Transparent:
+                    break;
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
@@ -191,6 +194,7 @@ namespace Lanrovo.Host
                 case CheckBox checkBox:
                     Line(checkBox.IsChecked ? "[x]" : "[ ]");
                     Add("checkbox", depth, () => checkBox.IsChecked = !checkBox.IsChecked);
+                    Add(RowLabel(checkBox), depth + 1, () => checkBox.IsChecked = !checkBox.IsChecked);
                     break;
                 case Picker picker:
                     Line($"[Picker {picker.Title}: {picker.SelectedItem}]");
@@ -203,6 +207,14 @@ namespace Lanrovo.Host
                     break;
                 case DatePicker datePicker:
                     Line($"[Date {datePicker.Date:d}]");
+                    break;
+                case ImageButton imageButton:
+                    Line($"[ImageButton {ImageName(imageButton.Source)}]");
+                    Add(ImageName(imageButton.Source), depth, () => ((IButtonController)imageButton).SendClicked());
+                    Add(RowLabel(imageButton), depth + 1, () => ((IButtonController)imageButton).SendClicked());
+                    break;
+                case Image image when image.GestureRecognizers.Any(g => g is TapGestureRecognizer):
+                    Line($"[Image {ImageName(image.Source)}]");
                     break;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning)
@@ -247,10 +259,30 @@ namespace Lanrovo.Host
                     var command = TouchCommand(view);
                     if (command != null)
                         Add(tapText, depth, () => command.Execute(view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.CommandParameterProperty)));
+                    if (view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.LongPressCommandProperty) is System.Windows.Input.ICommand longPress && !string.IsNullOrWhiteSpace(tapText))
+                        _targets.Add(new Target { Text = tapText, Depth = depth, Hold = () => longPress.Execute(view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.LongPressCommandParameterProperty)) });
                 }
             }
             return shown.ToString();
         }
+
+        /// <summary>
+        /// An icon is named by its file: "resource://...Images.ic_filter_1.svg?assembly=..." is ic_filter_1.
+        /// </summary>
+        private static string ImageName(ImageSource source)
+        {
+            var name = (source as FileImageSource)?.File ?? (source as UriImageSource)?.Uri?.OriginalString ?? "";
+            name = name.Split('?')[0];
+            name = name.Substring(name.LastIndexOf('/') + 1);
+            name = System.IO.Path.GetFileNameWithoutExtension(name);
+            return name.Substring(name.LastIndexOf('.') + 1);
+        }
+
+        /// <summary>
+        /// The label beside a check box or an icon button (in the same row of its grid) names it.
+        /// </summary>
+        private static string RowLabel(View view) => (view.Parent as Layout<View>)?.Children
+            .OfType<Label>().FirstOrDefault(l => Grid.GetRow(l) == Grid.GetRow(view) && l.IsVisible)?.Text;
 
         private static System.Windows.Input.ICommand TouchCommand(View view) =>
             view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.CommandProperty) as System.Windows.Input.ICommand;
@@ -396,13 +428,19 @@ namespace Lanrovo.Host
                     return Tap(argument);
                 case "type":
                     return TypeText(argument);
+                case "hold":
+                    var held = Find(argument, t => t.Hold != null);
+                    if (held == null)
+                        return $"Nothing to hold: {argument}";
+                    held.Hold();
+                    return null;
                 case "back":
                     GoBack();
                     return null;
                 case "answer":
                     return Answer(argument);
                 default:
-                    return $"Unknown command: {parts[0]} (tap, type, back, answer, show, quit)";
+                    return $"Unknown command: {parts[0]} (tap, hold, type, back, answer, show, quit)";
             }
         }
 

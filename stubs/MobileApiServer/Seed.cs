@@ -85,7 +85,7 @@ namespace Lanrovo.MobileApiServer
         {
             var movie = Movie(movieId);
             var day = (date.Date - DateTime.Today).Days;
-            if (movie == null || Theater(theaterId) == null || day < 0 || day > 6 || movie.OpenDate?.Date > date.Date)
+            if (movie == null || Theater(theaterId) == null || day < 0 || day > 6 || movie.OpenDate?.Date > date.Date || !movie.PlaysAt(theaterId))
                 return new List<Showtime>();
 
             return movie.PrintTypes.SelectMany((printType, p) => Slots.Select((slot, s) => new Showtime
@@ -135,13 +135,14 @@ namespace Lanrovo.MobileApiServer
     /// <summary>
     /// A movie in the seed, with what the backend needs to build every shape the app reads.
     /// </summary>
-    public sealed class SeedMovie : Movie
+    public sealed partial class SeedMovie : Movie
     {
         /// <summary>
         /// "Now Playing" or "Coming Soon".
         /// </summary>
         public string Category { get; set; }
         public int ReleaseDaysAgo { get; set; }
+        [JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public List<string> PrintTypes { get; set; } = new List<string> { "Standard" };
 
         public void Prepare(Seed seed)
@@ -176,6 +177,7 @@ namespace Lanrovo.MobileApiServer
             PrimaryTrailer = PrimaryTrailer,
             ReleaseDate = OpenDate ?? DateTime.Today,
             Genres = Genres,
+            Ratings = new List<string> { MpaaRating },
             FlagAdvancedTickets = FlagAdvancedTickets,
             ImaxFlag = PrintTypes.Contains("IMAX"),
             ThreeDFlag = PrintTypes.Contains("3D")

@@ -216,6 +216,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 TheaterListVisible = true;
                 SearchVisible = false;
                 MessageText = messageText;
+                RaisePropertyChanged(nameof(ShowMessage));
 
             }
             catch (Exception)

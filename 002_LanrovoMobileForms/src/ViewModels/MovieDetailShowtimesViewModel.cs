@@ -139,7 +139,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                     if (nearestTheater != null && nearestTheater.Data > 0)
                     {
-                        response = await _movieClient.NearByTheatersMovieShowtimes(Movie.LanrovoId, selectedDate, nearestTheater.Data);
+                        // The nearest theatre's own showtimes come first, then those near it.
+                        await LoadMovieDetailsShowtimesInfo(nearestTheater.Data, selectedDate);
+                        return;
                     }
                     else
                     {

@@ -63,6 +63,10 @@ namespace Lanrovo.Mobile.Forms.Views
                     {
                         MainThread.BeginInvokeOnMainThread(async () =>
                         {
+                            // Every tab is in place now, so tab changes are followed from here on.
+                            _lastActivePage = CurrentPage;
+                            CurrentPageChanged += MainPage_CurrentPageChanged;
+                            PageReselected += MainPage_PageReselected;
                             await ViewModel.ProcessPendingNavigation();
                         });
                     }
