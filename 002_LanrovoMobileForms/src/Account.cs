@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
+using CommunityToolkit.Mvvm.Messaging;
 using Lanrovo.Framework.Enums.Customer;
 using Lanrovo.Mobile.Common.Interfaces;
+using Lanrovo.Mobile.Forms.Enums;
 using Lanrovo.Mobile.Forms.Extensions;
+using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
@@ -423,15 +426,21 @@ namespace Lanrovo.Mobile.Forms
             if (response.Data == null)
                 return false;
             MoviesWatchList.Add(response.Data);
+            WeakReferenceMessenger.Default.Send(new WatchListChangeMessage(new WatchListChangeMessage.Parameters(response.Data, WatchListChangeAction.Add)));
             return true;
         }
 
+        /// <summary>
+        /// Every screen that shows the watch list hears of a change through WatchListChangeMessage.
+        /// </summary>
         public async Task<bool> RemoveMovieFromWatchListAsync(int movieId)
         {
             var response = await new CustomerClient().RemoveMovieFromWatchList(Customer.Id, movieId);
             if (response.Data)
             {
+                var movie = MoviesWatchList.FirstOrDefault(x => x.LanrovoId == movieId) ?? new MovieMetaData { LanrovoId = movieId };
                 MoviesWatchList.RemoveAll(x => x.LanrovoId == movieId);
+                WeakReferenceMessenger.Default.Send(new WatchListChangeMessage(new WatchListChangeMessage.Parameters(movie, WatchListChangeAction.Remove)));
             }
             return response.Data;
         }

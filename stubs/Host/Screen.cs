@@ -234,14 +234,43 @@ namespace Lanrovo.Host
                     WalkCard(cards, cards.ItemsSource, cards.ItemTemplate, cards.SelectedIndex, position => cards.SelectedIndex = position, output, depth, indent);
                     break;
                 case ItemsView itemsView:
-                    WalkItems(itemsView, itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
+                    if (itemsView is StructuredItemsView structured && structured.Header is View header)
                     {
-                        if (itemsView is SelectableItemsView selectable)
+                        if (header.BindingContext == null)
+                            BindableObject.SetInheritedBindingContext(header, itemsView.BindingContext);
+                        shown.Append(Walk(header, output, depth + 1, indent));
+                    }
+                    // A grouped list shows each group's header, then the group's items.
+                    var groups = itemsView is GroupableItemsView groupable && groupable.IsGrouped
+                        ? itemsView.ItemsSource?.Cast<object>().ToList() ?? new List<object>()
+                        : new List<object> { null };
+                    foreach (var group in groups)
+                    {
+                        if (group != null && ((GroupableItemsView)itemsView).GroupHeaderTemplate?.CreateContent() is View groupHeader)
                         {
-                            selectable.SelectedItem = null;
-                            selectable.SelectedItem = item;
+                            groupHeader.BindingContext = group;
+                            groupHeader.Parent = itemsView;
+                            shown.Append(Walk(groupHeader, output, depth + 1, indent));
                         }
-                    });
+                        WalkItems(itemsView, group as IEnumerable ?? itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
+                        {
+                            if (itemsView is SelectableItemsView selectable)
+                            {
+                                selectable.SelectedItem = null;
+                                selectable.SelectedItem = item;
+                            }
+                        });
+                    }
+                    break;
+                case SwipeView swipe:
+                    var swiped = Walk(swipe.Content, output, depth + 1, indent).Trim();
+                    shown.Append(swiped).Append(' ');
+                    foreach (var swipeItem in swipe.LeftItems.Concat(swipe.RightItems).OfType<SwipeItem>())
+                    {
+                        var action = !string.IsNullOrWhiteSpace(swipeItem.Text) ? swipeItem.Text : ImageName(swipeItem.IconImageSource);
+                        Line($"[Swipe {action}]");
+                        Add($"{action} {swiped}", depth + 1, () => swipeItem.Command?.Execute(swipeItem.CommandParameter));
+                    }
                     break;
                 default:
                     foreach (var child in ((IElementController)element).LogicalChildren.ToList())
@@ -360,6 +389,12 @@ namespace Lanrovo.Host
 
         private void WalkWebView(WebView webView, Action<string> line, int depth)
         {
+            if (webView.Source is HtmlWebViewSource html)
+            {
+                // A page made in the app: what it embeds is what would play or show.
+                line($"[Web page {Regex.Match(html.Html ?? "", "src=\"([^\"]*)\"").Groups[1].Value}]");
+                return;
+            }
             var url = (webView.Source as UrlWebViewSource)?.Url;
             line($"[Web {url}]");
             if (url == null)

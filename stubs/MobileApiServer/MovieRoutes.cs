@@ -116,6 +116,15 @@ namespace Lanrovo.MobileApiServer
                 });
             }));
 
+            // shared with home: the customer's movie scroller, now-playing movies that share a
+            // genre with the watch list and are not on it yet.
+            Get("Base/Customer/CustomerMovieScroller/{id}", call => call.ForCustomer("id", customer =>
+            {
+                var list = Data.WatchList(customer.Customer.Id);
+                var genres = list.Select(Data.Movie).Where(m => m != null).SelectMany(m => m.Genres).ToList();
+                return Reply.Ok(Data.Movies.Where(m => m.FlagNowShowing && !list.Contains(m.LanrovoId) && m.Genres.Any(genres.Contains)).Select(Data.ListItem).ToList());
+            }));
+
             Post("Base/Customer/AddMovieToWatchList/{id}/{movieId}", call => call.ForCustomer("id", customer =>
             {
                 var movie = Data.Movie(call.Int("movieId"));

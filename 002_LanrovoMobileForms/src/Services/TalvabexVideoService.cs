@@ -73,13 +73,13 @@ namespace Lanrovo.Mobile.Forms.Services
         }
 
         /// <summary>
-        /// Android hands YouTube links to the native trailer service. Other platforms open the
-        /// in-app YouTube page.
+        /// Android hands YouTube links to the native trailer service when there is one. Otherwise
+        /// the in-app YouTube page opens.
         /// </summary>
         private async Task PlayYouTubeVideo(string videoUrl)
         {
             var parameters = new PlayYouTubeVideoViewModel.Parameters { VideoUrl = videoUrl };
-            if (Device.RuntimePlatform == Device.Android)
+            if (Device.RuntimePlatform == Device.Android && _trailerService != null)
             {
                 _trailerService.PlayYouTubeVideo(videoUrl);
             }

@@ -26,7 +26,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private DismissiblePushNotificationPromptViewModel _dismissiblePushNotificationPromptViewModel;
         private bool _loaded;
         private bool _leaving;
-        // Set while this view model announces its own removal, so its handler skips the reload.
+        // Set while this view model removes a movie itself (Account announces it), so its handler skips the reload.
         private bool _sendingChange;
 
         public WatchListViewModel(ILifetimeScope scope) : base(scope)
@@ -268,7 +268,17 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             if (movie == null)
                 return;
 
-            if (!await Account.Instance.RemoveMovieFromWatchListAsync(movie.LanrovoId))
+            bool removed;
+            try
+            {
+                _sendingChange = true;
+                removed = await Account.Instance.RemoveMovieFromWatchListAsync(movie.LanrovoId);
+            }
+            finally
+            {
+                _sendingChange = false;
+            }
+            if (!removed)
             {
                 ShowAlert("Remove Error", "Unable to remove movie from your watch list. Please check connection and try again.", "OK");
                 return;
@@ -290,16 +300,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
             ShowPopToast($"{movie.Title} removed from watch list", 3000);
             Analytics?.MeasureEvent(AnalyticsEventIds.WatchListRemoved, new Dictionary<string, string> { { "movie", movie.Title } });
-
-            try
-            {
-                _sendingChange = true;
-                WeakReferenceMessenger.Default.Send(new WatchListChangeMessage(new WatchListChangeMessage.Parameters(movie, WatchListChangeAction.Remove)));
-            }
-            finally
-            {
-                _sendingChange = false;
-            }
         }
 
         public ICommand MovieDetailsCommand { get; }
