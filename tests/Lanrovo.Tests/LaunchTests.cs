@@ -42,7 +42,9 @@ namespace Lanrovo.Tests
                 await phone.Send("tap Sign In");
                 await phone.Send("type Email bob@example.com");
                 await phone.Send("type Password Secret123!");
-                Assert.Contains("Hi, Bob", await phone.Send("tap Sign In"));
+                // Bob is a Movie Club Platinum member: Home welcomes him once.
+                Assert.Contains("WelcomeToMovieClubPlatinumPopUpPage", await phone.Send("tap Sign In"));
+                Assert.Contains("Hi, Bob", await phone.Send("tap ic_close"));
             }
             await using (var again = await PhoneSession.Start(backend, data))
             {
