@@ -158,6 +158,25 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
+        public async Task TheSelectedTheatreComesFirstInAMoviesShowtimes()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Movies");
+            await phone.Send("tap Galaxy Runners");
+            await phone.Send("tap Use My Location");
+            await phone.Send("tap Lanrovo Plaza 8");
+            await phone.Send("back");
+            await phone.Send("back");
+            // Without the "Near You" chip the list no longer follows the location.
+            Assert.Contains("Browse Movies", await phone.Send("tap filter_chip_close"));
+
+            var atPlaza = await phone.Send("tap Iron Orchard");
+            Assert.Contains("Showtimes\n", atPlaza);
+            Assert.True(atPlaza.IndexOf("Lanrovo Plaza 8") < atPlaza.IndexOf("Lanrovo Power & Light 12"));
+        }
+
+        [Fact]
         public async Task ShowtimesByZipFollowTheZipAndAnUnknownZipFindsNoTheatre()
         {
             await using var backend = await BackendServer.StartAsync();
