@@ -1,5 +1,5 @@
 // Stand-in for the phone: starts the app as its Android head would and lets a person use it from a
-// terminal. Commands come from standard input, one a line: tap TEXT, type FIELD TEXT, back,
+// terminal. Commands come from standard input, one a line: tap TEXT, hold TEXT, type FIELD TEXT, back,
 // answer TEXT, show, quit. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
 using System;
 using System.Threading.Tasks;

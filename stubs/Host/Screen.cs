@@ -1,5 +1,5 @@
 // Stand-in for the phone's display and touch: prints the page on top as text and carries out the
-// commands tap, type, back, answer and show on it, as a finger would.
+// commands tap, hold, type, back, answer and show on it, as a finger would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
