@@ -1,5 +1,5 @@
 // Stand-in for the phone's display and touch: prints the page on top as text and carries out the
-// commands tap, type, back, answer and show on it, as a finger would.
+// commands tap, hold, type, back, answer and show on it, as a finger would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,6 +31,7 @@ namespace Lanrovo.Host
             public Action Tap;
             public Action<string> Type;
             public bool Qualify;
+            public Action Hold;
         }
 
         public Screen()
@@ -216,6 +217,7 @@ namespace Lanrovo.Host
                 case CheckBox checkBox:
                     Line(checkBox.IsChecked ? "[x]" : "[ ]");
                     Add("checkbox", depth, () => checkBox.IsChecked = !checkBox.IsChecked);
+                    Add(RowLabel(checkBox), depth + 1, () => checkBox.IsChecked = !checkBox.IsChecked);
                     break;
                 case Picker picker:
                     Line($"[Picker {picker.Title}: {picker.SelectedItem}]");
@@ -231,6 +233,11 @@ namespace Lanrovo.Host
                     break;
                 case Image image when !string.IsNullOrEmpty(AutomationProperties.GetHelpText(image)):
                     Line($"[Image {AutomationProperties.GetHelpText(image)}]");
+                    break;
+                case ImageButton imageButton:
+                    Line($"[ImageButton {ImageName(imageButton.Source)}]");
+                    Add(ImageName(imageButton.Source), depth, () => ((IButtonController)imageButton).SendClicked());
+                    Add(RowLabel(imageButton), depth + 1, () => ((IButtonController)imageButton).SendClicked());
                     break;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning)
@@ -260,14 +267,43 @@ namespace Lanrovo.Host
                     WalkCard(cards, cards.ItemsSource, cards.ItemTemplate, cards.SelectedIndex, position => cards.SelectedIndex = position, output, depth, indent);
                     break;
                 case ItemsView itemsView:
-                    WalkItems(itemsView, itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
+                    if (itemsView is StructuredItemsView structured && structured.Header is View listHeader)
                     {
-                        if (itemsView is SelectableItemsView selectable)
+                        if (listHeader.BindingContext == null)
+                            BindableObject.SetInheritedBindingContext(listHeader, itemsView.BindingContext);
+                        shown.Append(Walk(listHeader, output, depth + 1, indent));
+                    }
+                    // A grouped list shows each group's header, then the group's items.
+                    var groups = itemsView is GroupableItemsView groupable && groupable.IsGrouped
+                        ? itemsView.ItemsSource?.Cast<object>().ToList() ?? new List<object>()
+                        : new List<object> { null };
+                    foreach (var group in groups)
+                    {
+                        if (group != null && ((GroupableItemsView)itemsView).GroupHeaderTemplate?.CreateContent() is View groupHeader)
                         {
-                            selectable.SelectedItem = null;
-                            selectable.SelectedItem = item;
+                            groupHeader.BindingContext = group;
+                            groupHeader.Parent = itemsView;
+                            shown.Append(Walk(groupHeader, output, depth + 1, indent));
                         }
-                    });
+                        WalkItems(itemsView, group as IEnumerable ?? itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
+                        {
+                            if (itemsView is SelectableItemsView selectable)
+                            {
+                                selectable.SelectedItem = null;
+                                selectable.SelectedItem = item;
+                            }
+                        });
+                    }
+                    break;
+                case SwipeView swipe:
+                    var swiped = Walk(swipe.Content, output, depth + 1, indent).Trim();
+                    shown.Append(swiped).Append(' ');
+                    foreach (var swipeItem in swipe.LeftItems.Concat(swipe.RightItems).OfType<SwipeItem>())
+                    {
+                        var action = !string.IsNullOrWhiteSpace(swipeItem.Text) ? swipeItem.Text : ImageName(swipeItem.IconImageSource);
+                        Line($"[Swipe {action}]");
+                        Add($"{action} {swiped}", depth + 1, () => swipeItem.Command?.Execute(swipeItem.CommandParameter));
+                    }
                     break;
                 default:
                     var firstTarget = _targets.Count;
@@ -291,10 +327,30 @@ namespace Lanrovo.Host
                     var command = TouchCommand(view);
                     if (command != null)
                         Add(tapText, depth, () => command.Execute(view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.CommandParameterProperty)));
+                    if (view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.LongPressCommandProperty) is System.Windows.Input.ICommand longPress && !string.IsNullOrWhiteSpace(tapText))
+                        _targets.Add(new Target { Text = tapText, Depth = depth, Hold = () => longPress.Execute(view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.LongPressCommandParameterProperty)) });
                 }
             }
             return shown.ToString();
         }
+
+        /// <summary>
+        /// An icon is named by its file: "resource://...Images.ic_filter_1.svg?assembly=..." is ic_filter_1.
+        /// </summary>
+        private static string ImageName(ImageSource source)
+        {
+            var name = (source as FileImageSource)?.File ?? (source as UriImageSource)?.Uri?.OriginalString ?? "";
+            name = name.Split('?')[0];
+            name = name.Substring(name.LastIndexOf('/') + 1);
+            name = System.IO.Path.GetFileNameWithoutExtension(name);
+            return name.Substring(name.LastIndexOf('.') + 1);
+        }
+
+        /// <summary>
+        /// The label beside a check box or an icon button (in the same row of its grid) names it.
+        /// </summary>
+        private static string RowLabel(View view) => (view.Parent as Layout<View>)?.Children
+            .OfType<Label>().FirstOrDefault(l => Grid.GetRow(l) == Grid.GetRow(view) && l.IsVisible)?.Text;
 
         private static System.Windows.Input.ICommand TouchCommand(View view) =>
             view.GetValue(Xamarin.CommunityToolkit.Effects.TouchEffect.CommandProperty) as System.Windows.Input.ICommand;
@@ -372,6 +428,12 @@ namespace Lanrovo.Host
 
         private void WalkWebView(WebView webView, Action<string> line, int depth)
         {
+            if (webView.Source is HtmlWebViewSource html)
+            {
+                // A page made in the app: what it embeds is what would play or show.
+                line($"[Web page {Regex.Match(html.Html ?? "", "src=\"([^\"]*)\"").Groups[1].Value}]");
+                return;
+            }
             var url = (webView.Source as UrlWebViewSource)?.Url;
             line($"[Web {url}]");
             if (url == null)
@@ -440,13 +502,19 @@ namespace Lanrovo.Host
                     return Tap(argument);
                 case "type":
                     return TypeText(argument);
+                case "hold":
+                    var held = Find(argument, t => t.Hold != null);
+                    if (held == null)
+                        return $"Nothing to hold: {argument}";
+                    held.Hold();
+                    return null;
                 case "back":
                     GoBack();
                     return null;
                 case "answer":
                     return Answer(argument);
                 default:
-                    return $"Unknown command: {parts[0]} (tap, type, back, answer, show, quit)";
+                    return $"Unknown command: {parts[0]} (tap, hold, type, back, answer, show, quit)";
             }
         }
 
@@ -454,6 +522,7 @@ namespace Lanrovo.Host
         {
             var candidates = _targets.Where(usable).ToList();
             return candidates.Where(t => string.Equals(t.Text, text, StringComparison.OrdinalIgnoreCase)).OrderByDescending(t => t.Depth).FirstOrDefault()
+                ?? candidates.Where(t => t.Text.StartsWith(text, StringComparison.OrdinalIgnoreCase)).OrderByDescending(t => t.Depth).FirstOrDefault()
                 ?? candidates.Where(t => t.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).OrderByDescending(t => t.Depth).FirstOrDefault();
         }
 

@@ -40,6 +40,7 @@ namespace Lanrovo.MobileApiServer
             AddCustomerRoutes();
             AddHomeRoutes();
             AddTheaterRoutes();
+            AddMovieRoutes();
         }
 
         /// <summary>

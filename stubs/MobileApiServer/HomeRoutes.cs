@@ -25,11 +25,6 @@ namespace Lanrovo.MobileApiServer
 
             Get("Base/Movie/GetHotMoviePanel", call => Reply.Ok(Data.Movie(Data.HotMovieId)?.ToMini()));
 
-            // shared with Movies
-            Get("Base/Movie/Movie/{movieId}", call => Data.Movie(call.Int("movieId")) is SeedMovie movie
-                ? Reply.Ok(movie.ToMovie())
-                : Reply.Error("The movie was not found."));
-
             Get("Base/Mobile/MobileHomeFeaturedMovies", call => Reply.Ok(FeaturedMovies()));
             Get("Base/Mobile/MobileHomePromos", call => Reply.Ok(Data.HomePromos.Select(p => new PromoAd
             {
@@ -109,23 +104,6 @@ namespace Lanrovo.MobileApiServer
                     ConcessionConfirmationMinis = new List<ConcessionConfirmationMini>()
                 });
             }));
-
-            // shared with Movies
-            Get("Base/Customer/GetCustomerWatchList/{id}", call => call.ForCustomer("id", customer =>
-                Reply.Ok(customer.WatchList.Select(id => Data.Movie(id).ToMetaData()).ToList())));
-
-            // Recommended for the customer: movies now playing that are not on the watch list.
-            Get("Base/Customer/CustomerMovieScroller/{id}", call => call.ForCustomer("id", customer =>
-                Reply.Ok(Data.Movies
-                    .Where(m => m.FlagNowShowing && !customer.WatchList.Contains(m.LanrovoId))
-                    .Select(m =>
-                    {
-                        var item = m.ToMetaData();
-                        item.TargetPage = TargetPage.HomePage;
-                        item.RecommendationText = "Now Playing";
-                        return item;
-                    })
-                    .ToList())));
 
             // shared with Movies: a movie's id from the title in its web address.
             Get("Base/Movie/GetMovie/{urlTitle}", call =>

@@ -35,8 +35,6 @@ namespace Lanrovo.MobileApiServer
     {
         public List<SeedTicket> Tickets { get; set; } = new List<SeedTicket>();
         public List<GiftCard> GiftCards { get; set; } = new List<GiftCard>();
-        // shared with Movies
-        public List<int> WatchList { get; set; } = new List<int>();
     }
 
     /// <summary>

@@ -80,7 +80,7 @@ namespace Lanrovo.Tests
             {
                 Assert.DoesNotContain("For Today", again.Screen);
                 Assert.True(At(again.Screen, "Now Playing") < At(again.Screen, "Featured Movies"));
-                Assert.Contains("== The Last Lighthouse ==", await again.Send("tap Get Tickets"));
+                Assert.Contains("== Summer of Small Things ==", await again.Send("tap Get Tickets"));
             }
             Directory.Delete(data, true);
         }

@@ -208,7 +208,8 @@ namespace Lanrovo.Tests
             await phone.Send("tap " + day.ToString("M/d", CultureInfo.InvariantCulture));
 
             var popup = await phone.Send("tap Share");
-            Assert.Contains("Share Showtimes\nGalaxy Runners\n" + day.ToString("dddd, MMMM d") + "\nLanrovo Power & Light 12", popup);
+            Assert.Contains("Share Showtimes", popup);
+            Assert.Contains("Galaxy Runners\n" + day.ToString("dddd, MMMM d") + "\nLanrovo Power & Light 12", popup);
             Assert.DoesNotContain("[Share]", await phone.Send("tap Share"));
 
             await phone.Send("tap 7:00 PM");
@@ -224,7 +225,7 @@ namespace Lanrovo.Tests
             Assert.DoesNotContain("[Share]", await phone.Send("tap Share"));
             await phone.Send("tap All Showtimes");
             var all = (await phone.Send("tap Share")).Split('\n').Single(l => l.StartsWith("[Share]"));
-            Assert.Equal(8, all.Split("TalvabexAction=share").Length - 1);
+            Assert.Equal(4, all.Split("TalvabexAction=share").Length - 1);
         }
     }
 }

@@ -35,7 +35,6 @@ namespace Lanrovo.Mobile.Forms.Views
             App.Current.SelectedThemeChanged += SelectedThemeChanged;
             Account.Instance.LoginStateChanged += LoginStateChanged;
             MobileApp.Instance.SelectedTheaterChanged += SelectedTheaterChanged;
-            PageReselected += MainPage_PageReselected;
 
             WeakReferenceMessenger.Default.Register<MainPageGoToTabMessage>(this, GoToTab);
 
@@ -65,8 +64,10 @@ namespace Lanrovo.Mobile.Forms.Views
                     {
                         MainThread.BeginInvokeOnMainThread(async () =>
                         {
-                            // Tab changes are followed once every tab is in place.
+                            // Every tab is in place now, so tab changes are followed from here on.
+                            _lastActivePage = CurrentPage;
                             CurrentPageChanged += MainPage_CurrentPageChanged;
+                            PageReselected += MainPage_PageReselected;
                             await ViewModel.ProcessPendingNavigation();
                         });
                     }
