@@ -332,6 +332,18 @@ namespace Lanrovo.Mobile.Forms
             get { return GetSettingValue<bool>("EnableIterableAPI", true); }
         }
 
+        public string IterableApiUrl {
+            get { return GetSettingValue<string>("IterableApiUrl", "https://api.iterable.com"); }
+        }
+
+        public string FacebookGraphUrl {
+            get { return GetSettingValue<string>("FacebookGraphUrl", "https://graph.facebook.com"); }
+        }
+
+        public string PublicIpUrl {
+            get { return GetSettingValue<string>("PublicIpUrl"); }
+        }
+
         public bool EnableRecommendationEngine {
             get { return GetSettingValue<bool>("EnableRecommendationEngine"); }
         }

@@ -187,6 +187,13 @@ namespace Lanrovo.Host
                     break;
                 case Switch toggle:
                     Line($"[Switch {(toggle.IsToggled ? "on" : "off")}]");
+                    Add("switch", depth, () => toggle.IsToggled = !toggle.IsToggled);
+                    break;
+                case ImageButton imageButton:
+                    var imageName = imageButton.AutomationId ?? imageButton.StyleId;
+                    var imageFile = (imageButton.Source as FileImageSource)?.File;
+                    Line($"[ImageButton {string.Join(": ", new[] { imageName, imageFile }.Where(n => !string.IsNullOrEmpty(n)))}]");
+                    Add(imageName ?? imageFile, depth, () => { if (imageButton.IsEnabled) ((IButtonController)imageButton).SendClicked(); });
                     break;
                 case CheckBox checkBox:
                     Line(checkBox.IsChecked ? "[x]" : "[ ]");
@@ -222,6 +229,8 @@ namespace Lanrovo.Host
                     WalkCard(cards, cards.ItemsSource, cards.ItemTemplate, cards.SelectedIndex, position => cards.SelectedIndex = position, output, depth, indent);
                     break;
                 case ItemsView itemsView:
+                    if (itemsView is StructuredItemsView { Header: View header })
+                        shown.Append(Walk(header, output, depth + 1, indent));
                     WalkItems(itemsView, itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
                     {
                         if (itemsView is SelectableItemsView selectable)
@@ -329,12 +338,13 @@ namespace Lanrovo.Host
         private void WalkWebView(WebView webView, Action<string> line, int depth)
         {
             var url = (webView.Source as UrlWebViewSource)?.Url;
-            line($"[Web {url}]");
-            if (url == null)
+            var html = (webView.Source as HtmlWebViewSource)?.Html;
+            line($"[Web {url ?? (html != null ? Regex.Replace(Regex.Replace(html, "<style.*?</style>|<[^>]+>", " ", RegexOptions.Singleline), @"\s+", " ").Trim() : null)}]");
+            if (url == null && html == null)
                 return;
             if (!_links.TryGetValue(webView, out var links) || links == null)
             {
-                links = LoadLinks(url);
+                links = url != null ? LoadLinks(url) : HtmlLinks(html);
                 _links[webView] = links;
             }
             foreach (var (text, href) in links)
@@ -359,6 +369,14 @@ namespace Lanrovo.Host
                 return new List<(string, string)>();
             }
         }
+
+        /// <summary>
+        /// The links of a page the app gives as HTML; their addresses are absolute.
+        /// </summary>
+        private static List<(string, string)> HtmlLinks(string html) =>
+            Regex.Matches(html, "<a[^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase)
+                .Select(m => (Regex.Replace(m.Groups[2].Value, "<[^>]+>", "").Trim(), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)))
+                .ToList();
 
         /// <summary>
         /// Following a link as a phone's web view does: Navigating (which the app may cancel),

@@ -38,6 +38,8 @@ namespace Lanrovo.MobileApiServer
             _app.Run(Handle);
             AddMobileRoutes();
             AddCustomerRoutes();
+            AddInfoRoutes();
+            AddIterableRoutes();
         }
 
         /// <summary>
@@ -244,5 +246,10 @@ namespace Lanrovo.MobileApiServer
         public static Reply NotFound() => new Reply { Status = 404, Content = "" };
 
         public static Reply Html(string html) => new Reply { Content = html, ContentType = "text/html" };
+
+        /// <summary>
+        /// JSON as an outside service writes it, without the envelope.
+        /// </summary>
+        public static Reply Raw(string json, int status = 200) => new Reply { Status = status, Content = json };
     }
 }

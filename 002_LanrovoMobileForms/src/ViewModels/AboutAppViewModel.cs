@@ -114,7 +114,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             try
             {
                 IsBusy = true;
-                PublicIPAddress = await GetPublicIPAsync(PUBLIC_IP_URL);
+                PublicIPAddress = await GetPublicIPAsync(MobileApp.Instance.Settings.PublicIpUrl ?? PUBLIC_IP_URL);
             }
             catch (Exception ex)
             {

@@ -109,5 +109,24 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 await iterableService.TrackInAppMessageCLickAsync(Account.Instance.Customer, MessageVM.InAppMessage, url);
             }            
         }
+
+        /// <summary>
+        /// Set when a link in the message is tapped, so the close that follows counts as a link.
+        /// </summary>
+        public bool LinkTapped { get; set; }
+
+        /// <summary>
+        /// The popup closed, by a link or otherwise: the close is recorded and the message
+        /// consumed, so it is not shown again.
+        /// </summary>
+        public async Task MessageClosed()
+        {
+            var iterableService = Scope.Resolve<IIterable>();
+            if (MessageVM != null)
+            {
+                await iterableService.TrackInAppMessageCloseAsync(Account.Instance.Customer, MessageVM.InAppMessage, LinkTapped ? "link" : "other");
+                await iterableService.InAppMessageConsumeAsync(Account.Instance.Customer, MessageVM.InAppMessage, "other");
+            }
+        }
     }
 }

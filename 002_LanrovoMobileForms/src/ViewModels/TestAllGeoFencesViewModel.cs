@@ -62,6 +62,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             if (monitoredRegions == null) monitoredRegions = new List<GeofenceRegion>();
 
             MonitoredGeofenceRegions = monitoredRegions;
+            RaiseAllPropertiesChanged();
         }
 
         private async Task ReloadData()

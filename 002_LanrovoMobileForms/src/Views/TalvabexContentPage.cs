@@ -127,6 +127,7 @@ namespace Lanrovo.Mobile.Forms.Views
                 DeviceBrightnessService.SetMaxBrightness();
             }
             (ViewModel as TalvabexViewModel)?.OnAppearing();
+            InAppMessageMgr.Instance.ShowMessageForPage(ViewModel as TalvabexViewModel);
         }
 
         protected override void OnDisappearing()

@@ -19,7 +19,7 @@ namespace Lanrovo.Mobile.Forms.Services.Facebook
             APIKeyValue = MobileApp.Instance.AppEnvironment.FacebookKey;
             // The key is placed as the whole query string. Every call posts to this address with
             // an empty method path.
-            ServiceAddress = $"https://graph.facebook.com/{AppId}/activities?{APIKeyValue}";
+            ServiceAddress = $"{MobileApp.Instance.Settings.FacebookGraphUrl}/{AppId}/activities?{APIKeyValue}";
         }
 
         public async Task<ActivateAppResponse> ActivateAppAsync(ActivateAppRequest request)

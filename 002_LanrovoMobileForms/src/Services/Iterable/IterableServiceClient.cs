@@ -16,7 +16,7 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable
         public IterableServiceClient()
         {
             // NOTE: This must be in the ctor so the value is updated at runtime. 
-            this.ServiceAddress = "https://api.iterable.com";
+            this.ServiceAddress = MobileApp.Instance.Settings.IterableApiUrl;
             this.APIKeyName = "API_Key";
             // The key is read once, when the client is built, so an existing instance keeps the
             // key it was created with.
@@ -150,7 +150,7 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable
         public async Task<IterableApiResponse>
                 TrackInAppMessageOpen(TrackInAppMessageOpenRequest request)
         {
-            string apiPath = "/api/events/trackInAppOpen";
+            string apiPath = "api/events/trackInAppOpen";
 
             var apiResponse =
                 await InvokeMethodAsync<IterableApiResponse>(
@@ -164,7 +164,7 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable
         public async Task<IterableApiResponse>
                 TrackInAppMessageClick(TrackInAppMessageClickRequest request)
         {
-            string apiPath = "/api/events/trackInAppClick";
+            string apiPath = "api/events/trackInAppClick";
 
             var apiResponse =
                 await InvokeMethodAsync<IterableApiResponse>(
@@ -178,7 +178,7 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable
         public async Task<IterableApiResponse>
                 TrackInAppMessageClose(TrackInAppMessageCloseRequest request)
         {
-            string apiPath = "/api/events/trackInAppClose";
+            string apiPath = "api/events/trackInAppClose";
 
             var apiResponse =
                 await InvokeMethodAsync<IterableApiResponse>(
@@ -192,7 +192,7 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable
         public async Task<IterableApiResponse>
                 InAppMessageConsume(InAppConsumeRequest request)
         {
-            string apiPath = "/api/events/inAppConsume";
+            string apiPath = "api/events/inAppConsume";
 
             var apiResponse =
                 await InvokeMethodAsync<IterableApiResponse>(

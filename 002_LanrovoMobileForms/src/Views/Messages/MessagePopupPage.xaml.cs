@@ -29,12 +29,22 @@ namespace Lanrovo.Mobile.Forms.Views.Messages
                 var bindingContext = BindingContext;
                 if (bindingContext is MessageDetailViewModel vm)
                 {
+                    vm.LinkTapped = true;
                     // Closes the popup before navigating; the tap is recorded only after Navigate
                     // completes.
                     await ClosePopup();
                     await vm.Navigate(e.Url);
                     await vm.MessageCTA_Clicked(e.Url);
                 }
+            }
+        }
+
+        protected override async void OnDisappearing()
+        {
+            base.OnDisappearing();
+            if (BindingContext is MessageDetailViewModel vm)
+            {
+                await vm.MessageClosed();
             }
         }
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
 namespace Lanrovo.Mobile.Forms.Services.Iterable.Responses
 {
     #region Public Class GetMessagesResponse
@@ -8,6 +11,8 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable.Responses
     /// </summary>
     public class GetMessagesResponse
     {
+        [JsonProperty(PropertyName = "inAppMessages")]
+        public List<Message> InAppMessages { get; set; } = new List<Message>();
     }
 
     #endregion

@@ -1,0 +1,54 @@
+// Part of the backend stand-in: search (Base/Mobile/OmniSearchResults), FAQs (Base/Mobile/Faqsv2),
+// the site's content pages the app opens (/info/{page}, the contact form), and the caller's
+// address that About App shows (/ip).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Lanrovo.Web.Umbraco.Mobile.ApiModels;
+
+namespace Lanrovo.MobileApiServer
+{
+    public sealed partial class BackendServer
+    {
+        private void AddInfoRoutes()
+        {
+            Get("Base/Mobile/OmniSearchResults/{terms}", call =>
+            {
+                var terms = Uri.UnescapeDataString(call["terms"]).Trim();
+                bool Found(params string[] texts) => texts.Any(t => t?.IndexOf(terms, StringComparison.OrdinalIgnoreCase) >= 0);
+
+                var theaters = Data.Theaters.Where(t => Found(t.Name, t.City, t.ZipCode)).ToList();
+                return Reply.Ok(new OmniSearchResultsModel
+                {
+                    Movies = Data.Movies.Where(m => Found(m.Title) || Found(m.Cast.ToArray())).Select(m => m.ToMovie()).ToList(),
+                    Theaters = theaters,
+                    Cities = Data.Theaters.Where(t => Found(t.City)).GroupBy(t => (t.City, t.StateAbbreviation))
+                        .Select(g => new CityStateLocation { City = g.Key.City, State = g.Key.StateAbbreviation }).ToList(),
+                    Rewards = Data.SearchRewards.Where(r => Found(r.Name, r.Description)).ToList(),
+                    ContentPages = Data.ContentPages.Where(p => Found(p.Value.Title, p.Value.Keywords))
+                        .Select(p => new ContentPage { Url = $"{Data.BaseUrl}/info/{p.Key}" }).ToList()
+                });
+            });
+
+            Post("Base/Mobile/Faqsv2/{category}", call =>
+                Reply.Ok(Data.Faqs.TryGetValue(call["category"], out var faqs) ? faqs : new List<Faq>()));
+
+            Get("info/{page}", call => Data.ContentPages.TryGetValue(call["page"], out var page)
+                ? Reply.Html(Page(page.Title, page.Body))
+                : Reply.NotFound());
+
+            Get("ip", call => Reply.Html(call.Context.Connection.RemoteIpAddress?.MapToIPv4().ToString()));
+
+            Get("contact-us", call => Reply.Html(Page("Contact Us",
+                $"<form method=\"post\"><p>App {Encode(call.Query("appVersion"))} on {Encode(call.Query("platform"))} {Encode(call.Query("osVersion"))}</p>" +
+                "<p><label>Email <input name=\"email\"></label></p><p><label>Message <textarea name=\"message\"></textarea></label></p>" +
+                "<p><button type=\"submit\">Send</button></p></form>")));
+        }
+
+        private static string Encode(string text) => WebUtility.HtmlEncode(text ?? "");
+
+        private static string Page(string title, string body) =>
+            $"<!DOCTYPE html><html><head><title>{Encode(title)}</title></head><body><h1>{Encode(title)}</h1>{body}</body></html>";
+    }
+}
