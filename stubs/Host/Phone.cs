@@ -1,6 +1,8 @@
 // Stand-in for the Android head that starts the app: the platform, the main loop, the device
 // services, `new App(...)`, and the screen the commands act on.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Lanrovo.Mobile.Forms;
 using Xamarin.Forms;
@@ -30,14 +32,37 @@ namespace Lanrovo.Host
             await phone._loop.Invoke(() =>
             {
                 var app = new App(new PhoneRegistry(phone._screen), environment);
-                app.ModalPushed += (sender, e) => e.Modal.SendAppearing();
+                app.ModalPushed += (sender, e) => { WatchNavigation(e.Modal); e.Modal.SendAppearing(); };
+                app.DescendantAdded += (sender, e) => WatchNavigation(e.Element);
                 app.ModalPopped += (sender, e) => e.Modal.SendDisappearing();
                 app.PropertyChanging += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendDisappearing(); };
-                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendAppearing(); };
+                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) { WatchNavigation(app.MainPage); app.MainPage?.SendAppearing(); } };
                 app.MainPage?.SendAppearing();
             });
             await phone.Settle();
             return phone;
+        }
+
+        private static readonly HashSet<NavigationPage> Watched = new HashSet<NavigationPage>();
+
+        /// <summary>
+        /// As the phone's navigation does, a page pushed appears over the one it hides, and
+        /// popping a page makes the one below appear again.
+        /// </summary>
+        private static void WatchNavigation(Element element)
+        {
+            if (element is not NavigationPage navigation || !Watched.Add(navigation))
+                return;
+            navigation.Pushed += (sender, e) =>
+            {
+                navigation.Navigation.NavigationStack.Reverse().Skip(1).FirstOrDefault()?.SendDisappearing();
+                e.Page.SendAppearing();
+            };
+            navigation.Popped += (sender, e) =>
+            {
+                e.Page.SendDisappearing();
+                navigation.CurrentPage?.SendAppearing();
+            };
         }
 
         private Task Settle() => _loop.WaitIdle(() => _network.InFlight, TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(20));

@@ -106,7 +106,13 @@ namespace Lanrovo.Host
                         if (tabs.CurrentPage == tab)
                             tabs.GetType().GetMethod("SendPageReselected")?.Invoke(tabs, null);
                         else
+                        {
+                            // As the phone's tab bar does, the page left disappears and the page shown appears.
+                            var left = tabs.CurrentPage;
                             tabs.CurrentPage = tab;
+                            left?.SendDisappearing();
+                            tab.SendAppearing();
+                        }
                     });
                 }
             }
