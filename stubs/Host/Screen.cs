@@ -82,6 +82,9 @@ namespace Lanrovo.Host
             var page = TopPage(out var tabs);
             if (page == null)
                 return "(no page)\n";
+            // The page shown has its platform view, so what it held back until then (its alerts) goes out.
+            for (Element shownPage = page; shownPage is VisualElement visual; shownPage = shownPage.Parent)
+                ((IVisualElementController)visual).IsPlatformEnabled = true;
 
             var title = tabs?.Title ?? page.Title;
             output.AppendLine($"== {(string.IsNullOrEmpty(title) ? page.GetType().Name : title)} ==");
@@ -236,7 +239,10 @@ namespace Lanrovo.Host
                     break;
                 case ItemsView itemsView:
                     if (itemsView is StructuredItemsView { Header: View header })
+                    {
+                        header.Parent ??= itemsView;
                         shown.Append(Walk(header, output, depth + 1, indent));
+                    }
                     WalkItems(itemsView, itemsView.ItemsSource, itemsView.ItemTemplate, output, depth, indent, (item, index) =>
                     {
                         if (itemsView is SelectableItemsView selectable)

@@ -104,6 +104,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         private async Task ShowNotificationDetailHandler(LanrovoNotificationViewModel notification)
         {
+            if (ShowOfflineAlert())
+            {
+                return;
+            }
             await Navigate<LanrovoNotificationsDetailViewModel, LanrovoNotificationsDetailViewModel.Parameters>(new LanrovoNotificationsDetailViewModel.Parameters { TalvabexNotificationViewModel = notification });
             // Marked viewed after the navigation call completes. The row's properties are then
             // re-raised so its styling updates.
