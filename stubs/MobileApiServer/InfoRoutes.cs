@@ -35,20 +35,19 @@ namespace Lanrovo.MobileApiServer
                 Reply.Ok(Data.Faqs.TryGetValue(call["category"], out var faqs) ? faqs : new List<Faq>()));
 
             Get("info/{page}", call => Data.ContentPages.TryGetValue(call["page"], out var page)
-                ? Reply.Html(Page(page.Title, page.Body))
+                ? Reply.Html(InfoPage(page.Title, page.Body))
                 : Reply.NotFound());
 
             Get("ip", call => Reply.Html(call.Context.Connection.RemoteIpAddress?.MapToIPv4().ToString()));
 
-            Get("contact-us", call => Reply.Html(Page("Contact Us",
-                $"<form method=\"post\"><p>App {Encode(call.Query("appVersion"))} on {Encode(call.Query("platform"))} {Encode(call.Query("osVersion"))}</p>" +
-                "<p><label>Email <input name=\"email\"></label></p><p><label>Message <textarea name=\"message\"></textarea></label></p>" +
-                "<p><button type=\"submit\">Send</button></p></form>")));
+            Get("contact-us", call => Reply.Html(InfoPage("Contact Us",
+                $"<p>Write to guest.services@example.com or call 1-800-555-0100 and mention app {InfoEncode(call.Query("appVersion"))} " +
+                $"on {InfoEncode(call.Query("platform"))} {InfoEncode(call.Query("osVersion"))}.</p>")));
         }
 
-        private static string Encode(string text) => WebUtility.HtmlEncode(text ?? "");
+        private static string InfoEncode(string text) => WebUtility.HtmlEncode(text ?? "");
 
-        private static string Page(string title, string body) =>
-            $"<!DOCTYPE html><html><head><title>{Encode(title)}</title></head><body><h1>{Encode(title)}</h1>{body}</body></html>";
+        private static string InfoPage(string title, string body) =>
+            $"<!DOCTYPE html><html><head><title>{InfoEncode(title)}</title></head><body><h1>{InfoEncode(title)}</h1>{body}</body></html>";
     }
 }

@@ -11,18 +11,18 @@ namespace Lanrovo.MobileApiServer
     {
         private void AddIterableRoutes()
         {
-            Post("iterable/api/users/registerDeviceToken", call => Iterable(call, body =>
+            Post("iterable/api/users/registerDeviceToken", call => IterableCall(call, body =>
             {
                 var token = (string)body["device"]?["token"];
                 Data.IterableDevices.RemoveAll(d => (string)d["device"]?["token"] == token);
                 Data.IterableDevices.Add(body);
             }));
 
-            Post("iterable/api/users/disableDevice", call => Iterable(call, body =>
+            Post("iterable/api/users/disableDevice", call => IterableCall(call, body =>
                 Data.IterableDevices.RemoveAll(d => (string)d["device"]?["token"] == (string)body["token"])));
 
             foreach (var route in new[] { "events/track", "events/trackPushOpen", "users/update", "users/updateEmail" })
-                Post("iterable/api/" + route, call => Iterable(call, body => { }));
+                Post("iterable/api/" + route, call => IterableCall(call, body => { }));
 
             Get("iterable/api/inApp/getMessages", call =>
             {
@@ -34,7 +34,7 @@ namespace Lanrovo.MobileApiServer
                     customPayload = new { pageName = m.PageName },
                     read = m.Read
                 });
-                return Json(new { inAppMessages = messages });
+                return ServiceJson(new { inAppMessages = messages });
             });
 
             Post("iterable/api/events/trackInAppOpen", call => InAppMessage(call, message => message.Read = true));
@@ -45,19 +45,19 @@ namespace Lanrovo.MobileApiServer
             Post("facebook/{appId}/activities", call =>
             {
                 Data.FacebookEvents.Add(JObject.Parse(call.Body));
-                return Json(new { success = true });
+                return ServiceJson(new { success = true });
             });
         }
 
         /// <summary>
         /// Keeps the call and makes its change; the messaging service answers "Success".
         /// </summary>
-        private Reply Iterable(Call call, System.Action<JObject> change)
+        private Reply IterableCall(Call call, System.Action<JObject> change)
         {
             var body = JObject.Parse(call.Body);
             Data.IterableCalls.Add((call.Resource.Split('?')[0], body));
             change(body);
-            return Json(new { msg = "", code = "Success", @params = (object)null });
+            return ServiceJson(new { msg = "", code = "Success", @params = (object)null });
         }
 
         /// <summary>
@@ -69,9 +69,9 @@ namespace Lanrovo.MobileApiServer
             var message = Data.InAppMessages.FirstOrDefault(m => m.MessageId == (string)body["messageId"] && m.UserId == (string)body["userId"]);
             if (message == null)
                 return Reply.Raw(JsonConvert.SerializeObject(new { msg = "Message not found", code = "BadParams", @params = (object)null }), 400);
-            return Iterable(call, b => change(message));
+            return IterableCall(call, b => change(message));
         }
 
-        private static Reply Json(object data) => Reply.Raw(JsonConvert.SerializeObject(data));
+        private static Reply ServiceJson(object data) => Reply.Raw(JsonConvert.SerializeObject(data));
     }
 }
