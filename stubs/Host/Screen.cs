@@ -129,7 +129,13 @@ namespace Lanrovo.Host
                         if (tabs.CurrentPage == tab)
                             tabs.GetType().GetMethod("SendPageReselected")?.Invoke(tabs, null);
                         else
+                        {
+                            // As the phone's tab bar does, the page left disappears and the page shown appears.
+                            var left = tabs.CurrentPage;
                             tabs.CurrentPage = tab;
+                            left?.SendDisappearing();
+                            tab.SendAppearing();
+                        }
                     });
                 }
             }
@@ -213,6 +219,16 @@ namespace Lanrovo.Host
                     break;
                 case Switch toggle:
                     Line($"[Switch {(toggle.IsToggled ? "on" : "off")}]");
+                    Add("switch", depth, () => toggle.IsToggled = !toggle.IsToggled);
+                    break;
+                case ImageButton imageButton:
+                    var imageName = imageButton.AutomationId ?? imageButton.StyleId;
+                    var imageFile = (imageButton.Source as FileImageSource)?.File ?? ImageName(imageButton.Source);
+                    Line($"[ImageButton {string.Join(": ", new[] { imageName, imageFile }.Where(n => !string.IsNullOrEmpty(n)))}]");
+                    Action click = () => { if (imageButton.IsEnabled) ((IButtonController)imageButton).SendClicked(); };
+                    Add(imageName, depth, click);
+                    Add(imageFile, depth, click);
+                    Add(RowLabel(imageButton), depth + 1, click);
                     break;
                 case CheckBox checkBox:
                     Line(checkBox.IsChecked ? "[x]" : "[ ]");
@@ -233,11 +249,6 @@ namespace Lanrovo.Host
                     break;
                 case Image image when !string.IsNullOrEmpty(AutomationProperties.GetHelpText(image)):
                     Line($"[Image {AutomationProperties.GetHelpText(image)}]");
-                    break;
-                case ImageButton imageButton:
-                    Line($"[ImageButton {ImageName(imageButton.Source)}]");
-                    Add(ImageName(imageButton.Source), depth, () => ((IButtonController)imageButton).SendClicked());
-                    Add(RowLabel(imageButton), depth + 1, () => ((IButtonController)imageButton).SendClicked());
                     break;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning)
@@ -428,19 +439,20 @@ namespace Lanrovo.Host
 
         private void WalkWebView(WebView webView, Action<string> line, int depth)
         {
-            if (webView.Source is HtmlWebViewSource html)
+            var url = (webView.Source as UrlWebViewSource)?.Url;
+            var html = (webView.Source as HtmlWebViewSource)?.Html;
+            if (html != null && Regex.Match(html, "<iframe[^>]*src=\"([^\"]*)\"") is { Success: true } embedded)
             {
-                // A page made in the app: what it embeds is what would play or show.
-                line($"[Web page {Regex.Match(html.Html ?? "", "src=\"([^\"]*)\"").Groups[1].Value}]");
+                // A player page made in the app: what it embeds is what would play.
+                line($"[Web page {embedded.Groups[1].Value}]");
                 return;
             }
-            var url = (webView.Source as UrlWebViewSource)?.Url;
-            line($"[Web {url}]");
-            if (url == null)
+            line($"[Web {url ?? (html != null ? Regex.Replace(Regex.Replace(html, "<style.*?</style>|<[^>]+>", " ", RegexOptions.Singleline), @"\s+", " ").Trim() : null)}]");
+            if (url == null && html == null)
                 return;
             if (!_links.TryGetValue(webView, out var links) || links == null)
             {
-                links = LoadLinks(url);
+                links = url != null ? LoadLinks(url) : HtmlLinks(html);
                 _links[webView] = links;
             }
             foreach (var (text, href) in links)
@@ -465,6 +477,14 @@ namespace Lanrovo.Host
                 return new List<(string, string)>();
             }
         }
+
+        /// <summary>
+        /// The links of a page the app gives as HTML; their addresses are absolute.
+        /// </summary>
+        private static List<(string, string)> HtmlLinks(string html) =>
+            Regex.Matches(html, "<a[^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase)
+                .Select(m => (Regex.Replace(m.Groups[2].Value, "<[^>]+>", "").Trim(), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)))
+                .ToList();
 
         /// <summary>
         /// Following a link as a phone's web view does: Navigating (which the app may cancel),

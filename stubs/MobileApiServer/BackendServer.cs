@@ -41,6 +41,8 @@ namespace Lanrovo.MobileApiServer
             AddHomeRoutes();
             AddTheaterRoutes();
             AddMovieRoutes();
+            AddInfoRoutes();
+            AddIterableRoutes();
         }
 
         /// <summary>
@@ -247,5 +249,10 @@ namespace Lanrovo.MobileApiServer
         public static Reply NotFound() => new Reply { Status = 404, Content = "" };
 
         public static Reply Html(string html) => new Reply { Content = html, ContentType = "text/html" };
+
+        /// <summary>
+        /// JSON as an outside service writes it, without the envelope.
+        /// </summary>
+        public static Reply Raw(string json, int status = 200) => new Reply { Status = status, Content = json };
     }
 }
