@@ -508,7 +508,7 @@ namespace Lanrovo.Mobile.Forms.Services
                 }
                 else
                 {
-                    await _navigationService.Navigate<MembershipManagementViewModel>();
+                    await _navigationService.Navigate<MovieRewardsMembershipManagementViewModel>();
                 }
             }
             else if (segmentName.FormatUriSegmentName() == "loyalty-reward")

@@ -139,7 +139,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         private async Task ManageMembershipHandler()
         {
-            await Navigate<MembershipManagementViewModel>(true);
+            await Navigate<MovieRewardsMembershipManagementViewModel>(true);
         }
 
     }

@@ -21,7 +21,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// </summary>
         async Task ShowManageYourMembershipHandler()
         {
-            await Navigate<MembershipManagementViewModel>();
+            await Navigate<MovieRewardsMembershipManagementViewModel>();
         }
     }
 }

@@ -1,7 +1,9 @@
 using Autofac;
+using CommunityToolkit.Mvvm.Messaging;
 using Lanrovo.Framework.Enums.Customer;
 using Lanrovo.Framework.Enums.Subscriptions;
 using Lanrovo.Mobile.Forms.Extensions;
+using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
 using System;
@@ -14,10 +16,13 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 	/// <summary>
 	/// Panel for managing the rewards membership. Most visibility flags are computed from
 	/// Account.Instance and SubscriptionsMainVM, so they only refresh when a change notification is
-	/// raised for them, as RaiseAllPropertiesChanged does after a load.
+	/// raised for them, as RaiseAllPropertiesChanged does after a load. Navigated to, it is the
+	/// Manage Membership page (MembershipManagementPage), which loads and refreshes itself.
 	/// </summary>
-	public class MovieRewardsMembershipManagementViewModel : SubscriptionsBaseViewModel
+	public class MovieRewardsMembershipManagementViewModel : SubscriptionsBaseViewModel, ICloseOnSignOut
 	{
+		private readonly bool _isPage;
+
 		private bool _isExpanded;
 		public bool IsExpanded
 		{
@@ -191,6 +196,16 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             MessagingCenter.Subscribe<object>(this, "SubscriptionPaymentUpdatedMessage", OnEditPaymentComplete);
         }
 
+		/// <summary>
+		/// The Manage Membership page: the shared membership view model and a try-again of its own.
+		/// </summary>
+		public MovieRewardsMembershipManagementViewModel(ILifetimeScope scope) : this(scope, scope.Resolve<SubscriptionsMainViewModel>(), null)
+		{
+			_isPage = true;
+			Title = "Manage Membership";
+			TryAgainCommand = SetupAsyncCommand(LoadPage, false, true, CommandCoordinatorScope.ViewModel);
+		}
+
         /// <summary>
         /// async void is required because MessagingCenter callbacks return void. Exceptions from
         /// LoadCCData are caught inside it.
@@ -217,10 +232,61 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
 			IsExpanded = false;
 			IsInitialized = true;
+
+			if (_isPage)
+			{
+				// Membership changes and payment edits are sent through the messenger.
+				WeakReferenceMessenger.Default.Register<SubscriptionMembershipChangedMessage>(this, async (r, m) => await RefreshPage(!m.IsStatusRefreshHandled));
+				WeakReferenceMessenger.Default.Register<SubscriptionCanceledMessage>(this, async (r, m) => await RefreshPage(true));
+				WeakReferenceMessenger.Default.Register<SubscriptionPaymentUpdatedMessage>(this, async (r, m) => await RefreshPage(true));
+				await LoadPage();
+			}
+		}
+
+		/// <summary>
+		/// The page loads the membership afresh and always shows the details the panel keeps
+		/// behind its expander.
+		/// </summary>
+		private async Task LoadPage()
+		{
+			ShowTryAgain = false;
+			await SubscriptionsMainVM.GetData();
+			ShowTryAgain = SubscriptionsMainVM.ShowTryAgain;
+			IsExpanded = true;
+			if (ShowFullMembershipInfo)
+			{
+				await LoadCCData();
+			}
+			else
+			{
+				IsInitialized = true;
+				RaiseAllPropertiesChanged();
+			}
+			if (ShowCourtesyActivePanel)
+			{
+				ForcedPauseViewModel?.LoadData();
+			}
+		}
+
+		private async Task RefreshPage(bool refreshStatus)
+		{
+			try
+			{
+				if (refreshStatus)
+				{
+					await Account.Instance.RefreshSubscriptionStatus();
+				}
+				await LoadPage();
+			}
+			catch (Exception ex)
+			{
+				MobileApp.Instance.LogException(ex);
+			}
 		}
 
 		public override void Stop()
 		{
+			WeakReferenceMessenger.Default.UnregisterAll(this);
 			MessagingCenter.Unsubscribe<object>(this, "SubscriptionPaymentUpdatedMessage");
 
 			ForcedPauseViewModel?.Stop();

@@ -251,7 +251,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private async Task ManageMembershipHandler()
         {
             // Membership, reward history, rewards and benefits open without verification.
-            await Navigate<MembershipManagementViewModel>();
+            await Navigate<MovieRewardsMembershipManagementViewModel>();
         }
 
         public ICommand MovieRewardHistoryCommand { get; }

@@ -12,7 +12,7 @@ using Xamarin.Forms.Xaml;
 namespace Lanrovo.Mobile.Forms.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class MembershipManagementPage : TalvabexContentPage<MembershipManagementViewModel>
+    public partial class MembershipManagementPage : TalvabexContentPage<MovieRewardsMembershipManagementViewModel>
     {
         /// <summary>
         /// Page for managing a paid fan membership; the view model type comes from the generic

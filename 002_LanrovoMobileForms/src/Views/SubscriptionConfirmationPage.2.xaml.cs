@@ -10,6 +10,45 @@ namespace Lanrovo.Mobile.Forms.Views
 
     public partial class SubscriptionConfirmationPage : TalvabexContentPage<SubscriptionConfirmationViewModel>
     {
+        private StackLayout mainStack, welcomeStack, LoyaltyMessagesStack, LoyaltyMessagesRepeater;
+        private SignedOutUserSubscriptionTemplate SignedOutUserTemplate;
+        private Label TotalMessageLabel;
+        private MFAEnableCardView MFAEnablePanel;
+
+        /// <summary>
+        /// Builds one payment row: the payment's type, card number and amount.
+        /// </summary>
+        private class PaymentItemTemplate
+        {
+            internal object[] parentValues;
+            internal SubscriptionConfirmationPage root;
+
+            internal object LoadDataTemplate() => root.CreatePaymentTemplate().CreateContent();
+        }
+
+        /// <summary>
+        /// Builds one loyalty result row: its caption and message.
+        /// </summary>
+        private class LoyaltyMessageItemTemplate
+        {
+            internal object[] parentValues;
+            internal SubscriptionConfirmationPage root;
+
+            internal object LoadDataTemplate()
+            {
+                var row = new StackLayout { Orientation = StackOrientation.Horizontal };
+                var caption = new Label { HorizontalOptions = LayoutOptions.StartAndExpand };
+                caption.SetDynamicResource(VisualElement.StyleProperty, "smallTextStyle");
+                caption.SetBinding(Label.TextProperty, "Caption");
+                row.Children.Add(caption);
+                var message = new Label { HorizontalTextAlignment = TextAlignment.End };
+                message.SetDynamicResource(VisualElement.StyleProperty, "smallBoldTextStyle");
+                message.SetBinding(Label.TextProperty, "Message");
+                row.Children.Add(message);
+                return row;
+            }
+        }
+
         /// <summary>
         /// Builds the page in code; mainStack is shown only once IsInitialized is true, so nothing
         /// renders before the view model has loaded.

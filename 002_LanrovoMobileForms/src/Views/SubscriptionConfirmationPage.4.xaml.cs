@@ -1,6 +1,5 @@
 using System;
 using Lanrovo.Mobile.Forms.ViewModels;
-using Tealium.Common.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -9,25 +8,6 @@ namespace Lanrovo.Mobile.Forms.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SubscriptionConfirmationPage : TalvabexContentPage<SubscriptionConfirmationViewModel>
 	{
-		public SubscriptionConfirmationPage ()
-		{
-			InitializeComponent ();
-            HtmlLabel.MaxLines = 4;
-            HtmlLabel.HeightRequest = ScaleSize(80);
-            HtmlLabel.SizeChanged += (object sender, EventArgs e) =>
-            {
-                // The label can grow past the 80-unit cap once its text lays out, so the cap is
-                // put back on every size change to keep the terms clipped to about four lines.
-                if (HtmlLabel.Height > ScaleSize(80))
-                {
-                    HtmlLabel.HeightRequest = ScaleSize(80);
-                }
-
-                // Asks for a fresh layout pass so the parent picks up the reset height request.
-                HtmlLabel.InvalidateMeasure();
-            };
-        }
-
         private DataTemplate CreatePaymentTemplate()
         {
             return new DataTemplate(() =>

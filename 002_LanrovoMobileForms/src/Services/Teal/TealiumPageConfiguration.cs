@@ -209,7 +209,7 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
                 },
                 new TealiumPageEvent()
                 {
-                    ViewModelName = nameof(ViewModels.MembershipManagementViewModel),
+                    ViewModelName = nameof(ViewModels.MovieRewardsMembershipManagementViewModel),
                     PageName = "manage membership",
                     PageType = "account",
                 },
