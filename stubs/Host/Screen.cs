@@ -82,6 +82,9 @@ namespace Lanrovo.Host
             var page = TopPage(out var tabs);
             if (page == null)
                 return "(no page)\n";
+            // A phone's renderers mark the pages they show platform-enabled, which lets their alerts through.
+            for (var shown = page; shown != null; shown = shown.Parent as Page)
+                shown.IsPlatformEnabled = true;
 
             var title = tabs?.Title ?? page.Title;
             output.AppendLine($"== {(string.IsNullOrEmpty(title) ? page.GetType().Name : title)} ==");

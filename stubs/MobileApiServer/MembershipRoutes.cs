@@ -325,7 +325,7 @@ namespace Lanrovo.MobileApiServer
             Get("subscriptions/mobile/checkout", call =>
             {
                 var customer = WebCustomer(call);
-                var plan = Data.Plan((PlanType)call.Int("plan"));
+                var plan = Data.Plan((PlanType)QueryInt(call, "plan"));
                 if (plan == null)
                     return Reply.NotFound();
                 var price = $"{plan.Price.ToString("C", Us)} {plan.PriceLabel}";
@@ -345,7 +345,7 @@ namespace Lanrovo.MobileApiServer
             Get("subscriptions/mobile/join", call =>
             {
                 var customer = WebCustomer(call);
-                var plan = Data.Plan((PlanType)call.Int("plan"));
+                var plan = Data.Plan((PlanType)QueryInt(call, "plan"));
                 if (plan == null)
                     return Reply.NotFound();
                 SeedCard card;
@@ -378,7 +378,7 @@ namespace Lanrovo.MobileApiServer
                 else
                 {
                     var wallet = Data.Membership(customer.Customer.Id).Wallet;
-                    var index = call.Int("card");
+                    var index = QueryInt(call, "card");
                     if (index < 0 || index >= wallet.Count)
                         return Reply.NotFound();
                     card = wallet[index];
@@ -408,7 +408,7 @@ namespace Lanrovo.MobileApiServer
                             ? Page("Membership paused", "Your pause is scheduled.", ("subscriptions/mobile/pauseplanactioncomplete", "Done"))
                             : Page("Unable to pause", "Your membership can't be paused now.", ($"subscriptions/mobile?mode=Cancel&{Auth(call, customer)}", "Back"));
                     case "switch":
-                        return ChangePlan(customer, membership, (PlanType)call.Int("plan")).Success
+                        return ChangePlan(customer, membership, (PlanType)QueryInt(call, "plan")).Success
                             ? Page("Plan switched", membership.LastPlanChange.ChangePlanConfirmationText, ("subscriptions/mobile/changeplanactioncomplete", "Done"))
                             : Page("Unable to switch", "Your plan can't be switched now.", ($"subscriptions/mobile?mode=Cancel&{Auth(call, customer)}", "Back"));
                     case "cancel":
@@ -426,7 +426,7 @@ namespace Lanrovo.MobileApiServer
                 if (customer == null)
                     return SignInPage();
                 var membership = Data.Membership(customer.Customer.Id);
-                var index = call.Int("card");
+                var index = QueryInt(call, "card");
                 if (membership.Card == null || index < 0 || index >= membership.Wallet.Count)
                     return Reply.NotFound();
                 var card = membership.Wallet[index];
@@ -454,6 +454,8 @@ namespace Lanrovo.MobileApiServer
             var customer = Tokens.Customer(Data, call.Query("token"));
             return customer != null && customer.Customer.Id.ToString(CultureInfo.InvariantCulture) == call.Query("customer_id") ? customer : null;
         }
+
+        private static int QueryInt(Call call, string name) => int.TryParse(call.Query(name), out var value) ? value : -1;
 
         private static string Auth(Call call, SeedCustomer customer) =>
             $"customer_id={customer.Customer.Id}&token={Uri.EscapeDataString(call.Query("token"))}";

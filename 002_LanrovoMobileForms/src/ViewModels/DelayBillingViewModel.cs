@@ -66,6 +66,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             await base.Initialize();
             
             Analytics.MeasureScreen(AnalyticsScreenNames.DelayBilling);
+            LoadData();
         }
 
         /// <summary>

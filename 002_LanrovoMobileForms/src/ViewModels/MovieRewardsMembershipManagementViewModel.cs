@@ -179,6 +179,13 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         public ForcedPauseViewModel ForcedPauseViewModel { get; }
 
+		/// <summary>
+		/// The page's failed-payment panel, while the last payment failed.
+		/// </summary>
+		public FailedSubscriptionPaymentViewModel FailedPaymentViewModel { get; private set; }
+
+		public bool ShowInvalidPayment => FailedPaymentViewModel != null;
+
 		public MovieRewardsMembershipManagementViewModel(ILifetimeScope scope, SubscriptionsMainViewModel subscriptionsMainViewModel, ICommand tryAgainCommand) : base(scope)
 		{
 			IsExpanded = false;
@@ -253,6 +260,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 			await SubscriptionsMainVM.GetData();
 			ShowTryAgain = SubscriptionsMainVM.ShowTryAgain;
 			IsExpanded = true;
+			FailedPaymentViewModel?.Stop();
+			FailedPaymentViewModel = Account.Instance.HasInvalidPayment ? new FailedSubscriptionPaymentViewModel(Scope) : null;
 			if (ShowFullMembershipInfo)
 			{
 				await LoadCCData();
@@ -287,6 +296,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 		public override void Stop()
 		{
 			WeakReferenceMessenger.Default.UnregisterAll(this);
+			FailedPaymentViewModel?.Stop();
 			MessagingCenter.Unsubscribe<object>(this, "SubscriptionPaymentUpdatedMessage");
 
 			ForcedPauseViewModel?.Stop();

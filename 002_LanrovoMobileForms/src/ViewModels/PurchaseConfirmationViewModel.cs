@@ -31,10 +31,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             get
             {
-                // Assumes LoyaltyConfirmation is set on every purchase; it is read without a null
-                // check.
+                // An empty confirmation shown before its data loads has no LoyaltyConfirmation.
                 if (IsPurchase)
-                    return !string.IsNullOrWhiteSpace(PurchaseConfirmation.LoyaltyConfirmation.TotalMessage);
+                    return !string.IsNullOrWhiteSpace(PurchaseConfirmation.LoyaltyConfirmation?.TotalMessage);
 
                 return false;
             }

@@ -60,6 +60,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
             // The list is filled completely before it is assigned to the property.
             ProgramBenefits = benefitsItems;
+            RaisePropertyChanged(nameof(ProgramBenefits));
         }
 
         public string HeaderText => "Resume Membership";

@@ -29,6 +29,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // not appear.
             BenefitsItems = new ObservableCollection<string>(_benefits.CurrentSubscriptionBenefits);
             MakeThreadSafe(BenefitsItems);
+            RaisePropertyChanged(nameof(BenefitsItems));
         }
 
         public string WelcomeTitle => "Welcome back to " + this.CustomerProgramDisplayName + "!";
