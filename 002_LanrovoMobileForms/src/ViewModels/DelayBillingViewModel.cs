@@ -32,7 +32,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         [ObservableProperty, NotifyPropertyChangedFor(nameof(DelayInstructions))]
         decimal _chargeAmount;
 
-        [ObservableProperty, NotifyPropertyChangedFor(nameof(PauseDurationMessage))]
+        [ObservableProperty, NotifyPropertyChangedFor(nameof(PauseDurationMessage)), NotifyPropertyChangedFor(nameof(DelayInstructions)), NotifyPropertyChangedFor(nameof(BillingDescription))]
         int _pauseDuration;
 
         [ObservableProperty, NotifyPropertyChangedFor(nameof(PauseDateFormatted))]

@@ -1,0 +1,229 @@
+using System;
+using System.Threading.Tasks;
+using Lanrovo.Framework.Enums.Customer;
+using Lanrovo.Framework.Enums.Subscriptions;
+using Lanrovo.MobileApiServer;
+using Xunit;
+
+namespace Lanrovo.Tests
+{
+    /// <summary>
+    /// Jobs 59-65: memberships, from Your Account's Manage Membership page and the billing pages.
+    /// </summary>
+    public class MembershipTests
+    {
+        private const string Bob = "bob@example.com", BobPassword = "Secret123!";
+
+        /// <summary>
+        /// Signs in and opens More, Your Account, Member Management.
+        /// </summary>
+        private static async Task<PhoneSession> ManageMembership(BackendServer backend, string email, string password)
+        {
+            var phone = await PhoneSession.Start(backend);
+            await phone.Send("tap Skip");
+            await phone.Send("tap Sign In");
+            await phone.Send($"type Email {email}");
+            await phone.Send($"type Password {password}");
+            await Send(phone, "tap Sign In");
+            await phone.Send("tap More");
+            await phone.Send("tap Your Account");
+            await Send(phone, "tap Member Management");
+            return phone;
+        }
+
+        /// <summary>
+        /// Home reloads after a sign-in or a membership change; the alerts of its panels that
+        /// fail to load are closed, leaving the membership screens' own.
+        /// </summary>
+        private static async Task<string> Send(PhoneSession phone, string command)
+        {
+            var screen = await phone.Send(command);
+            while (screen.Contains("[Alert] Unable to Connect") || screen.Contains("[Alert] Loading Error"))
+                screen = await phone.Send("answer OK");
+            return screen;
+        }
+
+        private static SeedCustomer Customer(BackendServer backend, string email) => backend.Data.CustomerByEmail(email);
+
+        [Fact]
+        public async Task MovieFanSignsUpOnTheBillingSiteAndSeesTheConfirmation()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, "ann@example.com", "Passw0rd!");
+            Assert.Contains("Movie Fan Benefits", phone.Screen);
+
+            await Send(phone, "tap Upgrade Membership");
+            await Send(phone, "tap Join Annual");
+            Assert.Contains("Discover ending 6666 has expired", await Send(phone, "tap Discover ending 6666"));
+            await Send(phone, "tap choose another card");
+            await Send(phone, "tap Visa ending 1111");
+            var confirmation = await Send(phone, "tap Continue");
+
+            Assert.Contains("Movie Club Annual Membership", confirmation);
+            Assert.Contains("You earned 500 points.", confirmation);
+            Assert.DoesNotContain("[Button Sign In]", confirmation);
+            var ann = Customer(backend, "ann@example.com");
+            Assert.Equal(AccountStatus.Active, ann.Status.AccountStatus);
+            Assert.Equal(1750, ann.Points);
+        }
+
+        [Fact]
+        public async Task ManageMembershipShowsPlanCardAndBenefits()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+
+            Assert.Contains("Movie Club Benefits", phone.Screen);
+            Assert.Contains("January 5, 2027", phone.Screen);
+            Assert.Contains("************4242", phone.Screen);
+            await Send(phone, "back");
+            var benefits = await Send(phone, "tap Benefits Summary");
+            Assert.Contains("No online fees.", benefits);
+            Assert.Contains("[Button Upgrade Today]", benefits);
+        }
+
+        [Fact]
+        public async Task SwitchPlanThenUpgrade()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+            var membership = backend.Data.Membership(7002);
+
+            await Send(phone, "tap Switch Membership");
+            await Send(phone, "tap Annual");
+            Assert.Contains("You switch to the Annual plan ($119.99 per year) on January 5, 2027", await Send(phone, "tap Switch Membership"));
+            Assert.Equal(PlanType.Annual, membership.PendingPlanType);
+
+            await Send(phone, "tap View Movie Rewards");
+            await Send(phone, "tap Switch Membership");
+            await Send(phone, "tap Monthly");
+            Assert.Contains("== Manage Membership ==", await Send(phone, "tap Switch Membership"));
+            Assert.Null(membership.PendingPlanType);
+
+            await Send(phone, "tap Upgrade Membership");
+            Assert.Contains("Your Movie Club membership has been changed.", await Send(phone, "tap Yes, Upgrade Now"));
+            Assert.Contains("Movie Club Plus Benefits", await Send(phone, "tap Okay"));
+            Assert.Equal(Program.MovieClub, Customer(backend, Bob).Status.Program);
+        }
+
+        [Fact]
+        public async Task SamePlanClosesAndChangesAreRefusedWhileThePaymentHasFailed()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+
+            // The current plan without a pending switch changes nothing.
+            await Send(phone, "tap Switch Membership");
+            Assert.Contains("== Manage Membership ==", await Send(phone, "tap Switch Membership"));
+            Assert.Null(backend.Data.Membership(7002).LastPlanChange);
+
+            // The payment fails while the delay page is open; the billing service refuses both.
+            await Send(phone, "tap Delay Billing");
+            lock (backend.Data)
+                Customer(backend, Bob).Status.PaymentStatus = PaymentStatus.Invalid;
+            Assert.Contains("[Alert] Error: Something went wrong.", await Send(phone, "tap Delay Membership"));
+            await Send(phone, "answer OK");
+            await Send(phone, "tap No Thanks");
+            await Send(phone, "tap Switch Membership");
+            await Send(phone, "tap Annual");
+            Assert.Contains("[Alert] Unable to change plan.", await Send(phone, "tap Switch Membership"));
+            Assert.False(backend.Data.Membership(7002).InDelayBilling);
+            Assert.Null(backend.Data.Membership(7002).PendingPlanType);
+        }
+
+        [Fact]
+        public async Task DelayBillingThenPauseIsRefused()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+
+            var delay = await Send(phone, "tap Delay Billing");
+            Assert.Contains("will last for 3 months", delay);
+            Assert.Contains("April 05, 2027", delay);
+            Assert.DoesNotContain("[Button Delay Billing]", await Send(phone, "tap Delay Membership"));
+            Assert.Equal(new DateTime(2027, 4, 5), Customer(backend, Bob).Status.NextBillingDate);
+
+            await Send(phone, "tap Pause Membership");
+            Assert.Contains("[Alert] Error: Error Pausing Membership.", await Send(phone, "tap Pause Membership"));
+            Assert.False(Customer(backend, Bob).Status.HasPendingPause);
+        }
+
+        [Fact]
+        public async Task PauseThenResumeWelcomesBack()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+
+            await Send(phone, "tap Pause Membership");
+            Assert.Contains("[Button Resume Membership]", await Send(phone, "tap Pause Membership"));
+            Assert.Equal(new DateTime(2027, 1, 5), Customer(backend, Bob).Status.PauseStartDate);
+
+            var resume = await Send(phone, "tap Resume Membership");
+            Assert.Contains("Member pricing on extra tickets for friends.", resume);
+            var welcome = await Send(phone, "tap Resume Membership");
+            Assert.Contains("Welcome back to Movie Club!", welcome);
+            Assert.Contains("No online fees.", welcome);
+            await Send(phone, "tap Choose Your Movie");
+            await Send(phone, "back");
+            Assert.Contains("Tabs: *Home*", await Send(phone, "back"));
+            Assert.False(Customer(backend, Bob).Status.HasPendingPause);
+        }
+
+        [Fact]
+        public async Task CancelOnTheBillingSiteThenReactivate()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+
+            await Send(phone, "tap Cancel Membership");
+            await Send(phone, "tap Cancel my membership");
+            Assert.Contains("[Button Reactivate Membership]", await Send(phone, "tap Done"));
+            Assert.Equal(AccountStatus.Canceled, Customer(backend, Bob).Status.AccountStatus);
+
+            Assert.Contains("Your Movie Club membership has been reactivated.", await Send(phone, "tap Reactivate Membership"));
+            Assert.Equal(AccountStatus.Active, Customer(backend, Bob).Status.AccountStatus);
+        }
+
+        [Fact]
+        public async Task CancelPageOffersPauseSwitchOrKeep()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+
+            await Send(phone, "tap Cancel Membership");
+            Assert.Contains("== Manage Membership ==", await Send(phone, "tap Keep my membership"));
+
+            await Send(phone, "tap Cancel Membership");
+            await Send(phone, "tap Switch to Annual instead");
+            Assert.Contains("Your plan is changing", await Send(phone, "tap Done"));
+            await Send(phone, "tap View Movie Rewards");
+
+            await Send(phone, "tap Cancel Membership");
+            await Send(phone, "tap Pause for 3 months instead");
+            Assert.Contains("Your membership will pause on January 5, 2027", await Send(phone, "tap Done"));
+            var status = Customer(backend, Bob).Status;
+            Assert.True(status.HasPendingPause);
+            Assert.Equal(AccountStatus.PendingPlanChange, status.AccountStatus);
+        }
+
+        [Fact]
+        public async Task FailedPaymentIsFixedOnTheBillingSite()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            var bob = Customer(backend, Bob);
+            bob.Status.PaymentStatus = PaymentStatus.Invalid;
+            bob.Status.PaymentErrorDesc = "Your card ending 4242 was declined.";
+            await using var phone = await ManageMembership(backend, Bob, BobPassword);
+            Assert.Contains("Payment Failed", phone.Screen);
+
+            await Send(phone, "tap Update Payment");
+            Assert.Contains("Amex ending 0005 has expired", await Send(phone, "tap Use Amex ending 0005"));
+            await Send(phone, "tap Use Mastercard ending 5454");
+            var managed = await Send(phone, "tap Done");
+
+            Assert.DoesNotContain("Payment Failed", managed);
+            Assert.Contains("************5454", managed);
+            Assert.Equal(PaymentStatus.Valid, bob.Status.PaymentStatus);
+        }
+    }
+}
