@@ -67,6 +67,28 @@ namespace Lanrovo.Tests
             Assert.Equal(1750, ann.Points);
         }
 
+        /// <summary>
+        /// The Rewards tab's Movie Rewards page (job 51) opens the sign-up for a guest; the billing
+        /// site makes the guest's account, and the confirmation asks to sign in to it.
+        /// </summary>
+        [Fact]
+        public async Task GuestJoinsFromRewardsAndIsAskedToSignIn()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await PhoneSession.Start(backend);
+            await phone.Send("tap Skip");
+            await phone.Send("tap Rewards");
+            await phone.Send("tap Join Movie Club");
+            await phone.Send("tap Join Monthly");
+            await phone.Send("tap Create account");
+            var confirmation = await phone.Send("tap Continue");
+
+            Assert.Contains("Movie Club Monthly Membership", confirmation);
+            Assert.Contains("[Button Sign In]", confirmation);
+            Assert.Contains("== SignInPage ==", await phone.Send("tap Sign In"));
+            Assert.Equal(AccountStatus.Active, Customer(backend, "dana@example.com").Status.AccountStatus);
+        }
+
         [Fact]
         public async Task ManageMembershipShowsPlanCardAndBenefits()
         {
@@ -95,7 +117,7 @@ namespace Lanrovo.Tests
             Assert.Equal(PlanType.Annual, membership.PendingPlanType);
 
             await Send(phone, "tap View Movie Rewards");
-            await Send(phone, "tap Switch Membership");
+            Assert.Contains("Your switch to the Annual plan takes effect on January 5, 2027.", await Send(phone, "tap Switch Membership"));
             await Send(phone, "tap Monthly");
             Assert.Contains("== Manage Membership ==", await Send(phone, "tap Switch Membership"));
             Assert.Null(membership.PendingPlanType);
