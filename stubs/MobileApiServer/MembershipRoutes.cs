@@ -61,6 +61,13 @@ namespace Lanrovo.MobileApiServer
                 return Reply.Ok(confirmation);
             });
 
+            // The membership's billing history, newest first.
+            Get("Base/Customer/GetRecurringPaymentsMini/{id}/{skip}/{take}", call => call.ForCustomer("id", customer => Reply.Ok(Data.SubscriptionConfirmations
+                .Where(c => string.Equals(c.Email, customer.Customer.Email, StringComparison.OrdinalIgnoreCase))
+                .OrderByDescending(c => c.TransactionDate).Skip(call.Int("skip")).Take(call.Int("take"))
+                .Select(c => new SubscriptionConfirmationMini { Confirmation = c.Confirmation, TransactionDate = c.TransactionDate, MembershipPrice = c.MembershipPrice, PlanType = c.PlanType, MembershipType = c.MembershipType })
+                .ToList())));
+
             Post("Base/Subscriptions/ChangeMembership/{id}/{action}", call => call.ForCustomer("id", customer =>
             {
                 var membership = Data.Membership(customer.Customer.Id);
@@ -278,7 +285,7 @@ namespace Lanrovo.MobileApiServer
             customer.Points += Data.JoinPoints;
             var confirmation = new SubscriptionConfirmation
             {
-                Confirmation = 880001 + Data.SubscriptionConfirmations.Count,
+                Confirmation = Data.SubscriptionConfirmations.Max(c => (long?)c.Confirmation).GetValueOrDefault(880000) + 1,
                 Email = customer.Customer.Email,
                 TransactionDate = DateTime.Now,
                 MembershipPrice = plan.Price,

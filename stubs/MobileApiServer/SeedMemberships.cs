@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lanrovo.Framework.Enums.Customer;
 using Lanrovo.Framework.Enums.Subscriptions;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Newtonsoft.Json;

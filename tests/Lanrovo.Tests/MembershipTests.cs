@@ -98,6 +98,10 @@ namespace Lanrovo.Tests
             Assert.Contains("Movie Club Benefits", phone.Screen);
             Assert.Contains("January 5, 2027", phone.Screen);
             Assert.Contains("************4242", phone.Screen);
+            var billing = await Send(phone, "tap Billing History");
+            Assert.Contains("Saturday, December 05", billing);
+            Assert.Contains("Thursday, November 05", billing);
+            await Send(phone, "back");
             await Send(phone, "back");
             var benefits = await Send(phone, "tap Benefits Summary");
             Assert.Contains("No online fees.", benefits);
