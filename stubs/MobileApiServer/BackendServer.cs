@@ -43,6 +43,7 @@ namespace Lanrovo.MobileApiServer
             AddMovieRoutes();
             AddInfoRoutes();
             AddIterableRoutes();
+            AddMembershipRoutes();
         }
 
         /// <summary>
