@@ -38,6 +38,7 @@ namespace Lanrovo.MobileApiServer
             _app.Run(Handle);
             AddMobileRoutes();
             AddCustomerRoutes();
+            AddRewardsRoutes();
         }
 
         /// <summary>

@@ -96,7 +96,8 @@ namespace Lanrovo.Mobile.Forms.Views
         protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
-            if (propertyName == nameof(BackgroundColor))
+            // MainStack is this frame; the XAML sets its colour before the field is assigned.
+            if (propertyName == nameof(BackgroundColor) && this.MainStack != null)
             {
                 // The shadow effect is rebuilt whenever the background colour changes, so it
                 // matches the new colour.

@@ -31,6 +31,9 @@ namespace Lanrovo.Mobile.Forms.Views
             // Placeholder child shown while SetupTabs waits for the offline manager. SetTabPage
             // later swaps children by index.
             Children.Add(new LoadingPage());
+            _lastActivePage = CurrentPage;
+            CurrentPageChanged += MainPage_CurrentPageChanged;
+            PageReselected += MainPage_PageReselected;
 
             App.Current.SelectedThemeChanged += SelectedThemeChanged;
             Account.Instance.LoginStateChanged += LoginStateChanged;
