@@ -3,22 +3,26 @@ namespace Lanrovo.Framework.Enums.Loyalty
     // The server's numbering is not in these files; the order below is assumed, and the client
     // and the backend stand-in share it.
 
+    /// <summary>
+    /// Which rewards a list shows. The app's versions name the same two lists differently, so the
+    /// names of each list share its value: the rewards on offer, and the customer's own.
+    /// </summary>
     public enum Mode
     {
         None,
         NotSet,
-        Normal,
-        Loyalty,
-        Available,
-        Redeemed,
         Catalog,
-        My,
+        Loyalty,
+        Available = Loyalty,
+        Featured = Loyalty,
+        RedeemPoints = Loyalty,
         MyRewards,
-        Featured,
-        PreviouslyRedeemed,
-        RedeemPoints,
-        YourRewards,
-        RedeemedRewards
+        My = MyRewards,
+        Normal = MyRewards,
+        Redeemed = MyRewards,
+        PreviouslyRedeemed = MyRewards,
+        YourRewards = MyRewards,
+        RedeemedRewards = MyRewards
     }
 
     public enum AccumulationType

@@ -120,6 +120,14 @@ namespace Lanrovo.MobileApiServer
             Get("Base/Subscriptions/SubscriptionsMainV3/{id}", call => call.ForCustomer("id", customer =>
                 Reply.Ok(Data.RewardsOf(customer).Membership ?? new SubscriptionsMainV3 { NextBillingDate = customer.Status.NextBillingDate })));
 
+            // The hosted game of a reward whose link points here: its page on the same host.
+            Get("rewards/{game}", call =>
+            {
+                var reward = Data.Rewards.FirstOrDefault(r => r.LinkUrl == "{base}/rewards/" + call["game"]);
+                return reward == null ? Reply.NotFound()
+                    : Reply.Html($"<html><body><h1>{reward.Name}</h1><p>{reward.Description}</p><p>{reward.RedemptionInstructions}</p></body></html>");
+            });
+
             AddGiftCardRoutes();
             AddCineModeRoutes();
         }

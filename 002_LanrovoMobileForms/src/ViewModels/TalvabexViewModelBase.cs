@@ -510,8 +510,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public Task RenewToken() => AuthenticatedServiceClient.RenewToken();
 
         /// <summary>
-        /// Shows a reward: a guest is asked to sign in; a customer sees the reward's page, from
-        /// which it is redeemed or, once redeemed, shown again.
+        /// Shows a reward: a guest is asked to sign in; a locked reward shows how to unlock it; one
+        /// of the customer's own rewards opens what it gives (its code, its link, its ticket or its
+        /// hosted game); any other reward opens its page, from which it is redeemed.
         /// </summary>
         public async Task ShowCustomerReward(LoyaltyCustomerReward reward, string invokedFrom = "", bool isMyReward = false)
         {
@@ -520,11 +521,22 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 ShowAlert("Sign In", "Please sign in or create an account to redeem rewards.");
                 return;
             }
-            await Navigate<LoyaltyRedeemViewModel, LoyaltyRedeemViewModel.Parameters>(new LoyaltyRedeemViewModel.Parameters
-            {
-                CustomerReward = Newtonsoft.Json.JsonConvert.SerializeObject(reward),
-                InvokedFrom = invokedFrom
-            });
+            var json = Newtonsoft.Json.JsonConvert.SerializeObject(reward);
+            var type = reward.Type;
+            if (reward.IsUnlockable && !reward.HasBeenUnlocked && !reward.HasBeenRedeemed)
+                await Navigate<LoyaltyUnlockDirectionsViewModel, LoyaltyUnlockDirectionsViewModel.Parameters>(new LoyaltyUnlockDirectionsViewModel.Parameters { Reward = json, InvokedFrom = invokedFrom });
+            else if (!isMyReward || !reward.HasBeenRedeemed)
+                await Navigate<LoyaltyRedeemViewModel, LoyaltyRedeemViewModel.Parameters>(new LoyaltyRedeemViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
+            else if (!string.IsNullOrEmpty(reward.OnlineCode))
+                await Navigate<LoyaltyOnlineCodeViewModel, LoyaltyOnlineCodeViewModel.Parameters>(new LoyaltyOnlineCodeViewModel.Parameters { Reward = json, InvokedFrom = invokedFrom });
+            else if (type == Framework.Enums.Loyalty.RewardType.Link)
+                await Navigate<LoyaltyExternalLinkViewModel, LoyaltyExternalLinkViewModel.Parameters>(new LoyaltyExternalLinkViewModel.Parameters { Reward = json, InvokedFrom = invokedFrom });
+            else if (type.IsTicketRewardType())
+                await Navigate<LoyaltyTicketConfirmViewModel, LoyaltyTicketConfirmViewModel.Parameters>(new LoyaltyTicketConfirmViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
+            else if (type == Framework.Enums.Loyalty.RewardType.Xtreme && !string.IsNullOrEmpty(reward.LinkUrl))
+                await Navigate<LoyaltyHostedRewardConfimViewModel, LoyaltyHostedRewardConfimViewModel.Parameters>(new LoyaltyHostedRewardConfimViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
+            else
+                await Navigate<LoyaltyRedeemViewModel, LoyaltyRedeemViewModel.Parameters>(new LoyaltyRedeemViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
         }
 
         public Task ShowCustomerReward(LoyaltyRewardInfo rewardInfo, string invokedFrom = "", bool isMyReward = false) =>

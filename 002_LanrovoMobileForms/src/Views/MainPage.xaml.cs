@@ -302,7 +302,7 @@ namespace Lanrovo.Mobile.Forms.Views
                 SetTabIcon(CurrentPage);
                 _lastActivePage = CurrentPage;
 
-                if (CurrentPage == Tabs[MainPageTab.More])
+                if (Tabs.ContainsKey(MainPageTab.More) && CurrentPage == Tabs[MainPageTab.More])
                 {
                     Settings.LastTimeMorePageSelected = System.DateTime.Now;
                 }
