@@ -134,6 +134,11 @@ namespace Lanrovo.Host
             return output.ToString();
         }
 
+        /// <summary>
+        /// The text of the label printed last.
+        /// </summary>
+        private string _caption;
+
         private void Add(string text, int depth, Action tap, Action<string> type = null)
         {
             if (!string.IsNullOrWhiteSpace(text))
@@ -163,7 +168,10 @@ namespace Lanrovo.Host
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
+                    {
                         Line(text.Trim());
+                        _caption = text.Trim();
+                    }
                     if (label.FormattedText != null)
                         foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Count > 0))
                             Add(span.Text, depth + 1, () => TapRecognizers(span.GestureRecognizers, label));
@@ -176,6 +184,9 @@ namespace Lanrovo.Host
                     Line($"[Entry {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
                     Add(entry.Placeholder, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     Add(entry.AutomationId ?? entry.StyleId, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                    // An entry without a placeholder is named by the caption above it.
+                    if (string.IsNullOrEmpty(entry.Placeholder))
+                        Add(_caption, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     break;
                 case Editor editor:
                     Line($"[Editor {editor.Placeholder}: {editor.Text}]");
