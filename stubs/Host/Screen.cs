@@ -223,8 +223,12 @@ namespace Lanrovo.Host
                     WalkWebView(webView, Line, depth);
                     break;
                 case ListView listView:
+                    if (listView.Header is View header)
+                        shown.Append(Walk(header, output, depth + 1, indent));
                     WalkItems(listView, listView.ItemsSource, listView.ItemTemplate, output, depth, indent, (item, index) =>
                         listView.GetType().GetMethod("NotifyRowTapped", new[] { typeof(int), typeof(Cell) })?.Invoke(listView, new object[] { index, null }));
+                    if (listView.Footer is View footer)
+                        shown.Append(Walk(footer, output, depth + 1, indent));
                     break;
                 case CarouselView carousel:
                     WalkCard(carousel, carousel.ItemsSource, carousel.ItemTemplate, carousel.Position, position => carousel.Position = position, output, depth, indent);
