@@ -34,7 +34,8 @@ namespace Lanrovo.Host
                 app.ModalPushed += (sender, e) => { Show(e.Modal); e.Modal.DescendantAdded += (s, d) => Show(d.Element); e.Modal.SendAppearing(); };
                 app.ModalPopped += (sender, e) => e.Modal.SendDisappearing();
                 app.PropertyChanging += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendDisappearing(); };
-                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendAppearing(); };
+                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) { Show(app.MainPage); app.MainPage?.SendAppearing(); } };
+                Show(app.MainPage);
                 app.MainPage?.SendAppearing();
             });
             await phone.Settle();

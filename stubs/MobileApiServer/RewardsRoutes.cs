@@ -120,6 +120,13 @@ namespace Lanrovo.MobileApiServer
             Get("Base/Subscriptions/SubscriptionsMainV3/{id}", call => call.ForCustomer("id", customer =>
                 Reply.Ok(Data.RewardsOf(customer).Membership ?? new SubscriptionsMainV3 { NextBillingDate = customer.Status.NextBillingDate })));
 
+            // The signed-out Rewards tab: what members earn, with the links the app turns into its
+            // register and Movie Club sign-up screens.
+            Get("movie-rewards-info/mobile", call => Reply.Html("<html><body><h1>Movie Rewards</h1><p>Earn points on every ticket and snack.</p><ul>"
+                + string.Concat(Data.RewardsOnOffer.Where(r => r.Featured).Select(r => $"<li>{r.Name}: {r.RequiredPoints} points</li>"))
+                + $"</ul><a href=\"{Data.BaseUrl}/membership/signin?returnurl=/subscriptions\">Join Movie Rewards</a> "
+                + $"<a href=\"{Data.BaseUrl}/subscriptions/mobile?mode=SignUp&scancc=1\">Join {Data.Settings.GetValueOrDefault("SubscriptionsProgramName", "Movie Club")}</a></body></html>"));
+
             // The hosted game of a reward whose link points here: its page on the same host.
             Get("rewards/{game}", call =>
             {

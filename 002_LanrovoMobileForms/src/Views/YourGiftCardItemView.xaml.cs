@@ -40,7 +40,7 @@ namespace Lanrovo.Mobile.Forms.Views
             // passes through as null.
             var giftCard = (GiftCard)BindingContext;
             var viewModel = App.Current.Container.Resolve<AccountDashboardViewModel>();
-            viewModel?.ShowGiftCardCommand.Execute(giftCard);
+            viewModel?.ShowGiftCardsInCarouselViewCommand.Execute(giftCard);
         }
     }
 }
