@@ -30,31 +30,14 @@ namespace Lanrovo.Host
             await phone._loop.Invoke(() =>
             {
                 var app = new App(new PhoneRegistry(phone._screen), environment);
-                app.DescendantAdded += (sender, e) => Show(e.Element);
-                app.ModalPushed += (sender, e) => { Show(e.Modal); e.Modal.DescendantAdded += (s, d) => Show(d.Element); e.Modal.SendAppearing(); };
+                app.ModalPushed += (sender, e) => e.Modal.SendAppearing();
                 app.ModalPopped += (sender, e) => e.Modal.SendDisappearing();
                 app.PropertyChanging += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendDisappearing(); };
-                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) { Show(app.MainPage); app.MainPage?.SendAppearing(); } };
-                Show(app.MainPage);
+                app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendAppearing(); };
                 app.MainPage?.SendAppearing();
             });
             await phone.Settle();
             return phone;
-        }
-
-        private static readonly System.Reflection.PropertyInfo IsPlatformEnabled =
-            typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-
-        /// <summary>
-        /// The platform shows each page put on screen; a page's alerts wait until it is shown.
-        /// </summary>
-        private static void Show(Element element)
-        {
-            if (element is Page page)
-                IsPlatformEnabled.SetValue(page, true);
-            if (element is NavigationPage navigation)
-                foreach (var child in navigation.Navigation.NavigationStack)
-                    Show(child);
         }
 
         private Task Settle() => _loop.WaitIdle(() => _network.InFlight, TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(20));

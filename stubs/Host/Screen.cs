@@ -30,6 +30,7 @@ namespace Lanrovo.Host
             public int Depth;
             public Action Tap;
             public Action<string> Type;
+            public bool Qualify;
         }
 
         public Screen()
@@ -74,10 +75,31 @@ namespace Lanrovo.Host
             }
         }
 
+        private static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// Pages on the display are attached to the phone's platform, as their renderers would be;
+        /// an alert a page asked for before that shows then.
+        /// </summary>
+        private static void Attach(Page page)
+        {
+            if (page == null)
+                return;
+            PlatformEnabled?.SetValue(page, true);
+            foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>().ToList())
+                Attach(child);
+        }
+
         public string Render()
         {
             var output = new StringBuilder();
             _targets = new List<Target>();
+            var mainPage = Application.Current?.MainPage;
+            Attach(mainPage);
+            foreach (var modal in mainPage?.Navigation.ModalStack.ToList() ?? new List<Page>())
+                Attach(modal);
+            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+                Attach(popup);
 
             var page = TopPage(out var tabs);
             if (page == null)
@@ -165,6 +187,9 @@ namespace Lanrovo.Host
 
             switch (element)
             {
+                case Label label when label.TextColor == Color.Transparent:
+                    // Text drawn in no colour only takes up room.
+                    break;
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
@@ -215,6 +240,9 @@ namespace Lanrovo.Host
                 case DatePicker datePicker:
                     Line($"[Date {datePicker.Date:d}]");
                     break;
+                case Image image when !string.IsNullOrEmpty(AutomationProperties.GetHelpText(image)):
+                    Line($"[Image {AutomationProperties.GetHelpText(image)}]");
+                    break;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning)
                         Line("(loading)");
@@ -222,6 +250,14 @@ namespace Lanrovo.Host
                 case WebView webView:
                     WalkWebView(webView, Line, depth);
                     break;
+                case Image image when image.AutomationId != null || image.GestureRecognizers.Any(g => g is TapGestureRecognizer):
+                    // An image shows its file; a tappable one is named by its file and the text
+                    // around it (see the layout case), below the targets of that text.
+                    var file = (image.Source as FileImageSource)?.File ?? (image.Source as UriImageSource)?.Uri?.ToString() ?? image.AutomationId ?? "image";
+                    Line($"[Image {file}]");
+                    if (image.GestureRecognizers.Any(g => g is TapGestureRecognizer))
+                        _targets.Add(new Target { Text = file, Depth = 0, Tap = () => TapRecognizers(image.GestureRecognizers, image), Qualify = true });
+                    return shown.ToString();
                 case ListView listView:
                     if (listView.Header is View header)
                         shown.Append(Walk(header, output, depth + 1, indent));
@@ -247,8 +283,14 @@ namespace Lanrovo.Host
                     });
                     break;
                 default:
+                    var firstTarget = _targets.Count;
                     foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                         shown.Append(Walk(child, output, depth + 1, indent));
+                    foreach (var target in _targets.Skip(firstTarget).Where(t => t.Qualify).ToList())
+                    {
+                        target.Text = Regex.Replace($"{target.Text} {shown.ToString().Replace($"[Image {target.Text}]", "")}", @"\s+", " ").Trim();
+                        target.Qualify = false;
+                    }
                     break;
             }
 

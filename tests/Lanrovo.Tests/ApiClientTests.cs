@@ -121,7 +121,7 @@ namespace Lanrovo.Tests
         /// <summary>
         /// Keeps the client's response cache in memory.
         /// </summary>
-        private class MemoryFileHandler : Lanrovo.Mobile.Common.Interfaces.IFileHandler
+        internal class MemoryFileHandler : Lanrovo.Mobile.Common.Interfaces.IFileHandler
         {
             private readonly Dictionary<string, string> _files = new Dictionary<string, string>();
             public bool FileExists(string folder, string filename) => _files.ContainsKey(folder + "/" + filename);

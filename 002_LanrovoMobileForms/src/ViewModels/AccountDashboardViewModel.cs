@@ -1055,6 +1055,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         [RelayCommand]
         private async Task ShowGiftCardsInCarouselView(GiftCard giftCard)
         {
+            // Opened from the gift cards page too, before the dashboard has loaded its cards.
+            await LoadCouponsAndGiftCards();
             TicketBarcodeScanViewModel.Parameter parameter = new TicketBarcodeScanViewModel.Parameter
             {
                 ConfirmationShowtimeMiniViewModels = FilteredShowtimes,

@@ -31,12 +31,11 @@ namespace Lanrovo.Mobile.Forms.Views
             // Placeholder child shown while SetupTabs waits for the offline manager. SetTabPage
             // later swaps children by index.
             Children.Add(new LoadingPage());
-            _lastActivePage = CurrentPage;
-            CurrentPageChanged += MainPage_CurrentPageChanged;
-            PageReselected += MainPage_PageReselected;
 
             App.Current.SelectedThemeChanged += SelectedThemeChanged;
             Account.Instance.LoginStateChanged += LoginStateChanged;
+            MobileApp.Instance.SelectedTheaterChanged += SelectedTheaterChanged;
+            PageReselected += MainPage_PageReselected;
 
             WeakReferenceMessenger.Default.Register<MainPageGoToTabMessage>(this, GoToTab);
 
@@ -66,6 +65,8 @@ namespace Lanrovo.Mobile.Forms.Views
                     {
                         MainThread.BeginInvokeOnMainThread(async () =>
                         {
+                            // Tab changes are followed once every tab is in place.
+                            CurrentPageChanged += MainPage_CurrentPageChanged;
                             await ViewModel.ProcessPendingNavigation();
                         });
                     }
@@ -82,8 +83,7 @@ namespace Lanrovo.Mobile.Forms.Views
         }
 
         /// <summary>
-        /// Releases every tab's view and detaches all handlers. Removing SelectedTheaterChanged is
-        /// harmless even when it was never attached.
+        /// Releases every tab's view and detaches all handlers.
         /// </summary>
         public override void Stop()
         {
@@ -290,9 +290,9 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             if (CurrentPage != null)
             {
-                // Resets the previous tab's icon to inactive. This is skipped when that page has
-                // since been replaced and is no longer a child.
-                if (this.Children.Contains(_lastActivePage))
+                // Resets the previous tab's icon to inactive. This is skipped before any tab was
+                // shown and when that page has since been replaced and is no longer a child.
+                if (_lastActivePage != null && this.Children.Contains(_lastActivePage))
                 {
                     SetTabIcon(_lastActivePage);
                 }
@@ -302,7 +302,7 @@ namespace Lanrovo.Mobile.Forms.Views
                 SetTabIcon(CurrentPage);
                 _lastActivePage = CurrentPage;
 
-                if (Tabs.ContainsKey(MainPageTab.More) && CurrentPage == Tabs[MainPageTab.More])
+                if (CurrentPage == Tabs[MainPageTab.More])
                 {
                     Settings.LastTimeMorePageSelected = System.DateTime.Now;
                 }
@@ -461,10 +461,11 @@ namespace Lanrovo.Mobile.Forms.Views
             }
 
             // A stack of one means only this root page is visible, so the switch to the Theaters
-            // tab won't hide a page pushed on top.
+            // tab won't hide a page pushed on top. It is posted after the tab's new root, which
+            // would otherwise replace the shown page and leave the first tab showing.
             if (Application.Current.MainPage.Navigation.NavigationStack.Count < 2)
             {
-                SetActiveTab(MainPageTab.Theaters);
+                MainThread.BeginInvokeOnMainThread(() => SetActiveTab(MainPageTab.Theaters));
             }
         }
 
