@@ -82,6 +82,7 @@ namespace Lanrovo.Tests
             await using (var ann = await Start(backend, "ann@example.com", "Passw0rd!"))
             {
                 var tab = await Do(ann, "tap Rewards");
+                Assert.Contains("Get Rewarded", tab);
                 Assert.Contains("Your Points: 1250", tab);
                 Assert.Contains("Featured Rewards", tab);
                 Assert.Contains("Trivia Bingo", tab);
