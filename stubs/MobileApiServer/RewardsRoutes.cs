@@ -82,7 +82,7 @@ namespace Lanrovo.MobileApiServer
                 return redemption == null ? Reply.Error("The redemption was not found.") : Reply.Ok(Data.Redemption(redemption, customer));
             }));
 
-            // Sharing rewards on Facebook earns nothing here: no reward of the seed allows sharing.
+            // A reward that allows sharing on Facebook earns 25 points for it; none of the seed does.
             Get("Base/Loyalty/GetSocialSharingPoints/{id}/{rewardId}/{network}", call => call.ForCustomer("id", customer =>
                 Reply.Ok(new LoyaltyAddPointsResult { PointsAdded = Data.Reward(call.Int("rewardId"))?.AllowSharing == true ? 25 : 0 })));
 
@@ -185,12 +185,13 @@ namespace Lanrovo.MobileApiServer
             Post("Base/CineMode/RecordCineModeUsagev2/{start}/{minutes}", call =>
             {
                 var device = call.BodyAs<MobileIdentifier>();
+                var earnedBefore = CineModeRewardsOf(device);
                 var earned = Data.CineModeRewardCampaigns.Where(c => c.Minutes <= call.Int("minutes")).ToList();
-                var rewards = earned.Select(c => new CineModeReward
+                var rewards = earned.Select((c, i) => new CineModeReward
                 {
-                    Id = CineModeRewardsOf(device).Count + 1 + earned.IndexOf(c),
+                    Id = earnedBefore.Count + 1 + i,
                     Type = c.Type,
-                    CouponCode = c.CouponCode + (CineModeRewardsOf(device).Count + 1),
+                    CouponCode = c.CouponCode + (earnedBefore.Count + 1 + i),
                     Description = c.Description,
                     PictureHighResUrl = Data.WithBase(c.PictureHighResUrl),
                     PictureLowResUrl = Data.WithBase(c.PictureLowResUrl),
@@ -200,7 +201,7 @@ namespace Lanrovo.MobileApiServer
                     ExpirationDate = DateTime.Today.AddDays(c.ValidDays),
                     QuantityUnused = 1
                 }).ToList();
-                CineModeRewardsOf(device).AddRange(rewards);
+                earnedBefore.AddRange(rewards);
                 var customer = Data.Customers.FirstOrDefault(c => c.Customer.Id == device.CustomerId);
                 var points = customer == null ? 0 : earned.Sum(c => c.Points);
                 if (customer != null)
