@@ -163,6 +163,11 @@ namespace Lanrovo.Host
             return output.ToString();
         }
 
+        /// <summary>
+        /// The text of the label printed last.
+        /// </summary>
+        private string _caption;
+
         private void Add(string text, int depth, Action tap, Action<string> type = null)
         {
             if (!string.IsNullOrWhiteSpace(text))
@@ -195,7 +200,10 @@ namespace Lanrovo.Host
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
+                    {
                         Line(text.Trim());
+                        _caption = text.Trim();
+                    }
                     if (label.FormattedText != null)
                         foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Count > 0))
                             Add(span.Text, depth + 1, () => TapRecognizers(span.GestureRecognizers, label));
@@ -208,6 +216,9 @@ namespace Lanrovo.Host
                     Line($"[Entry {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
                     Add(entry.Placeholder, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     Add(entry.AutomationId ?? entry.StyleId, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                    // An entry without a placeholder is named by the caption above it.
+                    if (string.IsNullOrEmpty(entry.Placeholder))
+                        Add(_caption, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     break;
                 case Editor editor:
                     Line($"[Editor {editor.Placeholder}: {editor.Text}]");
@@ -270,6 +281,8 @@ namespace Lanrovo.Host
                         shown.Append(Walk(header, output, depth + 1, indent));
                     WalkItems(listView, listView.ItemsSource, listView.ItemTemplate, output, depth, indent, (item, index) =>
                         listView.GetType().GetMethod("NotifyRowTapped", new[] { typeof(int), typeof(Cell) })?.Invoke(listView, new object[] { index, null }));
+                    if (listView.Footer is View footer)
+                        shown.Append(Walk(footer, output, depth + 1, indent));
                     break;
                 case CarouselView carousel:
                     WalkCard(carousel, carousel.ItemsSource, carousel.ItemTemplate, carousel.Position, position => carousel.Position = position, output, depth, indent);

@@ -44,6 +44,7 @@ namespace Lanrovo.MobileApiServer
             AddInfoRoutes();
             AddIterableRoutes();
             AddMembershipRoutes();
+            AddRewardsRoutes();
         }
 
         /// <summary>

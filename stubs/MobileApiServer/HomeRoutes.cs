@@ -76,17 +76,6 @@ namespace Lanrovo.MobileApiServer
                 }).ToList());
             });
 
-            Get("Base/Loyalty/FeaturedRewardsMini/{id}/{platform}/{count}", call =>
-                Reply.Ok(Data.FeaturedRewards.Take(Math.Max(0, call.Int("count"))).ToList()));
-
-            Get("Base/Loyalty/ProgressbarMinifiedRewards/{id}/{platform}", call => call.ForCustomer("id", customer =>
-                Reply.Ok(Data.FeaturedRewards.OrderBy(r => r.RequiredPoints).ToList())));
-
-            Get("Base/Loyalty/YourCouponRewardsMini/{id}/{platform}", call => call.ForCustomer("id", customer =>
-                Reply.Ok(new List<LoyaltyCustomerRewardMini>())));
-
-            Get("Base/Customer/GiftCards/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.GiftCards)));
-
             Get("Base/Customer/GetCustomerSpecialEventInfo/{id}", call => call.ForCustomer("id", customer =>
                 Reply.Ok(new CustomerSpecialEventInfo())));
 

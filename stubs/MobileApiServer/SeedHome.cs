@@ -23,7 +23,6 @@ namespace Lanrovo.MobileApiServer
         public List<int> FeaturedMovieIds { get; set; } = new List<int>();
         public List<PromoAd> HomePromos { get; set; } = new List<PromoAd>();
         public Bulletin HomeBulletin { get; set; }
-        public List<LoyaltyCustomerRewardMini> FeaturedRewards { get; set; } = new List<LoyaltyCustomerRewardMini>();
 
         /// <summary>
         /// Buy-x-get-y offers by movie id.
@@ -34,7 +33,6 @@ namespace Lanrovo.MobileApiServer
     public sealed partial class SeedCustomer
     {
         public List<SeedTicket> Tickets { get; set; } = new List<SeedTicket>();
-        public List<GiftCard> GiftCards { get; set; } = new List<GiftCard>();
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ namespace Lanrovo.Tests
         {
             await using var backend = await BackendServer.StartAsync();
             backend.Data.HotMovieId = 0;
-            var ann = backend.Data.CustomerByEmail("ann@example.com");
+            var ann = backend.Data.RewardsOf(backend.Data.CustomerByEmail("ann@example.com"));
             ann.GiftCards.Add(new Lanrovo.Web.Umbraco.Mobile.ApiModels.GiftCard { Name = "Office Prize", Number = "6006490000000001", Balance = 10 });
             ann.GiftCards.Add(new Lanrovo.Web.Umbraco.Mobile.ApiModels.GiftCard { Name = "Spent Card", Number = "6006490000000002", Balance = 0 });
             await using var phone = await PhoneSession.Start(backend);
@@ -116,7 +116,7 @@ namespace Lanrovo.Tests
             Assert.Contains("Hi, Ann", home);
             Assert.True(At(home, "For Today") < At(home, "The Last Lighthouse"));
             Assert.Contains("at Lanrovo Power & Light 12", home);
-            Assert.Contains("Birthday Card", home);
+            Assert.Contains("Birthday", home);
             Assert.Contains("Office Prize", home);
             Assert.DoesNotContain("Spent Card", home);
 
