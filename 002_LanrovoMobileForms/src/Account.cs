@@ -214,6 +214,10 @@ namespace Lanrovo.Mobile.Forms
             {
                 throw;
             }
+            catch (RestUnauthorizedDeviceException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 MobileApp.Instance.LogException(ex);

@@ -23,6 +23,7 @@ namespace Lanrovo.Host
         private readonly Dictionary<WebView, List<(string Text, string Url)>> _links = new Dictionary<WebView, List<(string, string)>>();
         private List<Target> _targets = new List<Target>();
         private string _progress;
+        private string _lastLabel;
 
         private sealed class Target
         {
@@ -74,11 +75,28 @@ namespace Lanrovo.Host
             }
         }
 
+        /// <summary>
+        /// A phone's renderer enables each page it holds on screen; alerts a page raised before
+        /// then are shown at that moment.
+        /// </summary>
+        private static void ShowPages(Page page)
+        {
+            if (page == null)
+                return;
+            typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(page, true);
+            var pages = page is NavigationPage navigationPage ? navigationPage.Pages : (page as TabbedPage)?.Children ?? Enumerable.Empty<Page>();
+            foreach (var child in pages.ToList())
+                ShowPages(child);
+        }
+
         public string Render()
         {
             var output = new StringBuilder();
             _targets = new List<Target>();
 
+            var mainPage = Application.Current?.MainPage;
+            foreach (var shown in new[] { mainPage }.Concat(mainPage?.Navigation.ModalStack ?? new List<Page>()).Concat(PopupNavigation.Instance.PopupStack).ToList())
+                ShowPages(shown);
             var page = TopPage(out var tabs);
             if (page == null)
                 return "(no page)\n";
@@ -164,6 +182,7 @@ namespace Lanrovo.Host
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
                         Line(text.Trim());
+                    _lastLabel = text;
                     if (label.FormattedText != null)
                         foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Count > 0))
                             Add(span.Text, depth + 1, () => TapRecognizers(span.GestureRecognizers, label));
@@ -176,6 +195,9 @@ namespace Lanrovo.Host
                     Line($"[Entry {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
                     Add(entry.Placeholder, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     Add(entry.AutomationId ?? entry.StyleId, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                    // A field without a placeholder goes by the label shown above it.
+                    if (string.IsNullOrEmpty(entry.Placeholder))
+                        Add(_lastLabel, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     break;
                 case Editor editor:
                     Line($"[Editor {editor.Placeholder}: {editor.Text}]");

@@ -38,6 +38,7 @@ namespace Lanrovo.MobileApiServer
             _app.Run(Handle);
             AddMobileRoutes();
             AddCustomerRoutes();
+            AddAccountRoutes();
         }
 
         /// <summary>
@@ -195,13 +196,16 @@ namespace Lanrovo.MobileApiServer
 
         /// <summary>
         /// Runs the handler for the customer the id names when the token is that customer's;
-        /// otherwise the request is refused as the client expects for a bad or expired token.
+        /// otherwise the request is refused as the client expects for a bad or expired token, or
+        /// for a session on a device two-step verification has still to verify.
         /// </summary>
         public Reply ForCustomer(string idName, Func<SeedCustomer, Reply> handler)
         {
             var customer = TokenCustomer;
             if (customer == null || customer.Customer.Id != Int(idName))
                 return Reply.Forbidden();
+            if (customer.UnverifiedSessions.Contains(Context.Request.Headers["CMSTAG"].ToString()))
+                return Reply.Forbidden(ErrorCodeType.DataValidation, "This device must be verified first.");
             return handler(customer);
         }
     }

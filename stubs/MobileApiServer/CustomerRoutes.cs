@@ -29,7 +29,9 @@ namespace Lanrovo.MobileApiServer
                     return Reply.Forbidden();
                 }
                 customer.FailedSignIns = 0;
-                return Reply.Ok(IssueToken(customer));
+                var session = IssueToken(customer);
+                CheckDevice(customer, session, call);
+                return Reply.Ok(session);
             });
 
             Get("Base/Customer/AccountSummary/{id}/{platform}", call => call.ForCustomer("id", customer => Reply.Ok(new AccountSummary

@@ -15,6 +15,7 @@ namespace Lanrovo.Mobile.Forms.Views
             try
             {
                 InitializeComponent();
+                verificationCodeEntry.Entry.AutomationId = "verificationCodeEntry";
             }
             catch (Exception e)
             {
