@@ -37,7 +37,8 @@ namespace Lanrovo.MobileApiServer
             Get("Base/Customer/AccountSummary/{id}/{platform}", call => call.ForCustomer("id", customer => Reply.Ok(new AccountSummary
             {
                 CustomerId = customer.Customer.Id,
-                LoyaltyPoints = customer.Points
+                LoyaltyPoints = customer.Points,
+                ExpirationMessages = customer.ExpirationMessages
             })));
 
             Get("Base/Subscriptions/SubscriptionsCustomerStatusV2/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.Status)));

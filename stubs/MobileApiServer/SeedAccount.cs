@@ -1,6 +1,6 @@
 // Part of the backend stand-in: what it keeps of a customer's account beyond signing in: verified
-// devices and the two-step code in flight, the shipping address, e-mail subscription, saved card and
-// store credit.
+// devices and the two-step code in flight, the shipping address, e-mail subscription, saved card,
+// store credit and the notices of points about to expire.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +21,7 @@ namespace Lanrovo.MobileApiServer
         public bool EmailSubscriber { get; set; }
         public PaymentMethod PaymentMethod { get; set; }
         public List<StoreCredit> StoreCredits { get; set; } = new List<StoreCredit>();
+        public List<ExpirationMessage> ExpirationMessages { get; set; } = new List<ExpirationMessage>();
 
         /// <summary>
         /// Sessions signed in on a device that two-step verification has not yet verified.

@@ -32,7 +32,7 @@ namespace Lanrovo.Mobile.Forms.Views
                 label.SetBinding(DynamicThemeLabel.IsSelectedProperty, new Binding("IsMCPTier", source: root.BindingContext));
                 label.SetValue(DynamicThemeLabel.NormalLabelStyleProperty, ThemeLabelStyle.CTAText);
                 label.SetValue(DynamicThemeLabel.SelectedLabelStyleProperty, ThemeLabelStyle.CTATextPlatinum);
-                label.SetBinding(Label.TextProperty, ".");
+                label.SetBinding(Label.TextProperty, "Message");
                 return label;
             }
         }
