@@ -23,7 +23,6 @@ namespace Lanrovo.Host
         private readonly Dictionary<WebView, List<(string Text, string Url)>> _links = new Dictionary<WebView, List<(string, string)>>();
         private List<Target> _targets = new List<Target>();
         private string _progress;
-        private string _lastLabel;
 
         private sealed class Target
         {
@@ -182,7 +181,6 @@ namespace Lanrovo.Host
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
                         Line(text.Trim());
-                    _lastLabel = text;
                     if (label.FormattedText != null)
                         foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Count > 0))
                             Add(span.Text, depth + 1, () => TapRecognizers(span.GestureRecognizers, label));
@@ -195,9 +193,9 @@ namespace Lanrovo.Host
                     Line($"[Entry {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
                     Add(entry.Placeholder, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     Add(entry.AutomationId ?? entry.StyleId, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
-                    // A field without a placeholder goes by the label shown above it.
+                    // A field without a placeholder goes by the label its entry view shows above it.
                     if (string.IsNullOrEmpty(entry.Placeholder))
-                        Add(_lastLabel, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                        Add((entry.Parent?.Parent?.Parent?.Parent as Lanrovo.Mobile.Forms.CustomElements.TalvabexEntryView)?.LabelText, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     break;
                 case Editor editor:
                     Line($"[Editor {editor.Placeholder}: {editor.Text}]");
