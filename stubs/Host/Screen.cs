@@ -207,6 +207,7 @@ namespace Lanrovo.Host
                     break;
                 case Switch toggle:
                     Line($"[Switch {(toggle.IsToggled ? "on" : "off")}]");
+                    Add("switch", depth, () => toggle.IsToggled = !toggle.IsToggled);
                     break;
                 case CheckBox checkBox:
                     Line(checkBox.IsChecked ? "[x]" : "[ ]");
@@ -223,6 +224,10 @@ namespace Lanrovo.Host
                     break;
                 case DatePicker datePicker:
                     Line($"[Date {datePicker.Date:d}]");
+                    break;
+                case Image image when image.GestureRecognizers.Count > 0:
+                    // An icon the finger can tap shows by its picture's name.
+                    Line($"[Image {image.AutomationId ?? (image.Source as FileImageSource)?.File}]");
                     break;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning)
