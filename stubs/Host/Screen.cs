@@ -225,6 +225,11 @@ namespace Lanrovo.Host
                 case DatePicker datePicker:
                     Line($"[Date {datePicker.Date:d}]");
                     break;
+                case ImageButton imageButton:
+                    var picture = imageButton.AutomationId ?? (imageButton.Source as FileImageSource)?.File;
+                    Line($"[ImageButton {picture}]");
+                    Add(picture, depth, () => { if (imageButton.IsEnabled) ((IButtonController)imageButton).SendClicked(); });
+                    break;
                 case Image image when image.GestureRecognizers.Count > 0:
                     // An icon the finger can tap shows by its picture's name.
                     Line($"[Image {image.AutomationId ?? (image.Source as FileImageSource)?.File}]");

@@ -65,7 +65,7 @@ namespace Lanrovo.MobileApiServer
             {
                 var customer = Data.CustomerByEmail(Uri.UnescapeDataString(call["email"]));
                 if (customer == null)
-                    return Reply.Error("The e-mail address was not valid.");
+                    return Reply.Error("The e-mail address was not valid.", data: false);
                 Console.WriteLine($"[Mail] To {customer.Customer.Email}: Reset your Lanrovo password at {Data.BaseUrl}/account/reset-password");
                 return Reply.Ok(true);
             });

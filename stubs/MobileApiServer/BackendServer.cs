@@ -234,10 +234,10 @@ namespace Lanrovo.MobileApiServer
         public static Reply Ok(object data) => new Reply { Content = Envelope(data, null) };
 
         /// <summary>
-        /// A business failure: status 200 with an error message.
+        /// A business failure: status 200 with an error message (and the data a value type needs).
         /// </summary>
-        public static Reply Error(string message, ErrorCodeType code = ErrorCodeType.DataValidation) =>
-            new Reply { Content = Envelope(null, new[] { new StatusMessage { ErrorCode = code, Type = MessageType.Error, Message = message } }) };
+        public static Reply Error(string message, ErrorCodeType code = ErrorCodeType.DataValidation, object data = null) =>
+            new Reply { Content = Envelope(data, new[] { new StatusMessage { ErrorCode = code, Type = MessageType.Error, Message = message } }) };
 
         public static Reply Forbidden(ErrorCodeType? code = null, string message = null) => new Reply
         {
