@@ -165,17 +165,39 @@ namespace Lanrovo.Tests
             Assert.Contains("Your Device has Been Verified", await Do(phone, "tap Verify Device"));
             Assert.Equal(2, Customer(backend, 7003).VerifiedDevices.Count);
             Assert.Contains("Sign Out", await Do(phone, "tap Done"));
+
+            await Do(phone, "tap Your Account");
+            await Do(phone, "tap Update Email Address");
+            await Do(phone, "tap Email");
+            await AfterToast(phone);
+            await Do(phone, $"type verification {Customer(backend, 7003).Code}");
+            Assert.Contains("Confirm Email Address", await Do(phone, "tap Verify 2FA"));
+            await Do(phone, "tap Close");
+
+            await Do(phone, "tap Two-Factor Authentication");
+            await Do(phone, "tap switch");
+            await Do(phone, "tap Email");
+            await AfterToast(phone);
+            await Do(phone, $"type verification {Customer(backend, 7003).Code}");
+            Assert.Contains("Two-factor authentication disabled", await Do(phone, "tap Verify 2FA"));
+            Assert.False(Customer(backend, 7003).Customer.MFAEnrolled);
         }
 
         [Fact]
         public async Task TwoStepVerificationIsTurnedOnAndRemovingThisDeviceSignsOut()
         {
             await using var backend = await BackendServer.StartAsync();
+            Customer(backend, 7001).Customer.Phone = null;
             await using var phone = await SignedInAtAccount(backend, "ann@example.com", "Passw0rd!");
             await Do(phone, "tap Two-Factor Authentication");
             await Do(phone, "tap switch");
-            await Do(phone, "tap Email");
+            await Do(phone, "tap Phone");
+            await Do(phone, "type Phone Number 816555");
+            Assert.Contains("Please enter a valid 10-digit phone number.", await Do(phone, "tap Save"));
+            await Do(phone, "type Phone Number 8165559999");
+            await Do(phone, "tap Save");
             await AfterToast(phone);
+            Assert.Equal("8165559999", Customer(backend, 7001).Customer.Phone);
             await Do(phone, $"type verification {Customer(backend, 7001).Code}");
             await Do(phone, "tap Verify and Enable 2FA");
             Assert.True(Customer(backend, 7001).Customer.MFAEnrolled);
@@ -200,6 +222,8 @@ namespace Lanrovo.Tests
             await using var phone = await SignedInAtAccount(backend, "ann@example.com", "Passw0rd!");
             Assert.Contains("Movie Fan Member", phone.Screen);
             Assert.Contains("[Button Lanrovo Cash]", phone.Screen);
+            Assert.Contains("You must have redeemed rewards to use this feature.", await Do(phone, "tap Your Rewards"));
+            await phone.Send("answer OK");
 
             Assert.Contains("[Entry : 64105]", await Do(phone, "tap Personal Information"));
             await Do(phone, "type ZIP Code 641");

@@ -50,7 +50,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // them.
             _validatableObjects.Add(this.PhoneNumber);
 
-            this.UpdateProfileCommand = this.SetupAsyncCommand(this.UpdateProfileHandler);
+            // Saving raises PhoneNumberUpdated, whose handler runs the verify screen's SMS
+            // command; held in this view model's scope, the save does not refuse that command.
+            this.UpdateProfileCommand = this.SetupAsyncCommand(this.UpdateProfileHandler, commandCoordinatorScope: CommandCoordinatorScope.ViewModel);
             this.CancelCommand = this.SetupAsyncCommand(this.Cancel);
 
             // Page views are tracked automatically, apart from the explicit screen measure in
