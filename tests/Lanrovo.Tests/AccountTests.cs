@@ -81,9 +81,11 @@ namespace Lanrovo.Tests
                 Assert.Contains("Your account is locked", await Do(phone, "tap Sign In"));
                 await phone.Send("answer OK");
 
+                await Do(phone, "back");
+                await Do(phone, "tap Your Rewards");
                 await Do(phone, "type Email ann@example.com");
                 await Do(phone, "type Password Passw0rd!");
-                await Do(phone, "tap Sign In");
+                Assert.Contains("Tabs: Home | Movies | Theatres | *Rewards* | More", await Do(phone, "tap Sign In"));
                 Assert.Contains("Sign Out", await Do(phone, "tap More"));
             }
             await using (var again = await PhoneSession.Start(backend, data))
