@@ -230,8 +230,8 @@ namespace Lanrovo.Host
                     Line($"[ImageButton {picture}]");
                     Add(picture, depth, () => { if (imageButton.IsEnabled) ((IButtonController)imageButton).SendClicked(); });
                     break;
-                case Image image when image.GestureRecognizers.Count > 0:
-                    // An icon the finger can tap shows by its picture's name.
+                case Image image when image.GestureRecognizers.Count > 0 || (image.Parent as View)?.GestureRecognizers.Count > 0:
+                    // An icon the finger can tap (itself or the box it sits in) shows by its name.
                     Line($"[Image {image.AutomationId ?? (image.Source as FileImageSource)?.File}]");
                     break;
                 case ActivityIndicator indicator:

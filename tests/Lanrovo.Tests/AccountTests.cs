@@ -224,6 +224,9 @@ namespace Lanrovo.Tests
             await using var phone = await SignedInAtAccount(backend, "ann@example.com", "Passw0rd!");
             Assert.Contains("Movie Fan Member", phone.Screen);
             Assert.Contains("[Button Lanrovo Cash]", phone.Screen);
+            var summary = await Do(phone, "tap ExpandedRewards");
+            Assert.Contains("1250", summary);
+            Assert.Contains("250 points expire on Jan 31", summary);
             Assert.Contains("You must have redeemed rewards to use this feature.", await Do(phone, "tap Your Rewards"));
             await phone.Send("answer OK");
 
