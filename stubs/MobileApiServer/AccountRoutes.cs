@@ -173,7 +173,7 @@ namespace Lanrovo.MobileApiServer
                 return call.ForCustomer("id", customer =>
                 {
                     var expires = new DateTime(card.ExpirationYear, Math.Clamp(card.ExpirationMonth, 1, 12), 1).AddMonths(1);
-                    if (card.CardNumber?.Length < 13 || expires <= DateTime.Today)
+                    if ((card.CardNumber?.Length ?? 0) < 13 || expires <= DateTime.Today)
                         return Reply.Ok(false);
                     card.CardNumber = null;
                     card.CardSecurityCode = null;
