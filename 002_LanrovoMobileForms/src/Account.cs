@@ -217,6 +217,10 @@ namespace Lanrovo.Mobile.Forms
             {
                 throw;
             }
+            catch (RestUnauthorizedDeviceException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 MobileApp.Instance.LogException(ex);

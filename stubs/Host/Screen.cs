@@ -216,9 +216,10 @@ namespace Lanrovo.Host
                     Line($"[Entry {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
                     Add(entry.Placeholder, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     Add(entry.AutomationId ?? entry.StyleId, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
-                    // An entry without a placeholder is named by the caption above it.
+                    // An entry without a placeholder is named by its entry view's label, or else by
+                    // the caption above it.
                     if (string.IsNullOrEmpty(entry.Placeholder))
-                        Add(_caption, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
+                        Add((entry.Parent?.Parent?.Parent?.Parent as Lanrovo.Mobile.Forms.CustomElements.TalvabexEntryView)?.LabelText ?? _caption, depth, null, value => { entry.Text = value; entry.SendCompleted(); });
                     break;
                 case Editor editor:
                     Line($"[Editor {editor.Placeholder}: {editor.Text}]");

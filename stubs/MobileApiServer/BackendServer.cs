@@ -45,6 +45,7 @@ namespace Lanrovo.MobileApiServer
             AddIterableRoutes();
             AddMembershipRoutes();
             AddRewardsRoutes();
+            AddAccountRoutes();
         }
 
         /// <summary>
@@ -202,13 +203,16 @@ namespace Lanrovo.MobileApiServer
 
         /// <summary>
         /// Runs the handler for the customer the id names when the token is that customer's;
-        /// otherwise the request is refused as the client expects for a bad or expired token.
+        /// otherwise the request is refused as the client expects for a bad or expired token, or
+        /// for a session on a device two-step verification has still to verify.
         /// </summary>
         public Reply ForCustomer(string idName, Func<SeedCustomer, Reply> handler)
         {
             var customer = TokenCustomer;
             if (customer == null || customer.Customer.Id != Int(idName))
                 return Reply.Forbidden();
+            if (customer.UnverifiedSessions.Contains(Context.Request.Headers["CMSTAG"].ToString()))
+                return Reply.Forbidden(ErrorCodeType.DataValidation, "This device must be verified first.");
             return handler(customer);
         }
     }
@@ -237,10 +241,10 @@ namespace Lanrovo.MobileApiServer
         public static Reply Ok(object data) => new Reply { Content = Envelope(data, null) };
 
         /// <summary>
-        /// A business failure: status 200 with an error message.
+        /// A business failure: status 200 with an error message (and the data a value type needs).
         /// </summary>
-        public static Reply Error(string message, ErrorCodeType code = ErrorCodeType.DataValidation) =>
-            new Reply { Content = Envelope(null, new[] { new StatusMessage { ErrorCode = code, Type = MessageType.Error, Message = message } }) };
+        public static Reply Error(string message, ErrorCodeType code = ErrorCodeType.DataValidation, object data = null) =>
+            new Reply { Content = Envelope(data, new[] { new StatusMessage { ErrorCode = code, Type = MessageType.Error, Message = message } }) };
 
         public static Reply Forbidden(ErrorCodeType? code = null, string message = null) => new Reply
         {

@@ -30,7 +30,9 @@ namespace Lanrovo.MobileApiServer
                     return Reply.Forbidden();
                 }
                 customer.FailedSignIns = 0;
-                return Reply.Ok(IssueToken(customer));
+                var session = IssueToken(customer);
+                CheckDevice(customer, session, call);
+                return Reply.Ok(session);
             });
 
             Get("Base/Customer/AccountSummary/{id}/{platform}", call => call.ForCustomer("id", customer => Reply.Ok(new AccountSummary
@@ -38,7 +40,8 @@ namespace Lanrovo.MobileApiServer
                 CustomerId = customer.Customer.Id,
                 LoyaltyPoints = customer.Points,
                 RedeemedRewardsCount = Data.RewardsOf(customer).Redemptions.Count,
-                CreditsCount = Data.RewardsOf(customer).Credits.OrderBy(c => c.TransactionDate).LastOrDefault()?.RunningBalance ?? 0
+                CreditsCount = Data.RewardsOf(customer).Credits.OrderBy(c => c.TransactionDate).LastOrDefault()?.RunningBalance ?? 0,
+                ExpirationMessages = customer.ExpirationMessages
             })));
 
             Get("Base/Subscriptions/SubscriptionsCustomerStatusV2/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.Status)));

@@ -55,7 +55,7 @@ namespace Lanrovo.MobileApiServer
                     if (address == null || new[] { address.Name, address.AddressLine1, address.City, address.State, address.Zip }.Any(string.IsNullOrWhiteSpace))
                         return Reply.Error("A complete shipping address is required.");
                     if (request.SaveShippingAddress)
-                        Data.RewardsOf(customer).ShippingAddress = address;
+                        customer.ShippingAddress = address;
                     return Redeem(customer, request.RewardId, RewardType.Shipping, redemption => redemption.ShippingAddress = address);
                 });
             });
@@ -169,8 +169,6 @@ namespace Lanrovo.MobileApiServer
                 card.Name = call["name"];
                 return Reply.Ok(true);
             }));
-
-            Get("Base/Customer/Address/{id}/{type}", call => call.ForCustomer("id", customer => Reply.Ok(Data.RewardsOf(customer).ShippingAddress)));
         }
 
         private void AddCineModeRoutes()

@@ -126,7 +126,6 @@ namespace Lanrovo.MobileApiServer
         public List<LoyaltyAccumulation> Accumulations { get; set; } = new List<LoyaltyAccumulation>();
         public int PendingPoints { get; set; }
         public List<CreditHistoryItem> Credits { get; set; } = new List<CreditHistoryItem>();
-        public Address ShippingAddress { get; set; }
     }
 
     /// <summary>
