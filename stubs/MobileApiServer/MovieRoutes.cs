@@ -42,6 +42,10 @@ namespace Lanrovo.MobileApiServer
                 return movie == null ? Reply.Error("The movie was not found.") : Reply.Ok(movie.ToMovie());
             });
 
+            Get("Base/Movie/MoviePromos/{movieId}/{theaterId}/{customerId}", call => MoviePromos(call));
+            Get("Base/Movie/MoviePromosV2/{movieId}/{customerId}", call => MoviePromos(call));
+            Get("Base/Movie/MoviePromosCS/{movieId}", call => MoviePromos(call));
+
             Get("Base/Movie/MovieBulletin/{movieId}", call => Reply.Ok(Data.MovieBulletins.TryGetValue(call.Int("movieId"), out var bulletin) ? bulletin : null));
 
             Get("Base/Movie/MovieShowTimes/{movieId}/{theaterId}/{date}", call =>
@@ -133,6 +137,10 @@ namespace Lanrovo.MobileApiServer
 
         private static List<FilterItem> Filter(IEnumerable<string> values) =>
             values.Distinct().OrderBy(v => v).Select(v => new FilterItem { Value = v, DisplayName = v }).ToList();
+
+        private Reply MoviePromos(Call call) => Reply.Ok((Data.MoviePromos.GetValueOrDefault(call.Int("movieId")) ?? new List<PromoAd>())
+            .Select(p => new PromoAd { Title = p.Title, Text = p.Text, AltText = p.AltText, ImageUrl = Data.WithBase(p.ImageUrl), TargetUrl = Data.WithBase(p.TargetUrl), ButtonUrl = Data.WithBase(p.ButtonUrl) })
+            .ToList());
 
         private List<BasicTheater> TheatersNearZip(string zip)
         {

@@ -15,6 +15,7 @@ namespace Lanrovo.MobileApiServer
         public const double NearbyMiles = 50;
 
         public Dictionary<int, Bulletin> MovieBulletins { get; set; } = new Dictionary<int, Bulletin>();
+        public Dictionary<int, List<PromoAd>> MoviePromos { get; set; } = new Dictionary<int, List<PromoAd>>();
 
         /// <summary>
         /// Each customer's watch list: movie ids by customer id.
