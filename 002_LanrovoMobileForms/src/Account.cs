@@ -195,6 +195,9 @@ namespace Lanrovo.Mobile.Forms
         private async Task RenewAuthTokenAsync()
         {
             var credentials = await LoadCredentials();
+            // Without saved credentials a session that is still good is kept as it is.
+            if (credentials == null && AuthenticatedServiceClient.Token?.TokenExpireDate > DateTime.UtcNow)
+                return;
             if (credentials == null)
                 throw new InvalidOperationException("No saved credentials to renew the session with.");
             await new CustomerClient().CustomerV2Async(credentials.UserName, credentials.Password);

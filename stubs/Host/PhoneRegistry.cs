@@ -154,9 +154,15 @@ namespace Lanrovo.Host
             private float _cached = 0.5f;
             public float GetBrightness() => _brightness;
             public void CacheBrightness() => _cached = _brightness;
-            public void SetBrightness(float brightness) => _brightness = brightness;
-            public void SetMaxBrightness() => _brightness = 1;
-            public void RestoreBrightness() => _brightness = _cached;
+            public void SetBrightness(float brightness) => Show(brightness);
+            public void SetMaxBrightness() => Show(1);
+            public void RestoreBrightness() => Show(_cached);
+
+            private void Show(float brightness)
+            {
+                _brightness = brightness;
+                Console.WriteLine($"[Brightness] {brightness:P0}");
+            }
         }
 
         /// <summary>

@@ -445,6 +445,11 @@ namespace Lanrovo.Host
             }
             foreach (var (text, href) in links)
             {
+                if (href == null)
+                {
+                    line(text);
+                    continue;
+                }
                 line($"[Link {text}]");
                 Add(text, depth + 1, () => Navigate(webView, href));
             }
@@ -456,8 +461,12 @@ namespace Lanrovo.Host
             {
                 using var client = new HttpClient();
                 var html = client.GetStringAsync(url).GetAwaiter().GetResult();
-                return Regex.Matches(html, "<a[^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase)
-                    .Select(m => (Regex.Replace(m.Groups[2].Value, "<[^>]+>", "").Trim(), new Uri(new Uri(url), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToString()))
+                // Links, and the text of the page's headings and paragraphs that hold no link.
+                return Regex.Matches(html, "<a[^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>|<(h1|p)>((?:(?!<a[ >]).)*?)</\\3>", RegexOptions.Singleline | RegexOptions.IgnoreCase)
+                    .Select(m => m.Groups[1].Success
+                        ? (Regex.Replace(m.Groups[2].Value, "<[^>]+>", "").Trim(), new Uri(new Uri(url), System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToString())
+                        : (System.Net.WebUtility.HtmlDecode(Regex.Replace(m.Groups[4].Value, "<[^>]+>", "")).Trim(), null))
+                    .Where(item => item.Item1.Length > 0)
                     .ToList();
             }
             catch (Exception)

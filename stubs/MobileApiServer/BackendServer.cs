@@ -41,6 +41,7 @@ namespace Lanrovo.MobileApiServer
             AddHomeRoutes();
             AddTheaterRoutes();
             AddMovieRoutes();
+            AddTicketRoutes();
         }
 
         /// <summary>

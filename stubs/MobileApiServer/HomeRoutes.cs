@@ -87,9 +87,6 @@ namespace Lanrovo.MobileApiServer
 
             Get("Base/Customer/GiftCards/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.GiftCards)));
 
-            Get("Base/Customer/GetCustomerSpecialEventInfo/{id}", call => call.ForCustomer("id", customer =>
-                Reply.Ok(new CustomerSpecialEventInfo())));
-
             // The customer's tickets for shows between the two times the phone sends.
             Get("Base/Customer/TodayConfirmationsv2/{id}/{start}/{end}/{includeRefunds}", call => call.ForCustomer("id", customer =>
             {

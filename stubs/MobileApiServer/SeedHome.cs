@@ -40,7 +40,7 @@ namespace Lanrovo.MobileApiServer
     /// <summary>
     /// Tickets a customer bought, for a show starting the given minutes after the backend started.
     /// </summary>
-    public sealed class SeedTicket
+    public sealed partial class SeedTicket
     {
         private static readonly DateTime Started = DateTime.Now;
 
@@ -72,6 +72,8 @@ namespace Lanrovo.MobileApiServer
                 TheaterId = theater.Id,
                 TheaterName = theater.Name,
                 IsConcessionsEnabled = theater.IsConcessionsEnabled,
+                IsRefund = Refunded,
+                PennyTransactionId = (int)Confirmation,
                 TransactionDate = DateTime.Today,
                 ShowtimeMinis = new List<ConfirmationShowtimeMini>
                 {

@@ -30,13 +30,6 @@ namespace Lanrovo.Mobile.Forms.Views
                        { AdjustedConcessionItems: { } concessionItems }
                 ? concessionItems
                 : null;
-            // Replacing the collection is ignored while ConcessionsConfirmationViewModel is null,
-            // so there is no local fallback field.
-            set
-            {
-                if (ViewModel?.ConcessionsConfirmationViewModel is { } concessionsConfirmationViewModel)
-                    concessionsConfirmationViewModel.AdjustedConcessionItems = value;
-            }
         }
 
         public string FulfillmentMessage => ViewModel?.ConcessionsConfirmationViewModel is
@@ -109,19 +102,13 @@ namespace Lanrovo.Mobile.Forms.Views
             : null;
 
         /// <summary>
-        /// The command lives on the page view model, so the setter only stores a value once
-        /// ViewModel is assigned.
+        /// The command lives on the page view model.
         /// </summary>
         public ICommand ShowDetailCommand
         {
             get => ViewModel is { } viewModel
                 ? viewModel.ShowDetailCommand
                 : null;
-            set
-            {
-                if (ViewModel is { } viewModel)
-                    viewModel.ShowDetailCommand = value;
-            }
         }
 
         public List<Payment> Payments

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlFilePath("Views/BuyTickets/TicketConfirmationPage.xaml")]
     public partial class TicketConfirmationPage : TalvabexContentPage<BuyTicketsConfirmationViewModel>
     {
         /// <summary>

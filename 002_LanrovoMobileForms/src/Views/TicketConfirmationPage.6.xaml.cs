@@ -6,19 +6,8 @@ using Lanrovo.Mobile.Forms.ViewModels;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class TicketConfirmationPage : TalvabexContentPage<BuyTicketsConfirmationViewModel>
 	{
-		public TicketConfirmationPage()
-		{
-			InitializeComponent();
-
-			NavBar.IsIncludeTopNavItem = false;
-			// The top navigation item is turned off above, and the placeholder template fills the
-			// bottom slot instead.
-			NavBar.BottomNavItemTemplate = TopPlaceholerNavItem;
-		}
-
 		// Item layout for a ticket print type: an image or a text label.
 		private static View CreatePrintTypeView()
 		{
