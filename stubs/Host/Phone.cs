@@ -32,6 +32,15 @@ namespace Lanrovo.Host
                 var app = new App(new PhoneRegistry(phone._screen), environment);
                 app.ModalPushed += (sender, e) => e.Modal.SendAppearing();
                 app.ModalPopped += (sender, e) => e.Modal.SendDisappearing();
+                // A page pushed on a modal navigation stack appears, and leaves when it is popped.
+                app.ModalPushed += (sender, e) =>
+                {
+                    if (e.Modal is NavigationPage navigation)
+                    {
+                        navigation.Pushed += (s, pushed) => pushed.Page.SendAppearing();
+                        navigation.Popped += (s, popped) => popped.Page.SendDisappearing();
+                    }
+                };
                 app.PropertyChanging += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendDisappearing(); };
                 app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendAppearing(); };
                 app.MainPage?.SendAppearing();

@@ -215,7 +215,7 @@ namespace Lanrovo.MobileApiServer
                 IsRefund = Refunded,
                 MovieImageUrl = movie.HiResMoviePosterUrl,
                 StartTime = StartTime,
-                ConcessionsString = string.Join(", ", Items.Select(i => $"{i.Quantity} {i.ProductName}")),
+                ConcessionsString = string.Join(", ", Items.Select(i => $"{i.Quantity} {i.ProductVariantName}")),
                 ConcessionFulfillmentMessage = $"Ready for pickup at {PickupTime:HH:mm}",
                 PickupTime = PickupTime,
                 TransactionDate = PurchaseDate

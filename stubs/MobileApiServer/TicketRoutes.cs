@@ -284,7 +284,12 @@ namespace Lanrovo.MobileApiServer
 
                 var seats = string.Join(", ", selected);
                 var lines = picked ?? new List<ConfirmationTicket> { new ConfirmationTicket { TicketType = Data.TicketPrices[0].Name, Quantity = selected.Count, TicketPrice = Data.TicketPrices[0].OriginalPrice } };
-                lines.ForEach(l => l.Seat = seats);
+                var seated = 0;
+                foreach (var line in lines)
+                {
+                    line.Seat = string.Join(", ", selected.Skip(seated).Take(line.Quantity));
+                    seated += line.Quantity;
+                }
                 var ticket = new SeedTicket { Confirmation = Data.NextConfirmation++, TheaterId = theater.Id, MovieId = movie.LanrovoId, Seats = seats, Quantity = selected.Count, TicketTypes = lines };
                 ticket.StartAt(showtime.StartTime);
                 if (customer != null)
@@ -342,7 +347,8 @@ namespace Lanrovo.MobileApiServer
                 return Page("Change Seats", $"<p>{Encode(refusal)}</p>" + Link("/TicketSeatMap/seatSwapCancel", "Keep my seats"));
 
             ticket.Seats = string.Join(", ", selected);
-            ticket.TicketTypes = ticket.Lines(Data).Select(l => new ConfirmationTicket { TicketType = l.TicketType, Quantity = l.Quantity, TicketPrice = l.TicketPrice, Seat = ticket.Seats }).ToList();
+            var seated = 0;
+            ticket.TicketTypes = ticket.Lines(Data).Select(l => new ConfirmationTicket { TicketType = l.TicketType, Quantity = l.Quantity, TicketPrice = l.TicketPrice, Seat = string.Join(", ", selected.Skip((seated += l.Quantity) - l.Quantity).Take(l.Quantity)) }).ToList();
             return Page("Seats Changed", $"<p>Your new seats are {Encode(ticket.Seats)}.</p>"
                 + Link("/TicketSeatMap/seatSwapCompleteMovies", "Browse Movies")
                 + Link("/TicketSeatMap/seatSwapCompletePurchaseHistory", "Ticket History"));
@@ -444,10 +450,10 @@ namespace Lanrovo.MobileApiServer
             var cart = Cart(call);
             var body = $"<p>{Encode(Data.Movie(show.MovieId).Title)}, {show.Start.ToString("ddd M/d HH:mm", CultureInfo.InvariantCulture)} at {Encode(Data.Theater(show.TheaterId).Name)}</p>";
             body += string.Concat(Data.Menu.Select(item => Link(With(call, "/food-and-drink/mobile", "Items", string.Join(",", call.Query("Items").Split(',', StringSplitOptions.RemoveEmptyEntries).Append(item.ProductId.ToString(CultureInfo.InvariantCulture)))),
-                $"Add {item.ProductName} ({item.ProductVariantName}) {Money(item.ProductSubTotal)}")));
+                $"Add {item.ProductVariantName} {Money(item.ProductSubTotal)}")));
             if (cart.Count == 0)
                 return Page("Food & Drink", body + "<p>Your order is empty.</p>");
-            body += $"<p>Your order: {Encode(string.Join(", ", cart.Select(i => $"{i.Quantity} {i.ProductName}")))}</p>";
+            body += $"<p>Your order: {Encode(string.Join(", ", cart.Select(i => $"{i.Quantity} {i.ProductVariantName}")))}</p>";
             body += Link(With(call, "/food-and-drink/mobile", "Items", null), "Start over");
             body += Link(With(call, "/food-and-drink/Pay", "Cart", Guid.NewGuid().ToString("N")), $"Pay {Money(cart.Sum(i => i.ProductSubTotal))}");
             return Page("Food & Drink", body);

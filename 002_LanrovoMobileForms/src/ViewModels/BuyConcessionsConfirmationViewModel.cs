@@ -102,7 +102,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             ShowDetailCommand = SetupAsyncCommand(ShowDetailHandler);
             ShowMapCommand = SetupAsyncCommand(ShowMapHandler);
             RefundCommand = SetupAsyncCommand(RefundHandler, true);
-            QRCodeSelectedCommand = SetupCommand(QRCodeSelectedHandler);
+            QRCodeSelectedCommand = SetupCommand(QRCodeSelectedHandler, false);
 
             // The messenger holds this recipient weakly. Stop still unregisters it so a closed
             // screen no longer reloads on ticket updates.

@@ -8,6 +8,7 @@ using Autofac;
 using Lanrovo.Framework.Enums;
 using Lanrovo.Mobile.Forms.Extensions;
 using Lanrovo.Mobile.Forms.Services.Teal;
+using Newtonsoft.Json;
 using Xamarin.Forms;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
@@ -166,8 +167,21 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 						PurchaseUrl = new BuyTicketsUrlHelper(_theater, _movie, _showtime, _printTypeName, new List<BuyTicketsLineItemViewModel>()).GetPurchaseUrl(true)
 					};
 
+					stopWatch.Stop();
+					// Without the web ticket selector the ticket types are picked in the app first.
+					if (!MobileApp.Instance.Settings.UseWebTicketSelector)
 					{
-						stopWatch.Stop();
+						await NavigateModal<BuyTicketsViewModel, BuyTicketsViewModel.Parameters>(new BuyTicketsViewModel.Parameters
+						{
+							Theater = JsonConvert.SerializeObject(_theater),
+							Movie = JsonConvert.SerializeObject(_movie),
+							Showtime = JsonConvert.SerializeObject(_showtime),
+							PrintTypeName = _printTypeName,
+							AccessibilityAttrubutes = JsonConvert.SerializeObject(AccessibilityAttributes)
+						});
+					}
+					else
+					{
 						await NavigateModal<BuyTicketsPurchaseViewModel, BuyTicketsPurchaseViewModel.Parameters>(param);
 					}
 				}

@@ -1,0 +1,313 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
+using Lanrovo.MobileApiServer;
+using Xunit;
+
+namespace Lanrovo.Tests
+{
+    /// <summary>
+    /// Jobs 26-35 and 70: buying tickets, the confirmation and its QR, orders, refunds, seat
+    /// changes, the calendar, food and drink, and festival passes.
+    /// </summary>
+    public class TicketTests
+    {
+        private const long AnnsTicket = 880012345;
+        private static readonly string Tomorrow = DateTime.Today.AddDays(1).ToString("M/d", CultureInfo.InvariantCulture);
+
+        private static async Task SignIn(PhoneSession phone, string email, string password)
+        {
+            await phone.Send("tap Sign In");
+            await phone.Send($"type Email {email}");
+            await phone.Send($"type Password {password}");
+            await phone.Send("tap Sign In");
+        }
+
+        /// <summary>
+        /// Opens tomorrow's 19:00 showing of Galaxy Runners at Power &amp; Light from its theatre page.
+        /// </summary>
+        private static async Task<string> TapTomorrowsShowtime(PhoneSession phone)
+        {
+            if (!(await phone.Send("tap Theatres")).Contains("Lanrovo Power & Light 12"))
+            {
+                await phone.Send("type ZIP 64105");
+                await phone.Send("tap Search");
+            }
+            await phone.Send("tap Lanrovo Power & Light 12");
+            await phone.Send("tap " + Tomorrow);
+            return await phone.Send("tap 19:00");
+        }
+
+        private static async Task<string> OpenAnnsTicket(PhoneSession phone)
+        {
+            await phone.Send("tap More");
+            await phone.Send("tap Your Tickets");
+            return await phone.Send("tap The Last Lighthouse");
+        }
+
+        [Fact]
+        public async Task GuestPicksSeatsOnTheSeatMapAndGetsTheConfirmation()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            Assert.Contains("/TicketSeatMap/Mobile?TheaterId=101&LanrovoMovieId=5002", await TapTomorrowsShowtime(phone));
+            await phone.Send("tap F5");
+            Assert.Contains("[Link Pay $25.00 for 2 tickets]", await phone.Send("tap F6"));
+            Assert.Contains("Order 880020001 is paid.", await phone.Send("tap Pay"));
+
+            var confirmation = await phone.Send("tap View your confirmation");
+            Assert.Contains("== Confirmation ==", confirmation);
+            Assert.Contains("Confirmation 880020001", confirmation);
+            Assert.Contains("Galaxy Runners", confirmation);
+            Assert.Contains("Seats: F5, F6", confirmation);
+            Assert.Contains("Sign in or create an account to save your purchase", confirmation);
+            Assert.Equal("F5, F6", phone.Backend.Data.TicketOrder(880020001).Ticket.Seats);
+        }
+
+        [Fact]
+        public async Task SeatMapRulesAndShowtimesPastTheCutOff()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using (var phone = await PhoneSession.Start(backend))
+            {
+                await phone.Send("tap Skip");
+                await TapTomorrowsShowtime(phone);
+                await phone.Send("tap F1");
+                await phone.Send("tap Pay");
+                await phone.Send("tap View your confirmation");
+                await phone.Send("tap Close");
+
+                var map = await phone.Send("tap 19:00");
+                Assert.Contains("F1 (taken)", map);
+                Assert.DoesNotContain("[Link F1]", map);
+                Assert.DoesNotContain("Pay", map);
+            }
+
+            // Sales close this many minutes before a show: a week back, nothing this week sells.
+            backend.Data.Settings["ShowtimeCutoffMinutes"] = "-10080";
+            await using (var phone = await PhoneSession.Start(backend))
+            {
+                await phone.Send("tap Skip");
+                var refused = await TapTomorrowsShowtime(phone);
+                Assert.Contains("== Theatre ==", refused);
+                Assert.DoesNotContain("TicketSeatMap", refused);
+            }
+        }
+
+        [Fact]
+        public async Task NativeTicketPickerNeedsATicketThenOpensTheSelector()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            backend.Data.Settings["UseWebTicketSelector"] = "false";
+            await using var phone = await PhoneSession.Start(backend);
+            await phone.Send("tap Skip");
+            var picker = await TapTomorrowsShowtime(phone);
+            Assert.Contains("Adult", picker);
+            Assert.Contains("Senior", picker);
+
+            Assert.Contains("You must select at least one ticket.", await phone.Send("tap Purchase"));
+            await phone.Send("answer OK");
+            await phone.Send("tap 0 Adult");
+            await phone.Send("tap 0 Child");
+            var selector = await phone.Send("tap Purchase");
+            Assert.Contains("/TicketSelector.aspx?", selector);
+            Assert.Contains("1 Adult, 1 Child: choose 2 seats.", selector);
+            await phone.Send("tap G1");
+            await phone.Send("tap G2");
+            Assert.Contains("You chose more seats than tickets.", await phone.Send("tap G3"));
+            await phone.Send("tap G3 (selected)");
+            await phone.Send("tap Pay $22.00");
+            Assert.Contains("Seats: G1, G2", await phone.Send("tap View your confirmation"));
+        }
+
+        [Fact]
+        public async Task ConfirmationThatFailsToLoadCanBeRetriedAndItsQrRaisesTheBrightness()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            await TapTomorrowsShowtime(phone);
+            await phone.Send("tap F3");
+            await phone.Send("tap Pay");
+
+            var data = phone.Backend.Data;
+            var (ann, order) = data.TicketOrder(880020001);
+            ann.Tickets.Remove(order);
+            var failed = await phone.Send("tap View your confirmation");
+            Assert.Contains("the confirmation details failed to load", failed);
+            ann.Tickets.Add(order);
+
+            var confirmation = await phone.Send("tap Try Again");
+            Assert.Contains("Your tickets have been saved to your account.", confirmation);
+            Assert.Contains("You earned 100 points with this purchase.", confirmation);
+            Assert.DoesNotContain("Refund Tickets", confirmation);
+            Assert.Equal(1350, ann.Points);
+
+            var qr = await phone.Send("tap ticket-qr");
+            Assert.Contains("[Brightness] 100", qr);
+            Assert.Contains("== TicketBarcodeScanPage ==", qr);
+            Assert.Contains("880020001", qr);
+            Assert.Contains("[Brightness] 50", await phone.Send("back"));
+        }
+
+        [Fact]
+        public async Task OrdersListUpcomingTicketsAllOrdersAndRecurringPayments()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await SignIn(phone, "bob@example.com", "Secret123!");
+            await phone.Send("tap More");
+            await phone.Send("tap Your Account");
+            var recurring = await phone.Send("tap Recurring Payments");
+            Assert.Contains("== Recurring Payments ==", recurring);
+            Assert.Equal(3, recurring.Split("Movie Club Monthly Membership").Length - 1);
+            await phone.Send("back");
+            Assert.DoesNotContain("The Last Lighthouse", await phone.Send("tap All Orders"));
+            await phone.Send("back");
+            await phone.Send("back");
+            await phone.Send("tap Sign Out");
+
+            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            await phone.Send("tap More");
+            var upcoming = await phone.Send("tap Your Tickets");
+            Assert.Contains("== Upcoming Tickets ==", upcoming);
+            Assert.Contains("The Last Lighthouse", upcoming);
+            Assert.Contains("Confirmation 880012345", await phone.Send("tap The Last Lighthouse"));
+        }
+
+        [Fact]
+        public async Task RefundingTicketsReturnsTheMoneyAndThePoints()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            var ann = phone.Backend.Data.CustomerByEmail("ann@example.com");
+            ann.Tickets[0].PointsEarned = 200;
+            await OpenAnnsTicket(phone);
+
+            var keep = await phone.Send("tap Refund Tickets");
+            Assert.Contains("Order 880012345: The Last Lighthouse, 2 tickets, $25.00.", keep);
+            Assert.Contains("== Confirmation ==", await phone.Send("tap Keep my order"));
+            Assert.False(ann.Tickets[0].Refunded);
+
+            await phone.Send("tap Refund Tickets");
+            Assert.Contains("$25.00 is on its way back to your card.", await phone.Send("tap Refund $25.00"));
+            var refunded = await phone.Send("tap Done");
+            Assert.Contains("Your purchase has been refunded.", refunded);
+            Assert.DoesNotContain("Refund Tickets", refunded);
+            Assert.DoesNotContain("ticket-qr", refunded);
+            Assert.True(ann.Tickets[0].Refunded);
+            Assert.Equal(1050, ann.Points);
+        }
+
+        [Fact]
+        public async Task ChangingSeatsTakesAsManySeatsAsTickets()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            await OpenAnnsTicket(phone);
+
+            var map = await phone.Send("tap Change Seats");
+            Assert.Contains("Your seats: F7, F8. Choose 2 new seats.", map);
+            await phone.Send("tap G1");
+            await phone.Send("tap G2");
+            var tooMany = await phone.Send("tap G3");
+            Assert.Contains("Your order has 2 tickets. Remove 1 seats.", tooMany);
+            Assert.DoesNotContain("Confirm new seats", tooMany);
+            await phone.Send("tap G3 (selected)");
+            Assert.Contains("Your new seats are G1, G2.", await phone.Send("tap Confirm new seats"));
+            Assert.Contains("*More*", await phone.Send("tap Ticket History"));
+            Assert.Equal("G1, G2", phone.Backend.Data.TicketOrder(AnnsTicket).Ticket.Seats);
+        }
+
+        [Fact]
+        public async Task AddingTheShowtimeToTheCalendarNeedsAnAppAndACalendar()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await TapTomorrowsShowtime(phone);
+            await phone.Send("tap F2");
+            await phone.Send("tap Pay");
+            await phone.Send("tap View your confirmation");
+
+            Assert.Contains("Which calendar app would you like to use ?", await phone.Send("tap Add to Calendar"));
+            Assert.Contains("You must select one calendar app to continue.", await phone.Send("tap Select App"));
+            await phone.Send("answer OK");
+            await phone.Send("tap Google Calendar");
+            Assert.Contains("Which calendar would you like to use ?", await phone.Send("tap Select App"));
+            Assert.Contains("You must select one calendar to continue.", await phone.Send("tap Select Calendar"));
+            await phone.Send("answer OK");
+            await phone.Send("tap Personal");
+            Assert.Contains("Added to your calendar", await phone.Send("tap Select Calendar"));
+        }
+
+        [Fact]
+        public async Task OrderingFoodForATicketGivesAPickupCodeAndCanBeRefunded()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            await OpenAnnsTicket(phone);
+
+            var menu = await phone.Send("tap Order Food & Drink");
+            Assert.Contains("Your order is empty.", menu);
+            Assert.DoesNotContain("[Link Pay", menu);
+            await phone.Send("tap Add Large Popcorn");
+            await phone.Send("tap Add Large Popcorn");
+            Assert.Contains("Your order: 2 Large Popcorn, 1 Nachos with Cheese", await phone.Send("tap Add Nachos"));
+            await phone.Send("tap Pay $26.75");
+
+            var confirmation = await phone.Send("tap View your order");
+            Assert.Contains("Order 880020001", confirmation);
+            Assert.Contains("Large Popcorn (2)", confirmation);
+            Assert.Contains("Pick up at the counter", confirmation);
+            var (_, food) = phone.Backend.Data.FoodOrder(880020001);
+            Assert.Equal(AnnsTicket, food.TicketConfirmation);
+
+            var qr = await phone.Send("tap pickup-qr");
+            Assert.Contains("== TicketBarcodeScanPage ==", qr);
+            await phone.Send("back");
+            await phone.Send("tap Close");
+            await phone.Send("tap Close");
+            await phone.Send("back");
+            var orders = await phone.Send("tap Your Tickets");
+            Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", orders);
+
+            await phone.Send("tap 2 Large Popcorn");
+            Assert.Contains("Order 880020001: The Last Lighthouse, food and drink, $26.75.", await phone.Send("tap Refund Order"));
+            await phone.Send("tap Refund $26.75");
+            await phone.Send("tap Done");
+            Assert.True(food.Refunded);
+        }
+
+        [Fact]
+        public async Task FestivalPassesNeedSignInAndLeadBackToTheSeries()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Theatres");
+            await phone.Send("type ZIP 64105");
+            await phone.Send("tap Search");
+            await phone.Send("tap Lanrovo Power & Light 12");
+            var signIn = await phone.Send($"tap {phone.Backend.Url}/images/promo-festival.jpg");
+            Assert.Contains("== SignInPage ==", signIn);
+            await phone.Send("type Email ann@example.com");
+            await phone.Send("type Password Passw0rd!");
+
+            var passes = await phone.Send("tap Sign In");
+            Assert.Contains("/specialevent/mobile?ContentId=", passes);
+            Assert.Contains("You have 0 of 4 passes.", passes);
+            await phone.Send("tap Buy 2 passes");
+            var confirmation = await phone.Send("tap View your confirmation");
+            Assert.Contains("Oscar Week Festival", confirmation);
+            Assert.Contains("2 Passes", confirmation);
+
+            var series = await phone.Send("tap Back to series");
+            Assert.Contains("You have 2 of 4 passes.", series);
+            Assert.DoesNotContain("Buy 3 passes", series);
+            Assert.Equal(2, phone.Backend.Data.CustomerByEmail("ann@example.com").FestivalPasses);
+        }
+    }
+}
