@@ -1,6 +1,7 @@
 // Part of the backend stand-in: signing in and the customer's session (Base/Customer/), the
 // account summary and the membership status the app reads right after sign-in.
 using System;
+using System.Linq;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 
 namespace Lanrovo.MobileApiServer
@@ -35,7 +36,8 @@ namespace Lanrovo.MobileApiServer
             Get("Base/Customer/AccountSummary/{id}/{platform}", call => call.ForCustomer("id", customer => Reply.Ok(new AccountSummary
             {
                 CustomerId = customer.Customer.Id,
-                LoyaltyPoints = customer.Points
+                LoyaltyPoints = customer.Points,
+                TicketsCount = customer.Tickets.Count(t => !t.Refunded && t.StartTime > DateTime.Now)
             })));
 
             Get("Base/Subscriptions/SubscriptionsCustomerStatusV2/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.Status)));

@@ -63,6 +63,10 @@ namespace Lanrovo.Tests
             Assert.Contains("Seats: F5, F6", confirmation);
             Assert.Contains("Sign in or create an account to save your purchase", confirmation);
             Assert.Equal("F5, F6", phone.Backend.Data.TicketOrder(880020001).Ticket.Seats);
+
+            await phone.Send("tap Close");
+            await phone.Send("tap More");
+            Assert.Contains("Galaxy Runners", await phone.Send("tap Your Tickets"));
         }
 
         [Fact]
@@ -244,12 +248,14 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task OrderingFoodForATicketGivesAPickupCodeAndCanBeRefunded()
+        public async Task OrderingFoodFromTheUpsellPanelGivesAPickupCodeAndCanBeRefunded()
         {
-            await using var phone = await PhoneSession.Start();
+            await using var backend = await BackendServer.StartAsync();
+            backend.Data.CustomerByEmail("ann@example.com").Tickets[0].StartsInMinutes = 1600;
+            await using var phone = await PhoneSession.Start(backend);
             await phone.Send("tap Skip");
             await SignIn(phone, "ann@example.com", "Passw0rd!");
-            await OpenAnnsTicket(phone);
+            Assert.Contains("Order food and drink for The Last Lighthouse now", await phone.Send("tap Not Now"));
 
             var menu = await phone.Send("tap Order Food & Drink");
             Assert.Contains("Your order is empty.", menu);
@@ -263,18 +269,15 @@ namespace Lanrovo.Tests
             Assert.Contains("Order 880020001", confirmation);
             Assert.Contains("Large Popcorn (2)", confirmation);
             Assert.Contains("Pick up at the counter", confirmation);
-            var (_, food) = phone.Backend.Data.FoodOrder(880020001);
+            var (_, food) = backend.Data.FoodOrder(880020001);
             Assert.Equal(AnnsTicket, food.TicketConfirmation);
 
-            var qr = await phone.Send("tap pickup-qr");
-            Assert.Contains("== TicketBarcodeScanPage ==", qr);
+            Assert.Contains("== TicketBarcodeScanPage ==", await phone.Send("tap pickup-qr"));
             await phone.Send("back");
-            await phone.Send("tap Close");
-            await phone.Send("tap Close");
-            await phone.Send("back");
-            var orders = await phone.Send("tap Your Tickets");
-            Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", orders);
+            Assert.DoesNotContain("Skip the Line", await phone.Send("tap Close"));
 
+            await phone.Send("tap More");
+            Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", await phone.Send("tap Your Tickets"));
             await phone.Send("tap 2 Large Popcorn");
             Assert.Contains("Order 880020001: The Last Lighthouse, food and drink, $26.75.", await phone.Send("tap Refund Order"));
             await phone.Send("tap Refund $26.75");
@@ -308,6 +311,10 @@ namespace Lanrovo.Tests
             Assert.Contains("You have 2 of 4 passes.", series);
             Assert.DoesNotContain("Buy 3 passes", series);
             Assert.Equal(2, phone.Backend.Data.CustomerByEmail("ann@example.com").FestivalPasses);
+            var page = series;
+            while (!page.Contains("Tabs:"))
+                page = await phone.Send("back");
+            Assert.Contains("2 Passes", await phone.Send("tap Home"));
         }
     }
 }
