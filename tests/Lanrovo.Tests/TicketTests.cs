@@ -167,13 +167,17 @@ namespace Lanrovo.Tests
             Assert.Contains("== Recurring Payments ==", recurring);
             Assert.Equal(3, recurring.Split("Movie Club Monthly Membership").Length - 1);
             await phone.Send("back");
-            Assert.DoesNotContain("The Last Lighthouse", await phone.Send("tap All Orders"));
-            await phone.Send("back");
             await phone.Send("back");
             await phone.Send("tap Sign Out");
 
             await SignIn(phone, "ann@example.com", "Passw0rd!");
             await phone.Send("tap More");
+            await phone.Send("tap Your Account");
+            var all = await phone.Send("tap All Orders");
+            Assert.Contains("== All Orders ==", all);
+            Assert.Contains("The Last Lighthouse", all);
+            await phone.Send("back");
+            await phone.Send("back");
             var upcoming = await phone.Send("tap Your Tickets");
             Assert.Contains("== Upcoming Tickets ==", upcoming);
             Assert.Contains("The Last Lighthouse", upcoming);
