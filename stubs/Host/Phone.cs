@@ -35,6 +35,15 @@ namespace Lanrovo.Host
                 app.ModalPushed += (sender, e) => { WatchNavigation(e.Modal); e.Modal.SendAppearing(); };
                 app.DescendantAdded += (sender, e) => WatchNavigation(e.Element);
                 app.ModalPopped += (sender, e) => e.Modal.SendDisappearing();
+                // A page pushed on a modal navigation stack appears, and leaves when it is popped.
+                app.ModalPushed += (sender, e) =>
+                {
+                    if (e.Modal is NavigationPage navigation)
+                    {
+                        navigation.Pushed += (s, pushed) => pushed.Page.SendAppearing();
+                        navigation.Popped += (s, popped) => popped.Page.SendDisappearing();
+                    }
+                };
                 app.PropertyChanging += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) app.MainPage?.SendDisappearing(); };
                 app.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(Application.MainPage)) { WatchNavigation(app.MainPage); app.MainPage?.SendAppearing(); } };
                 app.MainPage?.SendAppearing();

@@ -46,6 +46,7 @@ namespace Lanrovo.MobileApiServer
             AddMembershipRoutes();
             AddRewardsRoutes();
             AddAccountRoutes();
+            AddTicketRoutes();
         }
 
         /// <summary>

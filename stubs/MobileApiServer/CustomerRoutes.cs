@@ -41,7 +41,8 @@ namespace Lanrovo.MobileApiServer
                 LoyaltyPoints = customer.Points,
                 RedeemedRewardsCount = Data.RewardsOf(customer).Redemptions.Count,
                 CreditsCount = Data.RewardsOf(customer).Credits.OrderBy(c => c.TransactionDate).LastOrDefault()?.RunningBalance ?? 0,
-                ExpirationMessages = customer.ExpirationMessages
+                ExpirationMessages = customer.ExpirationMessages,
+                TicketsCount = customer.Tickets.Count(t => !t.Refunded && t.StartTime > DateTime.Now)
             })));
 
             Get("Base/Subscriptions/SubscriptionsCustomerStatusV2/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.Status)));
