@@ -209,7 +209,6 @@ namespace Lanrovo.Mobile.Forms
             Settings.LastLoginUTC = DateTime.UtcNow;
             await SaveCustomerToken();
             ServiceClientCache.Instance.AccountLastChangedUtc = DateTime.UtcNow;
-            InvokeLoginStateChanged(this, true);
             try
             {
                 await RefreshAccountSummary(silent: true);
@@ -227,6 +226,11 @@ namespace Lanrovo.Mobile.Forms
             catch (Exception ex)
             {
                 MobileApp.Instance.LogException(ex);
+            }
+            finally
+            {
+                // Pages that follow the sign-in read the summary and membership status loaded above.
+                InvokeLoginStateChanged(this, true);
             }
         }
 

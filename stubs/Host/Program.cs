@@ -2,6 +2,7 @@
 // terminal. Commands come from standard input, one a line: tap TEXT, hold TEXT, type FIELD TEXT, back,
 // answer TEXT, show, quit. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Lanrovo.MobileApiServer;
 
@@ -16,6 +17,8 @@ namespace Lanrovo.Host
 
         public static async Task Main()
         {
+            // The phone's locale: a phone in the US.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
             BackendServer server = null;
             var serviceUrl = Environment.GetEnvironmentVariable("LANROVO_SERVICE_URL");
             if (string.IsNullOrEmpty(serviceUrl))

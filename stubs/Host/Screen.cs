@@ -160,8 +160,14 @@ namespace Lanrovo.Host
                 foreach (var button in new[] { sheet.Destruction }.Concat(sheet.Buttons).Append(sheet.Cancel).Where(b => b != null))
                     output.AppendLine($"  [{button}]");
             }
-            return output.ToString();
+            return Plain(output.ToString());
         }
+
+        /// <summary>
+        /// The no-break spaces of formatted times and prices become plain ones, so that what a
+        /// person reads is what they type.
+        /// </summary>
+        private static string Plain(string text) => text?.Replace('\u202F', ' ').Replace('\u00A0', ' ');
 
         /// <summary>
         /// The text of the label printed last.
@@ -171,7 +177,7 @@ namespace Lanrovo.Host
         private void Add(string text, int depth, Action tap, Action<string> type = null)
         {
             if (!string.IsNullOrWhiteSpace(text))
-                _targets.Add(new Target { Text = text.Trim(), Depth = depth, Tap = tap, Type = type });
+                _targets.Add(new Target { Text = Plain(text).Trim(), Depth = depth, Tap = tap, Type = type });
         }
 
         private static bool Shown(Element element) => element is not VisualElement visual || visual.IsVisible;
@@ -189,7 +195,7 @@ namespace Lanrovo.Host
             void Line(string text)
             {
                 output.AppendLine(indent + text);
-                shown.Append(text).Append(' ');
+                shown.Append(Plain(text)).Append(' ');
             }
 
             switch (element)

@@ -151,7 +151,7 @@ namespace Lanrovo.Tests
 
             var day = DateTime.Today.AddDays(2);
             await phone.Send($"tap {day:M/%d}");
-            var buy = await phone.Send($"tap {day.AddHours(19):t}");
+            var buy = await phone.Send("tap 7:00 PM");
             Assert.Contains("== BuyTicketsPurchasePage ==", buy);
             Assert.Contains("TicketSeatMap/Mobile?TheaterId=101&LanrovoMovieId=5002", buy);
             Assert.Contains($"Showtime={day:yyyy-MM-dd}T19:00:00", buy);

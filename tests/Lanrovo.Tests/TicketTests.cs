@@ -25,7 +25,7 @@ namespace Lanrovo.Tests
         }
 
         /// <summary>
-        /// Opens tomorrow's 19:00 showing of Galaxy Runners at Power &amp; Light from its theatre page.
+        /// Opens tomorrow's 7:00 PM showing of Galaxy Runners at Power &amp; Light from its theatre page.
         /// </summary>
         private static async Task<string> TapTomorrowsShowtime(PhoneSession phone)
         {
@@ -36,7 +36,7 @@ namespace Lanrovo.Tests
             }
             await phone.Send("tap Lanrovo Power & Light 12");
             await phone.Send("tap " + Tomorrow);
-            return await phone.Send("tap 19:00");
+            return await phone.Send("tap 7:00 PM");
         }
 
         private static async Task<string> OpenAnnsTicket(PhoneSession phone)
@@ -82,7 +82,7 @@ namespace Lanrovo.Tests
                 await phone.Send("tap View your confirmation");
                 await phone.Send("tap Close");
 
-                var map = await phone.Send("tap 19:00");
+                var map = await phone.Send("tap 7:00 PM");
                 Assert.Contains("F1 (taken)", map);
                 Assert.DoesNotContain("[Link F1]", map);
                 Assert.DoesNotContain("Pay", map);
