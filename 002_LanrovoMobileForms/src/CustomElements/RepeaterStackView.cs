@@ -58,40 +58,6 @@ namespace Lanrovo.Mobile.Forms.CustomElements
         /// Rebuilds every child; the lists shown this way are short (tickets of one showtime,
         /// progress steps, coupons).
         /// </summary>
-        private void Populate()
-        {
-            Children.Clear();
-
-            if (ItemsSource == null || ItemTemplate == null)
-            {
-                return;
-            }
-
-            foreach (var item in ItemsSource)
-            {
-                var view = CreateItemView(item);
-                if (view != null)
-                {
-                    Children.Add(view);
-                }
-            }
-        }
-
-        private View CreateItemView(object item)
-        {
-            var template = ItemTemplate is DataTemplateSelector selector
-                ? selector.SelectTemplate(item, this)
-                : ItemTemplate;
-
-            // Templates written for lists wrap their view in a ViewCell.
-            var content = template?.CreateContent();
-            var view = content as View ?? (content as ViewCell)?.View;
-            if (view != null)
-            {
-                view.BindingContext = item;
-            }
-
-            return view;
-        }
+        private void Populate() => RepeaterView.Populate(this, ItemsSource, ItemTemplate);
     }
 }

@@ -58,40 +58,36 @@ namespace Lanrovo.Mobile.Forms.CustomElements
         /// Rebuilds every child; the lists shown this way are short (attributes, benefits,
         /// showtimes of one print type).
         /// </summary>
-        private void Populate()
-        {
-            Children.Clear();
+        private void Populate() => Populate(this, ItemsSource, ItemTemplate);
 
-            if (ItemsSource == null || ItemTemplate == null)
+        /// <summary>
+        /// Rebuilds the layout's children, one per item, from the template (or the one its
+        /// selector picks). RepeaterStackView shares this.
+        /// </summary>
+        internal static void Populate(Layout<View> layout, IEnumerable itemsSource, DataTemplate itemTemplate)
+        {
+            layout.Children.Clear();
+
+            if (itemsSource == null || itemTemplate == null)
             {
                 return;
             }
 
-            foreach (var item in ItemsSource)
+            foreach (var item in itemsSource)
             {
-                var view = CreateItemView(item);
+                var template = itemTemplate is DataTemplateSelector selector
+                    ? selector.SelectTemplate(item, layout)
+                    : itemTemplate;
+
+                // Templates written for lists wrap their view in a ViewCell.
+                var content = template?.CreateContent();
+                var view = content as View ?? (content as ViewCell)?.View;
                 if (view != null)
                 {
-                    Children.Add(view);
+                    view.BindingContext = item;
+                    layout.Children.Add(view);
                 }
             }
-        }
-
-        private View CreateItemView(object item)
-        {
-            var template = ItemTemplate is DataTemplateSelector selector
-                ? selector.SelectTemplate(item, this)
-                : ItemTemplate;
-
-            // Templates written for lists wrap their view in a ViewCell.
-            var content = template?.CreateContent();
-            var view = content as View ?? (content as ViewCell)?.View;
-            if (view != null)
-            {
-                view.BindingContext = item;
-            }
-
-            return view;
         }
     }
 }
