@@ -2,12 +2,12 @@ using Newtonsoft.Json;
 
 namespace Lanrovo.Mobile.Forms.Services.Iterable.Requests
 {
-    #region Public Class TrackInAppMessageOpenRequest
+    #region Public Class InAppMessageRequest
 
     /// <summary>
-    /// Body of api/events/trackInAppOpen.
+    /// What every in-app message event names: the user and the message.
     /// </summary>
-    public class TrackInAppMessageOpenRequest
+    public abstract class InAppMessageRequest
     {
         [JsonProperty(PropertyName = "email")]
         public string Email { get; set; }
@@ -21,22 +21,24 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable.Requests
 
     #endregion
 
+    #region Public Class TrackInAppMessageOpenRequest
+
+    /// <summary>
+    /// Body of api/events/trackInAppOpen.
+    /// </summary>
+    public class TrackInAppMessageOpenRequest : InAppMessageRequest
+    {
+    }
+
+    #endregion
+
     #region Public Class TrackInAppMessageClickRequest
 
     /// <summary>
     /// Body of api/events/trackInAppClick, with the tapped url.
     /// </summary>
-    public class TrackInAppMessageClickRequest
+    public class TrackInAppMessageClickRequest : InAppMessageRequest
     {
-        [JsonProperty(PropertyName = "email")]
-        public string Email { get; set; }
-
-        [JsonProperty(PropertyName = "userId")]
-        public string UserId { get; set; }
-
-        [JsonProperty(PropertyName = "messageId")]
-        public string MessageId { get; set; }
-
         [JsonProperty(PropertyName = "clickedUrl")]
         public string ClickedUrl { get; set; }
     }
@@ -48,17 +50,8 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable.Requests
     /// <summary>
     /// Body of api/events/trackInAppClose, with how the message was closed.
     /// </summary>
-    public class TrackInAppMessageCloseRequest
+    public class TrackInAppMessageCloseRequest : InAppMessageRequest
     {
-        [JsonProperty(PropertyName = "email")]
-        public string Email { get; set; }
-
-        [JsonProperty(PropertyName = "userId")]
-        public string UserId { get; set; }
-
-        [JsonProperty(PropertyName = "messageId")]
-        public string MessageId { get; set; }
-
         [JsonProperty(PropertyName = "closeAction")]
         public string CloseAction { get; set; }
     }
@@ -70,17 +63,8 @@ namespace Lanrovo.Mobile.Forms.Services.Iterable.Requests
     /// <summary>
     /// Body of api/events/inAppConsume, which removes the message from the user's queue.
     /// </summary>
-    public class InAppConsumeRequest
+    public class InAppConsumeRequest : InAppMessageRequest
     {
-        [JsonProperty(PropertyName = "email")]
-        public string Email { get; set; }
-
-        [JsonProperty(PropertyName = "userId")]
-        public string UserId { get; set; }
-
-        [JsonProperty(PropertyName = "messageId")]
-        public string MessageId { get; set; }
-
         [JsonProperty(PropertyName = "deleteAction")]
         public string DeleteAction { get; set; }
     }
