@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Lanrovo.Mobile.Forms;
+using Lanrovo.Mobile.Forms.ViewModels;
 using Xamarin.Forms;
 
 namespace Lanrovo.Host
@@ -18,9 +19,15 @@ namespace Lanrovo.Host
         /// <summary>
         /// Starts the app against the backend at serviceUrl and waits for its first screen.
         /// </summary>
-        public static async Task<Phone> Start(string serviceUrl)
+        /// <param name="link">A link the app is opened with, handed on as the app's pending navigation.</param>
+        public static async Task<Phone> Start(string serviceUrl, string link = null)
         {
             var phone = new Phone();
+            if (!string.IsNullOrEmpty(link))
+            {
+                MainViewModel.HasPendingNavigation = true;
+                MainViewModel.PendingNavigationUrl = link;
+            }
             PhonePlatform.Init(phone._loop);
             var environment = new AppEnvironment
             {
@@ -82,9 +89,33 @@ namespace Lanrovo.Host
         public async Task<string> Run(string command)
         {
             string error = null;
-            await _loop.Invoke(() => error = _screen.Execute(command));
+            await _loop.Invoke(() => error = Happen(command) ?? _screen.Execute(command));
             await Settle();
-            return (error != null ? error + "\n" : "") + await Show();
+            return (!string.IsNullOrEmpty(error) ? error + "\n" : "") + await Show();
+        }
+
+        /// <summary>
+        /// What happens to the phone rather than on its screen: "open URL" hands a link to the running
+        /// app, "sleep" and "resume" send it to the background and bring it back. Returns null for a
+        /// command meant for the screen, or what to print.
+        /// </summary>
+        private static string Happen(string line)
+        {
+            var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            switch (parts.Length > 0 ? parts[0].ToLowerInvariant() : "")
+            {
+                case "open" when parts.Length > 1:
+                    _ = App.Current.NavigationService.Navigate(parts[1].Trim());
+                    return "";
+                case "sleep":
+                    Application.Current.SendSleep();
+                    return "[The app is in the background]";
+                case "resume":
+                    Application.Current.SendResume();
+                    return "";
+                default:
+                    return null;
+            }
         }
 
         public async Task<string> Show()

@@ -1,6 +1,7 @@
 // Stand-in for the phone: starts the app as its Android head would and lets a person use it from a
 // terminal. Commands come from standard input, one a line: tap TEXT, hold TEXT, type FIELD TEXT, back,
-// answer TEXT, show, quit. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
+// answer TEXT, show, quit, and what happens to the phone: open URL, sleep, resume. A link given as the
+// first argument opens the app at it. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
@@ -15,7 +16,7 @@ namespace Lanrovo.Host
         /// </summary>
         public const string EndOfScreen = "----";
 
-        public static async Task Main()
+        public static async Task Main(string[] args)
         {
             // The phone's locale: a phone in the US.
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
@@ -25,9 +26,11 @@ namespace Lanrovo.Host
             {
                 server = await BackendServer.StartAsync();
                 serviceUrl = server.Url;
+                // The app's own site is this address too, so links into the app start with it.
+                Console.WriteLine($"[Backend] {serviceUrl}");
             }
 
-            var phone = await Phone.Start(serviceUrl);
+            var phone = await Phone.Start(serviceUrl, args.Length > 0 ? args[0] : null);
             Console.Write(await phone.Show());
             Console.WriteLine(EndOfScreen);
 
