@@ -5,7 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Lanrovo.Mobile.Forms;
+using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Mobile.Forms.ViewModels;
+using Lanrovo.Mobile.Forms.Views;
+using Newtonsoft.Json.Linq;
+using Autofac;
 using Xamarin.Forms;
 
 namespace Lanrovo.Host
@@ -96,7 +100,8 @@ namespace Lanrovo.Host
 
         /// <summary>
         /// What happens to the phone rather than on its screen: "open URL" hands a link to the running
-        /// app, "sleep" and "resume" send it to the background and bring it back. Returns null for a
+        /// app, "sleep" and "resume" send it to the background and bring it back, "push JSON" delivers
+        /// a push with those data fields and "notification" taps it in the tray. Returns null for a
         /// command meant for the screen, or what to print.
         /// </summary>
         private static string Happen(string line)
@@ -112,6 +117,17 @@ namespace Lanrovo.Host
                     return "[The app is in the background]";
                 case "resume":
                     Application.Current.SendResume();
+                    return "";
+                case "push" when parts.Length > 1:
+                    var pushed = App.Current.Container.Resolve<IPushNotificationHelper>().ParseNotification(JObject.Parse(parts[1]));
+                    NotificationsMgr.Instance.AddNotification(pushed);
+                    return $"[Notification] {pushed.Title}: {pushed.Message}";
+                case "notification":
+                    // Tapping the notification in the tray opens the app at its inbox.
+                    MainViewModel.HasPendingNavigation = true;
+                    MainViewModel.PendingNavigationUrl = nameof(NotificationsViewModel);
+                    var main = (Application.Current.MainPage as NavigationPage)?.RootPage ?? Application.Current.MainPage;
+                    _ = (main as MainPage)?.ViewModel.ProcessPendingNavigation();
                     return "";
                 default:
                     return null;

@@ -137,7 +137,17 @@ namespace Lanrovo.Host
             }
             public Task<bool> HasUserPreviouslyDeniedNotifications() => Task.FromResult(false);
             public void SetAppIconBadgeCount(int badgeCount) { }
-            public LanrovoRemoteNotification ParseNotification<T>(T data) => data as LanrovoRemoteNotification;
+            /// <summary>
+            /// A push arrives as its data fields (title, message, navigationUrl, category, ...); the
+            /// system stamps when it arrived.
+            /// </summary>
+            public LanrovoRemoteNotification ParseNotification<T>(T data)
+            {
+                var notification = Newtonsoft.Json.Linq.JObject.FromObject(data).ToObject<LanrovoRemoteNotification>();
+                notification.Id ??= Guid.NewGuid().ToString("N");
+                notification.Received = DateTime.UtcNow;
+                return notification;
+            }
         }
 
         private sealed class NoTraces : IFirebasePerformance

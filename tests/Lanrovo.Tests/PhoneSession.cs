@@ -21,13 +21,13 @@ namespace Lanrovo.Tests
         public string DataFolder { get; }
         public string Screen { get; private set; }
 
-        private PhoneSession(BackendServer backend, bool ownsBackend, string dataFolder, bool ownsDataFolder, string serviceUrl)
+        private PhoneSession(BackendServer backend, bool ownsBackend, string dataFolder, bool ownsDataFolder, string serviceUrl, string link)
         {
             Backend = backend;
             _ownsBackend = ownsBackend;
             DataFolder = dataFolder;
             _ownsDataFolder = ownsDataFolder;
-            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Lanrovo.Host.dll"))
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Lanrovo.Host.dll") + (link != null ? " " + link : ""))
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
@@ -43,18 +43,25 @@ namespace Lanrovo.Tests
 
         /// <summary>
         /// Starts the app on a phone with the given data folder (a new, empty one by default)
-        /// against the backend (a new one by default) or the given address.
+        /// against the backend (a new one by default) or the given address, opened with the given link.
         /// </summary>
-        public static async Task<PhoneSession> Start(BackendServer backend = null, string dataFolder = null, string serviceUrl = null)
+        public static async Task<PhoneSession> Start(BackendServer backend = null, string dataFolder = null, string serviceUrl = null, string link = null)
         {
             var ownsBackend = backend == null && serviceUrl == null;
             if (ownsBackend)
                 backend = await BackendServer.StartAsync();
             var owns = dataFolder == null;
             dataFolder ??= Directory.CreateTempSubdirectory("lanrovo-phone-").FullName;
-            var session = new PhoneSession(backend, ownsBackend, dataFolder, owns, serviceUrl ?? backend.Url);
+            var session = new PhoneSession(backend, ownsBackend, dataFolder, owns, serviceUrl ?? backend.Url, link);
             session.Screen = await session.ReadScreen();
             return session;
+        }
+
+        public async Task<string> SignIn(string email, string password)
+        {
+            await Send($"type Email {email}");
+            await Send($"type Password {password}");
+            return await Send("tap Sign In");
         }
 
         public async Task<string> Send(string command)
