@@ -35,6 +35,7 @@ namespace Lanrovo.Mobile.Forms
 
             var fileHandler = Container.Resolve<IFileHandler>();
             ServiceClientCache.Initialize(fileHandler);
+            CineMode.Initialize(fileHandler);
             HttpServiceClient.Tracer = Container.Resolve<ITalvabexTracer>();
             MobileApp.Initialize(fileHandler, Container.Resolve<ITalvabexTracer>(), Container.Resolve<IAppInfo>(),
                 Container.Resolve<IMobileAnalytics>(), Container.Resolve<IIterable>(),

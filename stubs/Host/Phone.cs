@@ -99,6 +99,19 @@ namespace Lanrovo.Host
         }
 
         /// <summary>
+        /// Runs the app's own code on the main loop, as the phone head does, and returns the screen
+        /// once the app has settled.
+        /// </summary>
+        public async Task<string> Run(Func<Task> code)
+        {
+            Task running = null;
+            await _loop.Invoke(() => running = code());
+            await Settle();
+            await running;
+            return await Show();
+        }
+
+        /// <summary>
         /// What happens to the phone rather than on its screen: "open URL" hands a link to the running
         /// app, "sleep" and "resume" send it to the background and bring it back, "push JSON" delivers
         /// a push with those data fields and "notification" taps it in the tray. Returns null for a

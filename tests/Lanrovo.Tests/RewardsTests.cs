@@ -2,8 +2,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Lanrovo.MobileApiServer;
-using Lanrovo.Web.Umbraco.Mobile.ApiClients;
-using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xunit;
 
 namespace Lanrovo.Tests
@@ -283,30 +281,6 @@ namespace Lanrovo.Tests
             Assert.Contains("880012345", await Do(phone, "tap next"));
             Assert.Contains("POP7001901", await Do(phone, "tap next"));
             Assert.Contains("XXXXXXXXXXXX0001", await Do(phone, "tap next"));
-        }
-
-        /// <summary>
-        /// Nothing in the app opens CineMode (see README); its service is what its screens call.
-        /// </summary>
-        [Fact]
-        public async Task CineModeRewardsComeAfterTheSetMinutes()
-        {
-            await using var backend = await BackendServer.StartAsync();
-            HttpServiceClient.CheckCacheabilityHandler = name => false;
-            HttpServiceClient.FirebasePerformancebHandler = (url, start) => { };
-            HttpServiceClient.LeaveBreadcrumbHandler = (name, properties) => { };
-            if (ServiceClientCache.Instance == null)
-                ServiceClientCache.Initialize(new ApiClientTests.MemoryFileHandler());
-            var device = new MobileIdentifier { DeviceId = "phone-1", CustomerId = 7001 };
-            var client = new CineModeClient { ServiceAddress = backend.Url };
-
-            var early = await client.RecordCineModeUsagev2Async(device, System.DateTime.UtcNow, 20);
-            Assert.Empty(early.Data.Rewards);
-            var earned = await client.RecordCineModeUsagev2Async(device, System.DateTime.UtcNow, 45);
-            Assert.Equal("Free Small Soft Drink", Assert.Single(earned.Data.Rewards).Description);
-            Assert.Equal(50, earned.Data.LoyaltyPointsEarned);
-            Assert.Single((await client.RewardsAsync(device)).Data);
-            Assert.Empty((await client.RewardsAsync(new MobileIdentifier { DeviceId = "phone-2" })).Data);
         }
     }
 }

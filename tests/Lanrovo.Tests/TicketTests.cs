@@ -255,7 +255,8 @@ namespace Lanrovo.Tests
         public async Task OrderingFoodFromTheUpsellPanelGivesAPickupCodeAndCanBeRefunded()
         {
             await using var backend = await BackendServer.StartAsync();
-            backend.Data.CustomerByEmail("ann@example.com").Tickets[0].StartsInMinutes = 1600;
+            // Past 6 AM tomorrow at any hour, so the dashboard does not list it as today's and Home shows the upsell.
+            backend.Data.CustomerByEmail("ann@example.com").Tickets[0].StartsInMinutes = 2000;
             await using var phone = await PhoneSession.Start(backend);
             await phone.Send("tap Skip");
             await SignIn(phone, "ann@example.com", "Passw0rd!");
