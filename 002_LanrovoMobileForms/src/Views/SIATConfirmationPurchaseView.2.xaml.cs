@@ -4,9 +4,6 @@ namespace Lanrovo.Mobile.Forms.Views
 {
     public partial class SIATConfirmationPurchaseView : TalvabexContentView
     {
-        private StackLayout ConcessionItemsRepeater;
-        private StackLayout SubscriptionSavingsItemsRepeater;
-
         private sealed partial class gs
         {
             internal object[] parentValues;

@@ -62,22 +62,9 @@ namespace Lanrovo.Mobile.Forms.Views
             // Registers the amount label by name so it can be found from the returned grid.
             var nameScope = new NameScope();
             NameScope.SetNameScope(grid, nameScope);
-            nameScope.RegisterName("PaymentLabel", paymentLabel);
+            ((INameScope)nameScope).RegisterName("PaymentLabel", paymentLabel);
 
             return grid;
-        }
-
-        /// <summary>
-        /// The view's own resources are checked before the application's, and null is returned when
-        /// neither has the key. A null converter means the binding shows the raw value.
-        /// </summary>
-        private object FindTemplateResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
         }
     }
 }

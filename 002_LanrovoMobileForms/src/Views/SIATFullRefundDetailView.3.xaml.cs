@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SIATFullRefundDetailView : TalvabexContentView
     {
         /// <summary>

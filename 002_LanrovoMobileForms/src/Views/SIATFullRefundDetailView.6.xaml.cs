@@ -1,18 +1,14 @@
-using Lanrovo.Mobile.Common.Utils;
 using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Mobile.Forms.Services;
-using Lanrovo.Mobile.Forms.Components;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Lanrovo.Mobile.Forms.Utils;
 using Microsoft.AppCenter.Analytics;
 using MonkeyCache.FileStore;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SIATFullRefundDetailView : TalvabexContentView
     {
         private sealed partial class PaymentSelectors

@@ -18,6 +18,34 @@ namespace Lanrovo.Mobile.Forms.Views
         private StackLayout ConcessionItemsRepeater;
         private StackLayout SubscriptionSavingsItemsRepeater;
 
+        /// <summary>
+        /// The repeaters' item template loaders: each builds one row with the part that holds its body.
+        /// </summary>
+        private abstract class ItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal SIATFullRefundDetailView root;
+        }
+
+        private sealed class ConcessionItemTemplate : ItemTemplateLoader
+        {
+            internal object LoadDataTemplate() => CreateConcessionItemTemplate().CreateContent();
+        }
+
+        private sealed partial class CouponItemTemplate : ItemTemplateLoader
+        {
+        }
+
+        private sealed class SubscriptionSavingItemTemplate : ItemTemplateLoader
+        {
+            internal object LoadDataTemplate() => root.CreateSubscriptionSavingTemplate();
+        }
+
+        private sealed class PaymentItemTemplate : ItemTemplateLoader
+        {
+            internal object LoadDataTemplate() => root.CreatePaymentView();
+        }
+
         public SIATFullRefundDetailView()
         {
             InitializeComponent();

@@ -11,11 +11,6 @@ namespace Lanrovo.Mobile.Forms.Views;
 
 public partial class SIATPartialRefundDetailsView : TalvabexContentView
 {
-    public SIATPartialRefundDetailsView()
-    {
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Builds the refund details card in code and returns its root; meant for a DataTemplate, so
 	/// every binding resolves against the refund item's BindingContext rather than this view's own.
@@ -280,4 +275,11 @@ public partial class SIATPartialRefundDetailsView : TalvabexContentView
 		root.Children.Add(card);
 		return root;
 	}
+
+	/// <summary>
+	/// The card's row templates, built by the parts that hold their bodies.
+	/// </summary>
+	private object LoadConcessionItemTemplate() => CreateConcessionItemView();
+	private object LoadCouponTemplate() => LoadCouponDataTemplate();
+	private object LoadPaymentTemplate() => CreatePaymentTemplate();
 }

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views;
 
-[XamlFilePath("Views/Concessions/SIATPartialRefundDetailsView.xaml")]
 public partial class SIATPartialRefundDetailsView : TalvabexContentView
 {
     /// <summary>

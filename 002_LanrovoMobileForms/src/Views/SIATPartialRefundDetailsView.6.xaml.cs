@@ -6,15 +6,9 @@ using Xamarin.Forms.Xaml;
 
 namespace Lanrovo.Mobile.Forms.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SIATPartialRefundDetailsView : TalvabexContentView
     {
         private const string RewardDescTextStyleKey = "tl_RewardDescTextStyle";
-
-        public SIATPartialRefundDetailsView ()
-		{
-			InitializeComponent ();
-		}
 
         /// <summary>
         /// Builds one payment row in code: payment type and masked card number on the left,
@@ -78,21 +72,6 @@ namespace Lanrovo.Mobile.Forms.Views
             grid.Children.Add(paymentLabel);
 
             return grid;
-        }
-
-        /// <summary>
-        /// Looks in the view's own resources first, then the application's. Returns null if neither
-        /// has the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-
-            return null;
         }
 	}
 }

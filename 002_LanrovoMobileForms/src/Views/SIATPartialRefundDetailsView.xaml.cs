@@ -11,6 +11,7 @@ namespace Lanrovo.Mobile.Forms.Views
             // Builds the XAML tree; compiled bindings expect a
             // ConcessionsConfirmationDetailViewModel context.
             InitializeComponent();
+            BindableLayout.SetItemTemplate((StackLayout)Content, new DataTemplate(LoadRefundDetailsTemplate));
         }
     }
 }
