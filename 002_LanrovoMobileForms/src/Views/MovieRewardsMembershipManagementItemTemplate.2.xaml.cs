@@ -6,13 +6,6 @@ namespace Lanrovo.Mobile.Forms.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MovieRewardsMembershipManagementItemTemplate : Frame
 	{
-		public MovieRewardsMembershipManagementItemTemplate()
-		{
-			InitializeComponent();
-			// Must follow InitializeComponent, because the XAML load assigns the repeater fields.
-			InitializeBenefitsTemplates();
-		}
-
 		private void InitializeBenefitsTemplates()
 		{
 			MovieFanCurrentBenefitsRepeater.ItemTemplate = new DataTemplate(CreateBenefitsSection);
@@ -30,6 +23,25 @@ namespace Lanrovo.Mobile.Forms.Views
 			{
 				StyleId = "BenefitstSection"
 			};
+		}
+
+		/// <summary>
+		/// Loader the code InitializeComponent gives the Movie Fan benefits repeater; each item gets
+		/// the section CreateBenefitsSection builds.
+		/// </summary>
+		private class MovieFanBenefitTemplateLoader
+		{
+			internal object[] parentValues;
+			internal MovieRewardsMembershipManagementItemTemplate root;
+
+			internal object LoadDataTemplate() => CreateBenefitsSection();
+		}
+
+		/// <summary>
+		/// The same section for the Movie Club benefits list.
+		/// </summary>
+		private sealed class MovieClubBenefitTemplateLoader : MovieFanBenefitTemplateLoader
+		{
 		}
 	}
 }

@@ -9,6 +9,20 @@ namespace Lanrovo.Mobile.Forms.Views
 {
     public partial class MovieRewardsMembershipManagementItemTemplate : Frame
     {
+        private Frame MembershipStack;
+        private Grid HeaderGrid;
+        private Image ExpandedInfoImage;
+        private StackLayout ExpandedInfoStack;
+        private RepeaterView MovieFanCurrentBenefitsRepeater;
+        private ThemeLabel RegionalPricingLabel;
+        private ForcedPauseView ForcedPauseView;
+        private StackLayout MovieClubCurrentBenefitsRepeater;
+        private Grid BillingGrid;
+        private ThemeLabel BillingAmountLabel;
+        private ThemeLabel BillingDateLabel;
+        private Image CardImage;
+        private Image WarningIcon;
+
         private void InitializeComponent()
         {
             var inverseBooleanConverter = new InverseBooleanConverter();
@@ -114,7 +128,7 @@ namespace Lanrovo.Mobile.Forms.Views
             var limitedContentStack = new StackLayout();
             limitedContentStack.SetBinding(VisualElement.IsVisibleProperty, "SubscriptionsMainVM.ShowTryAgain", converter: inverseBooleanConverter);
 
-            FlexLayout.SetDirection(movieFanCurrentBenefitsRepeater, FlexDirection.Column);
+            movieFanCurrentBenefitsRepeater.Direction = FlexDirection.Column;
             movieFanCurrentBenefitsRepeater.SetBinding(RepeaterView.ItemsSourceProperty, "SubscriptionsMainVM.CurrentCustomerBenefits");
             var movieFanBenefitLoader = new MovieFanBenefitTemplateLoader();
             var movieFanBenefitTemplate = new DataTemplate(movieFanBenefitLoader.LoadDataTemplate);
