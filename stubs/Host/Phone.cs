@@ -6,6 +6,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Lanrovo.Mobile.Forms;
 using Lanrovo.Mobile.Forms.ViewModels;
+using Shiny;
+using Shiny.Jobs;
+using Shiny.Locations;
 using Xamarin.Forms;
 
 namespace Lanrovo.Host
@@ -29,6 +32,7 @@ namespace Lanrovo.Host
                 MainViewModel.PendingNavigationUrl = link;
             }
             PhonePlatform.Init(phone._loop);
+            ShinyHost.Init(new TalvabexShinyStartup());
             var environment = new AppEnvironment
             {
                 Name = "Phone (local backend)",
@@ -96,8 +100,10 @@ namespace Lanrovo.Host
 
         /// <summary>
         /// What happens to the phone rather than on its screen: "open URL" hands a link to the running
-        /// app, "sleep" and "resume" send it to the background and bring it back. Returns null for a
-        /// command meant for the screen, or what to print.
+        /// app, "sleep" and "resume" send it to the background and bring it back, "jobs" runs the
+        /// app's background jobs as the phone does in its own time, "enter ID" and "exit ID" walk into
+        /// and out of a monitored geofence. Returns null for a command meant for the screen, or what to
+        /// print.
         /// </summary>
         private static string Happen(string line)
         {
@@ -113,6 +119,13 @@ namespace Lanrovo.Host
                 case "resume":
                     Application.Current.SendResume();
                     return "";
+                case "jobs":
+                    _ = ShinyHost.Resolve<IJobManager>().RunAll();
+                    return "";
+                case "enter" or "exit" when parts.Length > 1:
+                    var state = parts[0].ToLowerInvariant() == "enter" ? GeofenceState.Entered : GeofenceState.Exited;
+                    var geofences = (InMemoryGeofenceManager)ShinyHost.Resolve<IGeofenceManager>();
+                    return geofences.Cross(parts[1].Trim(), state) ? "" : $"No geofence is monitored: {parts[1].Trim()}";
                 default:
                     return null;
             }

@@ -1,7 +1,8 @@
 // Stand-in for the phone: starts the app as its Android head would and lets a person use it from a
 // terminal. Commands come from standard input, one a line: tap TEXT, hold TEXT, type FIELD TEXT, back,
-// answer TEXT, show, quit, and what happens to the phone: open URL, sleep, resume. A link given as the
-// first argument opens the app at it. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
+// answer TEXT, show, quit, and what happens to the phone: open URL, sleep, resume, jobs (the background
+// jobs run), enter ID and exit ID (a monitored geofence crossed). A link given as the first argument
+// opens the app at it. The backend is LANROVO_SERVICE_URL, or the backend stand-in started here.
 using System;
 using System.Globalization;
 using System.Threading.Tasks;

@@ -563,7 +563,7 @@ namespace Lanrovo.Host
                 case "answer":
                     return Answer(argument);
                 default:
-                    return $"Unknown command: {parts[0]} (tap, hold, type, back, answer, show, open, sleep, resume, quit)";
+                    return $"Unknown command: {parts[0]} (tap, hold, type, back, answer, show, open, sleep, resume, jobs, enter, exit, quit)";
             }
         }
 

@@ -1,7 +1,10 @@
-// Stand-in for Shiny.Locations' geofencing (not served here): monitored regions kept in memory.
+// Stand-in for Shiny.Locations' geofencing (not served here): monitored regions kept in memory and
+// printed when they start or stop; the host crosses a region's edge as the phone's location service would.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Shiny.Locations
 {
@@ -59,9 +62,19 @@ namespace Shiny.Locations
         }
     }
 
+    public static class GeofenceServiceExtensions
+    {
+        // The app's delegate, told of each region crossed.
+        public static void UseGeofencing<TDelegate>(this IServiceCollection services) where TDelegate : class, IGeofenceDelegate =>
+            services.AddSingleton<IGeofenceDelegate, TDelegate>();
+    }
+
     public class InMemoryGeofenceManager : IGeofenceManager
     {
         readonly Dictionary<string, GeofenceRegion> regions = new Dictionary<string, GeofenceRegion>();
+        readonly IServiceProvider services;
+
+        public InMemoryGeofenceManager(IServiceProvider services) => this.services = services;
 
         public Task<AccessState> RequestAccess() => Task.FromResult(AccessState.Available);
 
@@ -76,14 +89,28 @@ namespace Shiny.Locations
         {
             lock (regions)
                 regions[region.Identifier] = region;
+            Console.WriteLine($"[Geofence] Monitoring {region.Identifier} ({region.Center}, {region.Radius})");
             return Task.CompletedTask;
         }
 
         public Task StopMonitoring(string identifier)
         {
             lock (regions)
-                regions.Remove(identifier);
+                if (regions.Remove(identifier))
+                    Console.WriteLine($"[Geofence] Stopped monitoring {identifier}");
             return Task.CompletedTask;
+        }
+
+        // As the phone does when it crosses a monitored region's edge: the app's delegate is told.
+        // False when no region with that identifier is monitored.
+        public bool Cross(string identifier, GeofenceState state)
+        {
+            GeofenceRegion region;
+            lock (regions)
+                if (!regions.TryGetValue(identifier, out region))
+                    return false;
+            _ = services.GetService<IGeofenceDelegate>()?.OnStatusChanged(state, region);
+            return true;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Lanrovo.Tests
         private const long AnnsTicket = 880012345;
         private static readonly string Tomorrow = DateTime.Today.AddDays(1).ToString("M/d", CultureInfo.InvariantCulture);
 
-        private static async Task SignIn(PhoneSession phone, string email, string password)
+        internal static async Task SignIn(PhoneSession phone, string email, string password)
         {
             await phone.Send("tap Sign In");
             await phone.Send($"type Email {email}");
@@ -27,7 +27,7 @@ namespace Lanrovo.Tests
         /// <summary>
         /// Opens tomorrow's 7:00 PM showing of Galaxy Runners at Power &amp; Light from its theatre page.
         /// </summary>
-        private static async Task<string> TapTomorrowsShowtime(PhoneSession phone)
+        internal static async Task<string> TapTomorrowsShowtime(PhoneSession phone)
         {
             if (!(await phone.Send("tap Theatres")).Contains("Lanrovo Power & Light 12"))
             {

@@ -641,6 +641,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                 
                 _dataService.SaveToCollection("GEOFENCE_EVENTS", talvabexGeofence, cacheExpiration);
+                _dataService.SaveGeofenceTheaterEvent(geofenceIdentifier, talvabexGeofence, cacheExpiration);
 
                 var geofencesEventsCache = _dataService.GetCache<List<TheaterGeofenceEvent>>("GEOFENCE_EVENTS");
                 

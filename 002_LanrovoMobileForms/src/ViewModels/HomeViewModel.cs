@@ -1438,6 +1438,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 // is cached even when geofence access was not granted.
                 var cacheExpirationDate = confirmation.ShowtimeStartTime.AddMinutes(MobileApp.Instance.Settings.GeofenceShowtimeWindowMinutes) - DateTime.Now;
                 this._dataService.SaveToCollection<TheaterGeofenceEvent>("GEOFENCE_EVENTS", talvabexGeofence, cacheExpirationDate);
+                this._dataService.SaveGeofenceTheaterEvent(geofenceIdentifier, talvabexGeofence, cacheExpirationDate);
                 MobileApp.Instance.TraceInfo("GEOFENCE", $"Geofence event saved for identifier {geofenceIdentifier}, event {talvabexGeofence}, expiration {cacheExpirationDate.ToString("G")}", "GeofenceTracer.txt");
             }
             catch (Exception e)
