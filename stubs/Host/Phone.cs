@@ -10,6 +10,9 @@ using Lanrovo.Mobile.Forms.ViewModels;
 using Lanrovo.Mobile.Forms.Views;
 using Newtonsoft.Json.Linq;
 using Autofac;
+using Shiny;
+using Shiny.Jobs;
+using Shiny.Locations;
 using Xamarin.Forms;
 
 namespace Lanrovo.Host
@@ -33,6 +36,7 @@ namespace Lanrovo.Host
                 MainViewModel.PendingNavigationUrl = link;
             }
             PhonePlatform.Init(phone._loop);
+            ShinyHost.Init(new TalvabexShinyStartup());
             var environment = new AppEnvironment
             {
                 Name = "Phone (local backend)",
@@ -114,8 +118,10 @@ namespace Lanrovo.Host
         /// <summary>
         /// What happens to the phone rather than on its screen: "open URL" hands a link to the running
         /// app, "sleep" and "resume" send it to the background and bring it back, "push JSON" delivers
-        /// a push with those data fields and "notification" taps it in the tray. Returns null for a
-        /// command meant for the screen, or what to print.
+        /// a push with those data fields and "notification" taps it in the tray, "jobs" runs the app's
+        /// background jobs as the phone does in its own time, "enter ID" and "exit ID" walk into and
+        /// out of a monitored geofence. Returns null for a command meant for the screen, or what to
+        /// print.
         /// </summary>
         private static string Happen(string line)
         {
@@ -142,6 +148,13 @@ namespace Lanrovo.Host
                     var main = (Application.Current.MainPage as NavigationPage)?.RootPage ?? Application.Current.MainPage;
                     _ = (main as MainPage)?.ViewModel.ProcessPendingNavigation();
                     return "";
+                case "jobs":
+                    _ = ShinyHost.Resolve<IJobManager>().RunAll();
+                    return "";
+                case "enter" or "exit" when parts.Length > 1:
+                    var state = parts[0].ToLowerInvariant() == "enter" ? GeofenceState.Entered : GeofenceState.Exited;
+                    var geofences = (InMemoryGeofenceManager)ShinyHost.Resolve<IGeofenceManager>();
+                    return geofences.Cross(parts[1].Trim(), state) ? "" : $"No geofence is monitored: {parts[1].Trim()}";
                 default:
                     return null;
             }
