@@ -134,6 +134,29 @@ namespace Lanrovo.Tests
             await Run(() => App.Current.NavigationService.DismissModal());
         }
 
+        /// <summary>
+        /// The app decides it is offline only at its start, and an offline start shows no rewards
+        /// information; here the app loses its connection with that page open.
+        /// </summary>
+        [Fact]
+        public async Task RewardsInformationRefusesSignUpWhileTheAppIsOffline()
+        {
+            Assert.Contains("[Link Join Movie Rewards]", await Run(() => App.Current.NavigationService.NavigateModal<MovieRewardsInfoViewModel>()));
+            try
+            {
+                MobileApp.Instance.Mode = MobileAppMode.Offline;
+                Assert.Contains("You must be online to sign up.", await Run("tap Join Movie Club"));
+                await Run("answer OK");
+                Assert.Contains("You must be online to sign up.", await Run("tap Join Movie Rewards"));
+                await Run("answer OK");
+            }
+            finally
+            {
+                MobileApp.Instance.Mode = MobileAppMode.Online;
+                await Run(() => App.Current.NavigationService.DismissModal());
+            }
+        }
+
         [Fact]
         public async Task TheEnvironmentPickerListsTheServersAndLeadsToTesting()
         {
