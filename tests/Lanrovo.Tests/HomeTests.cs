@@ -16,9 +16,7 @@ namespace Lanrovo.Tests
         private static async Task<string> SignIn(PhoneSession phone, string email, string password)
         {
             await phone.Send("tap Sign In");
-            await phone.Send($"type Email {email}");
-            await phone.Send($"type Password {password}");
-            return await phone.Send("tap Sign In");
+            return await phone.SignIn(email, password);
         }
 
         private static int At(string screen, string text)

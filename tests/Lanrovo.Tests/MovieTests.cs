@@ -13,12 +13,7 @@ namespace Lanrovo.Tests
     {
         private const int Ann = 7001;
 
-        private static async Task SignInAsAnn(PhoneSession phone)
-        {
-            await phone.Send("type Email ann@example.com");
-            await phone.Send("type Password Passw0rd!");
-            await phone.Send("tap Sign In");
-        }
+        private static Task<string> SignInAsAnn(PhoneSession phone) => phone.SignIn("ann@example.com", "Passw0rd!");
 
         /// <summary>
         /// The movie list of the Movies tab: what follows the category tabs (the featured

@@ -19,9 +19,7 @@ namespace Lanrovo.Tests
         internal static async Task SignIn(PhoneSession phone, string email, string password)
         {
             await phone.Send("tap Sign In");
-            await phone.Send($"type Email {email}");
-            await phone.Send($"type Password {password}");
-            await phone.Send("tap Sign In");
+            await phone.SignIn(email, password);
         }
 
         /// <summary>
