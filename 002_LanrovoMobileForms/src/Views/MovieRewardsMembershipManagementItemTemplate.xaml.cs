@@ -90,7 +90,7 @@ namespace Lanrovo.Mobile.Forms.Views
 
 					// Pause options are needed only during a courtesy pause in phase 1, and are
 					// loaded at most once.
-					if (ViewModel.SubscriptionsMainVM.IsCourtesyActive && ViewModel.SubscriptionsMainVM.UnPausePhase == 1)
+					if (ViewModel.SubscriptionsMainVM.IsCourtesyActive && ViewModel.SubscriptionsMainVM.UnPausePhase == (int)Phase.Phase1)
 					{
 						if (!(ViewModel.ForcedPauseViewModel?.IsInitialized ?? false))
 						{
