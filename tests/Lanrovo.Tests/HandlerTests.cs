@@ -82,6 +82,17 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
+        public async Task WithGeofenceMonitoringOffTheStartCancelsTheShowtimeJob()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            backend.Data.Settings["EnableGeofenceMonitoring"] = "false";
+            await using var phone = await PhoneSession.Start(backend);
+            await phone.Send("tap Skip");
+
+            Assert.DoesNotContain("[Job] Movie-Showtime-Job", await phone.Send("jobs"));
+        }
+
+        [Fact]
         public async Task LinksOpenTheirScreensAndAccountLinksSignInFirst()
         {
             await using var backend = await BackendServer.StartAsync();

@@ -131,6 +131,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 
                 RegisterMobileDevice();
 
+                await ManageBackgroundJobs();
+
                 Housekeeping.Enabled = true;
 
                 // Only a restart records a reconnect. A normal launch does not.
