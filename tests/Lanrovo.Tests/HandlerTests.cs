@@ -111,8 +111,7 @@ namespace Lanrovo.Tests
         {
             await using var phone = await PhoneSession.Start();
             await phone.Send("tap Skip");
-            await phone.Send("tap Sign In");
-            await phone.SignIn("ann@example.com", "Passw0rd!");
+            await TicketTests.SignIn(phone, "ann@example.com", "Passw0rd!");
             Assert.Equal(7001, Assert.Single(phone.Backend.Data.Registrations).CustomerId);
 
             var pushed = await phone.Send("push {\"title\":\"Galaxy Runners is here\",\"message\":\"Get your tickets now.\",\"CTA_Default_Text\":\"Get Tickets\"}");
@@ -146,8 +145,7 @@ namespace Lanrovo.Tests
             await using var phone = await PhoneSession.Start();
             phone.Backend.Data.HotMovieId = 0;
             await phone.Send("tap Skip");
-            await phone.Send("tap Sign In");
-            await phone.SignIn("ann@example.com", "Passw0rd!");
+            await TicketTests.SignIn(phone, "ann@example.com", "Passw0rd!");
 
             Assert.Contains("[Brightness] 100", await phone.Send("tap at Lanrovo Power & Light 12"));
             Assert.Contains("[Brightness] 50", await phone.Send("sleep"));

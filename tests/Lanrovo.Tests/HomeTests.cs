@@ -13,12 +13,6 @@ namespace Lanrovo.Tests
     /// </summary>
     public class HomeTests
     {
-        private static async Task<string> SignIn(PhoneSession phone, string email, string password)
-        {
-            await phone.Send("tap Sign In");
-            return await phone.SignIn(email, password);
-        }
-
         private static int At(string screen, string text)
         {
             var index = screen.IndexOf(text, StringComparison.Ordinal);
@@ -68,7 +62,7 @@ namespace Lanrovo.Tests
             await using (var phone = await PhoneSession.Start(backend, data))
             {
                 await phone.Send("tap Skip");
-                var withTicket = await SignIn(phone, "ann@example.com", "Passw0rd!");
+                var withTicket = await TicketTests.SignIn(phone, "ann@example.com", "Passw0rd!");
                 Assert.Contains("For Today", withTicket);
                 Assert.True(At(withTicket, "Featured Movies") < At(withTicket, "Now Playing"));
             }
@@ -89,7 +83,7 @@ namespace Lanrovo.Tests
             var backend = await BackendServer.StartAsync();
             await using var phone = await PhoneSession.Start(backend);
             await phone.Send("tap Skip");
-            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            await TicketTests.SignIn(phone, "ann@example.com", "Passw0rd!");
 
             await backend.DisposeAsync();
             var screen = await phone.Send("tap Not Now");
@@ -109,7 +103,7 @@ namespace Lanrovo.Tests
             await using var phone = await PhoneSession.Start(backend);
             await phone.Send("tap Skip");
 
-            var home = await SignIn(phone, "ann@example.com", "Passw0rd!");
+            var home = await TicketTests.SignIn(phone, "ann@example.com", "Passw0rd!");
 
             Assert.Contains("Hi, Ann", home);
             Assert.True(At(home, "For Today") < At(home, "The Last Lighthouse"));

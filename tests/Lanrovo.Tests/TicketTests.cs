@@ -16,10 +16,10 @@ namespace Lanrovo.Tests
         private const long AnnsTicket = 880012345;
         private static readonly string Tomorrow = DateTime.Today.AddDays(1).ToString("M/d", CultureInfo.InvariantCulture);
 
-        internal static async Task SignIn(PhoneSession phone, string email, string password)
+        internal static async Task<string> SignIn(PhoneSession phone, string email, string password)
         {
             await phone.Send("tap Sign In");
-            await phone.SignIn(email, password);
+            return await phone.SignIn(email, password);
         }
 
         /// <summary>
