@@ -247,6 +247,10 @@ namespace Lanrovo.Tests
             await using var backend = await BackendServer.StartAsync();
             await using var phone = await SignedInAtAccount(backend, "ann@example.com", "Passw0rd!");
 
+            await Do(phone, "tap Change Password");
+            Assert.Contains("== YourAccountPage ==", await phone.Send("back"));
+            Assert.Contains("== Saved Payment Methods ==", await Do(phone, "tap Saved Payment Methods"));
+            await phone.Send("back");
             await Do(phone, "tap Update Email Address");
             await Do(phone, "type Email Address ann.parker@example.com");
             await Do(phone, "type Confirm Email Address ann.parker@example.com");

@@ -150,6 +150,9 @@ namespace Lanrovo.Tests
             Assert.Contains("[Brightness] 100", await phone.Send("tap at Lanrovo Power & Light 12"));
             Assert.Contains("[Brightness] 50", await phone.Send("sleep"));
             Assert.Contains("[Brightness] 100", await phone.Send("resume"));
+            await phone.Send("back");
+            await phone.Send("sleep");
+            Assert.DoesNotContain("[Brightness]", await phone.Send("resume"));
         }
     }
 }

@@ -47,6 +47,8 @@ namespace Lanrovo.Tests
             await using (var again = await PhoneSession.Start(backend, data))
             {
                 Assert.Contains("We’ve updated our Terms & Conditions and Privacy Policy", again.Screen);
+                await again.Send("tap View Terms and Conditions");
+                Assert.Contains("[Button I Agree]", await again.Send("back"));
                 Assert.Contains("Hi, Bob", await again.Send("tap I Agree"));
             }
             await using (var third = await PhoneSession.Start(backend, data))

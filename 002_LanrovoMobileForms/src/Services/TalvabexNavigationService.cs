@@ -190,6 +190,8 @@ namespace Lanrovo.Mobile.Forms.Services
             }
 
             var navPage = _viewCreator.CreateNavigationPage(page);
+            navPage.Popped += ModalNavPopped;
+            _modalAllowClose = allowClose;
             await Navigation.PushModalAsync(navPage);
             _modalNavigation = navPage.Navigation;
         }
@@ -211,6 +213,8 @@ namespace Lanrovo.Mobile.Forms.Services
             }
 
             var navPage = _viewCreator.CreateNavigationPage(page);
+            navPage.Popped += ModalNavPopped;
+            _modalAllowClose = allowClose;
             await Navigation.PushModalAsync(navPage);
             _modalNavigation = navPage.Navigation;
         }

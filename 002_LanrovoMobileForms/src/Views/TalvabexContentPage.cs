@@ -56,6 +56,26 @@ namespace Lanrovo.Mobile.Forms.Views
         public Action CustomBackButtonAction { get; set; }
 
         /// <summary>
+        /// Back on the first page of a modal closes the modal as its Close button does, so the
+        /// navigation service forgets it and its view models stop.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            if (EnableBackButtonOverride)
+            {
+                CustomBackButtonAction?.Invoke();
+                return true;
+            }
+            var navigationService = App.Current.NavigationService;
+            if (navigationService.ModalNavigationExists && navigationService.IsRoot && navigationService.ActivePage == this)
+            {
+                _ = navigationService.DismissModal();
+                return true;
+            }
+            return base.OnBackButtonPressed();
+        }
+
+        /// <summary>
         /// Pages show the search button in their toolbar unless they hide it.
         /// </summary>
         public bool HideOmniSearch { get; set; }

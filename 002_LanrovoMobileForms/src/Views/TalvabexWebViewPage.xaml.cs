@@ -91,10 +91,11 @@ namespace Lanrovo.Mobile.Forms.Views
 
         private async void OnCustomBackButtonTapped()
         {
-            // Web history goes first; only when nothing is left does the page dismiss or close.
+            // Web history goes first; only when nothing is left does the page dismiss the modal it
+            // opened, or close itself when other pages lie under it.
             if (!WebViewGoBack())
             {
-                if (ViewModel.InModalNavigation)
+                if (ViewModel.InModalNavigation && App.Current.NavigationService.IsRoot)
                 {
                     await ViewModel.DismissModal();
                 }
