@@ -110,9 +110,6 @@ namespace Lanrovo.Host
         }
 
         /// <summary>
-        /// Push is allowed on this phone; the token is a fixed one.
-        /// </summary>
-        /// <summary>
         /// Notifications stay off until the user allows them at the system prompt, which this
         /// phone answers "Allow" and remembers in its own settings. The prompt pauses the app, so
         /// the app resumes when it closes.

@@ -1,4 +1,4 @@
-// Stand-in for the Tealium Xamarin SDK (not served here): dispatches are kept in memory and printed.
+// Stand-in for the Tealium Xamarin SDK (not served here): dispatches are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,19 +54,15 @@ namespace Tealium
         void RemoveFromDataLayer(ICollection<string> keys);
     }
 
-    // The instance the app's TealiumConfiguration hands out: keeps the data layer and every dispatch in memory.
+    // The instance the app's TealiumConfiguration hands out: keeps the data layer in memory and prints every dispatch.
     public class InMemoryTealium : ITealium
     {
         readonly object gate = new object();
 
         public Dictionary<string, object> DataLayer { get; } = new Dictionary<string, object>();
 
-        public List<TealiumDispatch> Dispatches { get; } = new List<TealiumDispatch>();
-
         public void Track(TealiumDispatch dispatch)
         {
-            lock (gate)
-                Dispatches.Add(dispatch);
             string kind = dispatch is TealiumView ? "view" : "event";
             string values = string.Join(", ", dispatch.DataLayer.Select(p => $"{p.Key}={p.Value}"));
             Console.WriteLine($"[Tealium] {kind} {dispatch.Name} {{{values}}}");

@@ -5,8 +5,6 @@ namespace Xamarin.Essentials
 {
     public static class FileSystem
     {
-        public static string AppDataDirectory => AppData.Folder;
-
         public static string CacheDirectory
         {
             get

@@ -24,9 +24,9 @@ namespace Xamarin.Essentials
 
     public class GeolocationRequest
     {
-        public GeolocationRequest(GeolocationAccuracy accuracy) => DesiredAccuracy = accuracy;
-
-        public GeolocationAccuracy DesiredAccuracy { get; set; }
+        public GeolocationRequest(GeolocationAccuracy accuracy)
+        {
+        }
     }
 
     public static class Geolocation

@@ -13,8 +13,6 @@ namespace Xamarin.Essentials
             text = value;
             return Task.CompletedTask;
         }
-
-        public static Task<string> GetTextAsync() => Task.FromResult(text);
     }
 
     public enum HapticFeedbackType
