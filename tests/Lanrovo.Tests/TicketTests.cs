@@ -55,7 +55,7 @@ namespace Lanrovo.Tests
             Assert.Contains("Order 880020001 is paid.", await phone.Send("tap Pay"));
 
             var confirmation = await phone.Send("tap View your confirmation");
-            Assert.Contains("== Confirmation ==", confirmation);
+            Assert.Contains("== Review and Confirm ==", confirmation);
             Assert.Contains("Confirmation 880020001", confirmation);
             Assert.Contains("Galaxy Runners", confirmation);
             Assert.Contains("Seats: F5, F6", confirmation);
@@ -194,7 +194,7 @@ namespace Lanrovo.Tests
 
             var keep = await phone.Send("tap Refund Tickets");
             Assert.Contains("Order 880012345: The Last Lighthouse, 2 tickets, $25.00.", keep);
-            Assert.Contains("== Confirmation ==", await phone.Send("tap Keep my order"));
+            Assert.Contains("== Review and Confirm ==", await phone.Send("tap Keep my order"));
             Assert.False(ann.Tickets[0].Refunded);
 
             await phone.Send("tap Refund Tickets");
