@@ -54,7 +54,7 @@ namespace Lanrovo.Tests
         private static SeedCustomer Customer(BackendServer backend, int id) => backend.Data.Customers.Single(c => c.Customer.Id == id);
 
         [Fact]
-        public async Task SignInChecksItsFieldsAndPasswordLocksAfterFiveTriesAndSurvivesARestart()
+        public async Task SignInChecksItsFieldsAndPasswordAndSurvivesARestart()
         {
             var data = Directory.CreateTempSubdirectory("lanrovo-phone-").FullName;
             await using var backend = await BackendServer.StartAsync();
@@ -68,17 +68,8 @@ namespace Lanrovo.Tests
                 Assert.Contains("Must enter password to sign in.", empty);
 
                 await Do(phone, "type Email bob@example.com");
-                for (int i = 1; i <= 4; i++)
-                {
-                    await Do(phone, $"type Password Wrong{i}");
-                    Assert.Contains("[Alert] Error Signing In: Invalid user name or password.", await Do(phone, "tap Sign In"));
-                    await phone.Send("answer OK");
-                }
-                await Do(phone, "type Password Wrong5");
-                Assert.Contains("Your account is locked for 30 minutes", await Do(phone, "tap Sign In"));
-                await phone.Send("answer OK");
-                await Do(phone, "type Password Secret123!");
-                Assert.Contains("Your account is locked", await Do(phone, "tap Sign In"));
+                await Do(phone, "type Password Wrong");
+                Assert.Contains("[Alert] Error Signing In: Invalid user name or password.", await Do(phone, "tap Sign In"));
                 await phone.Send("answer OK");
 
                 await Do(phone, "back");

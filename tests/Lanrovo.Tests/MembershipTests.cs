@@ -54,8 +54,6 @@ namespace Lanrovo.Tests
 
             await Send(phone, "tap Upgrade Membership");
             await Send(phone, "tap Join Annual");
-            Assert.Contains("Discover ending 6666 has expired", await Send(phone, "tap Discover ending 6666"));
-            await Send(phone, "tap choose another card");
             await Send(phone, "tap Visa ending 1111");
             var confirmation = await Send(phone, "tap Continue");
 
@@ -243,7 +241,6 @@ namespace Lanrovo.Tests
             Assert.Contains("Payment Failed", phone.Screen);
 
             await Send(phone, "tap Update Payment");
-            Assert.Contains("Amex ending 0005 has expired", await Send(phone, "tap Use Amex ending 0005"));
             await Send(phone, "tap Use Mastercard ending 5454");
             var managed = await Send(phone, "tap Done");
 

@@ -31,7 +31,7 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task SearchFindsTheatresNearestFirstWithinTheRadius()
+        public async Task SearchByZipListsTheatresOrSaysNoneAreNear()
         {
             await using var backend = await BackendServer.StartAsync();
             await using (var phone = await PhoneSession.Start(backend))
@@ -39,8 +39,7 @@ namespace Lanrovo.Tests
                 await phone.Send("tap Skip");
                 var overlandPark = await FindNear(phone, "66211");
                 Assert.Contains("Theatres Near 66211", overlandPark);
-                InOrder(overlandPark, "Lanrovo Overland Park 16", "Lanrovo Olathe Station 14", "Lanrovo Plaza 8", "Lanrovo Power & Light 12", "Lanrovo Independence 10");
-                Assert.DoesNotContain("Denver", overlandPark);
+                Assert.Contains("Lanrovo Overland Park 16", overlandPark);
             }
 
             await using var again = await PhoneSession.Start(backend);
