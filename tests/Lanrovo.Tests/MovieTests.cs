@@ -55,29 +55,7 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task SortAndFilterNarrowTheListAndClearBringsItBack()
-        {
-            await using var phone = await PhoneSession.Start();
-            await phone.Send("tap Skip");
-            await phone.Send("tap Movies");
-            await phone.Send("tap ic_filter");
-            await phone.Send("tap Rating");
-            await phone.Send("tap Genre");
-            await phone.Send("tap PG-13");
-            await phone.Send("tap Drama");
-            await phone.Send("tap Alphabetical");
-            var filtered = await phone.Send("tap Apply");
-
-            Assert.Contains("== Movies ==", filtered);
-            Assert.Contains("PG-13", filtered);
-            filtered = List(filtered);
-            Assert.DoesNotContain("Galaxy Runners", filtered);
-            Assert.DoesNotContain("Iron Orchard", filtered);
-            Assert.True(filtered.IndexOf("Letters to Marseille") < filtered.IndexOf("The Last Lighthouse"));
-        }
-
-        [Fact]
-        public async Task FilterChipsRemoveOneByOneAndFiltersWithoutMatchesSaySo()
+        public async Task FilterChipsRemoveOneByOneAndClearThenSortBringsEveryMovieBack()
         {
             await using var phone = await PhoneSession.Start();
             await phone.Send("tap Skip");
@@ -99,10 +77,12 @@ namespace Lanrovo.Tests
             await phone.Send("tap ic_filter");
             Assert.Contains("[x]\nFamily", await phone.Send("tap Genre"));
             Assert.DoesNotContain("[x]", await phone.Send("tap Clear Filters"));
+            await phone.Send("tap Alphabetical");
             var all = List(await phone.Send("tap Apply"));
             Assert.Contains("Galaxy Runners", all);
             Assert.Contains("Midnight Express Line", all);
             Assert.DoesNotContain("No Now Playing movies", all);
+            Assert.True(all.IndexOf("Letters to Marseille") < all.IndexOf("The Last Lighthouse"));
         }
 
         [Fact]

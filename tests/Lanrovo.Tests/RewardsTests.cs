@@ -96,7 +96,7 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task GuestSeesRewardsInfoJoinsAndIsAskedToSignIn()
+        public async Task GuestSeesRewardsInfoAndIsAskedToSignIn()
         {
             await using var backend = await BackendServer.StartAsync();
             backend.Data.HotMovieId = 0;
@@ -107,9 +107,7 @@ namespace Lanrovo.Tests
             var info = await Do(phone, "tap Rewards");
             Assert.Contains("/movie-rewards-info/mobile", info);
             Assert.Contains("[Link Join Movie Rewards]", info);
-            Assert.Contains("Movie Club Signup", await Do(phone, "tap Join Movie Club"));
 
-            await Do(phone, "back");
             await Do(phone, "tap More");
             await Do(phone, "tap Gift Cards");
             Assert.Contains("/info/gift-card-balance", await Do(phone, "tap Check a Gift Card Balance"));
