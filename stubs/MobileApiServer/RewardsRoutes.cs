@@ -109,6 +109,28 @@ namespace Lanrovo.MobileApiServer
                 return Reply.Ok(new PointsHistoryMini { LoyaltyTransactions = transactions.Skip(call.Int("skip")).Take(call.Int("take")).ToList() });
             }));
 
+            Get("Base/Loyalty/AccumulationHistory/{id}/{skip}/{take}/{desc}", call => call.ForCustomer("id", customer =>
+            {
+                var accumulations = Data.RewardsOf(customer).Accumulations.AsEnumerable();
+                accumulations = call.Bool("desc") ? accumulations.OrderByDescending(a => a.Date) : accumulations.OrderBy(a => a.Date);
+                return Reply.Ok(new LoyaltyAccumulationHistory
+                {
+                    AccumulationHistory = accumulations.Skip(call.Int("skip")).Take(call.Int("take")).ToList(),
+                    AccumulationsCount = accumulations.Count()
+                });
+            }));
+
+            Get("Base/Loyalty/RedemptionHistory/{id}/{skip}/{take}/{desc}", call => call.ForCustomer("id", customer =>
+            {
+                var redemptions = Data.RewardsOf(customer).Redemptions.AsEnumerable();
+                redemptions = call.Bool("desc") ? redemptions.OrderByDescending(r => r.Date) : redemptions.OrderBy(r => r.Date);
+                return Reply.Ok(new LoyaltyRedemptionHistory
+                {
+                    RedemptionHistory = redemptions.Skip(call.Int("skip")).Take(call.Int("take")).Select(r => Data.Redemption(r, customer)).ToList(),
+                    RedemptionsCount = redemptions.Count()
+                });
+            }));
+
             Get("Base/Subscriptions/GetCreditsHistory/{id}/{skip}/{take}/{desc}", call => call.ForCustomer("id", customer =>
             {
                 var credits = Data.RewardsOf(customer).Credits.AsEnumerable();
