@@ -1,0 +1,14 @@
+using Lanrovo.Mobile.Forms.ViewModels;
+using Xamarin.Forms.Xaml;
+
+namespace Lanrovo.Mobile.Forms.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TicketConfirmationDetailPage : TalvabexContentPage<TicketConfirmationDetailViewModel>
+    {
+        public TicketConfirmationDetailPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
