@@ -202,6 +202,24 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
+        public async Task MembersWelcomeShowsOnceAndLearnMoreOpensItsPage()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            backend.Data.HotMovieId = 0;
+            await using var phone = await PhoneSession.Start(backend);
+            await phone.Send("tap Skip");
+
+            var welcome = await TicketTests.SignIn(phone, "bob@example.com", "Secret123!");
+            Assert.Contains("== WelcomeToMovieClubPlatinumPopUpPage ==", welcome);
+            Assert.Contains("Welcome to Movie Club Platinum", welcome);
+
+            var page = await phone.Send("tap Learn More");
+            Assert.Contains($"[Web {backend.Url}/info/movie-club-platinum]", page);
+            Assert.Contains("The top tier of Movie Club.", page);
+            Assert.DoesNotContain("WelcomeToMovieClubPlatinumPopUpPage", await phone.Send("back"));
+        }
+
+        [Fact]
         public async Task EnablingPushFromThePromptRegistersTheDeviceForPush()
         {
             await using var backend = await BackendServer.StartAsync();

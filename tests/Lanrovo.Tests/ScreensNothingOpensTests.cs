@@ -118,6 +118,19 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
+        public async Task LoyaltyHistoryListsThePointsAndOpensARedeemedReward()
+        {
+            await SignIn("ann@example.com", "Passw0rd!");
+
+            var history = await Run(() => App.Current.NavigationService.NavigateModal<LoyaltyHistoryViewModel>());
+            Assert.Contains("== Connections History ==", history);
+            Assert.Contains("Ticket purchase", history);
+            Assert.Contains("120 Points", history);
+            Assert.Contains("POP7001901", await Run("tap Free Small Popcorn"));
+            await Run(() => App.Current.NavigationService.DismissModal());
+        }
+
+        [Fact]
         public async Task CineModeKeepsTheScreenUntilTurnedOffAndListsTheRewardsItsMinutesEarned()
         {
             await Run(() => App.Current.NavigationService.NavigateModal<CineModeViewModel>());

@@ -205,6 +205,11 @@ namespace Lanrovo.Tests
             Assert.DoesNotContain("ticket-qr", refunded);
             Assert.True(ann.Tickets[0].Refunded);
             Assert.Equal(1050, ann.Points);
+
+            var detail = await phone.Send("tap View Details");
+            Assert.Contains("== Refund Confirmation ==", detail);
+            Assert.Contains("Refund Number\n880012345", detail);
+            Assert.Contains("Total $25.00", detail);
         }
 
         [Fact]
@@ -276,6 +281,11 @@ namespace Lanrovo.Tests
             Assert.Equal(AnnsTicket, food.TicketConfirmation);
 
             Assert.Contains("== TicketBarcodeScanPage ==", await phone.Send("tap pickup-qr"));
+            await phone.Send("back");
+            var detail = await phone.Send("tap Order Details");
+            Assert.Contains("== Transaction Details ==", detail);
+            Assert.Contains("Confirmation Number\n880020001", detail);
+            Assert.Contains("Large Popcorn (2)", detail);
             await phone.Send("back");
             Assert.DoesNotContain("Skip the Line", await phone.Send("tap Close"));
 
