@@ -119,7 +119,7 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task ZipPopupNeedsFiveDigitsThenShowsTheatresNearTheZip()
+        public async Task ZipPopupNeedsFiveDigitsThenShowsTheatresAndMoviesNearTheZip()
         {
             await using var backend = await BackendServer.StartAsync();
             backend.Data.HotMovieId = 0;
@@ -138,6 +138,11 @@ namespace Lanrovo.Tests
             Assert.True(At(home, "Lanrovo Overland Park 16") < At(home, "Lanrovo Plaza 8"));
             Assert.DoesNotContain("Denver", home);
             Assert.DoesNotContain("Find Theatres Near You", home);
+
+            var movies = await phone.Send("tap Movies");
+            Assert.Contains("Movies Near 66211", movies);
+            Assert.Contains("Midnight Express Line", movies);
+            Assert.DoesNotContain("Mountain Echoes", movies);
         }
 
         /// <summary>

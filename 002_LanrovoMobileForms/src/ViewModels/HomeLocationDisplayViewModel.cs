@@ -105,8 +105,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             MobileApp.Instance.LastSearchedMode = MobileApp.LastSearchMode.ZipCode;
             Analytics.MeasureEvent(AnalyticsActions.HomeLocationDisplayGeoTapped);
             RaisePropertyChanged(nameof(HasLocation));
-            // As for a device location, the nearby results reload through the messenger.
-            WeakReferenceMessenger.Default.Send(new LocationUpdatedMessage(GetType()));
+            // Other tabs load their nearby results by the ZIP through the messenger.
+            WeakReferenceMessenger.Default.Send(new ZipCodeUpdatedMessage(zipCode));
             PerformedSearch?.Invoke(this, null);
         }
 

@@ -1197,9 +1197,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
         }
 
-        private void OnZipCodeSelected(object r, ZipCodeEntryMessage msg)
+        private async void OnZipCodeSelected(object r, ZipCodeEntryMessage msg)
         {
             this.HomeLocationDisplayViewModel?.SearchByZipCodeCommand.Execute(msg.SelectedZipCode);
+            // The nearby theatres here reload as for a new location.
+            await OnLocationUpdated(null);
         }
 
         /// <summary>
