@@ -172,33 +172,27 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task ShowtimesByZipFollowTheZipAndAnUnknownZipFindsNoTheatre()
+        public async Task ShowtimesByZipFollowTheZipAndAnUnknownZipFindsNoTheatreUntilCorrected()
         {
-            await using var backend = await BackendServer.StartAsync();
-            await using (var phone = await PhoneSession.Start(backend))
-            {
-                await phone.Send("tap Skip");
-                await phone.Send("tap Movies");
-                await phone.Send("tap Galaxy Runners");
-                await phone.Send("type ZIP 1234");
-                Assert.Contains("No theatres found near 1234", await phone.Send("tap Search"));
-                Assert.Contains("Browse Movies", await phone.Send("back"));
-            }
-            await using (var phone = await PhoneSession.Start(backend))
-            {
-                await phone.Send("tap Skip");
-                await phone.Send("tap Movies");
-                await phone.Send("tap Galaxy Runners");
-                await phone.Send("type ZIP 80202");
-                var denver = await phone.Send("tap Search");
-                Assert.Contains("Showtimes Near 80202", denver);
-                Assert.Contains("Lanrovo Denver Pavilions 15", denver);
-                Assert.DoesNotContain("Lanrovo Plaza 8", denver);
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Movies");
+            await phone.Send("tap Galaxy Runners");
+            await phone.Send("type ZIP 1234");
+            Assert.Contains("No theatres found near 1234", await phone.Send("tap Search"));
 
-                var list = await phone.Send("back");
-                Assert.Contains("Movies Near 80202", list);
-                Assert.Contains("Mountain Echoes", list);
-            }
+            // The ZIP can be corrected after a search that found nothing.
+            await phone.Send("type ZIP 80202");
+            var denver = await phone.Send("tap Search");
+            Assert.Contains("Showtimes Near 80202", denver);
+            Assert.Contains("Lanrovo Denver Pavilions 15", denver);
+            Assert.DoesNotContain("Lanrovo Plaza 8", denver);
+
+            var list = await phone.Send("back");
+            Assert.Contains("Movies Near 80202", list);
+            Assert.Contains("Mountain Echoes", list);
+            // A movie opened from the list shows its showtimes near the list's ZIP.
+            Assert.Contains("Lanrovo Denver Pavilions 15", await phone.Send("tap Mountain Echoes"));
         }
 
         [Fact]

@@ -33,19 +33,15 @@ namespace Lanrovo.Tests
         [Fact]
         public async Task SearchFindsTheatresNearestFirstWithinTheRadius()
         {
-            await using var backend = await BackendServer.StartAsync();
-            await using (var phone = await PhoneSession.Start(backend))
-            {
-                await phone.Send("tap Skip");
-                var overlandPark = await FindNear(phone, "66211");
-                Assert.Contains("Theatres Near 66211", overlandPark);
-                InOrder(overlandPark, "Lanrovo Overland Park 16", "Lanrovo Olathe Station 14", "Lanrovo Plaza 8", "Lanrovo Power & Light 12", "Lanrovo Independence 10");
-                Assert.DoesNotContain("Denver", overlandPark);
-            }
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            Assert.Contains("No theatres found near 80903", await FindNear(phone, "80903"));
 
-            await using var again = await PhoneSession.Start(backend);
-            await again.Send("tap Skip");
-            Assert.Contains("No theatres found near 80903", await FindNear(again, "80903"));
+            // The ZIP can be corrected after a search that found nothing.
+            var overlandPark = await FindNear(phone, "66211");
+            Assert.Contains("Theatres Near 66211", overlandPark);
+            InOrder(overlandPark, "Lanrovo Overland Park 16", "Lanrovo Olathe Station 14", "Lanrovo Plaza 8", "Lanrovo Power & Light 12", "Lanrovo Independence 10");
+            Assert.DoesNotContain("Denver", overlandPark);
         }
 
         [Fact]

@@ -106,10 +106,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 SelectedMovieID = parameter.LanrovoId;
                 SelectedDate = parameter.SelectedDate;
                 MovieDetailsMode = parameter.MovieDetailMode;
-                if (parameter.MovieDetailMode == MovieDetailMode.Theater)
+                if (parameter.MovieDetailMode == MovieDetailMode.Theater || parameter.MovieDetailMode == MovieDetailMode.ZipCode)
                 {
-                    // The zip from the parameters is taken only in Theater mode; other modes keep
-                    // whatever ZipCode already holds.
+                    // The zip from the parameters is taken in Theater and ZipCode mode; the
+                    // coordinate mode keeps whatever ZipCode already holds.
                     if (!string.IsNullOrEmpty(parameter.ZipCode))
                     {
                         ZipCode = parameter.ZipCode;
