@@ -33,6 +33,7 @@ namespace Lanrovo.Mobile.Forms
         private const string AccountStatusFilename = "accountstatus.json";
         private const string TicketConfirmationsFilename = "ticketconfirmations.json";
         private const string ConcessionConfirmationsFilename = "concessionconfirmations.json";
+        private const string GuestFavoritesFilename = "favoritetheaters.json";
 
         private Account()
         {
@@ -69,7 +70,14 @@ namespace Lanrovo.Mobile.Forms
 
         public CustomerSpecialEventInfo CustomerSpecialEventInfo { get; private set; }
 
-        public List<BasicTheater> Favorites => Customer?.FavoriteTheaters.Cast<BasicTheater>().ToList() ?? new List<BasicTheater>();
+        /// <summary>
+        /// A guest's favourite theatres are kept on the device.
+        /// </summary>
+        public List<BasicTheater> Favorites => (Customer?.FavoriteTheaters ?? GuestFavorites).Cast<BasicTheater>().ToList();
+
+        private List<FavoriteTheater> _guestFavorites;
+
+        private List<FavoriteTheater> GuestFavorites => _guestFavorites ??= ReadFile<List<FavoriteTheater>>(GuestFavoritesFilename) ?? new List<FavoriteTheater>();
 
         public List<MovieMetaData> MoviesWatchList { get; private set; } = new List<MovieMetaData>();
 
@@ -411,19 +419,25 @@ namespace Lanrovo.Mobile.Forms
         {
             var client = new CustomerClient();
             var isFavorite = !IsFavorite(theater);
+            var favorites = Customer?.FavoriteTheaters ?? GuestFavorites;
             if (isFavorite)
             {
-                await client.AddFavoriteAsync(Customer.Id, theater.Id);
+                if (IsLoggedIn)
+                    await client.AddFavoriteAsync(Customer.Id, theater.Id);
                 var favorite = JsonConvert.DeserializeObject<FavoriteTheater>(JsonConvert.SerializeObject(theater));
-                favorite.Rank = Customer.FavoriteTheaters.Count + 1;
-                Customer.FavoriteTheaters.Add(favorite);
+                favorite.Rank = favorites.Count + 1;
+                favorites.Add(favorite);
             }
             else
             {
-                await client.RemoveFavoriteAsync(Customer.Id, theater.Id);
-                Customer.FavoriteTheaters.RemoveAll(x => x.Id == theater.Id);
+                if (IsLoggedIn)
+                    await client.RemoveFavoriteAsync(Customer.Id, theater.Id);
+                favorites.RemoveAll(x => x.Id == theater.Id);
             }
-            await SaveCustomerToken();
+            if (IsLoggedIn)
+                await SaveCustomerToken();
+            else
+                WriteFile(GuestFavoritesFilename, favorites);
             FavoriteTheaterToggled?.Invoke(this, new FavoriteTheaterToggledArgs { IsFavorite = isFavorite, Theater = theater, Sender = sender ?? this });
         }
         #endregion

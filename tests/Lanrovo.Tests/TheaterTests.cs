@@ -107,6 +107,29 @@ namespace Lanrovo.Tests
         private static Customer Ann(BackendServer backend) => backend.Data.CustomerByEmail("ann@example.com").Customer;
 
         [Fact]
+        public async Task AGuestsFavouritesAreKeptOnThePhone()
+        {
+            var data = Directory.CreateTempSubdirectory("lanrovo-phone-").FullName;
+            await using var backend = await BackendServer.StartAsync();
+            backend.Data.HotMovieId = 0;
+            await using (var phone = await PhoneSession.Start(backend, data))
+            {
+                await phone.Send("tap Skip");
+                await FindNear(phone, "64111");
+                var starred = await phone.Send("tap ic_unfavorite.png Lanrovo Plaza 8");
+                Assert.DoesNotContain("[Alert]", starred);
+                Assert.Contains("[Image ic_favorite.png]\nLanrovo Plaza 8", starred);
+                Assert.Contains("[Image ic_favorite.png]\nLanrovo Plaza 8", await phone.Send("tap Favorites"));
+            }
+            await using (var again = await PhoneSession.Start(backend, data))
+            {
+                var home = again.Screen;
+                Assert.Contains("[Image ic_favorite.png]\nLanrovo Plaza 8", home.Substring(home.IndexOf("Your Favorite Theatres", StringComparison.Ordinal)));
+            }
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
         public async Task ChoosingATheatreMakesItTheTheatreTabAndChoosingItAgainGoesThere()
         {
             await using var backend = await BackendServer.StartAsync();
