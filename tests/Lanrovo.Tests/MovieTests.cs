@@ -36,17 +36,17 @@ namespace Lanrovo.Tests
             await using var phone = await PhoneSession.Start();
             await phone.Send("tap Skip");
 
-            var nowPlaying = List(await phone.Send("tap Movies"));
-            Assert.Contains("Galaxy Runners", nowPlaying);
-            Assert.Contains("Mountain Echoes", nowPlaying);
-            Assert.DoesNotContain("The Winter Heist", nowPlaying);
-
-            var comingSoon = List(await phone.Send("tap Coming Soon"));
+            // The link opens the tab at its category before the tab has ever loaded.
+            var comingSoon = List(await phone.Send($"open {phone.Backend.Url}/movies/coming-soon"));
             Assert.Contains("The Winter Heist", comingSoon);
             Assert.Contains("Deep Blue Frontier", comingSoon);
             Assert.DoesNotContain("Midnight Express Line", comingSoon);
 
-            await phone.Send("tap Now Playing");
+            var nowPlaying = List(await phone.Send("tap Now Playing"));
+            Assert.Contains("Galaxy Runners", nowPlaying);
+            Assert.Contains("Mountain Echoes", nowPlaying);
+            Assert.DoesNotContain("The Winter Heist", nowPlaying);
+
             var nearby = await phone.Send("tap Use My Location");
             Assert.Contains("Movies Near You", nearby);
             nearby = List(nearby);

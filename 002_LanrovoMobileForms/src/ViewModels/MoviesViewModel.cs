@@ -82,6 +82,12 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         int _autoScrollToIndex;
 
         /// <summary>
+        /// The load Initialize started. A tag waits for it, as a link can open the tab before its
+        /// categories are in.
+        /// </summary>
+        Task _initialLoad = Task.CompletedTask;
+
+        /// <summary>
         /// These two chip instances live for the view model's lifetime. Removing them by reference
         /// and recognising them by Value in ChipTapped both depend on that.
         /// </summary>
@@ -202,7 +208,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 await base.Initialize();
                 // Data loading and the push prompt setup run concurrently. LoadData also calls
                 // CheckPushNotificationSettings itself.
-                await Task.WhenAll(LoadData(), CheckPushNotificationSettings());
+                await (_initialLoad = Task.WhenAll(LoadData(), CheckPushNotificationSettings()));
 
                 // Registered here rather than in the constructor. Stop's UnregisterAll removes it
                 // along with the constructor's registrations.
@@ -655,6 +661,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                         // own errors.
                         MainThread.BeginInvokeOnMainThread(async () =>
                         {
+                            await _initialLoad;
                             // Matching ignores case and takes the first match. An unknown tag
                             // gives -1 and changes nothing.
                             int index = Categories.ToList().FindIndex(c => string.Equals(c, tag, StringComparison.OrdinalIgnoreCase));
