@@ -57,7 +57,8 @@ namespace Lanrovo.MobileApiServer
 
             Get("Base/Theater/TheaterShowTimes/{theaterId}/{date}", call => ForTheater(call, theater =>
             {
-                var playing = Data.Playing(theater.Id, call.Date("date"));
+                var date = call.Date("date");
+                var playing = Data.Playing(theater.Id, date);
                 return Reply.Ok(new TheaterShowTimes
                 {
                     Movies = playing.Select(p => p.Movie.ToBasicMovie()).ToList(),
@@ -67,12 +68,8 @@ namespace Lanrovo.MobileApiServer
                         BxGyPromo = Data.BxGyPromos.TryGetValue(p.Movie.LanrovoId, out var promo)
                             ? new BxGyPromo { BxGyTitle = promo.BxGyTitle, BxGyDescription = promo.BxGyDescription, BxGyPromotionCode = promo.BxGyPromotionCode, CTAUrl = Data.WithBase(promo.CTAUrl) }
                             : null,
-                        ShowtimesByPrintType = p.Showtimes.GroupBy(s => s.PrintTypeName).Select(g => new ShowtimesByPrintType
-                        {
-                            PrintTypeName = g.Key,
-                            ReservedSeatingDisplay = g.First().ReservedSeatingDisplay,
-                            Showtimes = g.Cast<BasicShowtime>().ToList()
-                        }).ToList()
+                        // Grouped by print type with its format, as for the movie.
+                        ShowtimesByPrintType = Data.MovieShowTimes(theater, p.Movie.LanrovoId, date).Showtimes
                     }).ToList()
                 });
             }));
