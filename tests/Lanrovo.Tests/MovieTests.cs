@@ -36,17 +36,17 @@ namespace Lanrovo.Tests
             await using var phone = await PhoneSession.Start();
             await phone.Send("tap Skip");
 
-            var nowPlaying = List(await phone.Send("tap Movies"));
-            Assert.Contains("Galaxy Runners", nowPlaying);
-            Assert.Contains("Mountain Echoes", nowPlaying);
-            Assert.DoesNotContain("The Winter Heist", nowPlaying);
-
-            var comingSoon = List(await phone.Send("tap Coming Soon"));
+            // The link opens the tab at its category before the tab has ever loaded.
+            var comingSoon = List(await phone.Send($"open {phone.Backend.Url}/movies/coming-soon"));
             Assert.Contains("The Winter Heist", comingSoon);
             Assert.Contains("Deep Blue Frontier", comingSoon);
             Assert.DoesNotContain("Midnight Express Line", comingSoon);
 
-            await phone.Send("tap Now Playing");
+            var nowPlaying = List(await phone.Send("tap Now Playing"));
+            Assert.Contains("Galaxy Runners", nowPlaying);
+            Assert.Contains("Mountain Echoes", nowPlaying);
+            Assert.DoesNotContain("The Winter Heist", nowPlaying);
+
             var nearby = await phone.Send("tap Use My Location");
             Assert.Contains("Movies Near You", nearby);
             nearby = List(nearby);
@@ -152,33 +152,27 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
-        public async Task ShowtimesByZipFollowTheZipAndAnUnknownZipFindsNoTheatre()
+        public async Task ShowtimesByZipFollowTheZipAndAnUnknownZipFindsNoTheatreUntilCorrected()
         {
-            await using var backend = await BackendServer.StartAsync();
-            await using (var phone = await PhoneSession.Start(backend))
-            {
-                await phone.Send("tap Skip");
-                await phone.Send("tap Movies");
-                await phone.Send("tap Galaxy Runners");
-                await phone.Send("type ZIP 1234");
-                Assert.Contains("No theatres found near 1234", await phone.Send("tap Search"));
-                Assert.Contains("Browse Movies", await phone.Send("back"));
-            }
-            await using (var phone = await PhoneSession.Start(backend))
-            {
-                await phone.Send("tap Skip");
-                await phone.Send("tap Movies");
-                await phone.Send("tap Galaxy Runners");
-                await phone.Send("type ZIP 80202");
-                var denver = await phone.Send("tap Search");
-                Assert.Contains("Showtimes Near 80202", denver);
-                Assert.Contains("Lanrovo Denver Pavilions 15", denver);
-                Assert.DoesNotContain("Lanrovo Plaza 8", denver);
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Movies");
+            await phone.Send("tap Galaxy Runners");
+            await phone.Send("type ZIP 1234");
+            Assert.Contains("No theatres found near 1234", await phone.Send("tap Search"));
 
-                var list = await phone.Send("back");
-                Assert.Contains("Movies Near 80202", list);
-                Assert.Contains("Mountain Echoes", list);
-            }
+            // The ZIP can be corrected after a search that found nothing.
+            await phone.Send("type ZIP 80202");
+            var denver = await phone.Send("tap Search");
+            Assert.Contains("Showtimes Near 80202", denver);
+            Assert.Contains("Lanrovo Denver Pavilions 15", denver);
+            Assert.DoesNotContain("Lanrovo Plaza 8", denver);
+
+            var list = await phone.Send("back");
+            Assert.Contains("Movies Near 80202", list);
+            Assert.Contains("Mountain Echoes", list);
+            // A movie opened from the list shows its showtimes near the list's ZIP.
+            Assert.Contains("Lanrovo Denver Pavilions 15", await phone.Send("tap Mountain Echoes"));
         }
 
         [Fact]

@@ -33,18 +33,14 @@ namespace Lanrovo.Tests
         [Fact]
         public async Task SearchByZipListsTheatresOrSaysNoneAreNear()
         {
-            await using var backend = await BackendServer.StartAsync();
-            await using (var phone = await PhoneSession.Start(backend))
-            {
-                await phone.Send("tap Skip");
-                var overlandPark = await FindNear(phone, "66211");
-                Assert.Contains("Theatres Near 66211", overlandPark);
-                Assert.Contains("Lanrovo Overland Park 16", overlandPark);
-            }
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            Assert.Contains("No theatres found near 80903", await FindNear(phone, "80903"));
 
-            await using var again = await PhoneSession.Start(backend);
-            await again.Send("tap Skip");
-            Assert.Contains("No theatres found near 80903", await FindNear(again, "80903"));
+            // The ZIP can be corrected after a search that found nothing.
+            var overlandPark = await FindNear(phone, "66211");
+            Assert.Contains("Theatres Near 66211", overlandPark);
+            Assert.Contains("Lanrovo Overland Park 16", overlandPark);
         }
 
         [Fact]
@@ -108,6 +104,29 @@ namespace Lanrovo.Tests
         }
 
         private static Customer Ann(BackendServer backend) => backend.Data.CustomerByEmail("ann@example.com").Customer;
+
+        [Fact]
+        public async Task AGuestsFavouritesAreKeptOnThePhone()
+        {
+            var data = Directory.CreateTempSubdirectory("lanrovo-phone-").FullName;
+            await using var backend = await BackendServer.StartAsync();
+            backend.Data.HotMovieId = 0;
+            await using (var phone = await PhoneSession.Start(backend, data))
+            {
+                await phone.Send("tap Skip");
+                await FindNear(phone, "64111");
+                var starred = await phone.Send("tap ic_unfavorite.png Lanrovo Plaza 8");
+                Assert.DoesNotContain("[Alert]", starred);
+                Assert.Contains("[Image ic_favorite.png]\nLanrovo Plaza 8", starred);
+                Assert.Contains("[Image ic_favorite.png]\nLanrovo Plaza 8", await phone.Send("tap Favorites"));
+            }
+            await using (var again = await PhoneSession.Start(backend, data))
+            {
+                var home = again.Screen;
+                Assert.Contains("[Image ic_favorite.png]\nLanrovo Plaza 8", home.Substring(home.IndexOf("Your Favorite Theatres", StringComparison.Ordinal)));
+            }
+            Directory.Delete(data, true);
+        }
 
         [Fact]
         public async Task ChoosingATheatreMakesItTheTheatreTabAndChoosingItAgainGoesThere()
