@@ -379,11 +379,12 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         }
 
         /// <summary>
-        /// Lets the collection be changed off the main thread while a list shows it.
+        /// Lets the collection be changed off the main thread while a list shows it. The lock is
+        /// the collection itself: Xamarin.Forms keeps the context only weakly.
         /// </summary>
         protected void MakeThreadSafe(IEnumerable collection)
         {
-            BindingBase.EnableCollectionSynchronization(collection, new object(), (items, context, access, writeAccess) =>
+            BindingBase.EnableCollectionSynchronization(collection, collection, (items, context, access, writeAccess) =>
             {
                 lock (context)
                     access();
