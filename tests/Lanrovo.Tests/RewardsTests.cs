@@ -222,6 +222,14 @@ namespace Lanrovo.Tests
             Assert.Equal("18 W 18th St", shipped.ShippingAddress.AddressLine1);
             Assert.Equal(500, backend.Data.CustomerByEmail("ann@example.com").Points);
 
+            // The Rewards tab follows the points; the history opens the shipment, not REDEEM.
+            Assert.Contains("Your Points: 500", await Do(phone, "back"));
+            await Do(phone, "tap Movie Rewards History");
+            var poster = await Do(phone, "tap Movie Poster");
+            Assert.Contains("Your poster is on its way.", poster);
+            Assert.Contains("Kansas City, MO  64108", poster);
+            Assert.DoesNotContain("[Button REDEEM]", poster);
+            await Do(phone, "back");
             await Do(phone, "back");
             await Do(phone, "tap Premiere Sweepstakes");
             await Do(phone, "tap REDEEM");
@@ -238,10 +246,13 @@ namespace Lanrovo.Tests
             Assert.Contains("Redeemed", await Do(phone, "tap Submit"));
             Assert.Equal("ann@example.com", backend.Data.RewardsAccounts[7001].Redemptions.Last().SweepstakesEntry.Email);
 
-            await Do(phone, "back");
+            var tab = await Do(phone, "back");
+            Assert.Contains("Your Points: 400", tab);
+            Assert.DoesNotContain("Premiere Sweepstakes\n100 Points", tab);
             await Do(phone, "tap View All Your Rewards");
-            await Do(phone, "tap Premiere Sweepstakes");
-            Assert.Contains("Reward has already been redeemed.", await Do(phone, "tap REDEEM"));
+            var entered = await Do(phone, "tap Premiere Sweepstakes");
+            Assert.Contains("(816) 555-1234", entered);
+            Assert.DoesNotContain("[Button REDEEM]", entered);
         }
 
         [Fact]

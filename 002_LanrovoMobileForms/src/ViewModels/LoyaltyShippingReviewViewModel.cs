@@ -1,5 +1,7 @@
 using Autofac;
+using CommunityToolkit.Mvvm.Messaging;
 using Lanrovo.Framework.Enums.Loyalty;
+using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
@@ -91,6 +93,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                             ResultDetail = response.Data.ResultDetail
                         });
                     }
+
+                    // The points left are loaded before the screens that show them reload.
+                    await Account.Instance.RefreshAccountSummary(true);
+                    WeakReferenceMessenger.Default.Send(new RewardRedeemedMessage());
 
                     // Only the redemption is sent, so RedeemCompletion stays false on the
                     // confirmation screen.

@@ -2,7 +2,9 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Autofac;
+using CommunityToolkit.Mvvm.Messaging;
 using Lanrovo.Mobile.Forms.Converters;
+using Lanrovo.Mobile.Forms.Messages;
 using Lanrovo.Mobile.Forms.Services;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
@@ -130,6 +132,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     //raise redeemed event
                     RewardRedeemed?.Invoke(this,
                         new LoyaltyRedemptionResult { Redemption = result.Data.Redemption, Result = result.Data.Result, ResultDetail = result.Data.ResultDetail });
+
+                    // The points left are loaded before the screens that show them reload.
+                    await Account.Instance.RefreshAccountSummary(true);
+                    WeakReferenceMessenger.Default.Send(new RewardRedeemedMessage());
 
                     // The redeemed event is raised before this, so the entry screen has already
                     // closed. This screen closes after the confirmation screen is shown.

@@ -512,10 +512,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         /// <summary>
         /// Shows a reward: a guest is asked to sign in; a locked reward shows how to unlock it; one
-        /// of the customer's own rewards opens what it gives (its code, its link, its ticket or its
-        /// hosted game); any other reward opens its page, from which it is redeemed.
+        /// of the customer's own rewards opens what it gives (its code, its link, its ticket, its
+        /// hosted game, its shipment or its sweepstakes entry, from the redemption when there is
+        /// one); any other reward opens its page, from which it is redeemed.
         /// </summary>
-        public async Task ShowCustomerReward(LoyaltyCustomerReward reward, string invokedFrom = "", bool isMyReward = false)
+        public async Task ShowCustomerReward(LoyaltyCustomerReward reward, string invokedFrom = "", bool isMyReward = false, LoyaltyRedemption redemption = null)
         {
             if (!Account.Instance.IsLoggedIn)
             {
@@ -523,6 +524,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 return;
             }
             var json = Newtonsoft.Json.JsonConvert.SerializeObject(reward);
+            var redemptionJson = redemption == null ? null : Newtonsoft.Json.JsonConvert.SerializeObject(redemption);
             var type = reward.Type;
             if (reward.IsUnlockable && !reward.HasBeenUnlocked && !reward.HasBeenRedeemed)
                 await Navigate<LoyaltyUnlockDirectionsViewModel, LoyaltyUnlockDirectionsViewModel.Parameters>(new LoyaltyUnlockDirectionsViewModel.Parameters { Reward = json, InvokedFrom = invokedFrom });
@@ -536,6 +538,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 await Navigate<LoyaltyTicketConfirmViewModel, LoyaltyTicketConfirmViewModel.Parameters>(new LoyaltyTicketConfirmViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
             else if (type == Framework.Enums.Loyalty.RewardType.Xtreme && !string.IsNullOrEmpty(reward.LinkUrl))
                 await Navigate<LoyaltyHostedRewardConfimViewModel, LoyaltyHostedRewardConfimViewModel.Parameters>(new LoyaltyHostedRewardConfimViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
+            else if (type == Framework.Enums.Loyalty.RewardType.Shipping)
+                await Navigate<LoyaltyShippableConfirmViewModel, LoyaltyShippableConfirmViewModel.Parameters>(new LoyaltyShippableConfirmViewModel.Parameters { CustomerReward = json, Redemption = redemptionJson, InvokedFrom = invokedFrom });
+            else if (type == Framework.Enums.Loyalty.RewardType.Sweepstakes)
+                await Navigate<LoyaltySweepstakesConfirmViewModel, LoyaltySweepstakesConfirmViewModel.Parameters>(new LoyaltySweepstakesConfirmViewModel.Parameters { CustomerReward = json, Redemption = redemptionJson, InvokedFrom = invokedFrom });
             else
                 await Navigate<LoyaltyRedeemViewModel, LoyaltyRedeemViewModel.Parameters>(new LoyaltyRedeemViewModel.Parameters { CustomerReward = json, InvokedFrom = invokedFrom });
         }
@@ -544,7 +550,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             ShowCustomerReward(rewardInfo.Reward, invokedFrom, isMyReward);
 
         public Task ShowCustomerReward(LoyaltyRedemption redemption, string invokedFrom = "", bool isMyReward = true) =>
-            ShowCustomerReward(redemption.Reward, invokedFrom, true);
+            ShowCustomerReward(redemption.Reward, invokedFrom, true, redemption);
 
         /// <summary>
         /// A list's short form of a reward: its full details are loaded first.
