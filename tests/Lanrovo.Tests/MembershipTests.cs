@@ -200,11 +200,17 @@ namespace Lanrovo.Tests
         {
             await using var backend = await BackendServer.StartAsync();
             await using var phone = await ManageMembership(backend, Bob, BobPassword);
+            await Send(phone, "back");
+            await Send(phone, "back");
+            Assert.Contains("[Button Upgrade Membership]", await Send(phone, "tap Rewards"));
+            await Send(phone, "tap Manage Your Membership");
 
             await Send(phone, "tap Cancel Membership");
             await Send(phone, "tap Cancel my membership");
             Assert.Contains("[Button Reactivate Membership]", await Send(phone, "tap Done"));
             Assert.Equal(AccountStatus.Canceled, Customer(backend, Bob).Status.AccountStatus);
+            Assert.Contains("Your Movie Club membership has been canceled.", await Send(phone, "back"));
+            await Send(phone, "tap Manage Your Membership");
 
             Assert.Contains("Your Movie Club membership has been reactivated.", await Send(phone, "tap Reactivate Membership"));
             Assert.Equal(AccountStatus.Active, Customer(backend, Bob).Status.AccountStatus);
@@ -241,6 +247,10 @@ namespace Lanrovo.Tests
             bob.Status.PaymentErrorDesc = "Your card ending 4242 was declined.";
             await using var phone = await ManageMembership(backend, Bob, BobPassword);
             Assert.Contains("Payment Failed", phone.Screen);
+            await Send(phone, "back");
+            await Send(phone, "back");
+            Assert.Contains("Your card ending 4242 was declined.", await Send(phone, "tap Rewards"));
+            await Send(phone, "tap Manage Your Membership");
 
             await Send(phone, "tap Update Payment");
             Assert.Contains("Amex ending 0005 has expired", await Send(phone, "tap Use Amex ending 0005"));
@@ -250,6 +260,7 @@ namespace Lanrovo.Tests
             Assert.DoesNotContain("Payment Failed", managed);
             Assert.Contains("************5454", managed);
             Assert.Equal(PaymentStatus.Valid, bob.Status.PaymentStatus);
+            Assert.DoesNotContain("Payment Failed", await Send(phone, "back"));
         }
     }
 }

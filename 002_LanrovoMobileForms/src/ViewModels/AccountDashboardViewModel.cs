@@ -438,6 +438,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private void SubscribeToMessages()
         {
             WeakReferenceMessenger.Default.Register<SubscriptionMembershipChangedMessage>(this, OnSubscriptionMembershipChanged);
+            // A cancel or a payment fix changes the membership status as a plan change does.
+            WeakReferenceMessenger.Default.Register<SubscriptionCanceledMessage>(this, (r, m) => OnSubscriptionMembershipChanged(r, new SubscriptionMembershipChangedMessage()));
+            WeakReferenceMessenger.Default.Register<SubscriptionPaymentUpdatedMessage>(this, (r, m) => OnSubscriptionMembershipChanged(r, new SubscriptionMembershipChangedMessage()));
             WeakReferenceMessenger.Default.Register<TicketPurchasedMessage>(this, OnTicketPurchased);
             WeakReferenceMessenger.Default.Register<TicketRefundMessage>(this, OnTicketRefund);
             WeakReferenceMessenger.Default.Register<TicketUpdatedMessage>(this, OnTicketUpdated);
