@@ -149,6 +149,7 @@ namespace Lanrovo.Tests
             await Do(phone, "tap Free Movie Ticket");
             var ticket = await Do(phone, "tap REDEEM");
             Assert.Contains("Your free ticket is ready", ticket);
+            Assert.Contains("[Button Find a Movie]", ticket);
             Assert.Equal(50, backend.Data.CustomerByEmail("ann@example.com").Points);
             Assert.Contains("Your Points: 50", await Do(phone, "back"));
         }

@@ -130,7 +130,7 @@ namespace Lanrovo.Tests
             // What the phone's CineMode service records for a 45-minute session.
             await Run(() => CineMode.Instance.RecordUsageAsync(DateTime.UtcNow, 45));
             Assert.Contains("Free Small Soft Drink", await Run(() => App.Current.NavigationService.NavigateModal<CineModeRewardsViewModel>()));
-            Assert.Contains("Expires", await Run("tap Free Small Soft Drink"));
+            Assert.Contains("CINE1", await Run("tap Free Small Soft Drink"));
             await Run(() => App.Current.NavigationService.DismissModal());
         }
 
