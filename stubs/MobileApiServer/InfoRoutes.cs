@@ -25,7 +25,8 @@ namespace Lanrovo.MobileApiServer
                     Theaters = theaters,
                     Cities = Data.Theaters.Where(t => Found(t.City)).GroupBy(t => (t.City, t.StateAbbreviation))
                         .Select(g => new CityStateLocation { City = g.Key.City, State = g.Key.StateAbbreviation }).ToList(),
-                    Rewards = Data.SearchRewards.Where(r => Found(r.Name, r.Description)).ToList(),
+                    Rewards = Data.RewardsOnOffer.Where(r => Found(r.Name, r.Description))
+                        .Select(r => new LoyaltyReward { Id = r.Id, Name = r.Name, Description = r.Description, ImageUrl = Data.WithBase(r.ImageUrl) }).ToList(),
                     ContentPages = Data.ContentPages.Where(p => Found(p.Value.Title, p.Value.Keywords))
                         .Select(p => new ContentPage { Url = $"{Data.BaseUrl}/info/{p.Key}" }).ToList()
                 });

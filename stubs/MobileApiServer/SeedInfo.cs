@@ -20,11 +20,6 @@ namespace Lanrovo.MobileApiServer
         /// </summary>
         public Dictionary<string, SeedContentPage> ContentPages { get; set; } = new Dictionary<string, SeedContentPage>();
 
-        /// <summary>
-        /// The rewards search finds.
-        /// </summary>
-        public List<LoyaltyReward> SearchRewards { get; set; } = new List<LoyaltyReward>();
-
         public List<SeedInAppMessage> InAppMessages { get; set; } = new List<SeedInAppMessage>();
 
         /// <summary>

@@ -172,7 +172,15 @@ namespace Lanrovo.Tests
             await phone.Send("tap Movies");
             await phone.Send("tap Search");
             await phone.Send("type Search popcorn");
-            Assert.Contains("Tabs: Home | Movies | Theatres | *Rewards*", await phone.Send("tap Free Large Popcorn"));
+            Assert.Contains("Tabs: Home | Movies | Theatres | *Rewards*", await phone.Send("tap Free Small Popcorn"));
+
+            // Signed in, a reward hit opens the reward to redeem.
+            await phone.Send("tap More");
+            await phone.Send("tap Sign In");
+            await phone.SignIn("bob@example.com", "Secret123!");
+            await phone.Send("tap Search");
+            await phone.Send("type Search popcorn");
+            Assert.Contains("[Button REDEEM]", await phone.Send("tap Free Small Popcorn"));
         }
 
         [Fact]
