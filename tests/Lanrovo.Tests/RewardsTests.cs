@@ -147,6 +147,7 @@ namespace Lanrovo.Tests
             await Do(phone, "tap Free Movie Ticket");
             var ticket = await Do(phone, "tap REDEEM");
             Assert.Contains("Your free ticket is ready", ticket);
+            Assert.Contains("[Button Find a Movie]", ticket);
             Assert.Equal(50, backend.Data.CustomerByEmail("ann@example.com").Points);
             Assert.Contains("Your Points: 50", await Do(phone, "back"));
         }
@@ -220,6 +221,14 @@ namespace Lanrovo.Tests
             Assert.Equal("18 W 18th St", shipped.ShippingAddress.AddressLine1);
             Assert.Equal(500, backend.Data.CustomerByEmail("ann@example.com").Points);
 
+            // The Rewards tab follows the points; the history opens the shipment, not REDEEM.
+            Assert.Contains("Your Points: 500", await Do(phone, "back"));
+            await Do(phone, "tap Movie Rewards History");
+            var poster = await Do(phone, "tap Movie Poster");
+            Assert.Contains("Your poster is on its way.", poster);
+            Assert.Contains("Kansas City, MO  64108", poster);
+            Assert.DoesNotContain("[Button REDEEM]", poster);
+            await Do(phone, "back");
             await Do(phone, "back");
             await Do(phone, "tap Premiere Sweepstakes");
             await Do(phone, "tap REDEEM");
@@ -236,10 +245,13 @@ namespace Lanrovo.Tests
             Assert.Contains("Redeemed", await Do(phone, "tap Submit"));
             Assert.Equal("ann@example.com", backend.Data.RewardsAccounts[7001].Redemptions.Last().SweepstakesEntry.Email);
 
-            await Do(phone, "back");
+            var tab = await Do(phone, "back");
+            Assert.Contains("Your Points: 400", tab);
+            Assert.DoesNotContain("Premiere Sweepstakes\n100 Points", tab);
             await Do(phone, "tap View All Your Rewards");
-            await Do(phone, "tap Premiere Sweepstakes");
-            Assert.Contains("Reward has already been redeemed.", await Do(phone, "tap REDEEM"));
+            var entered = await Do(phone, "tap Premiere Sweepstakes");
+            Assert.Contains("(816) 555-1234", entered);
+            Assert.DoesNotContain("[Button REDEEM]", entered);
         }
 
         [Fact]
