@@ -76,7 +76,7 @@ namespace Lanrovo.MobileApiServer
                 }).ToList());
             });
 
-            // The customer's tickets for shows between the two times the phone sends.
+            // The customer's tickets and food orders for shows between the two times the phone sends.
             Get("Base/Customer/TodayConfirmationsv2/{id}/{start}/{end}/{includeRefunds}", call => call.ForCustomer("id", customer =>
             {
                 DateTime Time(string name) => DateTime.ParseExact(call[name].Substring(0, 15), "yyyyMMdd'T'HHmmss", CultureInfo.InvariantCulture);
@@ -87,7 +87,10 @@ namespace Lanrovo.MobileApiServer
                         .Where(t => t.StartTime >= start && t.StartTime <= end)
                         .Select(t => t.ToMini(Data, customer.Customer.Email))
                         .ToList(),
-                    ConcessionConfirmationMinis = new List<ConcessionConfirmationMini>()
+                    ConcessionConfirmationMinis = customer.FoodOrders
+                        .Where(f => f.StartTime >= start && f.StartTime <= end)
+                        .Select(f => f.ToMini(Data, customer.Customer.Email))
+                        .ToList()
                 });
             }));
 

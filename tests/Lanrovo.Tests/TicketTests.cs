@@ -275,11 +275,20 @@ namespace Lanrovo.Tests
             var (_, food) = backend.Data.FoodOrder(880020001);
             Assert.Equal(AnnsTicket, food.TicketConfirmation);
 
-            Assert.Contains("== TicketBarcodeScanPage ==", await phone.Send("tap pickup-qr"));
+            var pickup = await phone.Send("tap pickup-qr");
+            Assert.Contains("== TicketBarcodeScanPage ==", pickup);
+            Assert.Contains("Order Number\n  880020001", pickup.Replace("\r", ""));
+            Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", pickup);
             await phone.Send("back");
             Assert.DoesNotContain("Skip the Line", await phone.Send("tap Close"));
 
+            // More's food row shows once a theatre is chosen, and offers her show.
+            await phone.Send("tap Theatres");
+            await phone.Send("tap Lanrovo Power & Light 12");
             await phone.Send("tap More");
+            await phone.Send("tap Order Concessions");
+            Assert.Contains("[Link Add Large Popcorn", await phone.Send("tap The Last Lighthouse"));
+            await phone.Send("tap Close");
             Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", await phone.Send("tap Your Tickets"));
             await phone.Send("tap 2 Large Popcorn");
             Assert.Contains("Order 880020001: The Last Lighthouse, food and drink, $26.75.", await phone.Send("tap Refund Order"));

@@ -25,7 +25,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             ShowYourTicketsCommand = SetupAsyncCommand(() => Navigate<TransactionsViewModel, TransactionsViewModel.Parameters>(
                 new TransactionsViewModel.Parameters { DisplayFilter = TransactionsViewModel.DisplayFilter.UpcomingTickets }));
             OrderConcessionsCommand = SetupAsyncCommand(() => NavigateModal<BuyConcessionsPurchaseViewModel, BuyConcessionsPurchaseViewModel.Parameters>(
-                new BuyConcessionsPurchaseViewModel.Parameters { TheaterId = MobileApp.Instance.SelectedTheater.Id }));
+                new BuyConcessionsPurchaseViewModel.Parameters { TheaterId = MobileApp.Instance.SelectedTheater.Id, ShowtimeId = -1 }));
             ShowMerchandiseCommand = SetupAsyncCommand(() => OpenBrowser(MobileApp.Instance.Settings.MerchandiseURL));
             ShowWatchListCommand = SetupAsyncCommand(() => SignedIn(MustBeLoggedInPages.YourAccountWatchList, () => Navigate<WatchListViewModel>()));
             ShowGiftCardsCommand = SetupAsyncCommand(() => Navigate<YourGiftCardsViewModel, YourGiftCardsViewModel.Parameters>(new YourGiftCardsViewModel.Parameters()));
@@ -53,6 +53,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             Account.Instance.LoginStateChanged += LoginStateChanged;
             App.Current.SelectedThemeChanged += SelectedThemeChanged;
             NotificationsMgr.Instance.NotificationCountsChanged += NotificationCountsChanged;
+            MobileApp.Instance.SelectedTheaterChanged += SelectedTheaterChanged;
             return base.Initialize();
         }
 
@@ -62,6 +63,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             Account.Instance.LoginStateChanged -= LoginStateChanged;
             App.Current.SelectedThemeChanged -= SelectedThemeChanged;
             NotificationsMgr.Instance.NotificationCountsChanged -= NotificationCountsChanged;
+            MobileApp.Instance.SelectedTheaterChanged -= SelectedTheaterChanged;
         }
 
         private void LoginStateChanged(object sender, LoginStateChangedArgs e) => RaiseAllPropertiesChanged();
@@ -69,6 +71,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private void SelectedThemeChanged(object sender, AppTheme e) => RaisePropertyChanged(nameof(DarkThemeOnCaption));
 
         private void NotificationCountsChanged(object sender, NotificationCounts e) => RaisePropertyChanged(nameof(ShowNotificationsBadge));
+
+        private void SelectedTheaterChanged(object sender, SelectedTheaterChangedArgs e) => RaisePropertyChanged(nameof(FoodAndDrinkVisible));
 
         #region State
         public bool IsSignedIn => Account.Instance.IsLoggedIn;
