@@ -298,12 +298,8 @@ namespace Lanrovo.Host
                     WalkCard(cards, cards.ItemsSource, cards.ItemTemplate, cards.SelectedIndex, position => cards.SelectedIndex = position, output, depth, indent);
                     break;
                 case ItemsView itemsView:
-                    if (itemsView is StructuredItemsView structured && structured.Header is View listHeader)
-                    {
-                        if (listHeader.BindingContext == null)
-                            BindableObject.SetInheritedBindingContext(listHeader, itemsView.BindingContext);
-                        shown.Append(Walk(listHeader, output, depth + 1, indent));
-                    }
+                    var structured = itemsView as StructuredItemsView;
+                    shown.Append(WalkPart(itemsView, structured?.Header, output, depth, indent));
                     // A grouped list shows each group's header, then the group's items.
                     var groups = itemsView is GroupableItemsView groupable && groupable.IsGrouped
                         ? itemsView.ItemsSource?.Cast<object>().ToList() ?? new List<object>()
@@ -325,6 +321,10 @@ namespace Lanrovo.Host
                             }
                         });
                     }
+                    // An empty list shows its empty view between its header and its footer.
+                    if (itemsView.ItemsSource?.Cast<object>().Any() != true)
+                        shown.Append(WalkPart(itemsView, itemsView.EmptyView, output, depth, indent));
+                    shown.Append(WalkPart(itemsView, structured?.Footer, output, depth, indent));
                     break;
                 case SwipeView swipe:
                     var swiped = Walk(swipe.Content, output, depth + 1, indent).Trim();
@@ -363,6 +363,19 @@ namespace Lanrovo.Host
                 }
             }
             return shown.ToString();
+        }
+
+        /// <summary>
+        /// A list's header, footer or empty view, drawn with the list's binding context unless it
+        /// has its own.
+        /// </summary>
+        private string WalkPart(ItemsView list, object part, StringBuilder output, int depth, string indent)
+        {
+            if (part is not View view)
+                return "";
+            if (view.BindingContext == null)
+                BindableObject.SetInheritedBindingContext(view, list.BindingContext);
+            return Walk(view, output, depth + 1, indent);
         }
 
         /// <summary>

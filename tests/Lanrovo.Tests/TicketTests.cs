@@ -158,9 +158,14 @@ namespace Lanrovo.Tests
         {
             await using var phone = await PhoneSession.Start();
             await phone.Send("tap Skip");
-            await SignIn(phone, "bob@example.com", "Secret123!");
             await phone.Send("tap More");
+            Assert.Contains("No upcoming tickets were found for this account. If you have", await phone.Send("tap Your Tickets"));
+            await phone.Send("tap Sign In");
+            Assert.Contains("No upcoming tickets were found for this account.", await phone.SignIn("bob@example.com", "Secret123!"));
+            await phone.Send("back");
             await phone.Send("tap Your Account");
+            Assert.Contains("No recent transactions were found for this account.", await phone.Send("tap All Orders"));
+            await phone.Send("back");
             var recurring = await phone.Send("tap Recurring Payments");
             Assert.Contains("== Recurring Payments ==", recurring);
             Assert.Equal(2, recurring.Split("Movie Club Monthly Membership").Length - 1);
