@@ -333,7 +333,7 @@ namespace Lanrovo.Host
                     {
                         var action = !string.IsNullOrWhiteSpace(swipeItem.Text) ? swipeItem.Text : ImageName(swipeItem.IconImageSource);
                         Line($"[Swipe {action}]");
-                        Add($"{action} {swiped}", depth + 1, () => swipeItem.Command?.Execute(swipeItem.CommandParameter));
+                        Add($"{action} {swiped}", depth + 1, swipeItem.OnInvoked);
                     }
                     break;
                 default:

@@ -71,6 +71,10 @@ namespace Lanrovo.Tests
                 await phone.Send("tap Notifications");
                 await phone.Send("tap Galaxy Runners tickets");
                 Assert.Contains("Tabs: Home | *Movies*", await phone.Send("tap Learn More"));
+
+                await phone.Send("tap More");
+                await phone.Send("tap Notifications");
+                Assert.DoesNotContain("Mock notification (3 h old)", await phone.Send("tap ic_swipe_delete Mock notification (3 h old)"));
             }
             Directory.Delete(data, true);
         }
