@@ -81,7 +81,8 @@ namespace Lanrovo.MobileApiServer
                     var profile = customer.Customer;
                     var newEmail = update.Email?.Trim() ?? profile.Email;
                     var emailChanges = !string.Equals(newEmail, profile.Email, StringComparison.OrdinalIgnoreCase);
-                    if ((emailChanges || !string.IsNullOrEmpty(update.NewPassword)) && update.OldPassword != customer.Password)
+                    // A new password needs the current one; a password sent with any change must be right.
+                    if ((update.OldPassword != null || !string.IsNullOrEmpty(update.NewPassword)) && update.OldPassword != customer.Password)
                         return Reply.Forbidden();
                     if (emailChanges && Data.CustomerByEmail(newEmail) != null)
                         return Reply.Error("An account already exists for this e-mail address.");

@@ -221,6 +221,12 @@ namespace Lanrovo.Tests
             {
                 Assert.Contains("Movie Club Member", bob.Screen);
                 Assert.Contains("You must have redeemed rewards to use this feature.", await Do(bob, "tap Your Rewards"));
+                await bob.Send("answer OK");
+                await Do(bob, "tap Personal Information");
+                await Do(bob, "type Email Address bobby@example.com");
+                await Do(bob, "type Confirm Email Address bobby@example.com");
+                Assert.Contains("[Button Personal Information]", await Do(bob, "tap Save"));
+                Assert.Equal("bobby@example.com", Customer(backend, 7002).Customer.Email);
             }
             await using var phone = await SignedInAtAccount(backend, "ann@example.com", "Passw0rd!");
             Assert.Contains("Movie Fan Member", phone.Screen);
