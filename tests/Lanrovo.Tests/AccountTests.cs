@@ -316,6 +316,7 @@ namespace Lanrovo.Tests
             await using var backend = await BackendServer.StartAsync();
             await using var phone = await SignedInAtAccount(backend, "ann@example.com", "Passw0rd!");
             Assert.Contains("12.50", await Do(phone, "tap Lanrovo Cash"));
+            Assert.Contains("What is Lanrovo Cash?", await Do(phone, "tap Lanrovo Cash FAQ"));
         }
 
         [Fact]
