@@ -254,7 +254,9 @@ namespace Lanrovo.Tests
             var before = backend.Data.FacebookEvents.Count;
             await phone.Send("tap Test Facebook API");
             await phone.Send("tap Activate App");
-            Assert.Equal(before + 1, backend.Data.FacebookEvents.Count);
+            await phone.Send("tap Movie Viewed");
+            await phone.Send("tap Purchase Completed");
+            Assert.Equal(before + 3, backend.Data.FacebookEvents.Count);
         }
     }
 }
