@@ -141,9 +141,14 @@ namespace Lanrovo.Tests
         {
             await using var phone = await PhoneSession.Start();
             await phone.Send("tap Skip");
-            await SignIn(phone, "bob@example.com", "Secret123!");
             await phone.Send("tap More");
+            Assert.Contains("No upcoming tickets were found for this account. If you have", await phone.Send("tap Your Tickets"));
+            await phone.Send("tap Sign In");
+            Assert.Contains("No upcoming tickets were found for this account.", await phone.SignIn("bob@example.com", "Secret123!"));
+            await phone.Send("back");
             await phone.Send("tap Your Account");
+            Assert.Contains("No recent transactions were found for this account.", await phone.Send("tap All Orders"));
+            await phone.Send("back");
             var recurring = await phone.Send("tap Recurring Payments");
             Assert.Contains("== Recurring Payments ==", recurring);
             Assert.Equal(2, recurring.Split("Movie Club Monthly Membership").Length - 1);
@@ -257,7 +262,10 @@ namespace Lanrovo.Tests
             var (_, food) = backend.Data.FoodOrder(880020001);
             Assert.Equal(AnnsTicket, food.TicketConfirmation);
 
-            Assert.Contains("== TicketBarcodeScanPage ==", await phone.Send("tap pickup-qr"));
+            var pickup = await phone.Send("tap pickup-qr");
+            Assert.Contains("== TicketBarcodeScanPage ==", pickup);
+            Assert.Contains("Order Number\n  880020001", pickup.Replace("\r", ""));
+            Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", pickup);
             await phone.Send("back");
             var detail = await phone.Send("tap Order Details");
             Assert.Contains("== Transaction Details ==", detail);
@@ -266,7 +274,13 @@ namespace Lanrovo.Tests
             await phone.Send("back");
             Assert.DoesNotContain("Skip the Line", await phone.Send("tap Close"));
 
+            // More's food row shows once a theatre is chosen, and offers her show.
+            await phone.Send("tap Theatres");
+            await phone.Send("tap Lanrovo Power & Light 12");
             await phone.Send("tap More");
+            await phone.Send("tap Order Concessions");
+            Assert.Contains("[Link Add Large Popcorn", await phone.Send("tap The Last Lighthouse"));
+            await phone.Send("tap Close");
             Assert.Contains("2 Large Popcorn, 1 Nachos with Cheese", await phone.Send("tap Your Tickets"));
             await phone.Send("tap 2 Large Popcorn");
             Assert.Contains("Order 880020001: The Last Lighthouse, food and drink, $26.75.", await phone.Send("tap Refund Order"));
