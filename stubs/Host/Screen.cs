@@ -205,6 +205,9 @@ namespace Lanrovo.Host
                     break;
                 case Label label:
                     var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                    // A phone renders an HTML label's markup.
+                    if (label.TextType == TextType.Html && text != null)
+                        text = System.Net.WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(text, "<[^>]+>", " "), @"\s+", " "));
                     if (!string.IsNullOrWhiteSpace(text))
                     {
                         Line(text.Trim());

@@ -45,7 +45,11 @@ namespace Lanrovo.MobileApiServer
                 TicketsCount = customer.Tickets.Count(t => !t.Refunded && t.StartTime > DateTime.Now)
             })));
 
-            Get("Base/Subscriptions/SubscriptionsCustomerStatusV2/{id}", call => call.ForCustomer("id", customer => Reply.Ok(customer.Status)));
+            Get("Base/Subscriptions/SubscriptionsCustomerStatusV2/{id}", call => call.ForCustomer("id", customer =>
+            {
+                customer.Status.SubscriptionsTierProgressMessage = Data.TierProgressMessage(customer);
+                return Reply.Ok(customer.Status);
+            }));
 
             Put("Base/Customer/UpdateTermsPolicy/{id}", call => call.ForCustomer("id", customer =>
             {

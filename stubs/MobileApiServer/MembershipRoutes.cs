@@ -22,6 +22,9 @@ namespace Lanrovo.MobileApiServer
             Get("Base/Subscriptions/SubscriptionsMainV3/{id}", call => call.ForCustomer("id", customer =>
             {
                 var membership = Data.Membership(customer.Customer.Id);
+                var progress = Data.TierProgress(customer);
+                var welcome = customer.Status.SubscriptionTier > 0 ? customer.Status.HomePageSubscriptionsTierWelcomeMessage : null;
+                var courtesy = customer.Status.AccountStatus == AccountStatus.InPauseWithRGCPromise;
                 return Reply.Ok(new SubscriptionsMainV3
                 {
                     MovieClubPrice = (Data.Plan(membership.PlanType ?? PlanType.Monthly)?.Price).GetValueOrDefault(),
@@ -30,7 +33,16 @@ namespace Lanrovo.MobileApiServer
                     BenefitsList = Data.MembershipBenefits,
                     CanDelayBilling = CanDelayBilling(customer, membership),
                     IsInDelayBillingPeriod = membership.InDelayBilling,
-                    CumulativeSavings = membership.CumulativeSavings
+                    CumulativeSavings = membership.CumulativeSavings,
+                    CurrentTier = progress,
+                    IsInMCPRequalify = Seed.IsRequalifying(customer, progress),
+                    ShowTierWelcome = welcome != null,
+                    CurrentTierWelcomeMessage = welcome == null ? null
+                        : $"<h3>{WebUtility.HtmlEncode(welcome.Title)}</h3><p>{WebUtility.HtmlEncode(welcome.Description)}</p>",
+                    CustomerBulletin = membership.CustomerBulletin,
+                    IsCourtesyActive = courtesy,
+                    CourtesyActiveMessage = courtesy ? Data.CourtesyActiveMessage : null,
+                    UnPausePhase = courtesy ? 1 : 0
                 });
             }));
 
@@ -278,7 +290,6 @@ namespace Lanrovo.MobileApiServer
                 AccountStatus = AccountStatus.Active,
                 Program = Program.Membership,
                 PaymentStatus = PaymentStatus.Valid,
-                SubscriptionTier = 1,
                 SubscriptionTierName = "Movie Club",
                 NextBillingDate = DateTime.Today.AddMonths(plan.Months)
             };
@@ -398,6 +409,25 @@ namespace Lanrovo.MobileApiServer
                 var confirmation = Join(customer, Data.Membership(customer.Customer.Id), plan, card);
                 return Page("Welcome to Movie Club", $"Confirmation {confirmation.Confirmation}.",
                     ($"mobileappconfirmation.aspx?cnum={confirmation.Confirmation}", "Continue"));
+            });
+
+            // Platinum progress, for the member the address names, on the lane SelectedTab picks
+            // (1 tickets, 2 visits).
+            Get("tier-progress/mobile", call =>
+            {
+                var customer = Tokens.Customer(Data, call.Query("Token"));
+                if (customer == null || customer.Customer.Id.ToString(CultureInfo.InvariantCulture) != call.Query("CustomerId"))
+                    return Page("Platinum Progress", "Sign in to see your progress towards Movie Club Platinum.");
+                var progress = Data.TierProgress(customer);
+                if (progress == null)
+                    return Page("Platinum Progress", "Join Movie Club to earn Movie Club Platinum.");
+                var visits = QueryInt(call, "SelectedTab") == 2;
+                var lines = visits
+                    ? new[] { $"Visits: {progress.VisitsCurrentProgressCount} of {progress.VisitsThreshold}, {progress.VisitsPendingCount} pending", progress.VisitsRemainingStatusMessage, progress.VisitsPendingMessage }
+                    : new[] { $"Tickets: {progress.TicketsCurrentProgressCount} of {progress.TicketsThreshold}, {progress.TicketsPendingCount} pending", progress.TicketsRemainingStatusMessage, progress.TicketsPendingMessage };
+                return Reply.Html($"<html><body><h1>{WebUtility.HtmlEncode(progress.SubscriptionTierHeader)}</h1>"
+                    + string.Concat(lines.Prepend($"{customer.Customer.FirstName} {customer.Customer.LastName}").Where(l => l != null).Select(l => $"<p>{WebUtility.HtmlEncode(l)}</p>"))
+                    + "</body></html>");
             });
 
             Get("mobileappconfirmation.aspx", call => Page("Thank you", $"Confirmation {call.Query("cnum")}."));

@@ -200,7 +200,12 @@ namespace Lanrovo.Tests
             await using var phone = await ManageMembership(backend, Bob, BobPassword);
             await Send(phone, "back");
             await Send(phone, "back");
-            Assert.Contains("[Button Upgrade Membership]", await Send(phone, "tap Rewards"));
+            var rewards = await Send(phone, "tap Rewards");
+            Assert.Contains("[Button Upgrade Membership]", rewards);
+            // A Platinum member short of the thresholds requalifies; his welcome and bulletin show.
+            Assert.Contains("12 more tickets this year to earn Movie Club Platinum.", rewards);
+            Assert.Contains("Learn More about Movie Club Platinum", rewards);
+            Assert.Contains("Platinum Screening Night", rewards);
             await Send(phone, "tap Manage Your Membership");
 
             await Send(phone, "tap Cancel Membership");
@@ -234,6 +239,58 @@ namespace Lanrovo.Tests
             var status = Customer(backend, Bob).Status;
             Assert.True(status.HasPendingPause);
             Assert.Equal(AccountStatus.PendingPlanChange, status.AccountStatus);
+        }
+
+        /// <summary>
+        /// A member who has just joined is outside Platinum. Her progress counts her own orders
+        /// (upcoming shows are pending), a purchase adds to it, View Details opens the same counts
+        /// on the web, and Home shows them from the next start.
+        /// </summary>
+        [Fact]
+        public async Task NewMembersPlatinumProgressCountsHerOrders()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using (var phone = await PhoneSession.Start(backend))
+            {
+                await phone.Send("tap Skip");
+                await TicketTests.SignIn(phone, "ann@example.com", "Passw0rd!");
+                await Send(phone, "tap Rewards");
+                await Send(phone, "tap Upgrade to Movie Club");
+                await Send(phone, "tap Join Annual");
+                await Send(phone, "tap Visa ending 1111");
+                await Send(phone, "tap Continue");
+                Assert.Contains("2 tickets pending until your movie has played.", await Send(phone, "back"));
+
+                await TicketTests.TapTomorrowsShowtime(phone);
+                await phone.Send("tap F5");
+                await phone.Send("tap F6");
+                await phone.Send("tap Pay");
+                await phone.Send("tap View your confirmation");
+                await phone.Send("tap Close");
+                Assert.Contains("4 tickets pending until your movie has played.", await Send(phone, "tap Rewards"));
+                var web = await Send(phone, "tap View Details");
+                Assert.Contains("/tier-progress/mobile?SelectedTab=1&CustomerId=7001&Token=", web);
+                Assert.Contains("Ann Parker", web);
+                Assert.Contains("Tickets: 0 of 12, 4 pending", web);
+                await using var next = await PhoneSession.Start(backend, phone.DataFolder);
+                Assert.Contains("This year: 0 of 12 tickets, 0 of 8 visits.", await next.Send("tap Not Now"));
+            }
+            Assert.Equal(0, Customer(backend, "ann@example.com").Status.SubscriptionTier);
+        }
+
+        [Fact]
+        public async Task CourtesyPauseShowsItsNoticeAndHidesThePayment()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await PhoneSession.Start(backend);
+            await phone.Send("tap Skip");
+            await TicketTests.SignIn(phone, "eve@example.com", "Pause2468!");
+            await phone.Send("tap Not Now");
+            Assert.Contains("[Web Your membership is on a courtesy pause", await Send(phone, "tap Rewards"));
+
+            var manage = await Send(phone, "tap Manage Your Membership");
+            Assert.Contains("we have paused your Movie Club membership at no cost", manage);
+            Assert.DoesNotContain("7878", manage);
         }
 
         [Fact]
