@@ -64,7 +64,7 @@ namespace Tealium
         public void Track(TealiumDispatch dispatch)
         {
             string kind = dispatch is TealiumView ? "view" : "event";
-            string values = string.Join(", ", dispatch.DataLayer.Select(p => $"{p.Key}={p.Value}"));
+            string values = string.Join(", ", dispatch.DataLayer.Select(p => $"{p.Key}={(p.Value is System.Collections.IEnumerable list && p.Value is not string ? $"[{string.Join(", ", list.Cast<object>())}]" : p.Value)}"));
             Console.WriteLine($"[Tealium] {kind} {dispatch.Name} {{{values}}}");
         }
 

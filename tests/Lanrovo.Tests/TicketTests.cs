@@ -61,6 +61,8 @@ namespace Lanrovo.Tests
             Assert.Contains("Seats: F5, F6", confirmation);
             Assert.Contains("Sign in or create an account to save your purchase", confirmation);
             Assert.Equal("F5, F6", phone.Backend.Data.TicketOrder(880020001).Ticket.Seats);
+            // The purchase is tracked with the order's own values.
+            Assert.Matches(@"\[Tealium\] view purchase \{.*order_total=25\.00.*order_id=880020001, product_name=\[Galaxy Runners\], product_id=\[5002\], product_price=\[12\.50\].*theatre_id=101", confirmation);
 
             await phone.Send("tap Close");
             await phone.Send("tap More");
