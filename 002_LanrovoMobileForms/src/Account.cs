@@ -97,7 +97,8 @@ namespace Lanrovo.Mobile.Forms
         public bool HasDFBPasses { get; set; }
 
         /// <summary>
-        /// Set when the saved session can no longer be used and the customer must sign in again.
+        /// Set when the saved session can no longer be used and the customer must sign in again,
+        /// or when the sign-in stopped for a device that two-step verification has still to verify.
         /// </summary>
         public bool ShouldRefreshSignIn { get; set; }
 
@@ -229,6 +230,8 @@ namespace Lanrovo.Mobile.Forms
             }
             catch (RestUnauthorizedDeviceException)
             {
+                // Two-step verification redoes the sign-in once the device is verified.
+                ShouldRefreshSignIn = true;
                 throw;
             }
             catch (Exception ex)

@@ -278,9 +278,11 @@ namespace Lanrovo.Host
                 case WebView webView:
                     WalkWebView(webView, Line, depth);
                     break;
-                case Image image when image.AutomationId != null || image.GestureRecognizers.Any(g => g is TapGestureRecognizer):
-                    // An image shows its file; a tappable one is named by its file and the text
-                    // around it (see the layout case), below the targets of that text.
+                case Image image when image.AutomationId != null || image.GestureRecognizers.Any(g => g is TapGestureRecognizer)
+                    || (image.Parent is Layout<View> only && only.Children.Count == 1 && only.GestureRecognizers.Any(g => g is TapGestureRecognizer)):
+                    // An image shows its file; a tappable one (or the only content of a tappable
+                    // layout) is named by its file and the text around it (see the layout case),
+                    // below the targets of that text.
                     var file = (image.Source as FileImageSource)?.File ?? (image.Source as UriImageSource)?.Uri?.ToString() ?? image.AutomationId ?? "image";
                     Line($"[Image {file}]");
                     if (image.GestureRecognizers.Any(g => g is TapGestureRecognizer))

@@ -14,6 +14,8 @@ namespace Lanrovo.MobileApiServer
     {
         private void AddRewardsRoutes()
         {
+            Get("email/online-code", call => Reply.Html(Data.OnlineCodeEmailTemplate));
+
             Get("Base/Loyalty/Summaryv4/{id}/{platform}/{avail}/{redeemed}", call => ForViewer(call, customer => Reply.Ok(new LoyaltySummaryMini
             {
                 AvailableRewards = AvailableRewards(customer).Take(call.Int("avail")).ToList(),

@@ -149,6 +149,7 @@ namespace Lanrovo.MobileApiServer
         {
             HiResMoviePosterUrl = seed.WithBase(HiResMoviePosterUrl);
             PrimaryMovieStill = seed.WithBase(PrimaryMovieStill);
+            PromoImage = seed.WithBase(PromoImage);
             if (PrimaryTrailer != null)
                 PrimaryTrailer.Url = seed.WithBase(PrimaryTrailer.Url);
             OpenDate = DateTime.Today.AddDays(-ReleaseDaysAgo);

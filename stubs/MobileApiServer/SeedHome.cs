@@ -83,7 +83,7 @@ namespace Lanrovo.MobileApiServer
                         MovieId = movie.LanrovoId,
                         MovieImageUrl = movie.HiResMoviePosterUrl,
                         MovieStillLargeImageUrl = movie.PrimaryMovieStill,
-                        SeatsString = Seats,
+                        SeatsString = string.Join(", ", Lines(seed).Select(l => l.Seat).Where(seat => !string.IsNullOrEmpty(seat))),
                         TotalTickets = Quantity,
                         AuditoriumName = "4"
                     }

@@ -68,10 +68,7 @@ namespace Lanrovo.MobileApiServer
             copy.HasBeenUnlocked = account.UnlockedRewards.Contains(reward.Id);
             copy.HasBeenRedeemed = redemption != null;
             if (redemption != null)
-            {
-                copy.DateRedeemed = redemption.Date;
-                copy.OnlineCode = redemption.OnlineCode;
-            }
+                Redeemed(copy, redemption);
             return copy;
         }
 
@@ -88,12 +85,26 @@ namespace Lanrovo.MobileApiServer
             var reward = Reward(redemption.RewardId);
             copy.Reward = reward == null ? null : CustomerReward(reward, customer);
             if (copy.Reward != null)
-            {
-                copy.Reward.DateRedeemed = redemption.Date;
-                copy.Reward.OnlineCode = redemption.OnlineCode;
-            }
+                Redeemed(copy.Reward, redemption);
             return copy;
         }
+
+        /// <summary>
+        /// The reward as that redemption left it: a ticket reward expires its set number of days
+        /// after the day it was redeemed.
+        /// </summary>
+        private static void Redeemed(LoyaltyCustomerReward reward, SeedRedemption redemption)
+        {
+            reward.DateRedeemed = redemption.Date;
+            reward.OnlineCode = redemption.OnlineCode;
+            if (reward.TicketRewardExpirationDays > 0)
+                reward.ExpirationDate = redemption.Date.Date.AddDays(reward.TicketRewardExpirationDays);
+        }
+
+        /// <summary>
+        /// The e-mail the app fills in with an online-code reward ({Reward.Name} and the like).
+        /// </summary>
+        public string OnlineCodeEmailTemplate { get; set; }
     }
 
     /// <summary>

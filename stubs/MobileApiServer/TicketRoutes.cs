@@ -374,6 +374,19 @@ namespace Lanrovo.MobileApiServer
 
         private Reply RefundPage(Call call)
         {
+            // Without an order the page lists the signed-in customer's orders that can be refunded.
+            if (!(long.TryParse(call.Query("confirmationNumber"), out var asked) && asked > 0))
+            {
+                var (customer, error) = PageCustomer(call);
+                if (customer == null)
+                    return Page("Refund", $"<p>{Encode(error ?? "To refund an order, open its confirmation and tap Refund.")}</p>");
+                var orders = customer.Tickets.Where(t => !t.Refunded && t.StartTime > DateTime.Now).Select(t => (t.Confirmation, Title: Data.Movie(t.MovieId).Title))
+                    .Concat(customer.FoodOrders.Where(f => !f.Refunded && f.StartTime > DateTime.Now).Select(f => (f.Confirmation, Title: Data.Movie(f.MovieId).Title + ", food and drink")))
+                    .ToList();
+                return Page("Refund", $"<p>{(orders.Count == 0 ? "You have no orders that can be refunded." : "Choose the order to refund.")}</p>"
+                    + string.Concat(orders.Select(o => Link(With(call, "/refund/mobile", "confirmationNumber", o.Confirmation.ToString(CultureInfo.InvariantCulture)), $"{o.Title} ({o.Confirmation})")))
+                    + Link("/account/purchases", "Back to my purchases"));
+            }
             var (what, amount, refusal, _) = Refundable(call);
             if (refusal != null)
                 return Page("Refund", $"<p>{Encode(refusal)}</p>" + Link("/account/purchases", "Back to my purchases"));

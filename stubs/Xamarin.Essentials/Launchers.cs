@@ -1,9 +1,11 @@
 // Stand-in for Xamarin.Essentials' Browser, Launcher, Email, PhoneDialer, Share, Map and AppInfo: print one line saying what would open
-// (e-mail only where the phone has a mail account).
+// (e-mail only where the phone has a mail account, with the body's text on a line under it).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -68,7 +70,12 @@ namespace Xamarin.Essentials
             string line = $"to {to}: {message?.Subject}";
             if (message?.Attachments?.Count > 0)
                 line += " [attached: " + string.Join(", ", message.Attachments.Select(a => Path.GetFileName(a.FullPath))) + "]";
-            return Opened.Say("Email", line);
+            Opened.Say("Email", line);
+            // The body's text, under the line, as the mail app would show it.
+            string body = message?.BodyFormat == EmailBodyFormat.Html ? WebUtility.HtmlDecode(Regex.Replace(message.Body ?? "", "<[^>]+>", " ")) : message?.Body;
+            if (!string.IsNullOrWhiteSpace(body))
+                Console.WriteLine(Regex.Replace(body, @"\s+", " ").Trim());
+            return Task.CompletedTask;
         }
     }
 

@@ -160,6 +160,8 @@ namespace Lanrovo.Tests
             Assert.Contains("Sign Out", await Do(phone, "tap Done"));
 
             await Do(phone, "tap Your Account");
+            // What the sign-in loads is loaded once the device is verified.
+            Assert.Contains("300\nPoints", await Do(phone, "tap ic_expand.png"));
             await Do(phone, "tap Update Email Address");
             await Do(phone, "tap Email");
             await AfterToast(phone);

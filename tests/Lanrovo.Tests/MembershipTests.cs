@@ -88,6 +88,17 @@ namespace Lanrovo.Tests
         }
 
         [Fact]
+        public async Task SigningInFromTheSignUpPageOpensTheRewardsTab()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Rewards");
+            await phone.Send("tap Join Movie Club");
+            await phone.Send("tap Already a Movie Rewards member");
+            Assert.Contains("Tabs: Home | Movies | Theatres | *Rewards* | More", await phone.SignIn("ann@example.com", "Passw0rd!"));
+        }
+
+        [Fact]
         public async Task ManageMembershipShowsPlanCardAndBenefits()
         {
             await using var backend = await BackendServer.StartAsync();

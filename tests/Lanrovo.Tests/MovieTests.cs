@@ -196,6 +196,49 @@ namespace Lanrovo.Tests
             Assert.Contains("/videos/youtube/mountain-echoes]", video);
         }
 
+        /// <summary>
+        /// The card of a movie without showtimes runs the page's watch list command.
+        /// </summary>
+        [Fact]
+        public async Task NoShowtimesCardAddsToTheWatchList()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Movies");
+            await phone.Send("tap Coming Soon");
+            await phone.Send("tap Deep Blue Frontier");
+            await phone.Send("tap Use My Location");
+            Assert.Contains("== SignInPage ==", await phone.Send("tap Add to Watch List"));
+            await SignInAsAnn(phone);
+            await phone.Send("tap Add to Watch List");
+            Assert.Contains("Added to Your Watch List", await AfterToast(phone));
+            Assert.Contains(5008, phone.Backend.Data.WatchList(Ann));
+        }
+
+        [Fact]
+        public async Task CityChosenInSearchListsTheMoviesNearIt()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap Not Now");
+            await phone.Send("tap Movies");
+            await phone.Send("tap Search");
+            await phone.Send("type Search olathe");
+            Assert.Contains("Theatres Near Olathe, KS", await phone.Send("tap Olathe, KS"));
+            var movies = await phone.Send("tap Movies");
+            Assert.Contains("Movies Near Olathe, KS", movies);
+            Assert.Contains("Midnight Express Line", List(movies));
+        }
+
+        [Fact]
+        public async Task FeaturedPromoButtonOpensItsMovie()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            Assert.Contains("The crew is back for one last job.", await phone.Send("tap Movies"));
+            Assert.Contains("== The Winter Heist ==", await phone.Send("tap Join the Heist"));
+        }
+
         [Fact]
         public async Task WatchListAddsFromDetailsAndRemovesOnItsPageAndOnHome()
         {

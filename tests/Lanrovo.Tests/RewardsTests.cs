@@ -148,6 +148,7 @@ namespace Lanrovo.Tests
             var ticket = await Do(phone, "tap REDEEM");
             Assert.Contains("Your free ticket is ready", ticket);
             Assert.Contains("[Button Find a Movie]", ticket);
+            Assert.Contains("Expires " + System.DateTime.Today.AddDays(30).ToString("MMMM d, yyyy", System.Globalization.CultureInfo.GetCultureInfo("en-US")), ticket);
             Assert.Equal(50, backend.Data.CustomerByEmail("ann@example.com").Points);
             Assert.Contains("Your Points: 50", await Do(phone, "back"));
         }
@@ -263,6 +264,7 @@ namespace Lanrovo.Tests
                 await Do(ann, "tap Rewards");
                 var points = await Do(ann, "tap Movie Rewards History");
                 Assert.Contains("You have 1250 points", points);
+                Assert.Contains("90 points are pending until your movie has played.", await Do(ann, "tap ic_expand.png"));
                 Assert.Equal(20, Items(points));
                 var more = await Do(ann, "tap Load More");
                 Assert.Equal(24, Items(more));
@@ -277,6 +279,25 @@ namespace Lanrovo.Tests
                 Assert.Equal(4, Items(credits));
                 Assert.Contains("-1 Credits", credits);
             }
+        }
+
+        /// <summary>
+        /// The e-mail is the backend's template filled in with the reward; a phone without a mail
+        /// account says so.
+        /// </summary>
+        [Fact]
+        public async Task EmailCodeMailsTheRewardsCodeAndInstructions()
+        {
+            await using var backend = await BackendServer.StartAsync();
+            await using var phone = await Start(backend, "ann@example.com", "Passw0rd!");
+            await Do(phone, "tap Rewards");
+            await Do(phone, "tap Movie Rewards History");
+            await Do(phone, "tap Free Small Popcorn");
+            var mail = await Do(phone, "tap Email Code");
+            Assert.Contains("[Email] to ann@example.com: Your Lanrovo Connections Reward Information\nFree Small Popcorn A small popcorn at any Lanrovo theatre. Your code: POP7001901 Show this code at the concession stand.", mail);
+
+            System.IO.File.WriteAllText(System.IO.Path.Combine(phone.DataFolder, "no-email-account"), "");
+            Assert.Contains("Could not find an email client", await Do(phone, "tap Email Code"));
         }
 
         [Fact]

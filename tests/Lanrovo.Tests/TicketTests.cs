@@ -291,6 +291,24 @@ namespace Lanrovo.Tests
             Assert.True(food.Refunded);
         }
 
+        /// <summary>
+        /// More's Refund lists the customer's orders that can be refunded; a guest is sent to the
+        /// order's confirmation.
+        /// </summary>
+        [Fact]
+        public async Task MoreRefundListsTheOrdersThatCanBeRefunded()
+        {
+            await using var phone = await PhoneSession.Start();
+            await phone.Send("tap Skip");
+            await phone.Send("tap More");
+            Assert.Contains("To refund an order, open its confirmation and tap Refund.", await phone.Send("tap Refund"));
+            await phone.Send("back");
+            await SignIn(phone, "ann@example.com", "Passw0rd!");
+            await phone.Send("tap More");
+            Assert.Contains("[Link The Last Lighthouse (880012345)]", await phone.Send("tap Refund"));
+            Assert.Contains("Order 880012345: The Last Lighthouse, 2 tickets, $25.00.", await phone.Send("tap The Last Lighthouse"));
+        }
+
         [Fact]
         public async Task FestivalPassesNeedSignInAndLeadBackToTheSeries()
         {
@@ -312,6 +330,10 @@ namespace Lanrovo.Tests
             var confirmation = await phone.Send("tap View your confirmation");
             Assert.Contains("Oscar Week Festival", confirmation);
             Assert.Contains("2 Passes", confirmation);
+            var qr = await phone.Send("tap ticket-qr");
+            Assert.Contains("General admission", qr);
+            Assert.DoesNotContain("Change Seats", qr);
+            await phone.Send("back");
 
             var series = await phone.Send("tap Back to series");
             Assert.Contains("You have 2 of 4 passes.", series);

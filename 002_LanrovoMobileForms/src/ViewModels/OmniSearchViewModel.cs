@@ -190,8 +190,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         #region City picked
         /// <summary>
-        /// The city becomes the searched location, as a typed city and state would; the home tab
-        /// reloads the theatres near it on LocationUpdatedMessage.
+        /// The city becomes the searched location, as a typed city and state would: as with the
+        /// Home ZIP popup, the home tab reloads the theatres near it and tells the other tabs
+        /// (ZipCodeUpdatedMessage).
         /// </summary>
         private async void OnCitySelected(object recipient, CityStateLocationMessage message)
         {
@@ -205,7 +206,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     ? location.City.Trim()
                     : $"{location.City.Trim()}, {location.State.Trim()}";
                 MobileApp.Instance.LastSearchedMode = MobileApp.LastSearchMode.ZipCode;
-                WeakReferenceMessenger.Default.Send(new LocationUpdatedMessage(GetType()));
+                WeakReferenceMessenger.Default.Send(new ZipCodeEntryMessage(MobileApp.Instance.LastSearchedZipCode));
 
                 if (InModalNavigation)
                 {

@@ -44,6 +44,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private static readonly HashSet<object> RunningCommandScopes = new HashSet<object>();
         private static readonly object GlobalCommandScope = new object();
 
+        /// <summary>
+        /// Set while a command runs, so a command that it runs in turn is not taken for a second tap.
+        /// </summary>
+        private static readonly System.Threading.AsyncLocal<bool> InCommand = new System.Threading.AsyncLocal<bool>();
+
         private string _title;
         private bool _isBusy;
         private bool _isInitialized;
@@ -321,8 +326,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         #region Commands
         /// <summary>
         /// A command started by the customer is ignored while another one of its scope runs, so a
-        /// double tap does not run it twice. With waitProgress the progress indicator shows while
-        /// it runs. Errors go to HandleException.
+        /// double tap does not run it twice; a command that a running command runs goes ahead.
+        /// With waitProgress the progress indicator shows while it runs. Errors go to
+        /// HandleException.
         /// </summary>
         protected Command SetupAsyncCommand(Func<Task> execute, bool waitProgress = false, bool isUserInitiated = true, CommandCoordinatorScope commandCoordinatorScope = CommandCoordinatorScope.Global)
         {
@@ -347,6 +353,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private async Task RunCommand(Func<Task> execute, bool waitProgress, bool isUserInitiated, CommandCoordinatorScope commandCoordinatorScope)
         {
             var scope = commandCoordinatorScope == CommandCoordinatorScope.Global ? GlobalCommandScope : this;
+            isUserInitiated &= !InCommand.Value;
+            InCommand.Value = true;
             if (isUserInitiated)
             {
                 lock (RunningCommandScopes)
@@ -453,7 +461,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     await NavigateModal<ChangePasswordViewModel>();
                     return;
                 case MustBeLoggedInPages.None:
+                    return;
                 case MustBeLoggedInPages.Subscriptions:
+                    SetActiveTab(MainPageTab.Rewards);
                     return;
             }
             var path = RequestedBy switch
