@@ -415,19 +415,16 @@ namespace Lanrovo.MobileApiServer
             // (1 tickets, 2 visits).
             Get("tier-progress/mobile", call =>
             {
-                var customer = Tokens.Customer(Data, call.Query("Token"));
-                if (customer == null || customer.Customer.Id.ToString(CultureInfo.InvariantCulture) != call.Query("CustomerId"))
-                    return Page("Platinum Progress", "Sign in to see your progress towards Movie Club Platinum.");
-                var progress = Data.TierProgress(customer);
+                var (customer, _) = PageCustomer(call);
+                var progress = customer == null ? null : Data.TierProgress(customer);
                 if (progress == null)
-                    return Page("Platinum Progress", "Join Movie Club to earn Movie Club Platinum.");
+                    return Page("Platinum Progress", $"<p>{(customer == null ? "Sign in to see your progress towards Movie Club Platinum." : "Join Movie Club to earn Movie Club Platinum.")}</p>");
                 var visits = QueryInt(call, "SelectedTab") == 2;
                 var lines = visits
                     ? new[] { $"Visits: {progress.VisitsCurrentProgressCount} of {progress.VisitsThreshold}, {progress.VisitsPendingCount} pending", progress.VisitsRemainingStatusMessage, progress.VisitsPendingMessage }
                     : new[] { $"Tickets: {progress.TicketsCurrentProgressCount} of {progress.TicketsThreshold}, {progress.TicketsPendingCount} pending", progress.TicketsRemainingStatusMessage, progress.TicketsPendingMessage };
-                return Reply.Html($"<html><body><h1>{WebUtility.HtmlEncode(progress.SubscriptionTierHeader)}</h1>"
-                    + string.Concat(lines.Prepend($"{customer.Customer.FirstName} {customer.Customer.LastName}").Where(l => l != null).Select(l => $"<p>{WebUtility.HtmlEncode(l)}</p>"))
-                    + "</body></html>");
+                return Page(progress.SubscriptionTierHeader,
+                    string.Concat(lines.Prepend($"{customer.Customer.FirstName} {customer.Customer.LastName}").Where(l => l != null).Select(l => $"<p>{Encode(l)}</p>")));
             });
 
             Get("mobileappconfirmation.aspx", call => Page("Thank you", $"Confirmation {call.Query("cnum")}."));
