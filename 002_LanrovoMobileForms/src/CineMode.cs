@@ -401,6 +401,10 @@ namespace Lanrovo.Mobile.Forms
                 foreach (var filename in rewardFilenames)
                 {
                     LocalCineModeReward localReward = LoadLocalReward(filename);
+                    if (localReward == null)
+                    {
+                        continue;
+                    }
 
                     // Check expiration date
                     if (localReward.ExpirationDate.Date < DateTime.Now.Date.AddDays(-1))
@@ -497,6 +501,10 @@ namespace Lanrovo.Mobile.Forms
             {
                 // We must get the local instance, otherwise the local data saved with it would be lost
                 var localReward = GetLocalReward(reward.Id);
+                if (localReward == null)
+                {
+                    continue;
+                }
                 localReward.Viewed = DateTime.UtcNow;
                 await SaveRewardLocally(localReward);
             }
