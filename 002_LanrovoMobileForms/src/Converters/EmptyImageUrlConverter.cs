@@ -27,7 +27,10 @@ namespace Lanrovo.Mobile.Forms.Converters
                 var parameterResource = parameter as DynamicResource;
                 if (parameterResource != null)
                 {
-                    fallbackUrl = parameterResource.ToString();
+                    object resourceValue = null;
+                    fallbackUrl = Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(parameterResource.Key, out resourceValue)
+                        ? resourceValue?.ToString() ?? string.Empty
+                        : parameterResource.Key;
                 }
                 else
                 {
