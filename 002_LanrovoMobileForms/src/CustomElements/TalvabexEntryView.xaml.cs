@@ -306,7 +306,7 @@ namespace Lanrovo.Mobile.Forms.CustomElements
                     SetupTextBinding();
                     break;
                 case nameof(ConverterParameter):
-                    SetupOtherBindings();
+                    SetupTextBinding();
                     break;
                 case nameof(ReturnType):
                     Entry.ReturnType = ReturnType;
