@@ -43,9 +43,8 @@ namespace Lanrovo.Mobile.Forms.DataTemplates {
         }
 
         private async Task SetQrCodeImage () {
-            // If ViewModel is null here, the ?. check is true and GetQRCodeBytes is called on
-            // null, throwing.
-            if (ViewModel?.QrCodeImageBytes == null) {
+            // If ViewModel is null here, the load is skipped and no image is set.
+            if (ViewModel != null && ViewModel.QrCodeImageBytes == null) {
                 await ViewModel.GetQRCodeBytes ();
             }
 
