@@ -26,6 +26,8 @@ namespace Lanrovo.Mobile.Forms.DataTemplates
         {
             base.OnBindingContextChanged();
 
+            this.qrCodeImageView.Source = null;
+
             if (this.ViewModel != null)
             {
                 this.RewardImage.Source = App.Current.NamedResources.couponScanAndSave;
@@ -41,18 +43,20 @@ namespace Lanrovo.Mobile.Forms.DataTemplates
 
         async Task SetQrCodeImage()
         {
-            // Generate the code only once per view: a recycled cell keeps its existing image, so a
-            // later binding-context change never replaces it.
-            if (this.qrCodeImageView.Source == null)
+            // Generate the code only when no image is shown; the image is cleared whenever the
+            // binding context changes, so a recycled cell gets the code of its new coupon. A cleared
+            // binding context skips the load.
+            if (this.qrCodeImageView.Source == null && this.ViewModel != null)
             {
-                var qrCodeService = this.ViewModel.Scope.Resolve<IQrCodeService>();
+                var viewModel = this.ViewModel;
+                var qrCodeService = viewModel.Scope.Resolve<IQrCodeService>();
 
                 if (qrCodeService != null)
                 {
-                    var couponCode = this.ViewModel.GenerateCouponQRCode();
+                    var couponCode = viewModel.GenerateCouponQRCode();
                     var qrCodeImageBytes = await qrCodeService.GetQrCodeBytesAsync(couponCode, 200, 200);
 
-                    if (qrCodeImageBytes != null)
+                    if (qrCodeImageBytes != null && ReferenceEquals(viewModel, this.ViewModel))
                     {
                         lock (this._qrCodeImageLock)
                         {
