@@ -109,6 +109,7 @@ namespace Lanrovo.Mobile.Forms.DataTemplates
                 }
                 else
                 {
+                    StatusFrame.IsVisible = false;
                     LockedOutImage.Source = App.Current.NamedResources.LockIcon;
                     LockedOutImage.IsVisible = vm.ShowLocked;
                 }
