@@ -42,7 +42,7 @@ namespace Lanrovo.Mobile.Forms.DataTemplates
         {
             // Initialize runs only when no code bytes exist yet; a reused view model with bytes
             // skips the load.
-            if (this.ViewModel?.QrCodeImageBytes == null)
+            if (this.ViewModel != null && this.ViewModel.QrCodeImageBytes == null)
             {
                 await this.ViewModel.Initialize();
             }
