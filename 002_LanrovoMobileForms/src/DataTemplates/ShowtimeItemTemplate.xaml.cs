@@ -27,6 +27,9 @@ namespace Lanrovo.Mobile.Forms.DataTemplates {
 		{
 			base.OnBindingContextChanged();
 
+			// A recycled tile shows its own start time again, even after a tap replaced the text.
+			ShowtimeLabel.SetBinding(Label.TextProperty, new Binding("EventStartTime", stringFormat: "{0:h:mm tt}"));
+
 			// Only a StartTimeViewModel restyles the tile. Any other context, including null,
 			// keeps the previous styling.
 			if (BindingContext is ViewModels.StartTimeViewModel viewModel)
