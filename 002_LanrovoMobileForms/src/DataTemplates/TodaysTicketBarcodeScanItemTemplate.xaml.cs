@@ -41,7 +41,7 @@ namespace Lanrovo.Mobile.Forms.DataTemplates
         {
             // The code bytes are fetched only when the view model has none yet, so a reused card
             // does not fetch them again.
-            if (ViewModel?.QrCodeImageBytes is null)
+            if (ViewModel is not null && ViewModel.QrCodeImageBytes is null)
                 await ViewModel.GetQRCodeBytes();
             if (ViewModel?.QrCodeImageBytes is not null)
             {
