@@ -246,7 +246,7 @@ namespace Lanrovo.Mobile.Forms.Extensions
         public static List<ConcessionItem> CreateAdjustedShowtimeConcessions(int showtimeId, TicketConfirmation ticketConfirmation, List<ConcessionItem> originalConcessions)
         {
             //  - making a copy of the original concession items
-            var adjustedConcessions = originalConcessions.ToList();
+            var adjustedConcessions = originalConcessions.Select(CopyConcessionItem).ToList();
 
             //  - Decrement confirmation concession item qty values by any refunded items
             foreach (var refund in ticketConfirmation.Refunds)
@@ -289,7 +289,7 @@ namespace Lanrovo.Mobile.Forms.Extensions
         public static List<ConcessionItem> AdjustSIATConcessions(this ConcessionConfirmation concessionConfirmation)
         {
             //  - making a copy of the original concession items
-            var adjustedConcessions = concessionConfirmation.ConcessionItems.ToList();
+            var adjustedConcessions = concessionConfirmation.ConcessionItems.Select(CopyConcessionItem).ToList();
 
             //  - Decrement purchase concession item qty values by any refunded items
             foreach (var refund in concessionConfirmation.Refunds)
@@ -379,7 +379,7 @@ namespace Lanrovo.Mobile.Forms.Extensions
                 concessionsTickets.Add(showtimeMini.ToConcessionTicketViewModel(scope));
             }
 
-            return new List<ConcessionTicketViewModel>();
+            return concessionsTickets;
         }
 
         public static ConcessionTicketViewModel ToConcessionTicketViewModel(this ConfirmationShowtimeMiniViewModel confirmationShowtimeMiniViewModel, Autofac.ILifetimeScope scope)
@@ -582,7 +582,7 @@ namespace Lanrovo.Mobile.Forms.Extensions
         public static List<ConcessionConfirmationViewModel> ToConcessionViewModels(this List<ConcessionConfirmation> confirmations, Autofac.ILifetimeScope scope, DateTime startCutOff, DateTime endCutOff)
         {
             var confMinis = new List<ConcessionConfirmationViewModel>();
-            foreach (var confMini in confirmations)
+            foreach (var confMini in confirmations.Where(c => c.StartTime >= startCutOff && c.StartTime <= endCutOff))
             {
                 var completeConf = confMini.ToViewModel(scope);
                 confMinis.Add(completeConf);
@@ -812,6 +812,20 @@ namespace Lanrovo.Mobile.Forms.Extensions
         private static string FormattedLineItemAlt(this ConcessionItem concessionItem)
         {
             return $"{concessionItem.Quantity} {concessionItem.ProductName}";
+        }
+
+        private static ConcessionItem CopyConcessionItem(ConcessionItem item)
+        {
+            return new ConcessionItem
+            {
+                ProductVariantName = item.ProductVariantName,
+                ProductName = item.ProductName,
+                ProductSubTotal = item.ProductSubTotal,
+                ProductId = item.ProductId,
+                Quantity = item.Quantity,
+                ConcessionItemImageUrl = item.ConcessionItemImageUrl,
+                IngredientNote = item.IngredientNote,
+            };
         }
 
         private static int CompareStarttimes(ConcessionConfirmationViewModel x, ConcessionConfirmationViewModel y)
