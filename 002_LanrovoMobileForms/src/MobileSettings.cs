@@ -691,7 +691,7 @@ namespace Lanrovo.Mobile.Forms
             // This list is rebuilt only after all handlers have run, so a handler reacting to a
             // WebViewIgnorablePaths change still sees the previous list. Paths are separated by
             // '|': "/a.html|/b.html" gives two entries, and a value with no '|' gives one entry.
-            var webViewIgnorablePaths = GetSettingValue<string>("WebViewIgnorablePaths", DEFAULT_WEBVIEW_IGNORABLE_PATHS_STR);
+            var webViewIgnorablePaths = GetSettingValue<string>("WebViewIgnorablePaths", DEFAULT_WEBVIEW_IGNORABLE_PATHS_STR) ?? DEFAULT_WEBVIEW_IGNORABLE_PATHS_STR;
             // Replaces the list object instead of modifying it, so a reference taken before an
             // Update keeps the earlier paths.
             WebViewIgnorablePaths = webViewIgnorablePaths.Split('|').ToList();
