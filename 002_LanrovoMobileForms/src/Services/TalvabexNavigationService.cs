@@ -442,6 +442,8 @@ namespace Lanrovo.Mobile.Forms.Services
                     }
                     else
                     {
+                        page2.ViewModel.Stop();
+
                         if (closeForcefully == true)
                         {
                             var pgNavPage = (NavigationPage)page.Parent;
