@@ -25,6 +25,9 @@ namespace Lanrovo.Mobile.Forms.Services
         /// </summary>
         private static HttpClient _client = new HttpClient() { Timeout = new TimeSpan(0, 0, 20) };
 
+        private string _defaultHeaderName;
+        private string _defaultHeaderValue;
+
         /// <summary>
         /// The service address of the intended serivce api(i.e. https://service.google.com/)
         /// </summary>
@@ -54,10 +57,10 @@ namespace Lanrovo.Mobile.Forms.Services
 
         protected void SetDefaultRequestHeaders()
         {
-            // Changes the shared client, so the last caller's key applies to all instances.
+            // Records the key for this instance only; it is sent with each of its requests.
             // Per-instance headers belong in AdditionalRequestHeaders.
-            _client.DefaultRequestHeaders.Clear();
-            _client.DefaultRequestHeaders.Add(APIKeyName, APIKeyValue);
+            _defaultHeaderName = APIKeyName;
+            _defaultHeaderValue = APIKeyValue;
         }
 
         /// <summary>
@@ -96,6 +99,9 @@ namespace Lanrovo.Mobile.Forms.Services
             using (var request = new HttpRequestMessage())
             {
                 request.RequestUri = new Uri(apiUrl);
+
+                if (_defaultHeaderName != null)
+                    request.Headers.Add(_defaultHeaderName, _defaultHeaderValue);
 
                 AddAdditionalRequestHeaders(request);
 
