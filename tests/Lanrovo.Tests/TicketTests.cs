@@ -261,6 +261,7 @@ namespace Lanrovo.Tests
             Assert.Contains("Order 880020001", confirmation);
             Assert.Contains("Large Popcorn (2)", confirmation);
             Assert.Contains("Pick up at the counter", confirmation);
+            Assert.Contains("product_quantity=2,", confirmation);
             var (_, food) = backend.Data.FoodOrder(880020001);
             Assert.Equal(AnnsTicket, food.TicketConfirmation);
 

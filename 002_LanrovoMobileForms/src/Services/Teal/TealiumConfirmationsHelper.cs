@@ -100,7 +100,7 @@ public static class TealiumConfirmationsHelper
 
         int theaterId = theaterViewModel?.Theater == null ? 0 : theaterViewModel.Theater.Id;
         // Only the first showtime's tickets are counted, even when the order holds more showtimes.
-        int ticketCount = ticketConfirmationViewModel?.TicketConfirmation?.Showtimes?[0]?.Tickets == null ? 0 : ticketConfirmationViewModel.TicketConfirmation.Showtimes[0].Tickets.Count;
+        int ticketCount = ticketConfirmationViewModel?.TicketConfirmation?.Showtimes?.FirstOrDefault()?.Tickets?.Count ?? 0;
         int concessionItemCount = 0;
         decimal totalDiscount = 0;
         decimal orderTotal = 0;
@@ -238,9 +238,9 @@ public static class TealiumConfirmationsHelper
         List<string>? productPromoCode = new();
         DateTime? dateTime = concessionConfirmationViewModel.Confirmation?.StartTime;
 
-        // The count passed in is added to, so quantity becomes the adjusted count plus the number
-        // of confirmation items: for example, 2 adjusted and 2 items give 4.
-        GetConcessionAttributes(concessionConfirmationViewModel.Confirmation.ConcessionItems, ref productPricesList, ref productIdsList, ref productNamesList, ref productVarientNamesList, ref productTypesList, ref quantity);
+        // The confirmation items are counted separately, so quantity stays the adjusted count.
+        int confirmationItemCount = 0;
+        GetConcessionAttributes(concessionConfirmationViewModel.Confirmation.ConcessionItems, ref productPricesList, ref productIdsList, ref productNamesList, ref productVarientNamesList, ref productTypesList, ref confirmationItemCount);
         var paymentTypes = GetPaymentTypes(concessionConfirmationViewModel?.Confirmation?.Payments);
         foreach (var coupon in concessionConfirmationViewModel?.Confirmation?.Coupons)
         {
