@@ -10,8 +10,8 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
     public static class TealiumService
     {
         /// <summary>
-        /// Filled with the first GetPagesToTrack result and then reused. Entries, and the
-        /// Attributes dictionaries attached to them, last for the life of the process.
+        /// Filled with the first GetPagesToTrack result and then reused. Entries last for the life
+        /// of the process; each view sends its own attributes, not the entry's.
         /// </summary>
         private static List<Models.Teal.TealiumPageEvent> _tealiumKeyValuePairLookup;
 
@@ -65,8 +65,7 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
                     // IsLoggedIn is true.
                     TealiumConfiguration.DefaultInstance?.AddToDataLayer(dataLayer, expiry);
 
-                    // Built only once. Later calls keep the existing list and its accumulated
-                    // Attributes.
+                    // Built only once. Later calls keep the existing list.
                     if (_tealiumKeyValuePairLookup == null)
                     {
                         _tealiumKeyValuePairLookup = TealiumPageConfiguration.GetPagesToTrack();
@@ -181,22 +180,22 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
             var pageEvent = GetPageViewEventByPageName(pageName);
             if (pageEvent != null)
             {
-                // Attributes belongs to the cached entry, so keys added here, extraData included,
-                // stay on that entry for later views of the same page.
-                pageEvent.Attributes ??= new();
+                // A new dictionary is built for each view, so extraData from an earlier view of
+                // the same page is not kept on the cached entry.
+                var attributes = new Dictionary<string, object>();
 
-                pageEvent.Attributes.SafeAdd("page_type", pageEvent.PageType);
-                pageEvent.Attributes.SafeAdd("page_name", pageEvent.PageName);
+                attributes.SafeAdd("page_type", pageEvent.PageType);
+                attributes.SafeAdd("page_name", pageEvent.PageName);
 
                 if (extraData != null && extraData.Count > 0)
                 {
                     foreach (var data in extraData)
                     {
-                        pageEvent.Attributes.SafeAdd(data.Key, data.Value);
+                        attributes.SafeAdd(data.Key, data.Value);
                     }
                 }
 
-                TrackViewEvent(pageEvent.EventToTrackName, pageEvent.Attributes);
+                TrackViewEvent(pageEvent.EventToTrackName, attributes);
             }
         }
 
@@ -216,20 +215,20 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
             var pageEvent = GetPageViewEventByViewModel(viewModelName);
             if (pageEvent != null)
             {
-                pageEvent.Attributes ??= new();
+                var attributes = new Dictionary<string, object>();
 
-                pageEvent.Attributes.SafeAdd("page_type", pageEvent.PageType);
-                pageEvent.Attributes.SafeAdd("page_name", pageEvent.PageName);
+                attributes.SafeAdd("page_type", pageEvent.PageType);
+                attributes.SafeAdd("page_name", pageEvent.PageName);
 
                 if (extraData != null && extraData.Count > 0)
                 {
                     foreach (var data in extraData)
                     {
-                        pageEvent.Attributes.SafeAdd(data.Key, data.Value);
+                        attributes.SafeAdd(data.Key, data.Value);
                     }
                 }
 
-                TrackViewEvent(pageEvent.EventToTrackName, pageEvent.Attributes);
+                TrackViewEvent(pageEvent.EventToTrackName, attributes);
             }
         }
 
