@@ -68,7 +68,7 @@ namespace Lanrovo.Mobile.Forms.Utilities
                         Category3 = ticket.TicketType,
                         Variant = ticket.TicketType,
                         ShowDateString = showtime.StartTime.ToString("dd-MM-yyyy"),
-                        ShowTimeString = showtime.StartTime.ToString("hh:mm")
+                        ShowTimeString = showtime.StartTime.ToString("HH:mm")
                     });
                 }
 
@@ -83,7 +83,7 @@ namespace Lanrovo.Mobile.Forms.Utilities
                         Price = CalculatePerItemPrice(concessionItem.ProductSubTotal, concessionItem.Quantity),
                         Quantity = concessionItem.Quantity,
                         ShowDateString = showtime.StartTime.ToString("dd-MM-yyyy"),
-                        ShowTimeString = showtime.StartTime.ToString("hh:mm")
+                        ShowTimeString = showtime.StartTime.ToString("HH:mm")
                     });
                 }
             }
@@ -125,7 +125,7 @@ namespace Lanrovo.Mobile.Forms.Utilities
                     Price = CalculatePerItemPrice(concessionItem.ProductSubTotal, concessionItem.Quantity),
                     Quantity = concessionItem.Quantity,
                     ShowDateString = confirmation.StartTime.ToString("dd-MM-yyyy"),
-                    ShowTimeString = confirmation.StartTime.ToString("hh:mm")
+                    ShowTimeString = confirmation.StartTime.ToString("HH:mm")
                 });
             }
 
