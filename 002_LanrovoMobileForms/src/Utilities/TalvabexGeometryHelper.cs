@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Forms.Shapes;
 
 namespace Lanrovo.Mobile.Forms.Utilities
@@ -24,7 +25,7 @@ namespace Lanrovo.Mobile.Forms.Utilities
             var notchStartPos = halfWidth - halfNotch;
             var notchEndPos = notchStartPos + notchWidth;
 
-            string data = $"M 0,0 L {notchStartPos},0 S {halfWidth},{notchCenterHeight} {notchEndPos},0 L {width},0 V {height} L {notchEndPos}, {height} S {halfWidth},{height - notchCenterHeight} {notchStartPos},{height} L 0,{height} V 0";
+            string data = FormattableString.Invariant($"M 0,0 L {notchStartPos},0 S {halfWidth},{notchCenterHeight} {notchEndPos},0 L {width},0 V {height} L {notchEndPos}, {height} S {halfWidth},{height - notchCenterHeight} {notchStartPos},{height} L 0,{height} V 0");
 
             var geometry = (Geometry)new PathGeometryConverter().ConvertFromInvariantString(data);
             return geometry;
