@@ -201,9 +201,9 @@ namespace Lanrovo.Tests
             Assert.DoesNotContain("Tickets can be refunded", await phone.Send("tap Can I get a refund?"));
             await phone.Send("back");
 
-            Assert.Contains("/info/privacy]", await phone.Send("tap Privacy Policy"));
+            Assert.Contains("/info/privacy?ActivityOptOut=0]", await phone.Send("tap Privacy Policy"));
             await phone.Send("back");
-            Assert.Contains("/info/mpaa]", await phone.Send("tap Mpaa Rating"));
+            Assert.Contains("/info/mpaa?ActivityOptOut=0]", await phone.Send("tap Mpaa Rating"));
             await phone.Send("back");
 
             await phone.Send("tap Contact");

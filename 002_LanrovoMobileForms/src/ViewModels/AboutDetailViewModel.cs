@@ -69,9 +69,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 SetTrackingPermission();
             }
             
-            // Runs after the permission request so the query string reflects the answer. It
-            // appends on every Initialize call.
-            AboutUrl = AboutUrl.AppendTrackingQueryString(IsTrackingAllowed);
+            // Runs after the permission request so the query string reflects the answer. It is
+            // rebuilt from AboutUrl on every Initialize call.
+            WebViewUrl = AboutUrl.AppendTrackingQueryString(IsTrackingAllowed);
         }
     }
 }
