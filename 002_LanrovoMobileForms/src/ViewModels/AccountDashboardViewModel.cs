@@ -831,6 +831,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 IsBusy = true;
                 ServiceCallException = null;
+                ShowTryAgain = false;
 
                 await GenerateQrCodeImageBytes();
 
@@ -849,8 +850,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     GetAccountSummary();
                 }
-
-                ShowTryAgain = false;
             }
             catch (Exception ex)
             {
@@ -864,8 +863,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 // Raised in finally so bindings update after both success and failure.
                 RaiseAllPropertiesChanged();
             }
-            // True only when nothing above threw, because ShowTryAgain is cleared at the end of
-            // the try block and set again in catch.
+            // True only when nothing above failed, because ShowTryAgain is cleared at the start of
+            // the try block and set again in catch or when confirmations fail to load.
             return !ShowTryAgain;
         }
 
@@ -971,6 +970,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 Exception exc = new Exception("Error loading Confirmations", ex);
                 MobileApp.Instance.LogException(exc);
+                ShowTryAgain = true;
             }
         }
 
