@@ -219,6 +219,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             else
             {
                 existingTrackingInfo.Dismissed = _dismissedBulletin;
+                if (bulletin.LastPublishedDate.CompareTo(existingTrackingInfo.LastPublishedDate) > 0)
+                    existingTrackingInfo.NumberOfViews = 1;
                 existingTrackingInfo.LastPublishedDate = bulletin.LastPublishedDate;
             }
 
