@@ -495,7 +495,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             if (TicketConfirmationViewModel != null && !TicketConfirmationViewModel.IsRefund)
             {
                 //If the showtime is today, turn up the phone brightness
-                ConfirmationShowtimeViewModel theShowtime = TicketConfirmationViewModel?.Showtimes[0];
+                ConfirmationShowtimeViewModel theShowtime = TicketConfirmationViewModel?.Showtimes?.FirstOrDefault();
                 if (theShowtime != null)
                 {
                     DateTime showDate = theShowtime.Showtime.StartTime;
@@ -972,8 +972,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     ConfirmationNumber = TicketConfirmationViewModel.TicketConfirmation.Confirmation,
                     OrderNumber = TicketConfirmationViewModel.TicketConfirmation.OrderNumber,
-                    ShowTimeId = firstShowtime.Showtime.ShowTimeId,
-                    ShowtimeDate = firstShowtime.Showtime.StartTime,
+                    ShowTimeId = firstShowtime?.Showtime.ShowTimeId ?? 0,
+                    ShowtimeDate = firstShowtime?.Showtime.StartTime,
                     ConfirmationShowtimeMiniViewModels = showtimes,
                     SelectedTicketType = TicketBarcodeScanViewModel.TicketType.MovieTicket,
                     HoldScreenBrightness = BrightenScreen
