@@ -672,7 +672,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 }
             }
 
-            _estimatedSavings += charges;
+            _estimatedSavings = discounts + charges;
 
             // With no tickets selected, both the counter and the charges are zero, so savings
             // reset to 0 whenever OnlineFee is positive.
