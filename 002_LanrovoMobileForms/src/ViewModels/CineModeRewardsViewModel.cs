@@ -344,7 +344,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // Link-type rewards open in the external browser only when their URL is not blank;
             // otherwise they go to the detail screen like other rewards.
             if ((reward.Type == CampaignType.UrlLink || reward.Type == CampaignType.UrlAll)
-                && !string.IsNullOrEmpty(reward.ThirdPartyLinkUrl.Trim()))
+                && !string.IsNullOrWhiteSpace(reward.ThirdPartyLinkUrl))
             {
                 await Browser.OpenAsync(reward.ThirdPartyLinkUrl, BrowserLaunchMode.External);
             }
