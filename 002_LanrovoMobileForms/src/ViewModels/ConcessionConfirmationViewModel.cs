@@ -53,7 +53,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             get
             {
-                if (Confirmation.Coupons == null)
+                if (Confirmation?.Coupons == null)
                     return new List<Coupon>();
                 else
                     return Confirmation.Coupons;
@@ -99,7 +99,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     return $"Guest Pick Up {Confirmation.PickupTime:t}";
                 }
-                else return Confirmation.ConcessionFulfillmentMessage;
+                else return Confirmation?.ConcessionFulfillmentMessage;
             }
         }
 
