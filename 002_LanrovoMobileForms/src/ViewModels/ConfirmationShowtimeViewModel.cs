@@ -147,7 +147,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             get
             {
-                if (Tickets == null)
+                if (Tickets == null || Tickets.Count == 0)
                 {
                     return false;
 				}
