@@ -592,7 +592,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             // The refresh is skipped while another load is busy or Initialize has not finished,
             // and the flag stays set in that case.
-            if (this.RefreshNeeded && !this.IsBusy && this.IsInitialized)
+            if (this.RefreshNeeded && !this.IsBusy && !this._isLoading && this.IsInitialized)
             {
                 await this.LoadData(false);
                 this.RefreshNeeded = false;
