@@ -46,7 +46,13 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public MovieMini MovieMini
         {
             get => _movieMini;
-            private set => SetProperty(ref _movieMini, value);
+            private set
+            {
+                SetProperty(ref _movieMini, value);
+                OnPropertyChanged(nameof(LanrovoId));
+                OnPropertyChanged(nameof(HiResMoviePosterUrl));
+                OnPropertyChanged(nameof(MovieTitle));
+            }
         }
 
         bool _showHotMoviePanel;
