@@ -70,7 +70,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     // Spaces are dropped from the tag, so "Buy Tickets" under TicketsOnSale
                     // reports "TicketsOnSale|BuyTickets".
-                    var btnTxt = this.CTA_ButtonText1.Replace(" ", "");
+                    var btnTxt = (this.CTA_ButtonText1 ?? string.Empty).Replace(" ", "");
                     var notificationTag = $"{notification.Category}|{btnTxt}";
                     NotificationsMgr.Instance.ReportNotificationEvent(notification, NotificationsMgr.NoficationEvent.NotificationViewed, notificationTag, EventLocation);
                 }
@@ -114,8 +114,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 }
 
                 // For a category with no preset texts, CTA_ButtonText2 is never assigned, so
-                // Replace throws on null here.
-                var btnTxt = this.CTA_ButtonText2.Replace(" ", "");
+                // the tag carries an empty button text here.
+                var btnTxt = (this.CTA_ButtonText2 ?? string.Empty).Replace(" ", "");
                 var notificationTag = $"{notification.Category}|{btnTxt}";
                 NotificationsMgr.Instance.ReportNotificationEvent(notification, NotificationsMgr.NoficationEvent.NotificationViewed, notificationTag, EventLocation);
             }
