@@ -322,9 +322,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// Compares dates only, ignoring time, so the notice still shows on the expiration day
         /// itself.
         /// </summary>
-        public bool ShowExpireNotice => DateTime.Today <= _pointsExpirationInfo.ExpirationDate.Date ;
+        public bool ShowExpireNotice => _pointsExpirationInfo != null && DateTime.Today <= _pointsExpirationInfo.ExpirationDate.Date ;
 
-        public bool HasExpiringPoints => _pointsExpirationInfo.PointsToExpire > 0;
+        public bool HasExpiringPoints => _pointsExpirationInfo != null && _pointsExpirationInfo.PointsToExpire > 0;
 
         public string ExpirePointsLine1
         {
@@ -362,7 +362,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
         }
 
-        public List<string> ExpirationRulesList => _pointsExpirationInfo.PointsExpirationRules;
+        public List<string> ExpirationRulesList => _pointsExpirationInfo?.PointsExpirationRules;
 
         bool _expandRules;
         public bool ExpandRules
