@@ -351,9 +351,12 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                                 break;
                             case MFACodeVerificationReponse.ChallengeExpired:
                                 ShowAlert("", "The authentication code has expired. Resend the verification email to receive a new code.", "Resend the Verification Email");
-                                // Passing false requests a new email code without the sent toast;
-                                // a failure still shows the error alert.
-                                await MFASendEmailHandler(false);
+                                // Passing false requests a new code by the chosen method without
+                                // the sent toast; a failure still shows the error alert.
+                                if (_mfaCodeProvider == MfaCodeProvider.Email)
+                                    await MFASendEmailHandler(false);
+                                else
+                                    await MFASendSMSHandler(false);
                                 break;
                             case MFACodeVerificationReponse.ExceededMaxRetries:
                                 ShowAlert("", $"Your account has been locked out for {verifyResponse.Data.AccountLockoutDuration} minutes due to multiple failed login attempts.", "Okay");
