@@ -29,6 +29,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         private void NavigateToVoidPageHandler()
         {
+            if (string.IsNullOrEmpty(VRVoidUrl))
+            {
+                return;
+            }
+
             Launcher.OpenAsync(new UriBuilder(VRVoidUrl).Uri);
         }
 
@@ -178,6 +183,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private void ToggleExpandedHandler()
         {
             IsExpand = !IsExpand;
+            RaisePropertyChanged("IsExpand");
         }
 
         public async Task Load(int movieId)
