@@ -581,8 +581,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 }
                 else
                 {
-                    // Without a public viewing date, the second show date is used.
-                    DateTime availableToViewPublicly = MovieDetailInfoVM.Movie.AvailableToViewPubliclyDate ?? ShowDateSelectorVM.ShowDates[1];
+                    // Without a public viewing date, the second show date is used, or the only one if there is just one.
+                    DateTime availableToViewPublicly = MovieDetailInfoVM.Movie.AvailableToViewPubliclyDate ?? (ShowDateSelectorVM.ShowDates.Count() > 1 ? ShowDateSelectorVM.ShowDates[1] : ShowDateSelectorVM.ShowDates[0]);
                     listViewModels.Add(new AdvanceSaleMessageViewModel(Scope, availableToViewPublicly, MovieDetailInfoVM.MovieTitle));
                 }
             }
@@ -629,7 +629,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private void CheckForTrailerAutoPlay()
         {
             // A null list lifts the comparison to null, which is false, so no trailer is played
-            // and the details stay hidden.
+            // and the details are shown.
             if (_trailerId >= 0
                 && _trailerId < MovieDetailInfoVM?.MovieImagesWithTrailersList?.Count)
             {
@@ -645,6 +645,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 // Reset so auto-play happens at most once per Prepare, even though LoadData can
                 // run again.
                 _trailerId = -1;
+            }
+            else if (_trailerId >= 0)
+            {
+                ShowMovieDetails = true;
             }
         }
         void OnVideoClosed(object r, VideoClosedMessage message)
