@@ -134,9 +134,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 MessageText = InWatchList ? "Enable push notifications and we’ll send you updates for the movies in your list." :
                                             "Add this movie to your watch list and check back soon.";
 
-                // ShowButton is not set in this branch, so it keeps whatever value the last
-                // enabled-state pass left. A movie already in the list with notifications then
-                // turned off can keep the button hidden.
+                // The button is shown in both cases of this branch.
+                ShowButton = true;
                 ButtonText = InWatchList ? "Enable Push Notifications" : "Add to Watch List";
                 ButtonCommand = InWatchList ? SetNotificationsCommand : WatchListCommand;
                 IconSource = InWatchList ? "notificationsImage" : "watchListDisabledImage";
