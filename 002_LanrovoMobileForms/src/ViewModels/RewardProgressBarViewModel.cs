@@ -28,6 +28,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             {
                 _progressRewards = value;
                 RaisePropertyChanged(nameof(ProgressRewards));
+                RaisePropertyChanged(nameof(ShowProgressRewards));
             }
         }
 
@@ -149,11 +150,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 PointsAvailable = loyaltyPoints;
 
                 var rewardsResponse = await new LoyaltyClient { UseCaching = useCache }.ProgressbarMinifiedRewards(Account.Instance.Customer.Id, MobileApp.Instance.Platform);
-                // A null response leaves the cleared list. A response whose Data is null makes
-                // ShowProgressRewards false.
+                // A null response leaves the cleared list. A response whose Data is null gives an
+                // empty list, so ShowProgressRewards is false.
                 if (rewardsResponse != null)
                 {
-                    ProgressRewards = rewardsResponse.Data;
+                    ProgressRewards = rewardsResponse.Data ?? new List<LoyaltyCustomerRewardMini>();
                 }
             }
             catch (Exception ex)
