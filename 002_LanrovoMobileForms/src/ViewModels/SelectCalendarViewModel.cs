@@ -6,6 +6,7 @@ using CommunityToolkit.Mvvm.Input;
 using Plugin.Calendars;
 using Plugin.Calendars.Abstractions;
 using System.Collections.Generic;
+using System.Linq;
 using Autofac;
 using Lanrovo.Mobile.Forms.Models;
 
@@ -101,6 +102,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                         // the checkboxes agree with SelectedCalendar when the screen opens.
                         calendarItem.IsSelected = calendarItem.ExternalId == account.ExternalID;
                     }
+
+                    if (!SelectedCalendarApps.Any(c => c.IsSelected))
+                        SelectedCalendar = null;
                 }
 
                 return;
