@@ -105,7 +105,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 // On failure the plan list stays empty and the try-again option is shown.
                 ShowTryAgain = true;
                 MobileApp.Instance.LogException(ex);
-            }            
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         /// <summary>
