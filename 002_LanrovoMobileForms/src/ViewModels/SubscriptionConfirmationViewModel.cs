@@ -28,11 +28,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// </summary>
         public SubscriptionConfirmation SubscriptionConfirmation => PurchaseConfirmation as SubscriptionConfirmation;
         /// <summary>
-        /// Shown only when the setting is on and the tax is nonzero after rounding to a whole
-        /// number. Convert.ToInt32 rounds half to even, so a tax of 0.40 or 0.50 gives 0 and hides
-        /// the row. A null confirmation also gives 0.
+        /// Shown only when the setting is on and the tax is nonzero. A null confirmation counts
+        /// as zero.
         /// </summary>
-        public bool ShowTax => MobileApp.Instance.Settings.ShowTax ? Convert.ToInt32(SubscriptionConfirmation?.Tax) != 0 : false;
+        public bool ShowTax => MobileApp.Instance.Settings.ShowTax ? (SubscriptionConfirmation?.Tax ?? 0) != 0 : false;
         private long ConfirmationId { get; set; }
         private bool LoadDataFromService { get; set; }
         public bool LaunchedFromSignUp { get; set; }
