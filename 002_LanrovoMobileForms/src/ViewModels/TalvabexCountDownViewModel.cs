@@ -59,15 +59,14 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         }
 
         /// <summary>
-        /// Reads the first confirmed showtime, so the collection must hold at least one entry or
-        /// First throws.
+        /// Holds the assigned value; true when the booking holds tickets without concessions.
         /// </summary>
         public bool TicketsOnly
         {
             get => _ticketsOnly;
             set
             {
-                _ticketsOnly = _confirmedShowtimes.First().HasConcessions;
+                _ticketsOnly = value;
                 RaisePropertyChanged(nameof(TicketsOnly));
             }
         }
