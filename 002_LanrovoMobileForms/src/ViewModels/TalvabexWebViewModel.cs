@@ -163,23 +163,23 @@ public class TalvabexWebViewModel : TalvabexViewModel
     public static Dictionary<string, string> GetUrlQueryParams(string url)
     {
         var queryParams = new Dictionary<string, string>();
-        // The whole URL is unescaped first, so an encoded '&' or '=' inside a value splits like a
-        // real separator. Uri throws on a relative or malformed URL.
-        Uri uri = new Uri(Uri.UnescapeDataString(url));
+        // Keys and values are unescaped after splitting, so an encoded '&' or '=' stays inside its
+        // value. Uri throws on a relative or malformed URL.
+        Uri uri = new Uri(url);
         // Removes every '?', not only the leading one.
         var afterQuestionMark = uri.Query.Replace("?", "");
 
         foreach (var param in afterQuestionMark.Split('&'))
         {
-            // "a=b=c" gives key "a" and value "b", and the rest is dropped. Parts without '=' are
+            // "a=b=c" gives key "a" and value "b=c". Parts without '=' are
             // skipped.
-            var keyVal = param.Split('=');
+            var keyVal = param.Split(new[] { '=' }, 2);
             if (keyVal.Length < 2)
             {
                 continue;
             }
             // A repeated key throws ArgumentException.
-            queryParams.Add(keyVal[0], keyVal[1]);
+            queryParams.Add(Uri.UnescapeDataString(keyVal[0]), Uri.UnescapeDataString(keyVal[1]));
         }
 
         return queryParams;
