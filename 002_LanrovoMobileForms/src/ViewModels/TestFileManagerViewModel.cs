@@ -160,6 +160,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     _fileHandler.DeleteFile(directory, file);
                 }
+                PopulateHandler(CurrentDir);
             });
         }
 
