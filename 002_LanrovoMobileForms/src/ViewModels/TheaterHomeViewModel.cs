@@ -486,6 +486,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             try
             {
                 WeakReferenceMessenger.Default.UnregisterAll(this);
+                MobileApp.Instance.SelectedTheaterChanged -= OnSelectedTheaterChange;
                 if (ShowDateSelector != null)
                 {
                     ShowDateSelector.ShowDateSelected -= ShowDateSelected;
