@@ -154,6 +154,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             get
             {
+                if (_theater == null)
+                {
+                    return string.Empty;
+                }
                 return MobileApp.Instance.DistanceString(_theater.Latitude, _theater.Longitude);
             }
         }
@@ -165,10 +169,14 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         public ObservableCollection<TheaterImage> TheaterImages
         {
             get => _theaterImages;
-            set => SetProperty(ref _theaterImages, value);
+            set
+            {
+                SetProperty(ref _theaterImages, value);
+                RaisePropertyChanged(nameof(HasImages));
+            }
         }
 
-        public bool HasImages => _theaterImages.Any();
+        public bool HasImages => _theaterImages?.Any() == true;
 
         public bool IsExpanded
         {
@@ -266,7 +274,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         /// IsBusy is set only for the duration of this handler. An unsupported email feature gets
         /// its own alert; other failures go to HandleException.
         /// </summary>
-        private void SendEmailHandler()
+        private async void SendEmailHandler()
         {
             try
             {
@@ -276,7 +284,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     To = { _theater.Email }
                 };
-                Email.ComposeAsync(message);
+                await Email.ComposeAsync(message);
             }
             catch (FeatureNotSupportedException)
             {
