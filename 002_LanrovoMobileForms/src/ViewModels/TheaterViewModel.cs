@@ -116,6 +116,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             get
             {
+                if (_theater == null)
+                {
+                    return string.Empty;
+                }
                 return MobileApp.Instance.DistanceString(_theater.Latitude, _theater.Longitude);
             }
         }
