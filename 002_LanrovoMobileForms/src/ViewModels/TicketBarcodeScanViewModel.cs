@@ -415,7 +415,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                     foreach (var ticketViewModel in confirmation.ToShowtimeMiniViewModels(Scope).ToTicketViewModels(Scope)) // we want to first convert these so we have a TicketViewModel   
                     {
-                        foreach (var ticket in Tickets)             // iterate through our Tickets currently displayed with the old data
+                        foreach (var ticket in Tickets.ToList())    // iterate through our Tickets currently displayed with the old data
                         {
                             // Only movie tickets that match both the showtime and the confirmation
                             // number are replaced. Concession and other entries keep their old
