@@ -271,8 +271,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             TicketBarcodeScanViewModel.Parameter parameter = new TicketBarcodeScanViewModel.Parameter()
             {
                 ConfirmationNumber = ConfirmationViewModel.TicketConfirmation.Confirmation, OrderNumber = ConfirmationViewModel.TicketConfirmation.OrderNumber,
-                ShowTimeId = confirmationShowtime.ShowTimeId,
-                 ShowtimeDate = confirmationShowtime.StartTime,
+                ShowTimeId = confirmationShowtime?.ShowTimeId ?? 0,
+                 ShowtimeDate = confirmationShowtime?.StartTime,
                  SelectedTicketType = TicketBarcodeScanViewModel.TicketType.MovieTicket
             };
 
