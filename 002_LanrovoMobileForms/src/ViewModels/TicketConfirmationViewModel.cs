@@ -51,7 +51,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 }
                 // Any seat text containing "General" counts as general admission, not reserved
                 // seating.
-                if (Ticket.Seat.Contains("General"))
+                if (Ticket.Seat?.Contains("General") == true)
                 {
                     return false;
                 }
