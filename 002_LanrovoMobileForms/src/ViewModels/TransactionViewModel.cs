@@ -41,7 +41,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
             }
 
-            TransType = confirmation.GetType().Name == "SubscriptionConfirmation" ? "S" : "T";
+            TransType = confirmation is SubscriptionConfirmationMini ? "S" : "T";
 
         }
 
