@@ -74,6 +74,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         {
             RaisePropertyChanged(nameof(ShowSigninView));
             RaisePropertyChanged(nameof(ShowBuyGiftCardContent));
+            RaisePropertyChanged(nameof(ShowYourGiftCardsTitle));
+            NotifyGiftCardCountChanged();
             if (Account.Instance.IsLoggedIn)
             {
                 var b = new Dictionary<string, string>{ { "Action", "Sign In|Gift Card Sign In" } };
@@ -196,8 +198,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 var response = await client.GiftCardsAsync(Account.Instance.Customer.Id);
                 // A failed fetch leaves the previous list in place and _yourGiftCardsLoaded
                 // unchanged.
+                var cards = new ObservableCollection<Web.Umbraco.Mobile.ApiModels.GiftCard>(response.Data);
                 GiftCards = null;
-                GiftCards = new ObservableCollection<Web.Umbraco.Mobile.ApiModels.GiftCard>(response.Data);
+                GiftCards = cards;
                 // The new instance is not yet thread-safe, so it is set up again.
                 MakeThreadSafe(GiftCards);
 
