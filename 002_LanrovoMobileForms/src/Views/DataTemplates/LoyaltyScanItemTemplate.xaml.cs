@@ -55,7 +55,7 @@ namespace Lanrovo.Mobile.Forms.Views.DataTemplates
         {
             // Initialize runs only when no QR bytes are present yet. If it still leaves them null,
             // the image keeps its earlier source and its black background.
-            if (ViewModel?.QrCodeImageBytes == null)
+            if (ViewModel != null && ViewModel.QrCodeImageBytes == null)
             {
                 await ViewModel.Initialize();
             }
