@@ -129,9 +129,9 @@ namespace Lanrovo.Mobile.Forms.Views
             // The first local confirmation with a showtime at this exact start time is used. If
             // none matches, the dereference below throws and the tap handler logs it.
             TicketConfirmation localConfirmation = Account.Instance.GetLocalTicketConfirmations(true).Find(confirmation => confirmation.Showtimes.Exists(x => x.StartTime == showtimeViewModel.StartTime));
-            // Date and id for the barcode come from that confirmation's first showtime, not from
-            // the tapped row.
-            ConfirmationShowtime showtime = localConfirmation.Showtimes.FirstOrDefault();
+            // Date and id for the barcode come from that confirmation's showtime matching the
+            // tapped row.
+            ConfirmationShowtime showtime = localConfirmation.Showtimes.FirstOrDefault(x => x.StartTime == showtimeViewModel.StartTime);
 
             var parameter = new TicketBarcodeScanViewModel.Parameter
             {
@@ -152,8 +152,7 @@ namespace Lanrovo.Mobile.Forms.Views
         private async Task ShowLocalConcessionBarcodePage(ConfirmationShowtimeMiniViewModel showtimeViewModel)
         {
             TicketConfirmation localConfirmation = Account.Instance.GetLocalTicketConfirmations(true).Find(confirmation => confirmation.Showtimes.Exists(x => x.StartTime == showtimeViewModel.StartTime));
-            // Unlike the movie ticket, the concession barcode takes date and id from the tapped
-            // row.
+            // Like the movie ticket, the concession barcode takes date and id from the tapped row.
             DateTime startTime = showtimeViewModel.StartTime;
 
             var parameter = new TicketBarcodeScanViewModel.Parameter
