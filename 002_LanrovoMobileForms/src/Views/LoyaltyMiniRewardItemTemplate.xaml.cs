@@ -79,6 +79,7 @@ namespace Lanrovo.Mobile.Forms.Views
                 }
                 else
                 {
+                    StatusFrame.IsVisible = false;
                     this.LockedOutImage.Source = App.Current.NamedResources.LockIcon;
                     this.LockedOutImage.IsVisible = l.IsLocked;
                     this.LockedOutImage.Opacity = .25;
@@ -87,6 +88,10 @@ namespace Lanrovo.Mobile.Forms.Views
                 if(l.IsLocked || l.ShowOutOfQuantity)
                 {
                     this.FeaturedRewardImage.Opacity = .55;
+                }
+                else
+                {
+                    this.FeaturedRewardImage.Opacity = 1;
                 }
             }
 
