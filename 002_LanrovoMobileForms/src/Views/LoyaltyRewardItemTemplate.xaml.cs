@@ -82,11 +82,16 @@ namespace Lanrovo.Mobile.Forms.Views
                 LockedOutImage.Source = App.Current.NamedResources.LockIcon;
                 LockedOutImage.IsVisible = template.IsLocked;
                 LockedOutImage.Opacity = .25;
+                StatusFrame.IsVisible = false;
             }
 
             if (template.IsLocked || template.ShowOutOfQuantity)
             {
                 FeaturedRewardImage.Opacity = .55;
+            }
+            else
+            {
+                FeaturedRewardImage.Opacity = 1;
             }
             
             ForceLayout();
