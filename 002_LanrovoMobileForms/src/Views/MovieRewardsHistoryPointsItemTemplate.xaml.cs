@@ -15,11 +15,14 @@ namespace Lanrovo.Mobile.Forms.Views
 		public MovieRewardsHistoryPointsItemTemplate ()
 		{
      InitializeComponent ();
+	    defaultItemBackgroundColor = gridHistoryPointItem.BackgroundColor;
 	    
 	    // The bound item arrives after construction, so the icon and background are chosen here
 	    // for each item.
 	    View.BindingContextChanged += View_BindingContextChanged;
 		}
+
+     private readonly Color defaultItemBackgroundColor;
 
      private void View_BindingContextChanged(object sender, EventArgs e)
      {
@@ -83,6 +86,10 @@ namespace Lanrovo.Mobile.Forms.Views
 		     if (bindingContext.IsPending)
 		     {
 			     gridHistoryPointItem.BackgroundColor = App.Current.NamedResources.pendingItemBackgroundColor;
+		     }
+		     else
+		     {
+			     gridHistoryPointItem.BackgroundColor = defaultItemBackgroundColor;
 		     }
 	     }
      }
