@@ -23,9 +23,10 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             base.OnBindingContextChanged();
             ViewModel = BindingContext as MovieRewardsTierProgressViewModel;
-            // Runs on every binding-context change, so a null or non-matching context reaches
-            // SetupView with a null ViewModel.
-            SetupView();
+            // Runs on every binding-context change; a null or non-matching context leaves
+            // ViewModel null and skips SetupView.
+            if (ViewModel != null)
+                SetupView();
         }
 
         #endregion
