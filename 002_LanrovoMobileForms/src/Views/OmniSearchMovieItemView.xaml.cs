@@ -16,10 +16,12 @@ namespace Lanrovo.Mobile.Forms.Views {
             MoviePoster.ErrorPlaceholder = posterPlaceholder;
             MoviePoster.LoadingPlaceholder = posterPlaceholder;
 
-            // Placeholders are set before Source so a missing or empty poster URL leaves the row
-            // showing the placeholder image instead of a blank circle.
+            // A missing or empty poster URL sets the placeholder as Source, so a recycled row never
+            // keeps the previous movie's poster.
             if (!string.IsNullOrEmpty(ViewModel.Movie.HiResMoviePosterUrl)) {
                 MoviePoster.Source = ViewModel.Movie.HiResMoviePosterUrl;
+            } else {
+                MoviePoster.Source = posterPlaceholder;
             }
         }
 
