@@ -23,6 +23,8 @@ namespace Lanrovo.Mobile.Forms.Views
             // view model.
             ShowtimeCountDownView.ViewModel = ViewModel.CountDownViewModel;
             ViewModel.PropertyChanged += OnPropertyChanged;
+            ShowtimeCountDownView.IsVisible = ViewModel.ShowYourTickets;
+            UpdateCountDownTimerView();
             
             WeakReferenceMessenger.Default.Register<AppLifeCycleEventMessage>(this, OnAppLifeCycleEvent);
         }
@@ -46,7 +48,7 @@ namespace Lanrovo.Mobile.Forms.Views
                     break;
 
                 case nameof(ViewModel.ShowYourTickets):
-                    // The countdown starts hidden in XAML, and only this change shows it.
+                    // The countdown starts hidden in XAML; OnViewModelSet and this change show it.
                     ShowtimeCountDownView.IsVisible = ViewModel.ShowYourTickets;
                     break;
 
