@@ -48,7 +48,7 @@ namespace Lanrovo.Mobile.Forms.Views
             // Top notch: a smooth curve from the left start point dips to colorBarCurveHeight and
             // rises back at the end point. The bottom notch mirrors it, rising from the bottom
             // edge by the same depth.
-            var path = $"M 0,0 L {colorBarStartPoint_Left},0 S {pointOfCurveStart},{colorBarCurveHeight} {colorBarEndPoint_Left},0 L {width},0 V {height - bottom} L {colorBarEndPoint_Left}, {height - bottom} S {pointOfCurveStart},{height - colorBarCurveHeight - bottom} {colorBarStartPoint_Left},{height - bottom} L 0,{height - bottom} V 0";
+            var path = FormattableString.Invariant($"M 0,0 L {colorBarStartPoint_Left},0 S {pointOfCurveStart},{colorBarCurveHeight} {colorBarEndPoint_Left},0 L {width},0 V {height - bottom} L {colorBarEndPoint_Left}, {height - bottom} S {pointOfCurveStart},{height - colorBarCurveHeight - bottom} {colorBarStartPoint_Left},{height - bottom} L 0,{height - bottom} V 0");
             var pathGeo = (Geometry)new PathGeometryConverter().ConvertFromInvariantString(path);
             MainContent.Clip = pathGeo;
         }
