@@ -2,6 +2,7 @@ using Autofac;
 using Lanrovo.Loyalty;
 using Lanrovo.Mobile.Common.Interfaces;
 using Lanrovo.Mobile.Forms.ViewModels;
+using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -61,7 +62,7 @@ namespace Lanrovo.Mobile.Forms.Views
             // This path is a plain string, not nameof, so renaming TicketConfirmationViewModel or
             // its IsRefund property will not update it at compile time; the binding just stops
             // resolving and the panel keeps its default visibility.
-            ticketPanel.SetBinding(VisualElement.IsVisibleProperty, "TicketConfirmationViewModel.IsRefund");
+            ticketPanel.SetBinding(VisualElement.IsVisibleProperty, "TicketConfirmationViewModel.IsRefund", converter: new InvertedBoolConverter());
 
             var qrCodeDirectionsLabel = new Label();
             qrCodeDirectionsLabel.SetBinding(Label.TextProperty, nameof(BuyTicketsConfirmationViewModel.QrCodeDirections));
