@@ -213,8 +213,7 @@ namespace Lanrovo.Mobile.Forms.Views
 
 				ticketsGrid.Margin = new Thickness(0, 10, 0, 0);
 				// Auto, 15, Auto, 15, *: icon, gap, title, gap, then the print type badges in
-				// column 3 sit directly after the title with no gap before them, and the star
-				// column absorbs the remaining width.
+				// the star column 4, which absorbs the remaining width.
 				ticketsGrid.ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,15,Auto,15,*");
 				ticketsGrid.ColumnSpacing = 0;
 				ticketsGrid.RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto,Auto,Auto");
@@ -240,9 +239,9 @@ namespace Lanrovo.Mobile.Forms.Views
 
 				var printTypesStack = new StackLayout { Orientation = StackOrientation.Horizontal };
 				Grid.SetRow(printTypesStack, 0);
-				// Column 3 is the 15-wide gap column, so the badges start right after the title
-				// and grow into the star column.
-				Grid.SetColumn(printTypesStack, 3);
+				// Column 4 is the star column, so the badges start after the gap following the
+				// title and take the remaining width.
+				Grid.SetColumn(printTypesStack, 4);
 				// BindableLayout builds one child per PrintTypes item; an empty or null source
 				// leaves the row with only the title.
 				printTypesStack.SetBinding(BindableLayout.ItemsSourceProperty, "PrintTypes");
