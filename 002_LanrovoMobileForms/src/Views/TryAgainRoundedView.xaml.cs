@@ -17,7 +17,11 @@ namespace Lanrovo.Mobile.Forms.Views
             null,
             TryAgainHelpTextPropertyChanged);
 
-        public string TryAgainHelpText { get; set; }
+        public string TryAgainHelpText
+        {
+            get => (string)GetValue(TryAgainHelpTextProperty);
+            set => SetValue(TryAgainHelpTextProperty, value);
+        }
 
         public TryAgainRoundedView()
         {
