@@ -5,6 +5,7 @@ using Lanrovo.Framework.Enums;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using Lanrovo.Framework.Enums.Mobile;
 using System.Threading;
+using System.Globalization;
 
 namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
 {
@@ -90,7 +91,10 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
                 await InvokeMethodAsync<CustomerTokenModel>(ServiceMethod.POST, "Update/", profileUpdate);
             // The server returns a fresh token after a profile change, and storing it keeps the
             // CMSPROF header in step with the new profile date.
-            Token = response.Data;
+            if (response?.Data != null)
+            {
+                Token = response.Data;
+            }
 
             return response;
         }
@@ -112,7 +116,10 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
                 await InvokeMethodAsync<CustomerTokenModel>(ServiceMethod.PUT,
                             $"UpdateTermsPolicy/{customerId}", null);
             // Accepting the terms returns a new token, which replaces the shared one.
-            Token = response.Data;
+            if (response?.Data != null)
+            {
+                Token = response.Data;
+            }
 
             return response;
         }
@@ -553,10 +560,10 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
         /// </summary>
         public async Task<BaseResponse<WatchListModel>> GetCustomerWatchListByGroup(int customerId, float latitude, float longitude)
         {
-            // The float coordinates are formatted with the current culture, so a comma decimal
-            // separator can appear in the path, e.g. 41,5 instead of 41.5.
+            // The float coordinates are formatted with the invariant culture, so the path always
+            // uses a dot decimal separator, e.g. 41.5.
             var result = await InvokeMethodAsync<WatchListModel>(ServiceMethod.GET,
-                                             $"GetCustomerWatchListByGroup/{customerId}/{latitude}/{longitude}/", null, false);
+                                             $"GetCustomerWatchListByGroup/{customerId}/{latitude.ToString(CultureInfo.InvariantCulture)}/{longitude.ToString(CultureInfo.InvariantCulture)}/", null, false);
 
             // Null groups are skipped, and each group's list is trimmed in place the same way as
             // the flat watch list.
