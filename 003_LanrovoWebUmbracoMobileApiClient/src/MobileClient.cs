@@ -3,6 +3,7 @@ using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Globalization;
 using Lanrovo.Framework.Enums;
 
 namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
@@ -55,9 +56,9 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
 
         public Task<BaseResponse<MobileRegistration>> UpdateMobileRegistrationLocationAsync(string deviceId, float? latitude, float? longitude)
         {
-            // Null coordinates become empty segments, and float text follows the current culture,
-            // so a comma decimal separator can appear in the path.
-            return InvokeMethodAsync<MobileRegistration>(ServiceMethod.POST, $"UpdateMobileRegistrationLocation/{deviceId}/{latitude}/{longitude}/");
+            // Null coordinates become empty segments, and float text uses the invariant culture,
+            // so the decimal separator in the path is always a period.
+            return InvokeMethodAsync<MobileRegistration>(ServiceMethod.POST, $"UpdateMobileRegistrationLocation/{deviceId}/{latitude?.ToString(CultureInfo.InvariantCulture)}/{longitude?.ToString(CultureInfo.InvariantCulture)}/");
         }
 
         public Task<BaseResponse<MobileRegistration>> UpdateMobileRegistrationDeviceSettingsAsync(string deviceId, int platformId, bool enablePushNotifications, string appVersionNumber)
