@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
@@ -23,14 +24,14 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
         {
             // Only spaces are trimmed, so tabs and newlines stay in. The value is not URL-escaped,
             // so a "/" would split the path. A null value throws before any request is made.
-            return InvokeMethodAsync<TheaterSearchResults>(ServiceMethod.GET, $"SearchByCityStateZip/{cityStateZip.Trim(' ')}/{radius}/{maxResults}");
+            return InvokeMethodAsync<TheaterSearchResults>(ServiceMethod.GET, $"SearchByCityStateZip/{cityStateZip.Trim(' ')}/{radius.ToString(CultureInfo.InvariantCulture)}/{maxResults}");
         }
 
         public Task<BaseResponse<TheaterSearchResults>> SearchByGeoCoordinatesAsync(float lat, float lon, float radius, int maxResults)
         {
-            // The floats are formatted with the current culture. Under a comma-decimal culture,
-            // 40.5 is sent as "40,5".
-            return InvokeMethodAsync<TheaterSearchResults>(ServiceMethod.GET, $"SearchByGeoCoordinates/{lat}/{lon}/{radius}/{maxResults}");
+            // The floats are formatted with the invariant culture, so 40.5 is always
+            // sent as "40.5".
+            return InvokeMethodAsync<TheaterSearchResults>(ServiceMethod.GET, $"SearchByGeoCoordinates/{lat.ToString(CultureInfo.InvariantCulture)}/{lon.ToString(CultureInfo.InvariantCulture)}/{radius.ToString(CultureInfo.InvariantCulture)}/{maxResults}");
         }
 
         public Task<BaseResponse<TheaterAmenitiesModel>> AmenitiesAsync(int theaterId)
