@@ -1,6 +1,7 @@
 using Lanrovo.Web.Umbraco.Mobile.ApiClients.Extensions;
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
@@ -49,7 +50,7 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
 
         public Task<BaseResponse<int>> GetNearestTheaterIdByGeoCoordinates(float lat, float lon)
         {
-            return InvokeMethodAsync<int>(ServiceMethod.GET, $"GetNearestTheaterIdByGeoCoordinates/{lat}/{lon}/");
+            return InvokeMethodAsync<int>(ServiceMethod.GET, $"GetNearestTheaterIdByGeoCoordinates/{lat.ToString(CultureInfo.InvariantCulture)}/{lon.ToString(CultureInfo.InvariantCulture)}/");
         }
 
         public Task<BaseResponse<List<MovieShowTimes>>> NearByShowTimesByZip(int movieId, System.DateTime showDate, string zipCode)
@@ -59,9 +60,8 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
 
         public Task<BaseResponse<List<MovieShowTimes>>> NearByShowTimesByGeoCoordinates(int movieId, System.DateTime showDate, float lat, float lon)
         {
-            // float.ToString uses the current culture, so separators in the coordinates depend on
-            // device settings.
-            return InvokeMethodAsync<List<MovieShowTimes>>(ServiceMethod.GET, $"NearByShowTimesByGeoCoordinates/{movieId}/{showDate.ToUrlString()}/{lat.ToString()}/{lon.ToString()}/");
+            // The coordinates use the invariant culture, so the decimal separator is always a period.
+            return InvokeMethodAsync<List<MovieShowTimes>>(ServiceMethod.GET, $"NearByShowTimesByGeoCoordinates/{movieId}/{showDate.ToUrlString()}/{lat.ToString(CultureInfo.InvariantCulture)}/{lon.ToString(CultureInfo.InvariantCulture)}/");
         }
 
         public Task<BaseResponse<List<System.DateTime>>> MovieShowDatesByZip(int movieId, string zipCode)
@@ -73,7 +73,7 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
         {
             // With the 0,0 defaults the service is asked for the point at latitude 0 and longitude
             // 0.
-            return InvokeMethodAsync<List<System.DateTime>>(ServiceMethod.GET, $"MovieShowDatesByGeoLocation/{movieId}/{lat}/{lon}/");
+            return InvokeMethodAsync<List<System.DateTime>>(ServiceMethod.GET, $"MovieShowDatesByGeoLocation/{movieId}/{lat.ToString(CultureInfo.InvariantCulture)}/{lon.ToString(CultureInfo.InvariantCulture)}/");
         }
 
         public Task<BaseResponse<int>> GetMovieIdFromUrlTitle(string urlMovieTitle)

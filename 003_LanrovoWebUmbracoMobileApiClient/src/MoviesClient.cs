@@ -1,5 +1,6 @@
 using Lanrovo.Web.Umbraco.Mobile.ApiModels;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
@@ -32,8 +33,8 @@ namespace Lanrovo.Web.Umbraco.Mobile.ApiClients
 
         public Task<BaseResponse<Movies>> GetMoviesByGeoCoordinatesAndCategoryAsync(float latitude, float longitude, string category)
         {
-            // Coordinates are formatted with the current culture.
-            return InvokeMethodAsync<Movies>(ServiceMethod.GET, $"MoviesByGeoCoordinates/{latitude}/{longitude}/{category}");
+            // Coordinates are formatted with the invariant culture.
+            return InvokeMethodAsync<Movies>(ServiceMethod.GET, $"MoviesByGeoCoordinates/{latitude.ToString(CultureInfo.InvariantCulture)}/{longitude.ToString(CultureInfo.InvariantCulture)}/{category}");
         }
 
         public Task<BaseResponse<List<string>>> GetMovieCategoriesAsync()
