@@ -135,17 +135,17 @@ namespace Lanrovo.Mobile.Forms.ViewModels {
             return (url.IndexOf("seatSwapCancel", System.StringComparison.CurrentCultureIgnoreCase) > 0);
         }
         /// <summary>
-        /// The whole address is unescaped before splitting, so an escaped '&amp;' or '=' inside a
-        /// value breaks it apart. A duplicate key makes Add throw. A parameter without '=', or an
-        /// address with no query, throws on keyValue[1].
+        /// Keys and values are unescaped after splitting, so an escaped '&amp;' or '=' stays inside
+        /// its value. A duplicate key makes Add throw. A parameter without '=', or an address with
+        /// no query, throws on keyValue[1].
         /// </summary>
         public static Dictionary<string, string> GetUrlQueryParams(string url) {
             var parameters = new Dictionary<string, string>();
-            var uri = new System.Uri(System.Uri.UnescapeDataString(url));
+            var uri = new System.Uri(url);
             var queries = uri.Query.Replace("?", "").Split('&');
             foreach (var queryParam in queries) {
-                var keyValue = queryParam.Split('=');
-                parameters.Add(keyValue[0], keyValue[1]);
+                var keyValue = queryParam.Split(new[] { '=' }, 2);
+                parameters.Add(System.Uri.UnescapeDataString(keyValue[0]), System.Uri.UnescapeDataString(keyValue[1]));
             }
             return parameters;
         }
