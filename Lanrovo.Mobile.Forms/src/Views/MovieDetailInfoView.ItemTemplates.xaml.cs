@@ -77,12 +77,12 @@ namespace Lanrovo.Mobile.Forms.Views
             new DataTemplate(() => new CastMemberItemTemplate());
 
         /// <summary>
-        /// Item content for the carousel's DataTemplate, built in MovieDetailInfoView.2.
+        /// Item content for the carousel's DataTemplate, built in MovieDetailInfoView.Layout.
         /// </summary>
         private object LoadImageItemTemplate() => CreateMovieImageTemplate().CreateContent();
 
         /// <summary>
-        /// Item content for the cast list's DataTemplate, built in MovieDetailInfoView.2.
+        /// Item content for the cast list's DataTemplate, built in MovieDetailInfoView.Layout.
         /// </summary>
         private object LoadCastMemberTemplate() => CreateCastMemberTemplate().CreateContent();
 
