@@ -4,14 +4,14 @@ using Xamarin.Forms;
 namespace Lanrovo.Mobile.Forms.Views
 {
     /// <summary>
-    /// Joins the parts of the page that stand: its bindings, the line item, payment (gp) and
+    /// Joins the parts of the page that stand: its bindings, the line item, payment and
     /// loyalty message rows fill the repeaters of the XAML layout.
     /// </summary>
     public partial class ConcessionsConfirmationSummaryPage : TalvabexContentPage<BuyConcessionsConfirmationViewModel>
     {
         private bool _bound;
 
-        private sealed partial class gp
+        private sealed partial class PaymentRowLoader
         {
             internal object[] parentValues;
         }
@@ -24,7 +24,7 @@ namespace Lanrovo.Mobile.Forms.Views
             _bound = true;
             ApplyBindings();
             BindableLayout.SetItemTemplate(ConcessionItemsStack, CreateLineItemTemplate());
-            BindableLayout.SetItemTemplate(PaymentsStack, new DataTemplate(() => new gp { parentValues = new object[] { this } }.LoadDataTemplate()));
+            BindableLayout.SetItemTemplate(PaymentsStack, new DataTemplate(() => new PaymentRowLoader { parentValues = new object[] { this } }.LoadDataTemplate()));
             BindableLayout.SetItemTemplate(LoyaltyMessagesRepeater, LoyaltyMessageTemplate);
         }
     }

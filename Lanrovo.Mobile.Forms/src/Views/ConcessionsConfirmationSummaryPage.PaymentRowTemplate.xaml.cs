@@ -5,7 +5,7 @@ namespace Lanrovo.Mobile.Forms.Views
 {
     public partial class ConcessionsConfirmationSummaryPage : TalvabexContentPage<Lanrovo.Mobile.Forms.ViewModels.BuyConcessionsConfirmationViewModel>
     {
-        private sealed partial class gp
+        private sealed partial class PaymentRowLoader
         {
             internal object LoadDataTemplate()
             {

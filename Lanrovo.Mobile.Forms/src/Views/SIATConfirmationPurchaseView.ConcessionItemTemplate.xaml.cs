@@ -4,12 +4,12 @@ namespace Lanrovo.Mobile.Forms.Views
 {
     public partial class SIATConfirmationPurchaseView : TalvabexContentView
     {
-        private sealed partial class gs
+        private sealed partial class ConcessionItemLoader
         {
             internal object[] parentValues;
             internal SIATConfirmationPurchaseView root;
 
-            public gs()
+            public ConcessionItemLoader()
             {
             }
 

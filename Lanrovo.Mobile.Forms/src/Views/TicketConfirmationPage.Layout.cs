@@ -6,8 +6,8 @@ using Xamarin.Forms;
 namespace Lanrovo.Mobile.Forms.Views
 {
 	/// <summary>
-	/// Joins the parts of the page that stand: the showtime card (eh), its print-type and
-	/// concession rows (ei, ej) and the loyalty message rows, fill the repeaters of the XAML
+	/// Joins the parts of the page that stand: the showtime card, its print-type and
+	/// concession rows and the loyalty message rows, fill the repeaters of the XAML
 	/// layout; the QR image follows the view model's code bytes.
 	/// </summary>
 	public partial class TicketConfirmationPage : TalvabexContentPage<BuyTicketsConfirmationViewModel>
@@ -15,13 +15,13 @@ namespace Lanrovo.Mobile.Forms.Views
 		private TalvabexContentPage<BuyTicketsConfirmationViewModel> ticketConfirmationPage;
 		private BuyTicketsConfirmationViewModel _watched;
 
-		private sealed partial class eh
+		private sealed partial class ShowtimeCardLoader
 		{
 			internal object[] parentValues;
 			internal TicketConfirmationPage root;
 		}
 
-		private sealed class ei
+		private sealed class PrintTypeLoader
 		{
 			internal object[] parentValues;
 			internal TicketConfirmationPage root;
@@ -29,7 +29,7 @@ namespace Lanrovo.Mobile.Forms.Views
 			internal object LoadDataTemplate() => CreatePrintTypeView();
 		}
 
-		private sealed class ej
+		private sealed class ConcessionItemLoader
 		{
 			internal object[] parentValues;
 			internal TicketConfirmationPage root;
@@ -68,7 +68,7 @@ namespace Lanrovo.Mobile.Forms.Views
 		/// </summary>
 		private object CreateShowtimeCard()
 		{
-			var card = (View)new eh { parentValues = new object[] { MovieRepeater }, root = this }.LoadDataTemplate();
+			var card = (View)new ShowtimeCardLoader { parentValues = new object[] { MovieRepeater }, root = this }.LoadDataTemplate();
 			var orderButton = new Button { Text = "Order Food & Drink" };
 			orderButton.SetBinding(IsVisibleProperty, nameof(ConfirmationShowtimeViewModel.ShowOrderFoodDrink));
 			orderButton.SetBinding(Button.CommandProperty, nameof(ConfirmationShowtimeViewModel.OrderConcessionsCommand));

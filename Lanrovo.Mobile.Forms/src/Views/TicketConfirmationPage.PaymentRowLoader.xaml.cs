@@ -6,7 +6,7 @@ namespace Lanrovo.Mobile.Forms.Views
 {
 	public partial class TicketConfirmationPage : TalvabexContentPage<BuyTicketsConfirmationViewModel>
 	{
-		private sealed partial class el
+		private sealed partial class PaymentRowLoader
 		{
 			internal object LoadDataTemplate()
 			{

@@ -8,7 +8,7 @@ namespace Lanrovo.Mobile.Forms.Views
 {
 	public partial class TicketConfirmationPage : global::Lanrovo.Mobile.Forms.Views.TalvabexContentPage<global::Lanrovo.Mobile.Forms.ViewModels.BuyTicketsConfirmationViewModel>
 	{
-		private sealed partial class eh
+		private sealed partial class ShowtimeCardLoader
 		{
 			internal object LoadDataTemplate()
 			{
@@ -246,7 +246,7 @@ namespace Lanrovo.Mobile.Forms.Views
 				// leaves the row with only the title.
 				printTypesStack.SetBinding(BindableLayout.ItemsSourceProperty, "PrintTypes");
 				var printTypesTemplate = new DataTemplate();
-				var printTypeLoader = new ei
+				var printTypeLoader = new PrintTypeLoader
 				{
 					parentValues = new object[] { printTypesTemplate, printTypesStack, ticketsGrid, contentStack, cardFrame }.Concat(parentValues).ToArray(),
 					root = root
@@ -334,7 +334,7 @@ namespace Lanrovo.Mobile.Forms.Views
 				// leaves row 1 empty.
 				concessionItemsStack.SetBinding(BindableLayout.ItemsSourceProperty, "AdjustedConcessionItems");
 				var concessionItemTemplate = new DataTemplate();
-				var concessionItemLoader = new ej
+				var concessionItemLoader = new ConcessionItemLoader
 				{
 					parentValues = new object[] { concessionItemTemplate, concessionItemsStack, concessionGrid, contentStack, cardFrame }.Concat(parentValues).ToArray(),
 					root = root

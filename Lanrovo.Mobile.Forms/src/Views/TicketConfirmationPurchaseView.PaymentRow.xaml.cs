@@ -6,7 +6,7 @@ namespace Lanrovo.Mobile.Forms.Views
 {
 	public partial class TicketConfirmationPurchaseView : TalvabexContentView
 	{
-		private sealed partial class es
+		private sealed partial class PaymentRowLoader
 		{
 			/// <summary>
 			/// Builds one payment row as a two-column grid: the payment type and card number share

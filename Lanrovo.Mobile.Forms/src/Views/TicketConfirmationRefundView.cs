@@ -11,7 +11,7 @@ namespace Lanrovo.Mobile.Forms.Views
 {
     public partial class TicketConfirmationRefundView : TalvabexContentView
     {
-        private sealed partial class ey
+        private sealed partial class PaymentHelpers
         {
             /// <summary>
             /// Null payment is skipped silently, so callers may pass a missing record without
