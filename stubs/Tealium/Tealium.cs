@@ -93,14 +93,6 @@ namespace Tealium.Common
     }
 }
 
-namespace Tealium.Common.Models
-{
-    // Imported by Views/SubscriptionConfirmationPage.4.xaml.cs.
-    static class NamespaceMarker
-    {
-    }
-}
-
 namespace Tealium.Common.ViewModels
 {
     // Imported by Services/Teal/TealiumService.cs.
