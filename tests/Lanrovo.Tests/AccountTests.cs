@@ -7,7 +7,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 36-48: signing in, registering, resetting the password, two-step verification, the
+    /// Signing in, registering, resetting the password, two-step verification, the
     /// account pages and signing out.
     /// </summary>
     public class AccountTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 7-13: the Home tab's feed and its panels.
+    /// The Home tab's feed and its panels.
     /// </summary>
     public class HomeTests
     {

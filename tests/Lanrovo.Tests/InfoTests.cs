@@ -11,8 +11,8 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 66-69 and the testing screens: notifications, in-app messages, search, FAQ, contact,
-    /// legal pages, About App, theme.
+    /// Notifications, in-app messages, search, FAQ, contact, legal pages, About App, theme and the
+    /// testing screens.
     /// </summary>
     public class InfoTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 1-6: the start of the app, its checks, and working offline.
+    /// The start of the app, its checks, and working offline.
     /// </summary>
     public class LaunchTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 59-65: memberships, from Your Account's Manage Membership page and the billing pages.
+    /// Memberships, from Your Account's Manage Membership page and the billing pages.
     /// </summary>
     public class MembershipTests
     {
@@ -66,7 +66,7 @@ namespace Lanrovo.Tests
         }
 
         /// <summary>
-        /// The Rewards tab's Movie Rewards page (job 51) opens the sign-up for a guest; the billing
+        /// The Rewards tab's Movie Rewards page opens the sign-up for a guest; the billing
         /// site makes the guest's account, and the confirmation asks to sign in to it.
         /// </summary>
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 14-19: the Movies tab, sort and filter, the quick view, movie details and showtimes,
+    /// The Movies tab, sort and filter, the quick view, movie details and showtimes,
     /// trailers and the watch list.
     /// </summary>
     public class MovieTests

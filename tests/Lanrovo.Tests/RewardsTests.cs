@@ -7,7 +7,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 49-58: gift cards and Movie Rewards.
+    /// Gift cards and Movie Rewards.
     /// </summary>
     public class RewardsTests
     {

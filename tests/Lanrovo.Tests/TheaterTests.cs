@@ -10,7 +10,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 20-25: finding theatres, favourites, my theatre, its showtimes by date, its info and
+    /// Finding theatres, favourites, my theatre, its showtimes by date, its info and
     /// sharing a showtime.
     /// </summary>
     public class TheaterTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lanrovo.Tests
 {
     /// <summary>
-    /// Jobs 26-35 and 70: buying tickets, the confirmation and its QR, orders, refunds, seat
+    /// Buying tickets, the confirmation and its QR, orders, refunds, seat
     /// changes, the calendar, food and drink, and festival passes.
     /// </summary>
     public class TicketTests
