@@ -19,6 +19,7 @@ using Newtonsoft.Json;
 using Xamarin.Forms;
 using Color = Xamarin.Forms.Color;
 using Lanrovo.Mobile.Forms.Utilities;
+using Lanrovo.Mobile.Forms.Constants;
 
 namespace Lanrovo.Mobile.Forms.ViewModels
 {
@@ -164,7 +165,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 {
                     if (!MobileApp.Instance.Settings.EnableGeofenceMonitoring)
                     {
-                        await jobsMgr.Cancel("Movie-Showtime-Job");
+                        await jobsMgr.Cancel(BackgroundJobConstants.MovieShowtimeJobName);
                     }
                 }
             }
