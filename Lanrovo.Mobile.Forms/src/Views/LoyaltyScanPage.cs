@@ -64,8 +64,8 @@ namespace Lanrovo.Mobile.Forms.Views
                     if (!ViewModel.IsBusy)
                     {
                         var padding = SizingHelper.QRCodeScanPadding(carouselItems.Height);
-                        // The padding is computed from the current height, and the height grows
-                        // each time IsBusy turns false.
+                        // The padding is what the current height lacks, so the height comes to the
+                        // same value each time IsBusy turns false.
                         carouselItems.HeightRequest = carouselItems.Height + padding; // because returning from scan view, height is shorter than expected
                     }
                     break;

@@ -76,8 +76,8 @@ namespace Lanrovo.Mobile.Forms.Views
                         if (!ViewModel.IsBusy)
                         {
                             var padding = SizingHelper.QRCodeScanPadding(this.carouselTickets.Height);
-                            // Adds padding to the current measured height, so each time IsBusy
-                            // turns false the height grows by another padding amount.
+                            // The padding is what the measured height lacks, so the height comes
+                            // to the same value each time IsBusy turns false.
                             this.carouselTickets.HeightRequest = this.carouselTickets.Height + padding;
                         }
 
