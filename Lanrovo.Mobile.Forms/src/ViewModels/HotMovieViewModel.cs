@@ -49,9 +49,9 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             private set
             {
                 SetProperty(ref _movieMini, value);
-                OnPropertyChanged(nameof(LanrovoId));
-                OnPropertyChanged(nameof(HiResMoviePosterUrl));
-                OnPropertyChanged(nameof(MovieTitle));
+                RaisePropertyChanged(nameof(LanrovoId));
+                RaisePropertyChanged(nameof(HiResMoviePosterUrl));
+                RaisePropertyChanged(nameof(MovieTitle));
             }
         }
 

@@ -183,7 +183,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private void ToggleExpandedHandler()
         {
             IsExpand = !IsExpand;
-            RaisePropertyChanged("IsExpand");
+            RaisePropertyChanged(nameof(IsExpand));
         }
 
         public async Task Load(int movieId)

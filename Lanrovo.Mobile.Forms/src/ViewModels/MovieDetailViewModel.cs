@@ -582,7 +582,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 else
                 {
                     // Without a public viewing date, the second show date is used, or the only one if there is just one.
-                    DateTime availableToViewPublicly = MovieDetailInfoVM.Movie.AvailableToViewPubliclyDate ?? (ShowDateSelectorVM.ShowDates.Count() > 1 ? ShowDateSelectorVM.ShowDates[1] : ShowDateSelectorVM.ShowDates[0]);
+                    DateTime availableToViewPublicly = MovieDetailInfoVM.Movie.AvailableToViewPubliclyDate ?? (ShowDateSelectorVM.ShowDates.Count > 1 ? ShowDateSelectorVM.ShowDates[1] : ShowDateSelectorVM.ShowDates[0]);
                     listViewModels.Add(new AdvanceSaleMessageViewModel(Scope, availableToViewPublicly, MovieDetailInfoVM.MovieTitle));
                 }
             }
