@@ -67,6 +67,18 @@ namespace Lanrovo.Tests
             await phone.Send("tap Close");
             await phone.Send("tap More");
             Assert.Contains("Galaxy Runners", await phone.Send("tap Your Tickets"));
+
+            // Signing in from the list shows the account's tickets, as opening it anew does.
+            await phone.Send("tap Sign In");
+            var signedIn = await phone.SignIn("ann@example.com", "Passw0rd!");
+            Assert.Contains("The Last Lighthouse", signedIn);
+            Assert.DoesNotContain("Galaxy Runners", signedIn);
+
+            // Without the backend, All Orders still lists what this phone bought.
+            await phone.Send("back");
+            await phone.Send("tap Your Account");
+            await phone.Backend.DisposeAsync();
+            Assert.Contains("Galaxy Runners", await phone.Send("tap All Orders"));
         }
 
         [Fact]
@@ -158,8 +170,11 @@ namespace Lanrovo.Tests
             await phone.Send("back");
             await phone.Send("tap Sign Out");
 
-            await SignIn(phone, "ann@example.com", "Passw0rd!");
-            await phone.Send("tap More");
+            await phone.Send("tap Your Tickets");
+            var signedIn = await SignIn(phone, "ann@example.com", "Passw0rd!");
+            Assert.Contains("The Last Lighthouse", signedIn);
+            Assert.DoesNotContain("No upcoming tickets were found", signedIn);
+            await phone.Send("back");
             await phone.Send("tap Your Account");
             var all = await phone.Send("tap All Orders");
             Assert.Contains("== All Orders ==", all);

@@ -315,7 +315,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         private async Task LoadData()
         {
-            // Starts from the first page. It does not clear the grouped collections.
+            // Starts from the first page, which clears the grouped collections.
             _skipCount = 0;
             await LoadDataHelper();
         }
@@ -334,6 +334,14 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
             try
             {
+                if (_skipCount == 0)
+                {
+                    // The first page starts the lists anew, with every device transaction to merge.
+                    FutureGroupedTransactions.Clear();
+                    PastGroupedTransactions.Clear();
+                    _unmergedDeviceTransactions = new List<TransactionViewModel>(_originalDeviceTransactions);
+                }
+
                 CustomerClient client = new CustomerClient();
                 List<TransactionViewModel> transactions = null;
                 switch (_displayFilter)
@@ -379,6 +387,10 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     // RemainingItemsReached", so scrolling stops asking for pages.
                     RemainingItemsThreshold = -1;
                 }
+                else
+                {
+                    RemainingItemsThreshold = REMAINING_ITEMS_THRESHOLD;
+                }
 
                 if (_didServiceCallFail)
                 {
@@ -403,17 +415,14 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 }
 
                 // Groups are added to the existing collections rather than replacing them, so each
-                // loaded page adds its groups after the ones already shown. Refresh clears both
-                // collections before starting again from the first page.
+                // loaded page adds its groups after the ones already shown. Loading the first page
+                // clears both collections first.
                 CreatedGroupedTransactions(transactions);
 
-                // Counts include groups from earlier pages, so this is true only when nothing at
-                // all has been loaded.
-                if (!HasTransactions)
-                {
-                    HasNoTransactions = true;
-                    ShowTransactions = false;
-                }
+                // Counts include groups from earlier pages, so the empty message shows only when
+                // nothing at all has been loaded.
+                HasNoTransactions = !HasTransactions;
+                ShowTransactions = HasTransactions;
             }
             catch (Exception e)
             {
@@ -423,9 +432,13 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                 // been loaded.
                 RemainingItemsThreshold = -1;
                 HandleException(e, "Failed to load transactions");
-                ShowTryAgain = true;
                 // Keeps the list visible when device transactions exist, since those can still be
-                // shown without the server.
+                // shown without the server: with no page loaded, they are shown on their own.
+                ShowTryAgain = !HasAnyDeviceTransactions;
+                if (_skipCount == 0 && HasAnyDeviceTransactions)
+                {
+                    CreatedGroupedTransactions(_unmergedDeviceTransactions);
+                }
                 ShowTransactions = HasAnyDeviceTransactions;
             }
             finally
@@ -654,8 +667,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                 // No more transactions to merge when the
                 // local item date is smaller than the last
-                // MP24 item date.
-                if (lastItemViewModel != null && TransactionViewModel.CompareItemDate(tvm, lastItemViewModel) > 0)
+                // MP24 item date and more pages are to come.
+                if (!_hasLoadedAllData && lastItemViewModel != null && TransactionViewModel.CompareItemDate(tvm, lastItemViewModel) > 0)
                 {
                     break;
                 }
@@ -696,7 +709,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         public async Task Refresh()
         {
-            // Cleared first because LoadData adds to the existing group collections.
+            // Cleared first; LoadData starts again from the first page.
             TriedToRefund = false;
             FutureGroupedTransactions.Clear();
             PastGroupedTransactions.Clear();
