@@ -688,9 +688,8 @@ namespace Lanrovo.Mobile.Forms.Extensions
 
         public static string ConcessionsString(this ConfirmationShowtime confirmationShowtime, TicketConfirmation ticketConfirmation)
         {
-            var adjustedConcessionItems = CreateAdjustedShowtimeConcessions(confirmationShowtime.ShowTimeId, ticketConfirmation, confirmationShowtime.ConcessionItems);
-            // An empty string when nothing remains. With refunds, lines at zero or below may still
-            // be present and are summed into their group.
+            // Only lines with a remaining quantity are listed; an empty string when nothing remains.
+            var adjustedConcessionItems = CreateAdjustedShowtimeConcessions(confirmationShowtime.ShowTimeId, ticketConfirmation, confirmationShowtime.ConcessionItems).Where(ci => ci.Quantity > 0).ToList();
             if (adjustedConcessionItems.Count <= 0) return "";
 
             var result = new StringBuilder(adjustedConcessionItems.Count);

@@ -318,7 +318,11 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             // handlers again as FailedWillNotRetry, so handlers can see two stop events.
             try
             {
-                var args = new CineModeStoppedEventArgs((DateTime)CineModeStartedTime, (DateTime)CineModeStoppedTime, reason, CineModeResult.RewardEarned);
+                // The reward counts once the session reached the reward time; before that the
+                // result follows who stopped it.
+                var result = duration >= RewardMinutes ? CineModeResult.RewardEarned
+                    : reason == CancelCineModeReason.UserCancelled ? CineModeResult.UserCancelled : CineModeResult.EventCancelled;
+                var args = new CineModeStoppedEventArgs((DateTime)CineModeStartedTime, (DateTime)CineModeStoppedTime, reason, result);
 
                 var data = new Dictionary<string, string>();
                 if (Account.Instance.IsLoggedIn)

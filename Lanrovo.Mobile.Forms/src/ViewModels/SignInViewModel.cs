@@ -450,6 +450,32 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
                         return;
                     }
+                    catch (RestUnauthorizedDeviceException) //MFA
+                    {
+                        // An unverified device goes where the password sign-in sends it:
+                        // enrollment, device verification, or plain return.
+                        var customer = Account.Instance.Customer;
+                        if (customer != null && !customer.MFAEnrolled)
+                        {
+                            await this.Navigate<MFAEnrollmentViewModel>(true);
+                            await this.CloseForcefully();
+                        }
+                        else if (customer != null && customer.MFADeviceVerificationRequired)
+                        {
+                            var verifyParams = new MFAVerifyViewModel.Parameters()
+                            {
+                                verifyMode = MFAVerifyMode.DeviceOnlyVerify
+                            };
+                            await this.NavigateModal<MFAVerifyViewModel, MFAVerifyViewModel.Parameters>(verifyParams, true);
+                            await this.CloseForcefully();
+                        }
+                        else if (customer != null)
+                        {
+                            await this.CloseThenGoToRequestedBy();
+                        }
+
+                        return;
+                    }
                     catch (RestAuthException authEx)
                     {
                         //Invalid Password message

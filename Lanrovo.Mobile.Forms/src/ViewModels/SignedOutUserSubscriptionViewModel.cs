@@ -47,6 +47,7 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             try
             {
                 // This runs on any login state change, sign-in and sign-out alike.
+                RaisePropertyChanged(nameof(IsSignInViewVisible));
                 if (ShouldPopNavigationToRoot)
                     await App.Current.NavigationService.ClearToRoot();
             }

@@ -45,6 +45,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
       var regions = await _geofenceManager.GetMonitorRegions();
       // Monitoring shows as on only when a region with this identifier is currently registered.
       EnableMonitoring = (regions.Any(region => region.Identifier == GeofenceRegion.Identifier ));
+      // Set after the page has bound, so the toggle is told.
+      RaisePropertyChanged(nameof(EnableMonitoring));
     }
 
     // ToggleMonitoringCommand - when monitoring is toggled

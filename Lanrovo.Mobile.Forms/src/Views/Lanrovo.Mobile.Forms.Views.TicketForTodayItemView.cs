@@ -98,10 +98,9 @@ namespace Lanrovo.Mobile.Forms.Views
         {
             try
             {
-                var vm = (ConfirmationShowtimeViewModel)BindingContext;
+                var vm = (ConfirmationShowtimeMiniViewModel)BindingContext;
 
-                var dashboardViewModel = vm.Scope.Resolve<AccountDashboardViewModel>();
-                ((System.Windows.Input.ICommand)dashboardViewModel?.ShowTodaysTicketBarcodeCommand)?.Execute(vm);
+                vm.OrderConcessionsCommand.Execute(null);
             }
             catch (Exception ex)
             {

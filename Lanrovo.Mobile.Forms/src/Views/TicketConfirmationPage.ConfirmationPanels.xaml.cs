@@ -189,6 +189,7 @@ namespace Lanrovo.Mobile.Forms.Views
 
             var primaryButton = new Button();
             primaryButton.SetBinding(Button.TextProperty, nameof(BuyTicketsConfirmationViewModel.PermissionsPrimaryButtonText));
+            primaryButton.SetBinding(Button.CommandProperty, nameof(BuyTicketsConfirmationViewModel.CheckPermissionsCommand));
 
             permissionsPanel.Children.Add(closeIcon);
             permissionsPanel.Children.Add(titleLabel);

@@ -83,9 +83,9 @@ namespace Lanrovo.Mobile.Forms.Views
 				ticketsSectionTitleLabel.SetBinding(Label.TextProperty, nameof(ConfirmationShowtimeViewModel.TicketsSectionTitle));
 
 				var printTypesLayout = new StackLayout();
-				// Setting ItemsSource alone renders nothing unless an item template is also
-				// supplied for this layout.
+				// Each print type gets the badge view that the showtime card uses.
 				printTypesLayout.SetBinding(BindableLayout.ItemsSourceProperty, nameof(ConfirmationShowtimeViewModel.PrintTypes));
+				BindableLayout.SetItemTemplate(printTypesLayout, new DataTemplate(CreatePrintTypeView));
 
 				var seatSummaryLabel = new Label();
 				seatSummaryLabel.SetBinding(Label.TextProperty, nameof(ConfirmationShowtimeViewModel.TicketsSeatSummary));
@@ -105,6 +105,7 @@ namespace Lanrovo.Mobile.Forms.Views
 
 				var concessionItemsLayout = new StackLayout();
 				concessionItemsLayout.SetBinding(BindableLayout.ItemsSourceProperty, nameof(ConfirmationShowtimeViewModel.AdjustedConcessionItems));
+				BindableLayout.SetItemTemplate(concessionItemsLayout, new DataTemplate(CreateConcessionItemView));
 
 				var concessionMessageLabel = new Label();
 				concessionMessageLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(ConfirmationShowtimeViewModel.ShowConcessionMessage));

@@ -21,9 +21,8 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
         /// always gets the first of these, for example "recurring payments" for
         /// TransactionsViewModel and "mpaa rating" for AboutDetailViewModel. The later entries can
         /// only be reached by page name. Page names are not unique either: "transaction details"
-        /// resolves to the concessions entry, because that entry comes before the ticket entry, and
-        /// "change seats" resolves to ChangeSeatsViewModel, because that entry comes first. Any new
-        /// entry must have a page name that is not already in use, or a name lookup will never
+        /// resolves to the concessions entry, because that entry comes before the ticket entry. Any
+        /// new entry must have a page name that is not already in use, or a name lookup will never
         /// reach it.
         /// </summary>
         public static List<TealiumPageEvent> GetPagesToTrack()
@@ -114,7 +113,7 @@ namespace Lanrovo.Mobile.Forms.Services.Teal
                 new TealiumPageEvent()
                 {
                     ViewModelName = nameof(ViewModels.ChangeShippingAddressViewModel),
-                    PageName = "change seats",
+                    PageName = "change shipping address",
                     PageType = "account",
                 },
                 new TealiumPageEvent()
