@@ -199,7 +199,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
         private const int REMAINING_ITEMS_THRESHOLD = 4;
 
         int _skipCount;
-        bool _didServiceCallFail;
         bool _hasLoadedAllData;
 
         private List<TransactionViewModel> _originalDeviceTransactions;
@@ -392,15 +391,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
                     RemainingItemsThreshold = REMAINING_ITEMS_THRESHOLD;
                 }
 
-                if (_didServiceCallFail)
-                {
-                    _didServiceCallFail = false;
-                    if (!_hasLoadedAllData)
-                    {
-                        RemainingItemsThreshold = REMAINING_ITEMS_THRESHOLD;
-                    }
-                }
-
                 switch (_displayFilter)
                 {
                     case DisplayFilter.All:
@@ -426,7 +416,6 @@ namespace Lanrovo.Mobile.Forms.ViewModels
             }
             catch (Exception e)
             {
-                _didServiceCallFail = true;
                 // Paging is switched off after a failure so scrolling does not keep repeating a
                 // failing call. The next successful load turns it back on unless everything has
                 // been loaded.
@@ -709,10 +698,8 @@ namespace Lanrovo.Mobile.Forms.ViewModels
 
         public async Task Refresh()
         {
-            // Cleared first; LoadData starts again from the first page.
+            // LoadData starts again from the first page, which clears the group collections.
             TriedToRefund = false;
-            FutureGroupedTransactions.Clear();
-            PastGroupedTransactions.Clear();
 
             await LoadData();
             RaiseAllPropertiesChanged();
