@@ -40,7 +40,7 @@ namespace Lanrovo.Mobile.Forms.Views
                 movieImage.SetBinding(CachedImage.SourceProperty, nameof(MovieImagesWithTrailersViewModel.ImageUrl));
 
                 var movieImageTap = new TapGestureRecognizer();
-                // Every still opens the gallery at index 0, not at the tapped item.
+                // Each tap on a still moves the carousel one item forward, wrapping to the first.
                 movieImageTap.Tapped += OnMovieImageTapped;
                 movieImage.GestureRecognizers.Add(movieImageTap);
                 layout.Children.Add(movieImage);
