@@ -69,8 +69,7 @@ namespace Lanrovo.Tests
             Assert.Contains("Galaxy Runners", await phone.Send("tap Your Tickets"));
 
             // Signing in from the list shows the account's tickets, as opening it anew does.
-            await phone.Send("tap Sign In");
-            var signedIn = await phone.SignIn("ann@example.com", "Passw0rd!");
+            var signedIn = await SignIn(phone, "ann@example.com", "Passw0rd!");
             Assert.Contains("The Last Lighthouse", signedIn);
             Assert.DoesNotContain("Galaxy Runners", signedIn);
 
